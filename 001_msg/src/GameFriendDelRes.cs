@@ -1,0 +1,26 @@
+using System;
+using ProtoBuf;
+
+namespace msg
+{
+  /// <summary>
+  /// Reply to GameFriendDelReq. It holds only the required result.
+  /// </summary>
+  [Serializable, ProtoContract(Name=@"GameFriendDelRes")]
+  public class GameFriendDelRes : IExtensible
+  {
+    public GameFriendDelRes() {}
+    
+    private int _result;
+    [ProtoMember(1, IsRequired = true, Name=@"result", DataFormat = DataFormat.TwosComplement)]
+    public int result
+    {
+      get { return _result; }
+      set { _result = value; }
+    }
+
+    IExtension extensionObject;
+    IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+      { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using WIHeroSystem;
+
+/// <summary>
+/// Crate is a building with only the base Building behaviour.
+/// </summary>
+public class Crate : Building
+{
+}

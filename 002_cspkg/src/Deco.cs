@@ -1,0 +1,9 @@
+using UnityEngine;
+using WIHeroSystem;
+
+/// <summary>
+/// Decoration unit with only the base Unit behaviour.
+/// </summary>
+public class Deco : Unit
+{
+}

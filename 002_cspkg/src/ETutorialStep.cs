@@ -1,0 +1,78 @@
+/// <summary>
+/// 新手引导步骤，按位标记
+/// </summary>
+public enum ETutorialStep : ulong
+{
+    /// <summary>
+    /// Each step is one bit of a 64-bit mask, so steps can be combined with | and tested with
+    /// &amp;.
+    /// </summary>
+    Step00 = 1UL << 0,
+    Step01 = 1UL << 1,
+    Step02 = 1UL << 2,
+    Step03 = 1UL << 3,
+    Step04 = 1UL << 4,
+    Step05 = 1UL << 5,
+    Step06 = 1UL << 6,
+    Step07 = 1UL << 7,
+    Step08 = 1UL << 8,
+    Step09 = 1UL << 9,
+    Step10 = 1UL << 10,
+    Step11 = 1UL << 11,
+    Step12 = 1UL << 12,
+    Step13 = 1UL << 13,
+    Step14 = 1UL << 14,
+    Step15 = 1UL << 15,
+    Step16 = 1UL << 16,
+    Step17 = 1UL << 17,
+    Step18 = 1UL << 18,
+    Step19 = 1UL << 19,
+    Step20 = 1UL << 20,
+    Step21 = 1UL << 21,
+    Step22 = 1UL << 22,
+    Step23 = 1UL << 23,
+    Step24 = 1UL << 24,
+    Step25 = 1UL << 25,
+    Step26 = 1UL << 26,
+    Step27 = 1UL << 27,
+    Step28 = 1UL << 28,
+    Step29 = 1UL << 29,
+    Step30 = 1UL << 30,
+    Step31 = 1UL << 31,
+    Step32 = 1UL << 32,
+    Step33 = 1UL << 33,
+    Step34 = 1UL << 34,
+    Step35 = 1UL << 35,
+    Step36 = 1UL << 36,
+    Step37 = 1UL << 37,
+    Step38 = 1UL << 38,
+    Step39 = 1UL << 39,
+    Step40 = 1UL << 40,
+    Step41 = 1UL << 41,
+    Step42 = 1UL << 42,
+    Step43 = 1UL << 43,
+    Step44 = 1UL << 44,
+    Step45 = 1UL << 45,
+    Step46 = 1UL << 46,
+    Step47 = 1UL << 47,
+    Step48 = 1UL << 48,
+    Step49 = 1UL << 49,
+    Step50 = 1UL << 50,
+    Step51 = 1UL << 51,
+    Step52 = 1UL << 52,
+    Step53 = 1UL << 53,
+    Step54 = 1UL << 54,
+    Step55 = 1UL << 55,
+    Step56 = 1UL << 56,
+    Step57 = 1UL << 57,
+    Step58 = 1UL << 58,
+    Step59 = 1UL << 59,
+    Step60 = 1UL << 60,
+    Step61 = 1UL << 61,
+    Step62 = 1UL << 62,
+    /// <summary>
+    /// Step63 is 1UL &lt;&lt; 63, the top bit, which is why the underlying type is ulong; a 65th
+    /// step does not fit.
+    /// </summary>
+    Step63 = 1UL << 63,
+}

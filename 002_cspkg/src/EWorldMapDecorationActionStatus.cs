@@ -1,0 +1,10 @@
+public enum EWorldMapDecorationActionStatus
+{
+    /// <summary>
+    /// None is 0.
+    /// </summary>
+    None,
+    Idle,
+    Wander,
+    Glide,
+}

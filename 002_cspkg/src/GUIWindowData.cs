@@ -1,0 +1,10 @@
+public class GUIWindowData
+{
+	public EGUIWindowTypeID ID;
+
+	public string Name;
+
+	public bool PreLoad;
+
+	public bool DestroyOnClose = true;
+}

@@ -1,0 +1,4 @@
+public class GUIWindowStoreData
+{
+	public GUIWindowData[] Windows;
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class GUIWindow_Upgrade : GUIWindow
+{
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+
+    /// <summary>
+    /// Passes straight through to the base window with the same defaults.
+    /// </summary>
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+    {
+        base.Show(target, priority, mode);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using WIHeroSystem;
+
+/// <summary>
+/// Heavy soldier; all behaviour comes from Soldier.
+/// </summary>
+public class Heavy : Soldier
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using WIHeroSystem;
+
+/// <summary>
+/// Landing ship with only the base Unit behaviour.
+/// </summary>
+public class LandingShip : Unit
+{
+}

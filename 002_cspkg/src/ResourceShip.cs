@@ -1,0 +1,9 @@
+using UnityEngine;
+using WIHeroSystem;
+
+/// <summary>
+/// Resource ship with only the base Unit behaviour.
+/// </summary>
+public class ResourceShip : Unit
+{
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// A list laid out by an NGUI UITable. Cell size comes from the content, so the cell sizes here are
+/// zero.
+/// </summary>
+public class UITableBetter : UIListBetter
+{
+    //**********************[tools panel's variable]***********************
+
+    // gui component reference
+    protected UITable listTable;
+
+    // - methods -
+    protected override void Awake()
+    {
+        base.Awake();
+
+        listTable = gameObject.GetComponent<UITable>();
+        listWidget = listTable;
+    }
+
+    protected override ListBetterItem[] GetCurrentItems()
+    {
+        // GetComponents searches only this object, not its children.
+        return listTable.GetComponents<ListBetterItem>();
+    }
+
+    protected override int GetCellWidth()
+    {
+        return 0;
+    }
+
+    protected override int GetCellHeight()
+    {
+        return 0;
+    }
+    protected override void RepositionList()
+    {
+        // Nothing sets onReposition here, so OnRepositionListFinish never sets isDataReady for
+        // tables.
+        listTable.repositionNow = true;
+    }
+}
