@@ -306,12 +306,10 @@ namespace msg
     BATTLE_RET_DUPLICATE_REQ = 2016,
     [global::ProtoBuf.ProtoEnum(Name=@"BATTLE_RET_NO_ENDGAME", Value=2017)]
     BATTLE_RET_NO_ENDGAME = 2017,
-    /// <summary>
-    /// This is the last member, written without a trailing comma; a new member needs one added here
-    /// first.
-    /// </summary>
     [global::ProtoBuf.ProtoEnum(Name=@"BATTLE_RET_INVALID_BATTLE", Value=2018)]
-    BATTLE_RET_INVALID_BATTLE = 2018
+    BATTLE_RET_INVALID_BATTLE = 2018,
+    [global::ProtoBuf.ProtoEnum(Name=@"BATTLE_RET_WHITELIST_AUTO_WIN", Value=2019)]
+    BATTLE_RET_WHITELIST_AUTO_WIN = 2019
   }
   
   /// <summary>

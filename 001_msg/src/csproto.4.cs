@@ -568,7 +568,10 @@ namespace msg
         CS_KICK_REASON_ONLINE_TOO_LONG = 4,
 			
         [global::ProtoBuf.ProtoEnum(Name=@"CS_KICK_REASON_SERVER_ERR", Value=5)]
-        CS_KICK_REASON_SERVER_ERR = 5
+        CS_KICK_REASON_SERVER_ERR = 5,
+			
+        [global::ProtoBuf.ProtoEnum(Name=@"CS_KICK_REASON_HACKER", Value=6)]
+        CS_KICK_REASON_HACKER = 6
     }
 	
 	/// <summary>

@@ -111,9 +111,9 @@ public class AttackSoldierGridController : MonoBehaviour
         }
 
         bool isHero = false;
-        // Unit IDs strictly between Artillery and World_MBoss are treated as heroes for the
+        // Unit IDs strictly between HeroBegin and HeroMax are treated as heroes for the
         // background and skill icon.
-        if ((int)soldierType > (int)EUnitTypeID.Artillery && (int)soldierType < (int)EUnitTypeID.World_MBoss)
+        if ((int)soldierType > (int)EUnitTypeID.HeroBegin && (int)soldierType < (int)EUnitTypeID.HeroMax)
         {
             isHero = true;
             bgString = "bg_d_hero_normal";

@@ -21,7 +21,7 @@ public class BackgroundMusicManager : MonoBehaviour
 			FMOD_StudioSystem.backgroundMusic = FMOD_StudioSystem.instance.GetEvent(backgroundMusicAsset.id);
 			if (FMOD_StudioSystem.backgroundMusic != null)
 			{
-				FMOD_StudioSystem.backgroundMusic.getPlaybackState(ref playbackState);
+				FMOD_StudioSystem.backgroundMusic.getPlaybackState(out playbackState);
 				if (playbackState != PLAYBACK_STATE.PLAYING)
 				{
 					FMOD_StudioSystem.backgroundMusic.setVolume(FMOD_StudioSystem.BackgroundMusicVolume);

@@ -1,4 +1,3 @@
-using NorneVia;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -347,7 +347,7 @@ public class BattleData
                 {
                     if (troop.data == hero.data)
                     {
-                        if (EHeroStatus.Wait != (EHeroStatus)hero.status)
+                        if (EHeroStatus.kHeroStatus_Ready != (EHeroStatus)hero.status)
                         {
                             break;
                         }
@@ -395,7 +395,7 @@ public class BattleData
                     {
                         if (hero.data == troop.data)
                         {
-                            if (EHeroStatus.Wait == (EHeroStatus)hero.status)
+                            if (EHeroStatus.kHeroStatus_Ready == (EHeroStatus)hero.status)
                             {
                                 bHeroReady = true;
                                 soldier.level = hero.lvl;
@@ -477,28 +477,28 @@ public class BattleData
             EBuffType buffType = (EBuffType)iterBuff.type;
             switch (buffType)
             {
-                case EBuffType.EBuffType_BuildingAttack:
+                case EBuffType.kBuffType_BuildingDamage:
                     battleBuf.type = LogicalBattleBuffer.BufferType.BuildingDamage;
                     break;
-                case EBuffType.EBuffType_BuildingHP:
+                case EBuffType.kBuffType_BuildingHP:
                     battleBuf.type = LogicalBattleBuffer.BufferType.BuildingHP;
                     break;
-                case EBuffType.EBuffType_Energy:
+                case EBuffType.kBuffType_Energy:
                     battleBuf.type = LogicalBattleBuffer.BufferType.Energy;
                     break;
-                case EBuffType.EBuffType_HeroAttack:
+                case EBuffType.kBuffType_HeroDamage:
                     battleBuf.type = LogicalBattleBuffer.BufferType.HeroDamage;
                     break;
-                case EBuffType.EBuffType_HeroHP:
+                case EBuffType.kBuffType_HeroHP:
                     battleBuf.type = LogicalBattleBuffer.BufferType.HeroHP;
                     break;
-                case EBuffType.EBuffType_Loot:
+                case EBuffType.kBuffType_Loot:
                     battleBuf.type = LogicalBattleBuffer.BufferType.Loot;
                     break;
-                case EBuffType.EBuffType_TroopAttack:
+                case EBuffType.kBuffType_TroopDamage:
                     battleBuf.type = LogicalBattleBuffer.BufferType.TroopDamage;
                     break;
-                case EBuffType.EBuffType_TroopHP:
+                case EBuffType.kBuffType_TroopHP:
                     battleBuf.type = LogicalBattleBuffer.BufferType.TroopHP;
                     break;
                 default:
@@ -631,8 +631,8 @@ public class BattleData
         int outputFrameDetailsFlag,
         bool isAttackable = true,
         int resourceIslandLevel = 0,
-        List<Resource> rewardResources = null,
-        List<Resource> chanceToGetResources = null,
+        List<msg.Resource> rewardResources = null,
+        List<msg.Resource> chanceToGetResources = null,
         int rewardVictoryPoints = 0,
         int battleId = 0,
         int randSeed = 0,
@@ -749,10 +749,10 @@ public class BattleData
         string retMsg = null;
         switch(ret)
         {
-            case EBattleRetCode.EBattleRetCode_TargetOnline:
+            case EBattleRetCode.BATTLE_RET_DEFENDER_IS_ONLINE:
                 retMsg = L10NUtil.GetText("TID_ATTACK_FAIL_TARGET_ONLINE");
                 break;
-            case EBattleRetCode.EBattleRetCode_TargetUnderAttack:
+            case EBattleRetCode.BATTLE_RET_DEFENDER_IS_BE_ATTACKING:
                 retMsg = L10NUtil.GetText("TID_ATTACK_FAIL_ALREADY_UNDER_ATTACK");
                 break;
             default:
@@ -761,7 +761,7 @@ public class BattleData
         }
         // The whitelist auto-win notice replaces whatever the switch chose, so it applies even
         // though that code falls into the default case.
-        if (EBattleRetCode.EBattleRetCode_WhiteListIsAutoWin == ret)
+        if (EBattleRetCode.BATTLE_RET_WHITELIST_AUTO_WIN == ret)
         {
             retMsg = L10NUtil.GetText("TID_ATTACK_NOTICE_WHITELIST_USER_AUTOWIN");
         }

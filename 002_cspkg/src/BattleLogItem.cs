@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 
 public class BattleLogItem : MonoBehaviour , IListBetterView
@@ -107,7 +106,7 @@ public class BattleLogItem : MonoBehaviour , IListBetterView
 		// Log types not listed below leave the title empty.
 		string name = string.Empty;
 		
-		if (logType == EBattleLogType.BattleLog_PlayerHome)
+		if (logType == EBattleLogType.BattleLog_Home)
 		{
 			name = battleLost ? L10NUtil.YouLostBase : L10NUtil.BaseWasAttacked;
 		} 
@@ -161,7 +160,7 @@ public class BattleLogItem : MonoBehaviour , IListBetterView
 			return null;
 		}
 
-		if (type == EBattleLogType.BattleLog_PlayerHome)
+		if (type == EBattleLogType.BattleLog_Home)
 		{
 			return AssetStore.Instance.InGameSpriteRef.WorldMap_Player_HOME;
 		}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using NorneViaLib;
 
 
 /// <summary>
@@ -208,8 +207,8 @@ public class BattleLogTip_Player : BattleLogTip
             labelReplay.gameObject.SetActive(false);
         }
 
-        // Revenge is offered only for an ATTACK log that the viewer lost and has not yet avenged.
-        isRevengable = battleLogType == EBattleLogType.ATTACK && battleLost && !hasRevenged;
+        // Revenge is offered only for a home-attack log that the viewer lost and has not yet avenged.
+        isRevengable = battleLogType == EBattleLogType.BattleLog_Home && battleLost && !hasRevenged;
         this.logIndex = logIndex;
         this.attackerOpenId = attackerOpenId;
         // Computed before the branch so both the revenge counter and the buy-revenge path see the
@@ -276,7 +275,7 @@ public class BattleLogTip_Player : BattleLogTip
             }
             if (labelRevenge != null)
             {
-                labelRevenge.gameObject.SetActive(battleLogType == EBattleLogType.ATTACK && battleLost);
+                labelRevenge.gameObject.SetActive(battleLogType == EBattleLogType.BattleLog_Home && battleLost);
             }
 
         }
@@ -592,7 +591,7 @@ public class BattleLogTip_Player : BattleLogTip
                 case 0:// 发送好友请求
                     {
                         GUIManager.Instance.GUIModulesController.OpenBattleLogWindow(false);
-                        GUIManager.Instance.GUIPlayerBaseController.ShowFriendRequestWindow(attackerOpenId, (int)EFriendRequestSource.BATTLE_LOG_SEARCH, labelPlayerName.text, null);
+                        GUIManager.Instance.GUIPlayerBaseController.ShowFriendRequestWindow(attackerOpenId, (int)msg.AddFriendMessageSource.ADD_FRIEND_SOURCE_LOG, labelPlayerName.text, null);
                         break;
                     }
             }

@@ -1798,14 +1798,14 @@ public class Building : Unit
     {
         base.PlayTreasureBoxesBurstOutEffect();
         var currentGame = LogicalWorld.Instance.Game;
-        if (currentGame.MatchStatus == EMatchStatus.InBattle && currentGame.CurrentGameType == EGameplayMode.FightOnMyBase)
+        if (currentGame.MatchStatus == EMatchStatus.InBattle && currentGame.CurrentGameType == EGameplayMode.Normal)
         {
             int remainingDropLotteryBoxesNum = GUIManager.Instance.guiCallBackController.GetRemainingDropLotteryBoxesNum();
             int dropLotteryBoxesNum = GUIManager.Instance.guiCallBackController.GetDropLotteryBoxesNum();
             int alreadyDropLotteryBoxesNum = GUIManager.Instance.guiCallBackController.GetAlreadyDropLotteryBoxesNum();
             if (isTownHallBuilding)
             {
-                MonoBehaviourSingleton<EffectManager>.Instance.PlayBurstOutEffect(transform.position, (int)EBurstOutType.Box, remainingDropLotteryBoxesNum);
+                MonoBehaviourSingleton<EffectManager>.Instance.PlayBurstOutEffect(transform.position, (int)EResourceType.TreasureBox, remainingDropLotteryBoxesNum);
             }
             else
             {
@@ -1820,7 +1820,7 @@ public class Building : Unit
                         {
                             GameClient.Instance.ClientMusicManager.PlayTreasureChestOpenSound();
                             GUIManager.Instance.guiCallBackController.IncreaseAlreadyDropLotteryBoxesNum();
-                            MonoBehaviourSingleton<EffectManager>.Instance.PlayBurstOutEffect(transform.position, (int)EBurstOutType.Box, 1);
+                            MonoBehaviourSingleton<EffectManager>.Instance.PlayBurstOutEffect(transform.position, (int)EResourceType.TreasureBox, 1);
                         }
                     }
                 }

@@ -1,8 +1,6 @@
-using com.nucleus.WorldInside.Core;
 using System;
 using System.Text;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Holds the data for the floating label. The main line shows the name and level; the secondary

@@ -54,7 +54,7 @@ public class BuyCommodityConfirmPanel : MonoBehaviour
     {
         // Gold items are checked against bag currency, all others against the diamond resource,
         // matching how CommodityItem picked the price.
-        int hadMoneyNum = parent.IsCommoditySaleByGold ? DataManager.Instance.PlayerBagData.Currency : DataManager.Instance.resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond)).Count;
+        int hadMoneyNum = parent.IsCommoditySaleByGold ? DataManager.Instance.PlayerBagData.Currency : DataManager.Instance.resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond), true).Count;
         // Nothing is sent while the price is above the balance; the panel stays open so the player
         // can close it.
         if (parent.CommodityPrice > hadMoneyNum)

@@ -3,7 +3,6 @@ using System;
 
 using System.Security.Cryptography;
 using System.Text;
-using NorneViaLib;
 
 /// <summary>
 /// Debug tool that logs the positions of children named Build1 to Build400 as tab-separated rows.

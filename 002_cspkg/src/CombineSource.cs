@@ -1,4 +1,3 @@
-using WhiteJadeArmyCore;
 
 public class CombineSource
 {

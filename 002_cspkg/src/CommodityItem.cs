@@ -1,4 +1,3 @@
-using com.game;
 using msg;
 using UnityEngine;
 

@@ -93,7 +93,7 @@ public class CommonResource : MonoBehaviour
             if(soldier != null && LogicalTypes.IsHero(soldier.logicalUnit.data))
             {
                 FMOD.Studio.PLAYBACK_STATE playbackState = FMOD.Studio.PLAYBACK_STATE.STOPPED;
-                currentPlayingDebarkingEventInstance.getPlaybackState(ref playbackState);
+                currentPlayingDebarkingEventInstance.getPlaybackState(out playbackState);
                 if (playbackState != FMOD.Studio.PLAYBACK_STATE.STOPPED)
                     return;
             }

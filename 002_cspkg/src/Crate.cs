@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Crate is a building with only the base Building behaviour.

@@ -1256,7 +1256,7 @@ public class DataManager : WISubsystem
                     {
                         // Victory points and currency bypass the resource list. Victory points go
                         // to the profile; currency goes to the bag through AddCurrency.
-                        if (rewardGift.Type == (int)ECurrencyType.ECT_VictoryPoint)
+                        if (rewardGift.Type == (int)EResourceType.VictoryPoint)
                         {
                             playerProfile.UpdateVictoryPoint(playerProfile.VictoryPoint + rewardGift.Count);
                             if (EventPlayerProfileChanged != null)
@@ -1264,7 +1264,7 @@ public class DataManager : WISubsystem
                                 EventPlayerProfileChanged(true);
                             }
                         }
-                        else if (rewardGift.Type == (int)ECurrencyType.ECT_Currency)
+                        else if (rewardGift.Type == (int)EResourceType.Currency)
                         {
                             AddCurrency(rewardGift.Count);
                         }
@@ -1290,7 +1290,7 @@ public class DataManager : WISubsystem
 
             // The mail is deleted whether or not it had gifts. Deleting is what stops a second
             // read from granting the rewards again.
-            _operationData.DeleteMail(mailID, (int)ESystemMailType.SystemMail);
+            _operationData.DeleteMail(mailID, (int)msg.MailType.CS_MAIL_TYPE_SYSTEM);
         }
     }
 
@@ -1309,9 +1309,9 @@ public class DataManager : WISubsystem
 
                 // Security mails are cleared locally first, then their ids are reported to the
                 // server as read. The id list is captured before the clear.
-                _operationData.DeleteAllMails((int)ESystemMailType.SecurityMail);
+                _operationData.DeleteAllMails((int)msg.MailType.CS_MAIL_TYPE_SECURITY);
 
-                OnlineClient.Instance.OnlineRequest_Home_ReadMail(mailIDs, (int)ESystemMailType.SecurityMail);
+                OnlineClient.Instance.OnlineRequest_Home_ReadMail(mailIDs, (int)msg.MailType.CS_MAIL_TYPE_SECURITY);
             }
 
         }
@@ -1595,7 +1595,7 @@ public class DataManager : WISubsystem
     {
         AddSystemAnnouncement(type, title, content, releaseTime, maintainTime);
 
-        if (EventServerMaintainAnnouncementReceived != null && type == (int)EAnnouncementType.ANNOUNCEMENT_MAINTAIN)
+        if (EventServerMaintainAnnouncementReceived != null && type == (int)msg.CSAnnouncementType.CS_ANNOUNCEMENT_SERVER_MAINTAIN)
         {
             EventServerMaintainAnnouncementReceived(content);
         }
@@ -1617,14 +1617,14 @@ public class DataManager : WISubsystem
                 AddSystemAnnouncement(newAnnouncement.type, newAnnouncement.title, newAnnouncement.content,
                     newAnnouncement.release_time, newAnnouncement.maintain_time);
 
-                if (newAnnouncement.type == (int)EAnnouncementType.ANNOUNCEMENT_MAINTAIN)
+                if (newAnnouncement.type == (int)msg.CSAnnouncementType.CS_ANNOUNCEMENT_SERVER_MAINTAIN)
                 {
                     if (latestMaintenanceMail == null || newAnnouncement.release_time > latestMaintenanceMail.release_time)
                     {
                         latestMaintenanceMail = newAnnouncement;
                     }
                 }
-                else if (newAnnouncement.type == (int)EAnnouncementType.ANNOUNCEMENT_NORMAL)
+                else if (newAnnouncement.type == (int)msg.CSAnnouncementType.CS_ANNOUNCEMENT_NORMAL)
                 {
                     hasNormalAnnouncements = true;
                 }
@@ -2001,10 +2001,10 @@ public class DataManager : WISubsystem
         {
             List<msg.CSTxResUpdate> updateResChange = new List<msg.CSTxResUpdate>();
             msg.CSTxResUpdate diamondRes = new msg.CSTxResUpdate();
-            diamondRes.res_type = (int)EResourceType.ERT_Diamond;
+            diamondRes.res_type = (int)EResourceType.Diamond;
             // The diamond reward is added locally to the current balance. Calling this again for
             // the same task adds it again.
-            diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.ERT_Diamond) + taskData.diamondReward;
+            diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.Diamond) + taskData.diamondReward;
             updateResChange.Add(diamondRes);
             UpdateResource(updateResChange);
             return taskData.diamondReward;
@@ -2027,8 +2027,8 @@ public class DataManager : WISubsystem
             int diamondRewardAmount = data.GetDiamondRewardAmountOfLevel(data.reclaimedRewardTimes + 1);
             List<msg.CSTxResUpdate> updateResChange = new List<msg.CSTxResUpdate>();
             msg.CSTxResUpdate diamondRes = new msg.CSTxResUpdate();
-            diamondRes.res_type = (int)EResourceType.ERT_Diamond;
-            diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.ERT_Diamond) + diamondRewardAmount;
+            diamondRes.res_type = (int)EResourceType.Diamond;
+            diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.Diamond) + diamondRewardAmount;
             updateResChange.Add(diamondRes);
             UpdateResource(updateResChange);
             return diamondRewardAmount;
@@ -2040,7 +2040,7 @@ public class DataManager : WISubsystem
     {
         List<msg.CSTxResUpdate> updateResChange = new List<msg.CSTxResUpdate>();
         msg.CSTxResUpdate diamondRes = new msg.CSTxResUpdate();
-        diamondRes.res_type = (int)EResourceType.ERT_Diamond;
+        diamondRes.res_type = (int)EResourceType.Diamond;
         // This overload sets the diamond balance to the value given; it does not add it. The
         // argument is the new total.
         diamondRes.res_balance = diamondRewardAmount;
@@ -2686,10 +2686,10 @@ public class DataManager : WISubsystem
 
             List<msg.CSTxResUpdate> update = new List<msg.CSTxResUpdate>();
             msg.CSTxResUpdate diamond = new msg.CSTxResUpdate();
-            diamond.res_type = (int)EResourceType.ERT_Diamond;
+            diamond.res_type = (int)EResourceType.Diamond;
             // The price is taken for the current day's buy count before the stamina store records
             // the purchase, so the count must not be bumped before this line.
-            diamond.res_balance = _resourceData.GetResourceCount((int)EResourceType.ERT_Diamond) - GetDiamondPriceByBuyStaminaTimes(GetStaminaBuyTimesCurDay());
+            diamond.res_balance = _resourceData.GetResourceCount((int)EResourceType.Diamond) - GetDiamondPriceByBuyStaminaTimes(GetStaminaBuyTimesCurDay());
             update.Add(diamond);
             
             UpdateResource(update);
@@ -2870,8 +2870,8 @@ public class DataManager : WISubsystem
             int cost = lotteryData.oneOrTen == LotteryDataStorage.TRY_ONCE ? LotteryDataStorage.DIAMOND_TRY_ONCE_COST : LotteryDataStorage.DIAMOND_TRY_TEN_TIMES_COST;
             List<msg.CSTxResUpdate> updateResChange = new List<msg.CSTxResUpdate>();
             msg.CSTxResUpdate diamondRes = new msg.CSTxResUpdate();
-            diamondRes.res_type = (int)EResourceType.ERT_Diamond;
-            diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.ERT_Diamond) - cost;
+            diamondRes.res_type = (int)EResourceType.Diamond;
+            diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.Diamond) - cost;
             updateResChange.Add(diamondRes);
 
             UpdateResource(updateResChange);
@@ -2910,7 +2910,7 @@ public class DataManager : WISubsystem
         {
             for(int i=0; i<tipsList.Count; i++)
             {
-                if (tipsList[i].TipsType == (int)EPlayerHelpTipsType.Stronger)
+                if (tipsList[i].TipsType == (int)ETipsType.Stronger)
                 {
                     return tipsList[i];
                 }
@@ -2928,7 +2928,7 @@ public class DataManager : WISubsystem
         {
             for (int i = 0; i < tipsList.Count; i++)
             {
-                if (tipsList[i].TipsType == (int)EPlayerHelpTipsType.Richer)
+                if (tipsList[i].TipsType == (int)ETipsType.Richer)
                 {
                     return tipsList[i];
                 }
@@ -2946,7 +2946,7 @@ public class DataManager : WISubsystem
         {
             for (int i = 0; i < tipsList.Count; i++)
             {
-                if (tipsList[i].TipsType == (int)EPlayerHelpTipsType.HomeDefence)
+                if (tipsList[i].TipsType == (int)ETipsType.HomeDefence)
                 {
                     return tipsList[i];
                 }
@@ -2964,7 +2964,7 @@ public class DataManager : WISubsystem
         {
             for (int i = 0; i < tipsList.Count; i++)
             {
-                if (tipsList[i].TipsType == (int)EPlayerHelpTipsType.Diamond)
+                if (tipsList[i].TipsType == (int)ETipsType.Diamond)
                 {
                     return tipsList[i];
                 }
@@ -3006,8 +3006,8 @@ public class DataManager : WISubsystem
     {
         List<msg.CSTxResUpdate> updateResChange = new List<msg.CSTxResUpdate>();
         msg.CSTxResUpdate diamondRes = new msg.CSTxResUpdate();
-        diamondRes.res_type = (int)EResourceType.ERT_Diamond;
-        diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.ERT_Diamond) + diamondCount;
+        diamondRes.res_type = (int)EResourceType.Diamond;
+        diamondRes.res_balance = _resourceData.GetResourceCount((int)EResourceType.Diamond) + diamondCount;
         updateResChange.Add(diamondRes);
         UpdateResource(updateResChange);	
     }
@@ -3048,7 +3048,7 @@ public class DataManager : WISubsystem
     {
         List<msg.CSTxResUpdate> updateResChange = new List<msg.CSTxResUpdate>();
         msg.CSTxResUpdate diamondRes = new msg.CSTxResUpdate();
-        diamondRes.res_type = (int)EResourceType.ERT_Diamond;
+        diamondRes.res_type = (int)EResourceType.Diamond;
         // The server's diamond balance replaces the local one, not adds to it.
         diamondRes.res_balance = diamondBalance;
         updateResChange.Add(diamondRes);
@@ -3143,6 +3143,6 @@ public class DataManager : WISubsystem
     {
         // This reads the diamond resource through the info-type mapping, not by EResourceType
         // directly.
-        return resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond)).Count;
+        return resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond), true).Count;
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Decoration unit with only the base Unit behaviour.

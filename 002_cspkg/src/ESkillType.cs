@@ -15,7 +15,8 @@ public enum ESkillType
     SMRangeHeal,    // AOE回血技能
     SwordRangeAttack,   // 诸葛亮范围内地面攻击技能
     /// <summary>
-    /// ThunderBolt is 11; the last four entries have no matching entry in EUnitTypeID.
+    /// ThunderBolt is 11; the entries from SMRangeHeal on have no matching entry in EUnitTypeID.
     /// </summary>
     ThunderBolt,        // 闪电技能
+    Suicide,            // a soldier's own blast, played with its own weapon
 }

@@ -112,7 +112,7 @@ public class EffectManager : MonoBehaviourSingleton<EffectManager>
 
 		// Coins use a magnitude of 2 in the icon-count calculation; every other resource type uses
 		// 1.
-		float resTypeCountMagnitude = (resType == (int)EResourceType.COIN) ? 2.0f : 1.0f;
+		float resTypeCountMagnitude = (resType == (int)EResourceType.Currency) ? 2.0f : 1.0f;
 		int	effectCount = OperationUtil.GetEffectCountByNumericalValue(resourceCount, clampCount, resTypeCountMagnitude);
 		if(effectCount > 0)
 		{

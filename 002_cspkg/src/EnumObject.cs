@@ -82,6 +82,7 @@ public enum BuffName
 #endregion
 
 #region 枚举(2)
+#if UNUSED_DUPLICATE
 public enum ESkillType
 {
     // 建造技能
@@ -95,6 +96,7 @@ public enum ESkillType
     AttackSpeedUp,
     CrystalArrow
 };
+#endif
 
 // 地图鼠标动作状态，也就是鼠标当前状态
 public enum EMapMouseAction
@@ -225,6 +227,7 @@ public enum EBookTypeID
     BookType10 = 23000019,
 };
 
+#if UNUSED_DUPLICATE
 public enum EDriftingType
 {
     None,
@@ -237,6 +240,7 @@ public enum EDriftingType
     LotteryBox,// 勇士宝箱
     XP
 }
+#endif
 #endregion
 
 #region 常量(3)

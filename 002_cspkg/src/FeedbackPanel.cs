@@ -37,7 +37,7 @@ public class FeedbackPanel : GUIWindow
 	
 	public override void Show(GameObject go
 	                          , [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(EGUIWindowPriority.Normal)]EGUIWindowPriority priority
-	                          , EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+	                          , EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
 	{
 		base.Show(go, priority, mode);
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using WCG;
 
 /// <summary>
 /// Row view for the friend ranking list; rows are recycled by the list, so every setter must both

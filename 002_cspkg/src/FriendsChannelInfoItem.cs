@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography;
-using ClientServiceProtocol;
 using System.Collections.Generic;
-using Battle;
 
 /// <summary>
 /// 好友页面中，好友频道的消息记录条目

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientServiceProtocol;
 
 /// <summary>
 /// 好友信息条目

@@ -133,7 +133,7 @@ public class FriendsPKLogDetailInfo : MonoBehaviour
 
     private IEnumerator DownloadReplay()
     {
-        MelmeVik.GeneralLog(string.Format("Downloading replay file from {0}...", this.friendsPKLogData.PKVideoURL));
+        WICore.GeneralLog(string.Format("Downloading replay file from {0}...", this.friendsPKLogData.PKVideoURL));
         WWW www = new WWW(this.friendsPKLogData.PKVideoURL);
         yield return www;
         // Leftover replay and revenge state is cleared again after the wait, since other code may
@@ -156,21 +156,21 @@ public class FriendsPKLogDetailInfo : MonoBehaviour
                 }
                 else
                 {
-                    MelmeVik.GeneralWarning(string.Format("In BattleLogTip_Player.DownloadReplay(), version mismatch.", www.error));
+                    WICore.GeneralWarning(string.Format("In BattleLogTip_Player.DownloadReplay(), version mismatch.", www.error));
                     LogicalSyncManager.DownloadedReplayData = null;
                     GUIManager.Instance.GUICommonController.DisplayMessage(L10NUtil.ReplayNotAvailable, true, 3f);
                 }
             }
             else
             {
-                MelmeVik.GeneralWarning(string.Format("In BattleLogTip_Player.DownloadReplay(), error message: {0}.", www.error));
+                WICore.GeneralWarning(string.Format("In BattleLogTip_Player.DownloadReplay(), error message: {0}.", www.error));
                 LogicalSyncManager.DownloadedReplayData = null;
                 GUIManager.Instance.GUICommonController.DisplayMessage(L10NUtil.ReplayNotAvailable, true, 3f);
             }
         }
         catch
         {
-            MelmeVik.GeneralWarning("In BattleLogTip_Player.DownloadReplay(), unknown error.");
+            WICore.GeneralWarning("In BattleLogTip_Player.DownloadReplay(), unknown error.");
             LogicalSyncManager.DownloadedReplayData = null;
             GUIManager.Instance.GUICommonController.DisplayMessage(L10NUtil.ReplayNotAvailable, true, 3f);
         }

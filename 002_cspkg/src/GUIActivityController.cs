@@ -172,7 +172,7 @@ public class GUIActivityController : IGUISubsystem
         NavButton button = GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.Activity);
         if (button == null)
         {
-            MelmeVik.GeneralWarning("Fail to find Activity NavButton");
+            WICore.GeneralWarning("Fail to find Activity NavButton");
             return;
         }
         // The animation only plays in the player base, whatever the caller asks; the reward tip is

@@ -65,7 +65,7 @@ public class SkillGridController : MonoBehaviour
     void AddSkillButton( ESkillType skillType, int nextCost )
     {
         //load resource
-        GameObject skIconPrefab = AssetStore.Instance.FindAsset( ( uint )110005103 );
+        GameObject skIconPrefab = AssetStore.Instance.FindAsset( 110005103 );
 
         //add skill button to grid
         GameObject skIcon = NGUITools.AddChild( grid.gameObject, skIconPrefab );
@@ -204,7 +204,7 @@ public class SkillScreenEffect : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        GameObject screenEffectPrefab = AssetStore.Instance.FindAsset((uint)100000120);
+        GameObject screenEffectPrefab = AssetStore.Instance.FindAsset(100000120);
         if( screenEffectPrefab != null)
         {
             screenEffect = ClientObjectPool.Instance.Spawn(screenEffectPrefab, Vector3.zero, Quaternion.identity, 1.0f, false);

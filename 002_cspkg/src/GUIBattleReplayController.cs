@@ -171,7 +171,7 @@ public class GUIBattleReplayController : GUIBattleController
             bool isMatchWin = (guiMatchResult == EMatchResult.MR_Victory);
             // A loss shows the restart button at once. A cancelled match shows nothing, and a
             // victory waits for the explosion event.
-            if (!isMatchWin && (guiMatchResult != EMatchResult.MR_Cancel))
+            if (!isMatchWin && (guiMatchResult != EMatchResult.MR_None))
             {
                 ShowRestartButton();
                 

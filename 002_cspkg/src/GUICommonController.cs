@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using WCommonNet;
-using WCommonUtilG;
-using NBC.Performance;
-using NBC.Tool;
 using msg;
 
 /// <summary>
@@ -365,7 +361,7 @@ public class GUICommonController : IGUISubsystem
     /// <summary>
     /// Returns false when the message list does not exist, including on the Splash scene.
     /// </summary>
-    public bool DisplayMessage(string text, bool isFail, float duration = 3.0f)
+    public bool DisplayMessage(string text, bool isFail = true, float duration = 3.0f)
     {
         if (MessageTextList != null)
         {
@@ -531,7 +527,7 @@ public class GUICommonController : IGUISubsystem
     /// With isMutex false this does nothing at all. The exceptTooltip check keeps the tooltip that
     /// is about to be shown from being hidden.
     /// </summary>
-    public void HideAllPopupTooltips(PopupTooltip exceptTooltip, bool displayAnimation = true, bool isMutex = true)
+    public void HideAllPopupTooltips(PopupTooltip exceptTooltip = null, bool displayAnimation = true, bool isMutex = true)
     {
         if (isMutex)
         {
@@ -583,7 +579,7 @@ public class GUICommonController : IGUISubsystem
         string DialogText = null;
         switch (kickReason)
         {
-            case CSKickReason.CSKickReason_Hacker:
+            case CSKickReason.CS_KICK_REASON_HACKER:
                 
                 DialogTitle = L10NUtil.GetText("TID_ERROR_POP_UP_ATTACKED_TITLE");
                 DialogText = L10NUtil.GetText("TID_ERROR_POP_UP_ATTACKED_DISCONNECTED");
@@ -594,7 +590,7 @@ public class GUICommonController : IGUISubsystem
                                true,
                                false);
                 break;
-            case CSKickReason.CSKickReason_Stop:
+            case CSKickReason.CS_KICK_REASON_SERVER_MAINTENANCE:
                 DialogTitle = L10NUtil.GetText("TID_ERROR_POP_UP_SERVER_MAINTENANCE_TITLE");
                 DialogText = L10NUtil.GetText("TID_ERROR_POP_UP_SERVER_MAINTENANCE");
                 ShowMessageBox(DialogText,
@@ -604,7 +600,7 @@ public class GUICommonController : IGUISubsystem
                                true,
                                false);
                 break;
-            case CSKickReason.CSKickReason_ReLogin:
+            case CSKickReason.CS_KICK_REASON_MULTI_LOGIN:
                 DialogTitle = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_ON_OTHER_DEVICE_TITLE");
                 DialogText = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_ON_OTHER_DEVICE");
                 ShowMessageBox(DialogText,

@@ -1,11 +1,8 @@
 using UnityEngine;
-using NBC.Tool;
-using NBC.Performance;
-using WCommonNet;
-using WCommonUtilG;
 
 /// <summary>
-/// Builds only the splash-scene login button; every other scene gets nothing from this class.
+/// Builds only the splash-scene login button and login input panel; every other scene gets nothing
+/// from this class.
 /// </summary>
 public class GUILoginController : IGUISubsystem
 {
@@ -63,6 +60,17 @@ public class GUILoginController : IGUISubsystem
             // Starts hidden; it has to be activated elsewhere once login is allowed. A null result
             // from AttachAsset throws here.
             QQButton.gameObject.SetActive(false);
+        }
+
+        // On the desktop the player signs in with the account typed into this panel.
+        if (inSplashScene && LoginInputPanel == null)
+        {
+            LoginInputPanel = GUIManager.Instance.GUIFactory.AttachAsset<LoginInputPanel>(
+                           EAssetTypeID.UICtlLoginInputPanel,
+                           new Vector3(0.0f, 0.0f),
+                           EGUIAnchor.Center,
+                           EGUILayer.GUI,
+                           false);
         }
     }
 }

@@ -1,13 +1,14 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CSProto;
 
+#if UNUSED_DUPLICATE
 public interface IMatchGUIEvents {
 	void Init();
 	void Reset();
 	void RequireRetreat();
 }
+#endif
 
 public class GUIManager : WISubsystem
 {	
@@ -687,7 +688,7 @@ public class GUIManager : WISubsystem
         // Entries for destroyed or deactivated windows are purged first, so a window that closed
         // without calling RemoveOpenWindow cannot block new ones by its priority.
         ClearInactiveWindowInOpenWindowList();
-        if (window != null && mode == EGUIWindowShowMode.Normal)
+        if (window != null && mode == EGUIWindowShowMode.Exclusive)
         {
             EGUIWindowPriority curhighestPriority = GetCurrentOpenWindowPriority();
             // Equal priority also waits. A new Normal window shows at once only when it is
@@ -910,7 +911,7 @@ public class GUIManager : WISubsystem
         {
             if (openWindowList[i].window != null && openWindowList[i].window.gameObject.activeInHierarchy)
             {
-                if (openWindowList[i].mode == EGUIWindowShowMode.Normal && openWindowList[i].priority > result)
+                if (openWindowList[i].mode == EGUIWindowShowMode.Exclusive && openWindowList[i].priority > result)
                 {
                     result = openWindowList[i].priority;
                 }

@@ -17,7 +17,7 @@ public class GUIOutpostController : GUIBattleController
     #region GUIController Implementation
     public override void Init() 
 	{
-        GameObject popupMenuAsset =  AssetStore.Instance.FindAsset(EAssetTypeID.PopupMenu);
+        GameObject popupMenuAsset =  AssetStore.Instance.FindAsset((int)EAssetTypeID.PopupMenu);
         if(popupMenuAsset != null)
         {
             // The menu is created once, turned to face the camera and kept inactive. ShowPopupMenu

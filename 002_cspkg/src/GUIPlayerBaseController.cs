@@ -850,7 +850,7 @@ public class GUIPlayerBaseController : IGUISubsystem
     /// <param name="confirmHandler">确认回调接口</param>
     /// <param name="resourceList">资源缺口列表</param>
     /// <param name="DiamondForTime">升级花费钻石</param>
-    public void ShowDiamondConfirmPanel(string title, string content, ConfirmPanel.ConfirmButtonClickHandler confirmHandler, List<ShortageOfResource> resourceList, int DiamondForTime, bool bShowResourceList = true, EGUIWindowShowMode mode = EGUIWindowShowMode.NotModeWindow, bool isAboveAll = false, bool isWithFriendsHelp = false)
+    public void ShowDiamondConfirmPanel(string title, string content, ConfirmPanel.ConfirmButtonClickHandler confirmHandler, List<ShortageOfResource> resourceList, int DiamondForTime, bool bShowResourceList = true, EGUIWindowShowMode mode = EGUIWindowShowMode.Float, bool isAboveAll = false, bool isWithFriendsHelp = false)
     {
         // The ConfirmWindow getter also runs CheckCreateWindowConfirm, so the window is already
         // created by the time this check runs.
@@ -1135,12 +1135,12 @@ public class GUIPlayerBaseController : IGUISubsystem
     }
 
     /// <summary>
-    /// Only the Yes result opens the pay panel. ShowPayPanel still applies its own tutorial check,
-    /// so a Yes during the mainline tutorial opens nothing.
+    /// Only the OK result opens the pay panel. ShowPayPanel still applies its own tutorial check,
+    /// so an OK during the mainline tutorial opens nothing.
     /// </summary>
     private void OnRechargeRequest(MessageBoxResult res)
     {
-        if( res == MessageBoxResult.Yes )
+        if( res == MessageBoxResult.OK )
         {
             WICore.GeneralLog("Call the recharge funciotn!");
             ShowPayPanel();

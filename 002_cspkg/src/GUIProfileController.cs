@@ -100,7 +100,7 @@ public class GUIProfileController : IGUISubsystem {
                     EAssetTypeID.UIProfileLevelIcon,
                     new Vector3(ProfileLevelIconSpaceH, ProfileLevelIconSpaceV),
                     EGUIAnchor.TopLeft,
-                    inWorldMap ? EGUILayer.SceneGUI : EGUILayer.CommonGUI
+                    inWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.CommonGUI
                 );
             }
 
@@ -109,7 +109,7 @@ public class GUIProfileController : IGUISubsystem {
                     EAssetTypeID.UIProfileDiamond,
                     new Vector3(ProfileDiamondSpaceH, ProfileDiamondSpaceV),
                     EGUIAnchor.TopRight,
-                    inWorldMap ? EGUILayer.SceneGUI : EGUILayer.CommonGUI
+                    inWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.CommonGUI
                 );
             }
 
@@ -118,7 +118,7 @@ public class GUIProfileController : IGUISubsystem {
                     EAssetTypeID.UIProfileCoin,
                     new Vector3(ProfileCoinSpaceH, ProfileCoinSpaceV),
                     EGUIAnchor.TopRight,
-                    inWorldMap ? EGUILayer.SceneGUI : EGUILayer.CommonGUI
+                    inWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.CommonGUI
                 );
             }
         }

@@ -342,13 +342,13 @@ public static class GUISpriteUtil
     }
 
     /// <summary>
-    /// A type that maps to a skill uses the skill icon. CheatFund is treated as "no skill here".
+    /// A type that maps to a skill uses the skill icon. None means "no skill here".
     /// </summary>
     public static string GetIconSpriteNameFromResearchItemID(EUnitTypeID id)
     {
         string strName = string.Empty;
         ESkillType skillType = LogicalTypes.TypeIDToSkillType(id);
-        if (skillType != ESkillType.CheatFund)
+        if (skillType != ESkillType.None)
         {
             return GetSkillIconSpriteName(skillType);
         }
@@ -853,7 +853,7 @@ public static class GUISpriteUtil
     /// <summary>
     /// 获得运营功能模块按钮图标的精灵名
     /// </summary>
-    public static void GetModuleIconSprite(ModuleIconButton.ModuleType functionType, ref string iconSpriteString, ref string textSpriteString)
+    public static void GetModuleIconSprite(ModuleIconButton.ModuleType functionType, out string iconSpriteString, out string textSpriteString)
     {
         iconSpriteString = null;
         textSpriteString = null;
@@ -928,7 +928,7 @@ public static class GUISpriteUtil
     /// <summary>
     /// 获得导航按钮图标的精灵名
     /// </summary>
-    public static void GetNavButtonSprite(ENavButtonType buttonType, ref string iconSpriteString, ref string textSpriteString, ref string textSelectedSprteString)
+    public static void GetNavButtonSprite(ENavButtonType buttonType, out string iconSpriteString, out string textSpriteString, out string textSelectedSprteString)
     {
         iconSpriteString = null;
         textSpriteString = null;

@@ -21,7 +21,7 @@ public class GUIWindow_Announcement : GUIWindow
 	
 	public override void Show(GameObject target
 	                          , [System.Runtime.InteropServices.Optional][System.Runtime.InteropServices.DefaultParameterValue(EGUIWindowPriority.Normal)]EGUIWindowPriority priority
-	                          , EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+	                          , EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
 	{
 		base.Show(target, priority, mode);
 

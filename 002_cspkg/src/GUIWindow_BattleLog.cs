@@ -61,7 +61,7 @@ public class GUIWindow_BattleLog : GUIWindow, IUIListBetterAdapter
 		EventDelegate.Remove(flyInOut.onFinished, OnFlyInFinish);
 	}
 
-	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NotHideOthers)
+	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Float)
 	{
 		base.Show(target, priority, mode);
 
@@ -409,7 +409,7 @@ public class GUIWindow_BattleLog : GUIWindow, IUIListBetterAdapter
 			string tipString = string.Empty;
 			string tipString2 = string.Empty;
 			bool isPlayer = !string.IsNullOrEmpty(WIStringUtility.Utf8BytesToString(ref data.AttackerOpenId));
-			if(data.logType == EBattleLogType.BattleLog_Default)
+			if(data.logType == EBattleLogType.BattleLog_Home)
 			{
 				tipString = lost ? L10NUtil.YouLostBaseTitle : L10NUtil.BaseWasAttackedTitle;
 			}
@@ -486,7 +486,7 @@ public class GUIWindow_BattleLog : GUIWindow, IUIListBetterAdapter
 				}
 				// Revenge targets default-type logs; the NPC step targets NPC or player base logs.
 				// The && operators bind before ||.
-				if(top == ETutorialOp.BattleLog_Revenge && bi.LogType == EBattleLogType.BattleLog_Default || 
+				if(top == ETutorialOp.BattleLog_Revenge && bi.LogType == EBattleLogType.BattleLog_Home || 
 				   top == ETutorialOp.BattleLog_NPC && (bi.LogType == EBattleLogType.BattleLog_NPCBase || bi.LogType == EBattleLogType.BattleLog_PlayerBase))
 				{
 					t = bi.lableName.transform;

@@ -38,7 +38,7 @@ public class GUIWindow_CreateBuilding : GUIWindow
 	}
 
 	// Business Logic
-	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
 	{
 		// Registers the window with the manager before anything is positioned, so the open-window
 		// bookkeeping is in place first.

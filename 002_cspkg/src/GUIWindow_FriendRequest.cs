@@ -41,10 +41,10 @@ public class GUIWindow_FriendRequest : GUIWindow {
 
     protected override void OnWindowClosed(EWindowCloseType closeType) {
         base.OnWindowClosed(closeType);
-        // Source 4 came from the recommend list, which was hidden on show and is hidden again on
+        // Source 4 came from the recommend list, which was hidden on show and is shown again on
         // close.
         if (this.FriendSource == 4) {
-            GUIManager.Instance.GUIPlayerBaseController.HideRecommendFriendsWindow();
+            GUIManager.Instance.GUIPlayerBaseController.HideRecommendFriendsWindow(false);
         }
     }
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using CSProto;
-using WCCSharpLib.Core;
 
 public class GUIWindow_Friends : GUIWindow, IUIListBetterAdapter
 {
@@ -152,7 +150,7 @@ public class GUIWindow_Friends : GUIWindow, IUIListBetterAdapter
         }
     }
 
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NormalShow)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
 

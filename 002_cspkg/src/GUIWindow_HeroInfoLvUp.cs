@@ -63,7 +63,7 @@ public class GUIWindow_HeroInfoLvUp : GUIWindow
     /// </summary>
     public bool isWaitingLevelUpResponse;
 
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.SwitchParentWindow)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
     }

@@ -13,7 +13,7 @@ public class GUIWindow_Info : GUIWindow
     protected bool officerBoost = false;
 
     #region virtual methods
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
 
@@ -252,7 +252,7 @@ public class GUIWindow_Info : GUIWindow
             }
         }
 
-        if (unit.data == (int)EUnitType.CIV_CITYCENTRE)
+        if (unit.data == (int)EUnitTypeID.HQ)
         {
             int protectionPercenProductionDepot = 0;
             OperationUtil.GetBuildingResourceProtectionPercent(unit.data, 
@@ -283,7 +283,7 @@ public class GUIWindow_Info : GUIWindow
 
     private void ShowRadarInfo(LogicalUnit unit)
     {
-        if (unit != null && unit.data == (int)EUnitType.CIVRADAR)
+        if (unit != null && unit.data == (int)EUnitTypeID.MapRoom)
         {
             NumericalInfo infoRadarRange = CreateNumericalInfo("icon_res_RadarRange");
             if (infoRadarRange != null)
@@ -467,7 +467,7 @@ public class GUIWindow_Info : GUIWindow
                 maxUnitStorageCapacity = transporterLevelData.GetUnitCapacity(unit.lvl);
                 if (transporter.TroopData != null)
                 {
-                    if (transporter.TroopData.SoldierType != EUnitTypeID.MARINE_NULL && transporter.TroopData.SoldierNum != 0)
+                    if (transporter.TroopData.SoldierType != EUnitTypeID.None && transporter.TroopData.SoldierNum != 0)
                     {
                         TroopInfo troopInfo = OperationUtil.GetSoldierInfoByType(transporter.TroopData.SoldierType);
                         currentUnitStorageCapacity = transporter.TroopData.SoldierNum *
@@ -479,7 +479,7 @@ public class GUIWindow_Info : GUIWindow
             if (unit is LogicalHeroTransporter)
             {
                 // handle the logic here for hero and soldier coexist display
-                if (transporter.TroopData.SoldierType != EUnitTypeID.MARINE_NULL)
+                if (transporter.TroopData.SoldierType != EUnitTypeID.None)
                 {
                     info.Show(L10NUtil.UnitStorageCapacity, "1/1", string.Empty, false, false);
                 }
@@ -588,7 +588,7 @@ public class GUIWindow_Info : GUIWindow
     #region support functions
     private void ShowSkillInfo(LogicalUnit unit)
     {
-        if (!bShowSecondVal && unit != null && unit.data == (int)EUnitType.CIV_SKILLCENTRE)
+        if (!bShowSecondVal && unit != null && unit.data == (int)EUnitTypeID.Gunboat)
         {
             NumericalInfo info = CreateNumericalInfo(string.Empty);
             info.Show(string.Empty, string.Empty, string.Empty, false, false);
@@ -724,12 +724,12 @@ public class GUIWindow_Info : GUIWindow
             HeroInfo heroInfo = DataManager.Instance.GetHeroInfoByID((int)heroTransporter.TroopData.SoldierType);
             if (heroInfo != null && !heroInfo.IsGeneral())
             {
-                string iconSpriteImage = GUISpriteUtil.GetResourceIconByType((int)EResourceType.EVOLUTION_STONE);
+                string iconSpriteImage = GUISpriteUtil.GetResourceIconByType((int)EResourceType.Currency);
                 NumericalInfo infoRate = CreateNumericalInfo(iconSpriteImage);
                 if (infoRate != null)
                 {
                     infoRate.Show(
-                        L10NUtil.GetProductionRate((int)EResourceType.EVOLUTION_STONE), 
+                        L10NUtil.GetProductionRate((int)EResourceType.Currency), 
                         HeroNumericalUtils.GetHeroCurrencyCount(heroInfo).ToString(), 
                         string.Empty, 
                         false, 

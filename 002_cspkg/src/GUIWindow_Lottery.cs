@@ -421,7 +421,7 @@ public class GUIWindow_Lottery : GUIWindow
     }
 
     public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal,
-        EGUIWindowShowMode mode = EGUIWindowShowMode.NotSet)
+        EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
         Show_CheckTutorial();

@@ -88,7 +88,7 @@ public class GUIWindow_MailPanel : GUIWindow
     /// </summary>
     public override void Show(GameObject target,
         EGUIWindowPriority priority = EGUIWindowPriority.Normal,
-        EGUIWindowShowMode mode = EGUIWindowShowMode.DoNothing)
+        EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
         if (MailDetailPanel != null)
@@ -248,10 +248,10 @@ public class GUIWindow_MailPanel : GUIWindow
                             mailRewardItem.Show(GUISpriteUtil.GetResourceIconByType(reward.Type), countString, string.Empty, string.Empty, string.Empty);
 
                             #region 收邮件资源增加动画
-                            // Only resource types from RT_Gold through RT_Feather get a claim
+                            // Only resource types from Gold through Diamond get a claim
                             // animation. The amount is passed through ClampAddResourceCount, so
                             // the animation shows the clamped gain rather than the raw count.
-                            if (reward.Type >= (int)EResourceType.RT_Gold && reward.Type <= (int)EResourceType.RT_Feather)
+                            if (reward.Type >= (int)EResourceType.Gold && reward.Type <= (int)EResourceType.Diamond)
                             {
                                 int formattedCount = DataManager.Instance.resourceData.ClampAddResourceCount(reward.Type, reward.Count);
                                 ResourceEffectInfo effectInfo = new ResourceEffectInfo(reward.Type, formattedCount, mailRewardItem.transform.position);
@@ -354,7 +354,7 @@ public class GUIWindow_MailPanel : GUIWindow
                 }
                 if (mailIndex != -1)
                 {
-                    ShowMailDetailPanel(mailIndex, (int)EMailCategory.ESC_PUSH);
+                    ShowMailDetailPanel(mailIndex, (int)msg.MailType.CS_MAIL_TYPE_SYSTEM);
                 }
             }
         }
@@ -381,7 +381,7 @@ public class GUIWindow_MailPanel : GUIWindow
             }
             // One request covers every mail ID. The server is told before the mails are removed
             // locally.
-            OnlineClient.Instance.OnlineRequest_Home_ReadMail(mailIDList, (int)EMailCategory.ESC_PUSH);
+            OnlineClient.Instance.OnlineRequest_Home_ReadMail(mailIDList, (int)msg.MailType.CS_MAIL_TYPE_SYSTEM);
 
             foreach (int id in mailIDList)
             {
@@ -409,7 +409,7 @@ public class GUIWindow_MailPanel : GUIWindow
         {
             List<int> mailIDList = new List<int>();
             mailIDList.Add(mailList[SelectedMailIndex].MailID);
-            OnlineClient.Instance.OnlineRequest_Home_ReadMail(mailIDList, (int)EMailCategory.ESC_PUSH);
+            OnlineClient.Instance.OnlineRequest_Home_ReadMail(mailIDList, (int)msg.MailType.CS_MAIL_TYPE_SYSTEM);
             DataManager.Instance.ReadAndDeleteSystemMail(mailList[SelectedMailIndex].MailID);
         }
 
@@ -438,7 +438,7 @@ public class GUIWindow_MailPanel : GUIWindow
             if (mailList != null)
             {
                 // 资源普遍增加代码，资源动画处理部分只显示5种资源
-                for (int resType = (int)EResourceType.RT_Gold; resType <= (int)EResourceType.RT_Feather; resType++)
+                for (int resType = (int)EResourceType.Gold; resType <= (int)EResourceType.Diamond; resType++)
                 {
                     int resCount = 0;
 

@@ -100,7 +100,7 @@ public class GUIWindow_Mall : GUIWindow
     {
         currencyLab.text = StringUtil.FormatNumber(DataManager.Instance.PlayerBagData.Currency);
         //获取钻石数量
-        goldLab.text = StringUtil.FormatNumber(DataManager.Instance.resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond)).Count);
+        goldLab.text = StringUtil.FormatNumber(DataManager.Instance.resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond), true).Count);
     }
 
     private void UpdateRefreshTime()
@@ -132,7 +132,7 @@ public class GUIWindow_Mall : GUIWindow
     #region button click function
     private void OnRefreshBtnClick()
     {
-        int hadDiamondNum = DataManager.Instance.resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond)).Count;
+        int hadDiamondNum = DataManager.Instance.resourceData.GetResource(PlayerInfoItem.GetResourceTypeByInfoType(EPlayerInfoType.Diamond), true).Count;
         // The price is for the next refresh, one more than those already used today; -1 means no
         // further refresh is allowed.
         int needDiamonNum = LogicalData.GetRefreshDiamond(DataManager.Instance.GetMallRefreshTimes() + 1);

@@ -17,7 +17,7 @@ public class GUIWindow_OnceSweepRewardPanel : GUIWindow
 	private int sweepIslandID;
 	
 //---------------------------------------------------------------------------------
-	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal) {
+	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive) {
 		
 		base.Show(target, priority, mode);
 		Show_CheckTutorial();

@@ -96,7 +96,7 @@ public class GUIWindow_PVELevelsPanel : GUIWindow, IUIPageScrollViewAdapter
 		}
 	}
 	
-	public override void Show( GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.WaiteUntilFullyLoaded )
+	public override void Show( GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive )
 	{
 		base.Show(target, priority, mode);
 
@@ -344,7 +344,7 @@ public class GUIWindow_PVELevelsPanel : GUIWindow, IUIPageScrollViewAdapter
 		}
 	}
 	
-	public override void CloseWindow( EWindowCloseType closeType = EWindowCloseType.Normal )
+	public override void CloseWindow( EWindowCloseType closeType = EWindowCloseType.Close )
 	{
 		GUIManager.Instance.GUICommonController.HideAllPopupTooltips();
 		base.CloseWindow(closeType);

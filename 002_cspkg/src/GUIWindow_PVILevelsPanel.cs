@@ -85,7 +85,7 @@ public class GUIWindow_PVILevelsPanel : GUIWindow, IUIPageScrollViewAdapter
 			EventDelegate.Remove(EndlessPlayIntroductionButton.onClick, OnEndlessPlayIntroductionButtonClick);
 	}
 	
-	public override void Show( GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.WaiteUntilFullyLoaded )
+	public override void Show( GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive )
 	{
 		base.Show(target, priority, mode);
 		
@@ -191,7 +191,7 @@ public class GUIWindow_PVILevelsPanel : GUIWindow, IUIPageScrollViewAdapter
 		OnLevelsPanelBuildingClicked_CheckTutorial(mapId);
 	}
 	
-	public override void CloseWindow( EWindowCloseType closeType = EWindowCloseType.Normal )
+	public override void CloseWindow( EWindowCloseType closeType = EWindowCloseType.Close )
 	{
 		if (GUIManager.Instance.GUIModulesController != null)
 			GUIManager.Instance.GUIModulesController.ClosePlayIntroductionWindow();

@@ -26,7 +26,7 @@ public UIScrollView helpContentScrollView;
 
 private bool isShouldShowHomeDefenceTips;
 
-public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NotChangeOther)
+public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Float)
 {
 	base.Show(target,priority,mode);
 	// Defense-mode check runs before the tutorial check; both only force the home defence tab and

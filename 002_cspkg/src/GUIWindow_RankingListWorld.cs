@@ -1,4 +1,3 @@
-using Nel.Util;
 using UnityEngine;
 
 public class RankingListItemData

@@ -338,7 +338,7 @@ public class GUIWindow_Recruit : GUIWindow
 	#endregion
 
 	#region Overwrite Base Methods: Show, OnWindowClosed, RegisterDelegates, UnRegisterDelegates
-	public override void Show ( GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NormalWithoutBlackBack )
+	public override void Show ( GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive )
 	{
 		base.Show (target, priority, mode);
 		

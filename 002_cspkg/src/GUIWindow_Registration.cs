@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Data;
 using UnityEngine;
 
 /// <summary>
@@ -199,7 +198,7 @@ public class GUIWindow_Registration : GUIWindow
 		bool isSoulProp = false;
 		if(!string.IsNullOrEmpty(propid))
 		{
-			LogicalPropBaseData propBaseData = LogicalData.GetPropBaseDataByID(propid);
+			LogicalPropBaseData propBaseData = LogicalData.GetPropBaseDataByID(int.Parse(propid));
 			if(propBaseData != null)
 			{
 				iconName = propBaseData.PicStr;
@@ -300,7 +299,7 @@ public class GUIWindow_Registration : GUIWindow
         bool isSoulProp = false;
         if(!string.IsNullOrEmpty(propid))
         {
-            LogicalPropBaseData propBaseData = LogicalData.GetPropBaseDataByID(propid);
+            LogicalPropBaseData propBaseData = LogicalData.GetPropBaseDataByID(int.Parse(propid));
             if(propBaseData != null)
             {
                 name = L10NUtil.GetText(propBaseData.NameTID);

@@ -71,7 +71,7 @@ public class GUIWindow_Survey : GUIWindow
 	#region GUIWindow
 	public override void Show(GameObject target,
 											EGUIWindowPriority priority = EGUIWindowPriority.Normal,
-											EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+											EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
 	{
 		base.Show(target, priority, mode);
 
@@ -174,7 +174,7 @@ public class GUIWindow_Survey : GUIWindow
 			Question.transform.localPosition = QuestionLabelOriPosition;
 		}
 
-		if( curQueType == (int)SurveyQuestion.QuestionType.Extend )
+		if( curQueType == (int)ESurveyQuestionType.Extend )
 		{
 			if( ExtendAnswerPanel != null )
 			{
@@ -318,7 +318,7 @@ public class GUIWindow_Survey : GUIWindow
 			ChoiceItem choice = itemGO.GetComponent<ChoiceItem>();
 
 			// Only one of all can be selected at the same time.
-			if( curQueType == (int)SurveyQuestion.QuestionType.Single )
+			if( curQueType == (int)ESurveyQuestionType.SingleSelect )
 			{
                 for (int i = 0; i < choices.Count; i++)
                 {
@@ -342,7 +342,7 @@ public class GUIWindow_Survey : GUIWindow
 	private string GetAnswerForCurrentQuestion()
 	{
 		// For extend type
-		if( curQueType == (int)SurveyQuestion.QuestionType.Extend )
+		if( curQueType == (int)ESurveyQuestionType.Extend )
 		{
 			if( ExtendAnswerLabel != null )
 			{
@@ -360,14 +360,14 @@ public class GUIWindow_Survey : GUIWindow
 				choices[ i ].gameObject.activeInHierarchy &&
 				choices[ i ].IsSelected )
 			{
-				if( curQueType == (int)SurveyQuestion.QuestionType.Single )
+				if( curQueType == (int)ESurveyQuestionType.SingleSelect )
 				{
 					// Answers are letters by position: choice 0 is 'A'. Multiple choice joins them
 					// with '-', e.g. "A-C-D".
 					tmpQueAns.Append( (char)( 'A' + i ) );
 					break; // End of loop
 				}
-				else if( curQueType == (int)SurveyQuestion.QuestionType.Multiple )
+				else if( curQueType == (int)ESurveyQuestionType.MultiSelect )
 				{
 					// Add a "-" to divide all answer.
 					if( tmpQueAns.Length > 0 )
@@ -390,7 +390,7 @@ public class GUIWindow_Survey : GUIWindow
 
 		// Check id and answer's validity.
 		if( curQueID > 0 &&
-			( curQueType == (int)SurveyQuestion.QuestionType.Extend ||
+			( curQueType == (int)ESurveyQuestionType.Extend ||
 			!string.IsNullOrEmpty( tmpQueAns ) ) )
 		{
 			// Rewrite
@@ -426,7 +426,7 @@ public class GUIWindow_Survey : GUIWindow
 				// with several free-text questions the last one wins.
 				for( int i = 0; i < surveyQuestion.Count; i++ )
 				{
-					if( surveyQuestion[ i ].type != (int)SurveyQuestion.QuestionType.Extend )
+					if( surveyQuestion[ i ].type != (int)ESurveyQuestionType.Extend )
 					{
 						// [ queID : queAnswer; ]
 						WIStringUtility.AppendInt( tmpBuilder, surveyQuestion[ i ].id );

@@ -262,7 +262,7 @@ public class GUIWindow_TaskPanel : GUIWindow
     /// than through TaskType, so the tutorial guard is bypassed and the panels still match the
     /// current type.
     /// </summary>
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NoneCameraTween)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         BeginLoadTaskInformation();
 

@@ -67,7 +67,7 @@ public class GUIWindow_TroopTraining : GUIWindow
 	public UIButton nextChapterBtn;
 	public UIButton prevChapterBtn;
 	
-	private TrainingType trainingType;
+	private ETrainingType trainingType;
 	
 	
 //---------------------------------------------------------------------------------
@@ -168,7 +168,7 @@ public class GUIWindow_TroopTraining : GUIWindow
 	}
 	
 	
-	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
 	{
 		// The target is ignored and always passed as null.
 		base.Show(null, priority, mode);
@@ -372,18 +372,18 @@ public class GUIWindow_TroopTraining : GUIWindow
 protected void SetTrainingType() {
 	// The normal toggle wins when both are on. When neither is on, the previous type is kept.
 	if(normalTrainingBtn.value) {
-		trainingType = TrainingType.TYPE_NORMAL;
+		trainingType = ETrainingType.NORMAL;
 	} else if(eliteTrainingBtn.value) {
-		trainingType = TrainingType.TYPE_ELITE;
+		trainingType = ETrainingType.ELITE;
 	}
 }
 
 public bool IsTrainingTypeNormal() {
-	return (trainingType == TrainingType.TYPE_NORMAL) ? true : false;
+	return (trainingType == ETrainingType.NORMAL) ? true : false;
 }
 
 public bool IsTrainingTypeElite() {
-	return (trainingType == TrainingType.TYPE_ELITE) ? true : false;
+	return (trainingType == ETrainingType.ELITE) ? true : false;
 }
 
 

@@ -10,7 +10,7 @@ public class GUIWindow_Upgrade : GUIWindow
     /// <summary>
     /// Passes straight through to the base window with the same defaults.
     /// </summary>
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
     }

@@ -66,13 +66,13 @@ public class GUIWorldController : IGUISubsystem
                 // On the world map these go on the world-map layer, otherwise on the building
                 // layer.
                 popupButtons = GUIManager.Instance.GUIFactory.AttachAsset<WorldMapPopupButtons>(EAssetTypeID.UICtlWorldPopupButton, Vector3.zero, 
-                                                                                                EGUIAnchor.Center, isWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.BuildingGUI);
+                                                                                                EGUIAnchor.Center, isWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.GUI);
 			}
 
 			if (popupToolTip == null)
 			{
 				popupToolTip = GUIManager.Instance.GUIFactory.AttachAsset<WorldMapBuildingTooltip>(EAssetTypeID.UICtlWorldTooltip, Vector3.zero,
-																										EGUIAnchor.Center, isWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.BuildingGUI);
+																										EGUIAnchor.Center, isWorldMap ? EGUILayer.WorldMapGUI : EGUILayer.GUI);
 				// Starts one panel width to the left so the tooltip is off screen until displayed.
 				popupToolTip.transform.localPosition = Vector3.left * GUIFactory.GetPanelWidth();
 			}

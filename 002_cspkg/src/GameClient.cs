@@ -1,5 +1,4 @@
 using UnityEngine;
-using CSProto;
 using JsonFx.Json;
 using ICSharpCode.SharpZipLib.GZip;
 

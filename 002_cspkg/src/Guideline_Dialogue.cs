@@ -10,7 +10,7 @@ public class Guideline_Dialogue : Guideline
 		// Failure text is used only after a failed attempt and only when it is set. Otherwise
 		// textTID is used.
 		string tid = (!tutorialFailed || string.IsNullOrEmpty(this.textOnFailureTID)) ? this.textTID : this.textOnFailureTID;
-		Dialogue.ESide align = (!this.textAlignRight) ? Dialogue.ESide.Left : Dialogue.ESide.Right;
+		Dialogue.ESide align = (!this.textAlignRight) ? Dialogue.ESide.BottomLeft : Dialogue.ESide.BottomRight;
 		TutorialManager.Instance.BeginDialogue(align, L10NUtil.GetText(tid), this.iconName, this.buttonIconName, 0f, this.targetOffset, new Dialogue.AccomplishDelegate(this.Accomplished));
 	}
 

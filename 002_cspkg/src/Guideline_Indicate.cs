@@ -109,7 +109,7 @@ public class Guideline_Indicate : Guideline
 	{
 		// Success is reported only when the parent has no scenario or when its scenario is now the
 		// current one. This assumes parent is non-null.
-		bool scenarioTested = this.parent.Scenario == ETutorialScenario.None || this.parent.Scenario == TutorialManager.Instance.CurrentScenario;
+		bool scenarioTested = this.parent.Scenario == EScenario.None || this.parent.Scenario == TutorialManager.Instance.CurrentScenario;
 		this.ForceAccomplished(scenarioTested);
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// Tutorial step that guides the player to drag the most recently created building of type targetID

@@ -1,5 +1,3 @@
-using Cloud.Distribution;
-using MilitaryAttache;
 using UnityEngine;
 
 /// <summary>

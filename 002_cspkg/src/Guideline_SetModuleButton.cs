@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// SetTarget step whose target is the module icon button named by targetName.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// SetTarget step whose target is the navigation button named by targetName, which must parse to

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// Hands this step's target to the parent guideline and completes at once, without waiting for

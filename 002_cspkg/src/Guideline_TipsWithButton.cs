@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// Tutorial step that shows a tip with a button while troops train, and completes when training

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// Tutorial step for troop training; targetOp picks start-training, instant-finish one transporter,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// Tutorial step that completes as soon as it runs and exists only to gate the flow on a

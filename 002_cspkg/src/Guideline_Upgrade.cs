@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// Tutorial step that guides the player to start, or to instantly finish, upgrading the building of

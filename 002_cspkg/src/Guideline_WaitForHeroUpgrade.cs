@@ -1,4 +1,3 @@
-using MilitaryAttache;
 
 /// <summary>
 /// Tutorial step that waits for a hero level-up or star-up, chosen by targetOp; Execute adds

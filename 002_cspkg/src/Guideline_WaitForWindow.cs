@@ -1,4 +1,3 @@
-using MilitaryAttache;
 using UnityEngine;
 
 /// <summary>

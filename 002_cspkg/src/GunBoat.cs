@@ -1,5 +1,4 @@
 using System;
-using com.nucleus.WorldInside.Core;
 using UnityEngine;
 
 /// <summary>
@@ -118,7 +117,7 @@ public class GunBoat : Building
         WeaponInfo weaponInfo = null;
         switch (skillType)
         {
-            case ESkillType.Normal:
+            case ESkillType.None:
                 // Normal attacks have no WeaponInfo here and return null. Every other skill type
                 // uses the skill lookup.
                 break;

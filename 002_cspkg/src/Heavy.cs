@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Heavy soldier; all behaviour comes from Soldier.

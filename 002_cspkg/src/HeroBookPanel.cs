@@ -331,7 +331,7 @@ public class HeroBookPanel : GUIWindow
 	/// Both overrides ignore the target, priority and mode and only toggle the GameObject, so the
 	/// Exclusive mode passed by callers has no effect here.
 	/// </summary>
-	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NotChangeOthersState)
+	public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Float)
 	{
 		base.gameObject.SetActive(true);
 	}

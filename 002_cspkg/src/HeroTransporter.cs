@@ -1,5 +1,4 @@
 using UnityEngine;
-using Proto;
 
 public class HeroTransporter : Transporter
 {
@@ -65,7 +64,7 @@ public class HeroTransporter : Transporter
         if (logicalTransporter != null)
         {
             LogicalTroopData newData = logicalTransporter.TroopData;
-            if (newData != null && newData.SoldierType != EUnitTypeID.NoUnit)
+            if (newData != null && newData.SoldierType != EUnitTypeID.None)
             {
 				if (newData.SoldierNum == 0)
 				{
@@ -237,7 +236,7 @@ public class HeroTransporter : Transporter
 			}
 			else
 			{
-				if (TroopData.SoldierType != EUnitTypeID.NoUnit)
+				if (TroopData.SoldierType != EUnitTypeID.None)
 				{
 					return true;
 				}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Keeps at most maxEffectNum hit effects alive, reusing pooled slots instead of spawning without

@@ -1,4 +1,3 @@
-using ClientProto;
 using UnityEngine;
 
 /// <summary>

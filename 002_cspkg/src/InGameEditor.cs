@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using fogs.unity;
-using fogs.proto.config;
-using fogs.proto.msg;
 
 public class InGameEditor : MonoBehaviour
 {

@@ -170,23 +170,23 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
     /// </summary>
     void OnGUI()
     {
-       if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_Build) 
+       if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_PLACE) 
 		{    
 			OnBuildingEditorGUI();			
 		}
-		else if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_Brush)
+		else if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_BRUSH)
 		{
 			OnBrushEditorGUI();			
 		}	
-		else if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_LandingLine)
+		else if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_LANDING_LINE)
 		{
 			OnEditor_LandingLineGUI();		
 		}
-		else if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_Test)
+		else if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_TEST)
 		{
 			OnEditorTestGUI();				
 		}
-		else if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_PickupGrid)
+		else if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_PICKUP_GRID)
 		{
 			OnEditorPickupGridGUI();
 		}
@@ -196,7 +196,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
         if(GUILayout.Button("Save")) 
         {
         	// In pickup-grid mode Save does nothing.
-        	if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_PickupGrid)
+        	if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_PICKUP_GRID)
         	{
         		//need do nothing
         	}else
@@ -210,7 +210,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
         
 		// Load is hidden in pickup-grid mode. That mode draws its own button over the 90..150 x
 		// 10..40 area.
-		if(editor.logicalEditor.EditMode != LogicalEditor.EditModeType.EMT_PickupGrid)
+		if(editor.logicalEditor.EditMode != LogicalInGameEditor.EDITOR_MODE_PICKUP_GRID)
 		{       
 	        GUILayout.BeginArea(new Rect(90, 10, 60, 30));
 	        if(GUILayout.Button("Load")) 
@@ -247,7 +247,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
         vecMop.y = mousePosition.y;
 
         if(editor != null && editor.logicalEditor != null
-           && editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_LandingLine)
+           && editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_LANDING_LINE)
         {    
             // when landing line mode, we need check clicked on change landing line type
             if(vecMop.x >= 30 && vecMop.x <= 30 + 60
@@ -285,8 +285,8 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
         }
         else if(editor != null && editor.logicalEditor != null)
 		{
-            if(editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_PickupGrid
-               || editor.logicalEditor.EditMode == LogicalEditor.EditModeType.EMT_Build)
+            if(editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_PICKUP_GRID
+               || editor.logicalEditor.EditMode == LogicalInGameEditor.EDITOR_MODE_PLACE)
             {
                 if(vecMop.x >= 30 && vecMop.x <= 30 + 60
                    && vecMop.y >= 10 && vecMop.y <= 10 + 30)
@@ -320,7 +320,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
 		GUILayout.BeginArea(new Rect(150, 10, 100, 30));
 		if(GUILayout.Button("Test Mode")) 
 		{				
-			editor.logicalEditor.EditMode = LogicalEditor.EditModeType.EMT_Test;
+			editor.logicalEditor.EditMode = LogicalInGameEditor.EDITOR_MODE_TEST;
            	editor.logicalEditor.JustEnteredLandingLineEdit();      
            	// Each button handler sets JustClickedButton so the logical editor can tell this click
            	// came from the GUI.
@@ -365,7 +365,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
 		GUILayout.BeginArea(new Rect(150, 10, 100, 30));
 		if(GUILayout.Button("Build Mode")) 
 		{				
-			editor.logicalEditor.EditMode = LogicalEditor.EditModeType.EMT_Build;
+			editor.logicalEditor.EditMode = LogicalInGameEditor.EDITOR_MODE_PLACE;
            		            	
            	editor.logicalEditor.JustClickedButton = true;
 		}
@@ -378,7 +378,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
 	 	GUILayout.BeginArea(new Rect(150, 10, 60, 30));
 		if(GUILayout.Button("Brush")) 
 		{
-			editor.logicalEditor.EditMode = LogicalEditor.EditModeType.EMT_Brush;
+			editor.logicalEditor.EditMode = LogicalInGameEditor.EDITOR_MODE_BRUSH;
             editor.logicalEditor.JustClickedButton = true; 
             
 		}
@@ -484,7 +484,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
         GUILayout.BeginArea(new Rect(150, 10, 90, 30));
         if(GUILayout.Button("PickupGrid")) 
         {
-        	editor.logicalEditor.EditMode = LogicalEditor.EditModeType.EMT_PickupGrid;
+        	editor.logicalEditor.EditMode = LogicalInGameEditor.EDITOR_MODE_PICKUP_GRID;
 			// Hides the building info panel when leaving build mode.
 			BuildingInfo.ShowBuildingInfo(false, Vector3.zero, null, null);
             editor.logicalEditor.JustClickedButton = true;
@@ -567,7 +567,7 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
          GUILayout.BeginArea(new Rect(150, 10, 160, 30));
         if(GUILayout.Button("Landing Line Mode")) 
         {			      	
-			editor.logicalEditor.EditMode = LogicalEditor.EditModeType.EMT_LandingLine;       
+			editor.logicalEditor.EditMode = LogicalInGameEditor.EDITOR_MODE_LANDING_LINE;       
            	editor.logicalEditor.JustEnteredLandingLineEdit();           
            	editor.logicalEditor.JustClickedButton = true;
         }

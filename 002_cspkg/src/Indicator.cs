@@ -1,5 +1,4 @@
 using UnityEngine;
-using MilitaryAttache;
 
 /// <summary>
 /// On-screen arrow with an optional tip label that points at a UI element or at a world target

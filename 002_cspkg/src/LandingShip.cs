@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Landing ship with only the base Unit behaviour.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using msg;
-using Utility;
 
 /// <summary>
 /// Holds world ranking pages, league group members and league rewards, and pushes each update to

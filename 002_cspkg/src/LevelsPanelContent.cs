@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Protocol;
 using UnityEngine;
 
 public class LevelsPanelContent : MonoBehaviour, IUIPageScrollViewItemView 
@@ -225,13 +224,13 @@ public class LevelsPanelContent : MonoBehaviour, IUIPageScrollViewItemView
 						dataCache.id > 0 && 
 							dataCache.id == buildingData.id && 
 								(dataCache.state != buildingData.state ||
-								(buildingData.state == (int)EMapState.CLEARED &&
+								(buildingData.state == WorldMapObject.STATE_ISLAND_FREE &&
 								 			buildingData.starRating > dataCache.starRating)
 								);
 				// Animations run only while this panel is active in the hierarchy, because
 				// StartCoroutine needs an active object.
 				if (bool_newClearCreated && this.gameObject.activeInHierarchy && 
-					buildingData.state == (int)EMapState.CLEARED)
+					buildingData.state == WorldMapObject.STATE_ISLAND_FREE)
 				{
 					building.EnableDisplayFlag(false);
 				}
@@ -247,7 +246,7 @@ public class LevelsPanelContent : MonoBehaviour, IUIPageScrollViewItemView
 				
 				if (bool_newClearCreated && this.gameObject.activeInHierarchy)
 				{
-					if (buildingData.state == (int)EMapState.CLEARED)
+					if (buildingData.state == WorldMapObject.STATE_ISLAND_FREE)
 					{
 						if (building.gameObject.activeSelf == false)
 						{

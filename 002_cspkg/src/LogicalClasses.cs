@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using msg;
 #if FOR_8_1_SIMULATOR
-using Windows.Storage;
 #else
 #endif
 
@@ -442,7 +441,8 @@ public sealed class LogicalRankData
 
         foreach (frank_player_info player in players)
         {
-            LogicalRankPlayerInfoObjectData objectData = new LogicalRankPlayerInfoObjectData(player.openid, player.nickname, player.the_rank, player.cups, player.portrait);
+            byte[] openid = player.openid, nickname = player.nickname;
+            LogicalRankPlayerInfoObjectData objectData = new LogicalRankPlayerInfoObjectData(WIStringUtility.Utf8BytesToString(ref openid), WIStringUtility.Utf8BytesToString(ref nickname), player.the_rank, player.cups, player.portrait);
             playerInfo.Add(objectData);
         }
 

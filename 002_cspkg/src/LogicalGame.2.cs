@@ -278,8 +278,8 @@ public class LogicalGameInfo
                 foreach (LogicalUnit actor in curGame.SoldierList)
                 {
                     // With no specific type, defender heroes are the LogicalHeroGeneral units on
-                    // the Blue team in SoldierList.
-                    if (actor is LogicalHeroGeneral && actor.GetTeamNum() == (int)EPlayerCampType.Blue)
+                    // own team (TeamID_Own) in SoldierList.
+                    if (actor is LogicalHeroGeneral && actor.GetTeamNum() == (int)LogicalTypes.ETeamID.TeamID_Own)
                     {
                         targetTargetList.Add(actor);
                     }

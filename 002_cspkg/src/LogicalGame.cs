@@ -12,6 +12,8 @@ public class LogicalGame : WISubsystem
     /// before the frame conversion.
     /// </summary>
     public const int WorldGravity = 1000;
+    /// <summary>Length of a burning effect, in milliseconds.</summary>
+    public const int FiveSeconds = 5000;
 
     public const float HalfGravity = WorldGravity * 0.5f;
 
@@ -1807,6 +1809,15 @@ public class LogicalGame : WISubsystem
         }
 
         return unit;
+    }
+
+    /// <summary>
+    /// The unit at the position that is hostile to the given side (for Satellite, any unit).
+    /// </summary>
+    public LogicalUnit GetUnitAtPos(HundredfoldIntPosition inTargetPos, LogicalTypes.ETeamID inSide)
+    {
+        LogicalUnit unit = GetUnitAtPos(inTargetPos);
+        return (unit != null && (inSide == LogicalTypes.ETeamID.TeamID_Satellite || unit.GetTeamNum() != (int)inSide)) ? unit : null;
     }
 
     public LogicalObstacle GetObstacleAtPos(HundredfoldIntPosition inTargetPos)

@@ -566,7 +566,7 @@ public sealed class LogicalInGameEditor
 	
 	public bool IsDefencingModeMovingMainBase( LogicalUnit unit )
 	{
-		if( unit.data == (int) EUnitTypeID.Building_MainBase && LogicalWorld.Instance.Game.CurrentGameType == EGameplayMode.Defence )
+		if( unit.data == (int) EUnitTypeID.HQ && LogicalWorld.Instance.Game.CurrentGameType == EGameplayMode.Defence )
 		{
 			return true;
 		}

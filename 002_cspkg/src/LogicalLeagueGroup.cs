@@ -1,4 +1,3 @@
-using WhiteJadeArmyCore;
 
 /// <summary>
 /// A league tier. The cup bounds are plain values, and nothing here checks that the lower bound is
@@ -27,6 +26,6 @@ public class LogicalLeagueGroup
 	public string GetName()
 	{
 		// The text ID is built from Rank. For example, rank 3 looks up TID_LEAGUE_GROUP_3.
-		return WhiteJadeArmyCore.L10NUtil.GetText(string.Format("TID_LEAGUE_GROUP_{0}", Rank));
+		return L10NUtil.GetText(string.Format("TID_LEAGUE_GROUP_{0}", Rank));
 	}
 }

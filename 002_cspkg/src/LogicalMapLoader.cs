@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using CSProto;
 
 public sealed class LogicalMapLoader : WISubsystem
 {
@@ -674,7 +673,7 @@ public sealed class LogicalMapLoader : WISubsystem
                     else if (unit.data == (int)EUnitTypeID.MapRoom ||
                              unit.data == (int)EUnitTypeID.Vault ||
                              unit.data == (int)EUnitTypeID.GoldStorage ||
-                             unit.data == (int)EUnitTypeID.Houseboat ||
+                             unit.data == (int)EUnitTypeID.Boat ||
                              unit.data == (int)EUnitTypeID.HQ)
                     {
                         NewBuilding(unit);
@@ -842,9 +841,9 @@ public sealed class LogicalMapLoader : WISubsystem
         }
 
         LogicalObstacle obstacle = null;
-        // Only the two map-circle types become plain obstacles; every other obstacle id is built
+        // Only the two stone types become plain obstacles; every other obstacle id is built
         // as a tree.
-        if (unitInfo.data == (int)EUnitTypeID.MapCircle || unitInfo.data == (int)EUnitTypeID.MapCircle2)
+        if (unitInfo.data == (int)EUnitTypeID.Stones1 || unitInfo.data == (int)EUnitTypeID.Stones2)
             obstacle = new LogicalObstacle((EUnitTypeID)unitInfo.data);
         else
             obstacle = new LogicalTree((EUnitTypeID)unitInfo.data);
@@ -970,7 +969,7 @@ public sealed class LogicalMapLoader : WISubsystem
                 int transporterIndex = OperationUtil.GetTransporterOrderByTransporterIndex(unitInfo.boat_index);
                 // A boat's grid position always comes from its transporter slot. The slot's X goes
                 // to y and its Z goes to x, and the stored map entry is overwritten.
-                WIMathVector.vector transportPosV3 = OperationUtil.GetTransporterPositionByIndex(transporterIndex);
+                vector transportPosV3 = OperationUtil.GetTransporterPositionByIndex(transporterIndex);
                 //如果JSON裏面有紀錄船位置，則要重算
                 if (unitInfo.y != (int)transportPosV3.X || unitInfo.x != (int)transportPosV3.Z)
                 {

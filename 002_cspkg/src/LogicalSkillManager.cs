@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Apache;
 
 /// <summary>
 /// 定时恢复技能值

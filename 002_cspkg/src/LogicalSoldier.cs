@@ -2994,7 +2994,7 @@ bool isAttackingAllowedWhileMoving, bool inIsRetreating = false, bool isDebarkat
                                            HundredfoldIntPosition endPos, 
                                            object extraInfo) 
     { 
-        if (summary == EFindPathSummary.Succeed) 
+        if (summary == EFindPathSummary.Found) 
         { 
             StartMovementByRoute(result, 
             0, 
@@ -3021,7 +3021,7 @@ bool isAttackingAllowedWhileMoving, bool inIsRetreating = false, bool isDebarkat
             // Only the look-ahead frame count is used here, because the search already began at
             // the look-ahead point. The path is copied into the soldier's own list before it is
             // used as the route.
-            if (summary == EFindPathSummary.Succeed) 
+            if (summary == EFindPathSummary.Found) 
             { 
                 int interpolationFrame = 0; 
                 GetStartPositionForNextRoute(out interpolationFrame); 
@@ -3053,7 +3053,7 @@ bool isAttackingAllowedWhileMoving, bool inIsRetreating = false, bool isDebarkat
                                                HundredfoldIntPosition endPos, 
                                                object extraInfo) 
     { 
-            if (summary == EFindPathSummary.Succeed) 
+            if (summary == EFindPathSummary.Found) 
             { 
                 // On a route of 3 or more points, the second to last point is dropped when it lies
                 // within 200 units of the transporter's landing line. In that case the soldier
@@ -3115,7 +3115,7 @@ bool isAttackingAllowedWhileMoving, bool inIsRetreating = false, bool isDebarkat
                                                 HundredfoldIntPosition endPos, 
                                                 object extraInfo) 
     { 
-        if (summary == EFindPathSummary.Succeed) 
+        if (summary == EFindPathSummary.Found) 
         { 
             pendingWaypoints.Dequeue(); 
             StartMovementByRoute(result, 0, null, false); 
@@ -3136,7 +3136,7 @@ bool isAttackingAllowedWhileMoving, bool inIsRetreating = false, bool isDebarkat
                                                 HundredfoldIntPosition endPos, 
                                                 object extraInfo) 
     { 
-        if (summary == EFindPathSummary.Succeed) 
+        if (summary == EFindPathSummary.Found) 
         { 
             StartMovementByRoute(result, 0, null, false, false, false, false, false); 
         } 
@@ -3169,7 +3169,7 @@ bool isAttackingAllowedWhileMoving, bool inIsRetreating = false, bool isDebarkat
             currentFormationOwnterBuilding = extraInfo as LogicalBuilding; 
         } 
  
-        if (summary == EFindPathSummary.Succeed) 
+        if (summary == EFindPathSummary.Found) 
         { 
             if (TargetFormationPos.P == -1 && TargetFormationPos.Q == -1) 
             { 

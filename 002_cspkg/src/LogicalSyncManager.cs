@@ -12,6 +12,22 @@ using msg;
 /// </summary>
 public sealed class LogicalSyncManager : WISubsystem
 {
+    /// <summary>
+    /// Bits of the server's battle sync_result, one per bit of msg.EBattleSyncResultBitSet.
+    /// </summary>
+    public enum ESyncResult
+    {
+        SSR_NoErrorDetected = 0,
+        SSR_OtherErrors = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_INTERNAL_ERROR,
+        SSR_UnitLossDifference = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_DESTROYED_TROOPS_FAIL,
+        SSR_BattleEndState = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_END_RESULT_FAIL,
+        SSR_BattleDuration = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_END_FRAME_FAIL,
+        SSR_EndCommandMissing = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_NO_END_VERIFIER_PKG,
+        SSR_AttackResult = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_ESSENTIAL_VERIFIER_FAIL,
+        SSR_BeginCommandMissing = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_NO_START_VERIFIER_PKG,
+        SSR_RemainTroops = 1 << (int)msg.EBattleSyncResultBitSet.BATTLE_SYNC_AVAILABLE_TROOPS_FAIL,
+    }
+
     #region Serialized data
     public MersenneTwister RandomNumberGenerator = null;
     protected int randomSeed = 0;
@@ -688,7 +704,7 @@ public sealed class LogicalSyncManager : WISubsystem
             if (building.data == 12000000
                 || building.data == 12000001)
             {
-                Trap trap = new Trap();
+                msg.Trap trap = new msg.Trap();
                 trap.build_index = building.build_index;
                 trap.data = building.data;
                 trap.lvl = building.lvl;
@@ -698,7 +714,7 @@ public sealed class LogicalSyncManager : WISubsystem
             }
             else
             {
-                Building bd = new Building();
+                msg.Building bd = new msg.Building();
                 bd.build_index = building.build_index;
                 bd.data = building.data;
                 bd.lvl = building.lvl;

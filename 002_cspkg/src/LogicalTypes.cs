@@ -7,6 +7,9 @@ using JsonFx.Json;
 /// </summary>
 public static class LogicalTypes
 {
+    /// <summary>Sides of a battle by team number; Satellite stands for no side.</summary>
+    public enum ETeamID { TeamID_Own = 0, TeamID_Foe = 1, TeamID_Satellite = 2 }
+
     static Dictionary<string, int> fl;
 
     public static readonly int[] economyUnitIDs = { 1000001, 1000005, 1000004, 1000008, 1000003, 1000007, 1000002, 1000006, 1000009 };
@@ -127,13 +130,13 @@ public static class LogicalTypes
         switch (name)
         {
             case "Resource1":
-                return (int)EResourceType.Resource1;
+                return (int)EResourceType.Gold;
             case "Resource2":
-                return (int)EResourceType.Resource2;
+                return (int)EResourceType.Wood;
             case "Resource3":
-                return (int)EResourceType.Resource3;
+                return (int)EResourceType.Stone;
             case "Resource4":
-                return (int)EResourceType.Resource4;
+                return (int)EResourceType.Metal;
             case "BagCurrency":
                 return 18;
             case "SpeedUpTime":
@@ -274,19 +277,19 @@ public static class LogicalTypes
 
         if (typeID == 1000005)
         {
-            resType = (int)EResourceType.Resource1;
+            resType = (int)EResourceType.Gold;
         }
         else if (typeID == 1000006)
         {
-            resType = (int)EResourceType.Resource2;
+            resType = (int)EResourceType.Wood;
         }
         else if (typeID == 1000007)
         {
-            resType = (int)EResourceType.Resource3;
+            resType = (int)EResourceType.Stone;
         }
         else if (typeID == 1000008)
         {
-            resType = (int)EResourceType.Resource4;
+            resType = (int)EResourceType.Metal;
         }
         else
         {

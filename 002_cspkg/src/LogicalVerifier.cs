@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using BehaviorLibrary;
 
 /// <summary>
 /// Base for sync events that verify logic state, tagged with the frame they belong to.

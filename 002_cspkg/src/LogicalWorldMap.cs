@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using msg;
-using NGC;
 
 /// <summary>
 /// class WorldMap --Describe the contents of Worldmap;
@@ -572,7 +571,7 @@ public class LogicalWorldMap : WISubsystem
 		if( islandId == 5001 )
 		{
 			// pass BaseLevel[22] to present enemy player.
-			mapObject.dataID =  (int)RegionManager.TypeIsland.BaseLevel;
+			mapObject.dataID =  WorldMapObject.TYPE_ATTACKPLAYER;
 			mapObject.BaseLevelFile = "playerbase";
 		}
 
@@ -1066,7 +1065,7 @@ public class LogicalWorldMap : WISubsystem
 			int buyRefreshCount = timer.buy_refresh_count_today;
 			uint lastBuyTimeStamp = timer.last_buy_refresh_count_time;
 			// clear 
-			if (lastBuyTimeStamp > 0 && (OnlineClient.Instance.GetServerDailyCountNextResetTime() - lastBuyTimeStamp) > NGC.ConstValues.SECONDS_OF_ONE_DAY)//(now - last_buy_refresh_count_time > 24 * 60 * 60)
+			if (lastBuyTimeStamp > 0 && (OnlineClient.Instance.GetServerDailyCountNextResetTime() - lastBuyTimeStamp) > DateTimeUtil.SECONDS_DAILY)//(now - last_buy_refresh_count_time > 24 * 60 * 60)
 			{
 				buyRefreshCount = 0;
 			}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Apache;
 
 /// <summary>
 /// Runs world timers as update modules on this actor. Each AddTimer call hands out a new id from a

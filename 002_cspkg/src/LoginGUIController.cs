@@ -297,6 +297,14 @@ public class LoginGUIController : MonoBehaviour,IGUISubsystem
 
     void OnSignInButtonClicked(uint uin, string pswd)
     {
+        isDuringAutoLogin = false;
+        Login(WGPlatform.ePlat.QQPLATID);
+        // On the desktop the typed account signs in through the platform's sign-in service, which
+        // answers through WGPlatform's auth messages; MSDKLoginReturn then logs in to the server.
+        if (waitingForAuthResponse)
+        {
+            SignInService.Login((int)WGPlatform.ePlat.QQPLATID, uin.ToString(), pswd);
+        }
     }
 
     void MSDKLoginReturn(WGPlatform.AuthRet ret)
@@ -463,12 +471,12 @@ public class LoginGUIController : MonoBehaviour,IGUISubsystem
 
         this.shouldUpdateLoginFailedText = false;
 
-        if (loginReturnCode == (int)msg.CSLoginErrCode.LOGIN_CODE_NEED_UPDATE 
+        if (loginReturnCode == (int)msg.CSLoginErrCode.LOGIN_ERR_CLIENT_NEEDS_UPDATE 
             && !string.IsNullOrEmpty(loginAdditionalInfo))
         {
             Application.OpenURL(loginAdditionalInfo);
         }
-        else if (loginReturnCode == (int)msg.CSLoginErrCode.LOGIN_ERR_ANTI_ADDICTION)
+        else if (loginReturnCode == (int)msg.CSLoginErrCode.LOGIN_ERR_BE_ATTACKING_FAIL)
         {
             Application.Quit();
         }
@@ -516,24 +524,24 @@ public class LoginGUIController : MonoBehaviour,IGUISubsystem
         {
             // This box has no buttons and is never counted as a failure. CheckUpdateAttackingText
             // refreshes it until the attack time has passed.
-            case msg.CSLoginErrCode.LOGIN_ERR_ANTI_ADDICTION: //服务器处于被攻击状态时不接受玩家主动重新连接
+            case msg.CSLoginErrCode.LOGIN_ERR_BE_ATTACKING_FAIL: //服务器处于被攻击状态时不接受玩家主动重新连接
                 title = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_FAILED_TITLE");
                 message = GetLoginFailedAttackingText();
                 shouldUpdateLoginFailedText = true;
                 GUIManager.Instance.GUICommonController.ShowMessageBox(message, null, title, MessageBoxButtonsType.None, true, true, EGUIWindowShowMode.Exclusive, true);
                 return;
 
-            case msg.CSLoginErrCode.LOGIN_ERR_SERVER_MAINTAIN: //	服务器维护中
+            case msg.CSLoginErrCode.LOGIN_ERR_SERVER_MAINTAINING_FAIL: //	服务器维护中
                 title = L10NUtil.GetText("TID_ERROR_POP_UP_SERVER_MAINTENANCE_TITLE");
                 message = L10NUtil.GetText("TID_ERROR_POP_UP_SERVER_MAINTENANCE");
                 break;
 
-            case msg.CSLoginErrCode.LOGIN_CODE_NEED_UPDATE://客户端需要更新
+            case msg.CSLoginErrCode.LOGIN_ERR_CLIENT_NEEDS_UPDATE://客户端需要更新
                 title = L10NUtil.GetText("TID_ERROR_POP_UP_CLIENT_NEEDS_UPDATE_TITLE");
                 message = L10NUtil.GetText("TID_ERROR_POP_UP_CLIENT_NEEDS_UPDATE");
                 break;
 
-            case msg.CSLoginErrCode.LOGIN_ERR_SERVER_BUSY: //服务器忙-返回该结果,该连接将被暂时禁止登录
+            case msg.CSLoginErrCode.LOGIN_ERR_LOGIN_IS_NOT_ALLOW: //服务器忙-返回该结果,该连接将被暂时禁止登录
                 title = L10NUtil.GetText("TID_ERROR_POP_UP_SERVER_MAINTENANCE_TITLE");
                 message = L10NUtil.GetText("TID_ERROR_POP_UP_SERVER_MAINTENANCE2");
                 break;
@@ -545,7 +553,7 @@ public class LoginGUIController : MonoBehaviour,IGUISubsystem
                 title = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_FAILED_TITLE");
                 message = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_FAILED");
                 break;
-            case msg.CSLoginErrCode.LOGIN_ERR_BAN: //封号
+            case msg.CSLoginErrCode.LOGIN_ERR_PLAYER_LOGIN_BAN: //封号
                 WGPlatform.Instance.Logout(null);
                 title = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_FAILED_TITLE");
                 message = L10NUtil.GetText("TID_ERROR_POP_UP_LOGIN_FAILED_BAN");

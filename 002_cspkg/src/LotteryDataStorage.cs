@@ -85,7 +85,7 @@ public class LotteryDataStorage: IDataStore
         {
             for (int i = 0, iCount = data.props.Count; i < iCount; i++)
             {
-                PropItem propItem = data.props[i];
+                msg.PropItem propItem = data.props[i];
 
                 LotteryPropItem lotteryProp = new LotteryPropItem();
                 lotteryProp.propID = propItem.PropId;
@@ -123,7 +123,7 @@ public class LotteryDataStorage: IDataStore
         {
             for (int i = 0, iCount = data.presents.Count; i < iCount; i++)
             {
-                PropItem propItem = data.presents[i];
+                msg.PropItem propItem = data.presents[i];
 
                 LotteryPropItem lotteryProp = new LotteryPropItem();
                 lotteryProp.propID = propItem.PropId;

@@ -576,7 +576,7 @@ public class MapLoader : MonoBehaviour
         {
             ReaperVillager villager = obj.GetComponent<ReaperVillager>();
             villager.moveTarget = house;
-            villager.reapBuilding = UnitManager.GetBuildingFromLogicalBuilding(house);
+            villager.reapBuilding = UnitManager.GetBuildingFromLogicalBuilding(house) as Building;
             villager.InitStatus(EVillagerActionStatus.ReadyToReap);
         }
 

@@ -536,7 +536,7 @@ public class MatchBattleController : IGUISubsystem
 		// re-sends the request with the purchase flag set.
 		if (WorldMapStore.MAPID_FRIENDBATTLE_ENEMYBASE == mapID
 		    && mode == EGameMode.Attack
-		    && retCode == EBattleRetCode.EBRC_FRIEND_BATTLE_TIMES_LIMIT)
+		    && retCode == EBattleRetCode.BATTLE_RET_USE_UP_BATTLETIMES)
 		{
 			//show
 			List<ShortageOfResource> listSor = new List<ShortageOfResource>();

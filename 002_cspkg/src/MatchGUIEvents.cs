@@ -53,7 +53,7 @@ public class MatchGUIEvents : IMatchGUIEvents, IGUISubsystem
 	
 	public bool DeploymentSkill(ESkillType skillType, Vector3 targetPosition)
 	{
-		if(skillType == ESkillType.ESkillType_None)
+		if(skillType == ESkillType.None)
 		{
 			return false;
 		}

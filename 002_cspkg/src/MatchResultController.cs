@@ -759,7 +759,7 @@ public class MatchResultController : MonoBehaviour
         }
         
         EMatchResult matchResult = LogicalWorld.Instance.Game.MatchResult;
-        if (resultPanelManager != null && matchResult != EMatchResult.MR_Null)
+        if (resultPanelManager != null && matchResult != EMatchResult.MR_None)
         {
             resultPanelManager.gameObject.SetActive(true);
         }
@@ -845,7 +845,7 @@ public class MatchResultController : MonoBehaviour
     private void ShowResultPanel(EMatchResult result)
     {
         winTitle.gameObject.SetActive(true);
-        if (resultPanelManager != null && result != EMatchResult.MR_Null)
+        if (resultPanelManager != null && result != EMatchResult.MR_None)
         {
             resultPanelManager.SetActive(true);
 

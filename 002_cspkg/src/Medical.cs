@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Medic soldier that also stops its troop fire animation when firing ends.

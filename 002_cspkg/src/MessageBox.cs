@@ -58,7 +58,7 @@ public class MessageBox : GUIWindow
 	/// </summary>
 	public void Show(string message, MessageBoxCallbackHandler callback
 		, string title = "", MessageBoxButtonsType buttonsType = MessageBoxButtonsType.OKCancel
-		, bool isModal = true, bool isAboveAll = false, EGUIWindowShowMode mode = EGUIWindowShowMode.Immediately
+		, bool isModal = true, bool isAboveAll = false, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive
 		, bool inShouldMessageBeUpdated = false, bool isWithFriendsHelp = false)
 	{
 		WICore.InternalLog(string.Format("Message box show message = {0}", message));

@@ -62,7 +62,7 @@ public class MiniWorldDataStorage : IDataStore
 	/// in miniIslandData. An empty miniIslandData still lists every island, but none of them is
 	/// trainable.
 	/// </summary>
-	public void UpdateMiniWorldLoadInfo(List<MiniIsland> miniIslandData)
+	public void UpdateMiniWorldLoadInfo(List<msg.MiniIsland> miniIslandData)
 	{
 		//1. we must clear out old data
 		if(normalTrainingChapter != null)

@@ -1,4 +1,3 @@
-using CSProto;
 
 public static class MiniworldUtil
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CSProto;
 
 /// <summary>
 /// 所有 deploy gameobject都需要继承自这个

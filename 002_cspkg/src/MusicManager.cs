@@ -144,7 +144,7 @@ public class MusicManager : MonoBehaviour
             if(preBattleEventInstance != null)
             {
                 FMOD.Studio.PLAYBACK_STATE preBattlePlaybackState = FMOD.Studio.PLAYBACK_STATE.STOPPING;
-                FMOD.Studio.UnityUtil.ERRCHECK(preBattleEventInstance.getPlaybackState(ref preBattlePlaybackState));
+                FMOD.Studio.UnityUtil.ERRCHECK(preBattleEventInstance.getPlaybackState(out preBattlePlaybackState));
                 // Starts the pre-battle event only if it is not already playing, so moving from
                 // BeforeBattle to InBattle does not restart it.
                 if(preBattlePlaybackState != FMOD.Studio.PLAYBACK_STATE.PLAYING)
@@ -200,7 +200,7 @@ public class MusicManager : MonoBehaviour
                 //! 检查获取的背景音乐是否有效
                 if( FMOD_StudioSystem.backgroundMusic != null )
                 {
-                    FMOD.Studio.UnityUtil.ERRCHECK(FMOD_StudioSystem.backgroundMusic.getPlaybackState(ref backgroundMusicPlaybackState));
+                    FMOD.Studio.UnityUtil.ERRCHECK(FMOD_StudioSystem.backgroundMusic.getPlaybackState(out backgroundMusicPlaybackState));
                     if(backgroundMusicPlaybackState != FMOD.Studio.PLAYBACK_STATE.PLAYING)
                     {
                         FMOD.Studio.UnityUtil.ERRCHECK(FMOD_StudioSystem.backgroundMusic.setVolume(FMOD_StudioSystem.BackgroundMusicVolume));

@@ -2276,13 +2276,13 @@ public sealed class NetworkManager : WISubsystem
    
 
     static CSocket cs = CSocket.Instance;
-    private static string serverInternalNet = "10.12.190.91";
-    private static string serverExternalNet = "203.0.113.39";
+    private static string serverInternalNet = WIConfig.GetConfig().GetProperty("server_host");
+    private static string serverExternalNet = WIConfig.GetConfig().GetProperty("server_host");
 
     public static string ServerNet
     {
         // Mobile devices use the external server address, and other platforms use the internal
-        // one.
+        // one; both are read from the server_host setting (WIConfig).
         get
         {
             // HACK : for release
@@ -2508,7 +2508,7 @@ public sealed class NetworkManager : WISubsystem
 
         WICore.GeneralLog(string.Format("Connecting to server {0}", ServerNet));
 
-        cs.ConnectSocket(NetworkManager.ServerNet, port);
+        cs.ConnectSocket(NetworkManager.ServerNet, WIConfig.GetConfig().GetPropertyInt("server_port", port));
         if (cs.IsErrorState())
         {
             SocketError errorCode = cs.SocketErrorCode;
@@ -2977,7 +2977,7 @@ public sealed class NetworkManager : WISubsystem
 
     private void RecycleSendPKG(CSPKG inPKG)
     {
-        CommonObjectPool.RecycleObject<CSPKG>(inPKG);
+        CommonObjectPool.RecycleObject(inPKG);
     }
 
     #endregion

@@ -1,10 +1,9 @@
 using UnityEngine;
-using WIFramework;
 
 public class NonSynchronizableActor : MonoBehaviour
 {
 	protected int lastUpdatedLogicalFrame = 0;		// frame for client actor to update its status
-    public HundredfoldIntPosition Location = null;
+    public HundredfoldIntPosition Location = new HundredfoldIntPosition();
 
     public ENonSynchronizableActorStatus ActorStatus;
 

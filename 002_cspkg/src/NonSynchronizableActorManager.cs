@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using WIFramework;
 
 /// <summary>
 /// Singleton that ticks every registered actor each Update. Actors registered during a tick wait in

@@ -1,7 +1,4 @@
 using UnityEngine;
-using com.game.module.core;
-using com.game.module.map;
-using com.game.module.logic;
 using msg;
 
 public class NormalBuildingUpgradePromptWindow : GUIWindow_Info
@@ -14,7 +11,7 @@ public class NormalBuildingUpgradePromptWindow : GUIWindow_Info
     /// <summary>
     /// Turns on the second value before the base Show draws the window.
     /// </summary>
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         SetShowSecondValue(true);
         base.Show(target, priority, mode);

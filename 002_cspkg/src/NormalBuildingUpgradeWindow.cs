@@ -141,7 +141,7 @@ public class NormalBuildingUpgradeWindow : NormalBuildingUpgradePromptWindow
     /// <summary>
     /// 窗口打开，写入要升级的建筑物的目标等级和属性以及所需时间、砖石等资源
     /// </summary>
-    public override void Show(GameObject go, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.NormalWithoutBlackBackground)
+    public override void Show(GameObject go, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(go, priority, mode);
         if (ResourcePromptGrid != null)

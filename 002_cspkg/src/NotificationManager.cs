@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ClientServiceCommon;
 
 /// <summary>
 /// Keeps the platform IDs of scheduled notifications so each can be cancelled before it is

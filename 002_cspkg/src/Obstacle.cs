@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Initialised obstacles register in UnitManager.obstacleList and leave it on Destory.

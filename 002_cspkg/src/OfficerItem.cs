@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AppEvent;
 
 /// <summary>
 /// One entry in the recruit list: shows a hero's portrait, name, stars and either soul-fragment

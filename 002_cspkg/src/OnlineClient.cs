@@ -2,12 +2,9 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using Pb_6_Framework;
-using Pb_6_Framework.Packet;
 using System.Runtime.InteropServices;
 using msg;
 
-using Logic;
 
 public class OnlineClient : WISubsystem
 {
@@ -644,7 +641,7 @@ public class OnlineClient : WISubsystem
 
 		if (!isSuccess)
 		{
-			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlag.LHF_ResourceInfo);
+			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_ress);
 		}
     }
  
@@ -737,11 +734,11 @@ public class OnlineClient : WISubsystem
 		
 		}
 
-		if (data.statistics.result == (int)CSBattleResult.SuccessResult)
+		if (data.statistics.result == (int)msg.EBattleResult.BATTLE_RESULT_VICTORY)
 		{
 			// Update Resource!
 			List<CSTxResUpdate> resList = new List<CSTxResUpdate>();
-			foreach (Resource res in data.statistics.attacker_current_resources)
+			foreach (msg.Resource res in data.statistics.attacker_current_resources)
 			{
 				//Build a bundle info
 				CSTxResUpdate tempRes = new CSTxResUpdate();
@@ -1090,11 +1087,11 @@ public class OnlineClient : WISubsystem
 		}
 		else
 		{
-			if (data.result == (uint)ECSHomeErrCode.CS_HOME_ERR_FRIEND_ADD_REPEATED)
+			if (data.result == (uint)GameFriendErrCode.GAME_FRIEND_ERR_ALREADY_SEND_REQ_FAIL)
 			{
 				GUIManager.Instance.GUICommonController.DisplayMessage(  L10NUtil.GetText("TID_FRIEND_REQUEST_ALREADY_SEND"), true, 3f);
 			}
-			else if (data.result == (uint)ECSHomeErrCode.CS_HOME_ERR_FRIEND_EXCEED_MAX)
+			else if (data.result == (uint)GameFriendErrCode.GAME_FRIEND_ERR_SEND_TOO_MANY_REQ_TODAY_FAIL)
 			{
 				GUIManager.Instance.GUICommonController.DisplayMessage( L10NUtil.GetText("TID_FRIEND_REQUEST_SEND_TOO_MANY"), true, 3f);
 			}
@@ -1376,8 +1373,8 @@ public class OnlineClient : WISubsystem
 	public void OnlineRequest_Home_LoadHome()
 	{
 		CSLoadHomeReq loadHomeReq = new CSLoadHomeReq();
-		loadHomeReq.reason = (int)ELoadHomeReason.LHC_Initial;
-		loadHomeReq.load_flags = (int)ELoadHomeFlagExtension.LHF_All;
+		loadHomeReq.reason = (int)ELoadHomeReason.Initialization;
+		loadHomeReq.load_flags = (int)CSLoadHomeFlags.kCSLoadHomeFlag_all;
 		networkManager.Request_Home_LoadHome(loadHomeReq);
 	}
 
@@ -1680,15 +1677,15 @@ public class OnlineClient : WISubsystem
 	public void OnlineRequest_Home_GetMailList()
 	{
 		List<int> mailTypes = new List<int>();
-		mailTypes.Add((int)ECSMailType.E_MAIL_SEG);
-		mailTypes.Add((int)ECSMailType.E_MAIL_SECURTIY);
+		mailTypes.Add((int)msg.MailType.CS_MAIL_TYPE_SYSTEM);
+		mailTypes.Add((int)msg.MailType.CS_MAIL_TYPE_SECURITY);
 		OnlineRequest_Home_GetMailList(mailTypes);
 	}
 
 	public void OnlineRequest_Home_GetSystemMailList()
 	{
 		List<int> mailTypes = new List<int>();
-		mailTypes.Add((int)ECSMailType.E_MAIL_SEG);
+		mailTypes.Add((int)msg.MailType.CS_MAIL_TYPE_SYSTEM);
 		OnlineRequest_Home_GetMailList(mailTypes);
 	}
 
@@ -2112,7 +2109,7 @@ public class OnlineClient : WISubsystem
 			//Update Diamond Payment infomation
 			for (int i = 0; i < data.ress.Count; ++i)
 			{
-				if ((int)ECSResourceType.CS_RES_DIAMOND == data.ress[i].res_type)
+				if ((int)EResourceType.Diamond == data.ress[i].res_type)
 				{
 					UpdatePaymentInfo(data.ress[i].recharge_stat);
 				}
@@ -2175,7 +2172,7 @@ public class OnlineClient : WISubsystem
 		else
 		{   
 			//Unable to respond, reload home info.			
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			//Notify for create building error
 			CheckNofityServerError(string.Format("CreateBuilding Failed! Result:{0}", data.result));
 		}
@@ -2207,7 +2204,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Unable to respond, reload home info.		
-			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			//Notify for finish create building error
 			CheckNofityServerError(string.Format("EndCreateBuilding Failed! Result:{0}", data.result));
 		}
@@ -2256,7 +2253,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Unable to respond, reload home info.			
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			//Notify for create building error
 			CheckNofityServerError(string.Format("UpgradeBuilding Failed! Result:{0}", data.result));
 
@@ -2288,7 +2285,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Unable to respond, reload home info.			
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			//Notify for finish upgrade building error
 			CheckNofityServerError(string.Format("EndUpgradeBuilding Failed! Result:{0}", data.result));
 		}
@@ -2310,7 +2307,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Unable to respond, reload home info.			
- 			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			//Notify for produce troop error
 			CheckNofityServerError(string.Format("ProduceTroop Failed! Result:{0}", data.result));
 
@@ -2333,7 +2330,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Unable to respond, reload home info.			
- 			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			//Notify for finish produce troop error
 			CheckNofityServerError(string.Format("EndProduceTroop Failed! Result:{0}", data.result));
 
@@ -2358,7 +2355,7 @@ public class OnlineClient : WISubsystem
 			else
 			{
 				//Unable to respond, reload home info.			
- 			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 				//Notify for research error
 				CheckNofityServerError(string.Format("Research Failed! Result:{0}", data.result));
 			}
@@ -2383,7 +2380,7 @@ public class OnlineClient : WISubsystem
 			else
 			{
 				//Unable to respond, reload home info.			
- 			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 				//Notify for end research error
 				CheckNofityServerError(string.Format("EndResearch Failed! Result:{0}", data.result));
 			}
@@ -2475,11 +2472,11 @@ public class OnlineClient : WISubsystem
 			{
 				for (int i = 0; i < data.mail_lists.Count; ++i)
 				{
-					if (data.mail_lists[i].mail_type == (int)ECSMailType.E_MAIL_SEG)
+					if (data.mail_lists[i].mail_type == (int)msg.MailType.CS_MAIL_TYPE_SYSTEM)
 					{
 						DataManager.Instance.InitSystemMailList(data.mail_lists[i].mail_list);
 					}
-					if(data.mail_lists[i].mail_type == (int)ECSMailType.E_MAIL_SECURTIY)
+					if(data.mail_lists[i].mail_type == (int)msg.MailType.CS_MAIL_TYPE_SECURITY)
 					{
 						DataManager.Instance.InitSecurityMailList(data.mail_lists[i].mail_list);
 					}
@@ -2509,7 +2506,7 @@ public class OnlineClient : WISubsystem
 			// Errors are not shown, since the resource reload syncs the client.
 			WICore.GeneralWarning("[Kit] OnlineResponse_Home_ReadMail. Server Failed Code: " + data.result);
 			//Not necessary to notify error, client will auto sync
-			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_ResourceInfo);
+			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_ress);
 		}
 	}
     
@@ -2518,7 +2515,7 @@ public class OnlineClient : WISubsystem
 	/// </summary>
 	public void OnlineResponse_Home_NewMailsNtf(CSMailPushNewMailReq data)
 	{
-		if (data.mail_list.mail_type == (int)ECSMailType.E_MAIL_SEG)
+		if (data.mail_list.mail_type == (int)msg.MailType.CS_MAIL_TYPE_SYSTEM)
 		{
 			DataManager.Instance.AppendSystemMailList(data.mail_list.mail_list);
 			DataManager.Instance.NotifyMailsReceived(true);
@@ -2545,7 +2542,7 @@ public class OnlineClient : WISubsystem
 			//Update Resource
 			List <CSTxResUpdate> resList = new List<CSTxResUpdate>();
 			CSTxResUpdate tempRes = new CSTxResUpdate();
-			tempRes.res_type = (sbyte)ECSResourceType.CS_RES_DIAMOND;
+			tempRes.res_type = (sbyte)EResourceType.Diamond;
 			tempRes.res_balance = data.diamond_balance;
 			resList.Add(tempRes);
 			DataManager.Instance.UpdateResource(resList, false);
@@ -2811,7 +2808,7 @@ public class OnlineClient : WISubsystem
 
 		if (null != data && data.result != (uint)CSHomeErrCode.CS_HOME_ERR_OK)
 		{
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			if (EventServerOperationFail != null)
 			{
 				EventServerOperationFail.Invoke(string.Format("OnlineResponse_Home_SpeedUpCreateBuilding Failed! Result:{0}", data.result));
@@ -2877,7 +2874,7 @@ public class OnlineClient : WISubsystem
 
 		if (null != data && data.result != (uint)CSHomeErrCode.CS_HOME_ERR_OK)
 		{
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			if (EventServerOperationFail != null)
 			{
 				EventServerOperationFail.Invoke(string.Format("OnlineResponse_Home_SpeedUpUpgradeBuilding Failed! Result:{0}", data.result));
@@ -2895,7 +2892,7 @@ public class OnlineClient : WISubsystem
 
 		if (null != data && data.result != (uint)CSHomeErrCode.CS_HOME_ERR_OK)
 		{
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			if (EventServerOperationFail != null)
 			{
 				EventServerOperationFail.Invoke(string.Format("OnlineResponse_Home_SpeedUpResearch Failed! Result:{0}", data.result));
@@ -2913,7 +2910,7 @@ public class OnlineClient : WISubsystem
 
 		if (null != data && data.result != (uint)CSHomeErrCode.CS_HOME_ERR_OK)
 		{
- 			Instance.OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlagExtension.LHF_All);
+ 			Instance.OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_all);
 			if (EventServerOperationFail != null)
 			{
 				EventServerOperationFail.Invoke(string.Format("OnlineResponse_Home_SpeedUpProduceTroop Failed! Result:{0}", data.result));
@@ -3112,11 +3109,11 @@ public class OnlineClient : WISubsystem
         }
     }
 
-	// Send Request to Partial update, param is the loadFlag, for detail use see:ELoadHomeFlag
+	// Send Request to Partial update, param is the loadFlag, for detail use see:CSLoadHomeFlags
 	public void OnlineRequest_Home_PartialUpdate(int loadFlag)
 	{
 		CSLoadHomeReq loadHomeReq = new CSLoadHomeReq();
-		loadHomeReq.reason = (int)ELoadHomeReason.LHC_Update;
+		loadHomeReq.reason = (int)ELoadHomeReason.PartialUpdate;
 		loadHomeReq.load_flags = loadFlag;
 		networkManager.Request_Home_LoadHome(loadHomeReq);
 	}
@@ -3125,8 +3122,8 @@ public class OnlineClient : WISubsystem
 	public void OnlineRequest_Home_SyncResourceCollectInfo()
 	{
 		CSLoadHomeReq loadHomeReq = new CSLoadHomeReq();
-		loadHomeReq.reason = (int)ELoadHomeReason.LHC_SyncResourceCollect;
-		loadHomeReq.load_flags = (int)ELoadHomeFlag.LHF_ResourceInfo | (int)ELoadHomeFlag.LHF_Building;
+		loadHomeReq.reason = (int)ELoadHomeReason.SyncResourceCollectInfo;
+		loadHomeReq.load_flags = (int)CSLoadHomeFlags.kCSLoadHomeFlag_ress | (int)CSLoadHomeFlags.kCSLoadHomeFlag_buildings;
 		networkManager.Request_Home_LoadHome(loadHomeReq);
 	}
 
@@ -3144,18 +3141,18 @@ public class OnlineClient : WISubsystem
 
 		if (null != data && data.result == (uint)CSHomeErrCode.CS_HOME_ERR_OK)
 		{
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_UserInfo ) != 0)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_profile ) != 0)
 			{
 				DataManager.Instance.InitializePlayerProfile(data.nickname, data.portait_url, data.exp,data.victory_point, data.npc_matchmaking_score, data.resbase_matchmaking_score);
 			}
 
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_ResourceInfo) != 0 && data.ress != null)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_ress) != 0 && data.ress != null)
 			{
 				CheckQueryDiamondFailed(data);
 				DataManager.Instance.IntializePlayerResource(data.ress);
 			}
 
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_Building) != 0 && null != data.home_map_info)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_buildings) != 0 && null != data.home_map_info)
 			{
 				// A zero index in a partial reply means it was not sent, so the client keeps its
 				// own.
@@ -3168,12 +3165,12 @@ public class OnlineClient : WISubsystem
                 LogicalMapLoader.Instance.SynchronizeUnitsWithServer(logicalMap);
 			}
 
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_TroopResearch) != 0 && null != data.researchs)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_researchs) != 0 && null != data.researchs)
 			{
 				DataManager.Instance.UpdateResearchInfoList(data.researchs);
 			}
 
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_Troop) != 0 && null != data.troops)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_troops) != 0 && null != data.troops)
 			{
 				DataManager.Instance.InitTransporterInfoList(data.troops);
 				if (data.heros != null)
@@ -3203,13 +3200,13 @@ public class OnlineClient : WISubsystem
 
 		if (null != data && data.result == (uint)CSHomeErrCode.CS_HOME_ERR_OK)
 		{
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_ResourceInfo) != 0 && data.ress != null)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_ress) != 0 && data.ress != null)
 			{
 				CheckQueryDiamondFailed(data);
 				DataManager.Instance.IntializePlayerResource(data.ress);
 			}
 
-			if ((data.load_flags & (int)ELoadHomeFlag.LHF_Building) != 0 && null != data.home_map_info)
+			if ((data.load_flags & (int)CSLoadHomeFlags.kCSLoadHomeFlag_buildings) != 0 && null != data.home_map_info)
 			{
                 var logicalMap = LogicalMapLoader.Instance.TranslateFromPBData(data.home_map_info);
                 LogicalMapLoader.Instance.SynchronizeUnitsWithServer(logicalMap, true);
@@ -3230,7 +3227,7 @@ public class OnlineClient : WISubsystem
 		{
 			for (int i = 0; i < data.ress.Count; ++i)
 			{
-				if (data.ress[i].res_type == (int)ECSResourceType.CS_RES_DIAMOND 
+				if (data.ress[i].res_type == (int)EResourceType.Diamond 
 					&& data.ress[i].res_num == 0
 					&& data.ress[i].diamond_errcode != 0)
 				{
@@ -3274,7 +3271,7 @@ public class OnlineClient : WISubsystem
 			{
 				int count = 0;
 				// Currency is held in the bag data, not in resourceData, so it is read from there.
-				if (resourceFromServer[i].res_type != (sbyte)ECSResourceType.CS_RES_CURRENCY)
+				if (resourceFromServer[i].res_type != (sbyte)EResourceType.Currency)
 				{
 					count = DataManager.Instance.resourceData.GetResourceCount((EResourceType)resourceFromServer[i].res_type);
 				}
@@ -3364,12 +3361,12 @@ public class OnlineClient : WISubsystem
 		temp.TransporterIndex = UnitDataAccessProxy.GetMaxTransporterIndex();
 
 		//MineCollector & tankMineCollector
-		if(temp.data == Logic.LogicalTypes.MINECOLLECTOR_DATAID ||
-			temp.data == Logic.LogicalTypes.TANKMINECOLLECTOR_DATAID )
+		if(temp.data == (int)EUnitTypeID.Mine ||
+			temp.data == (int)EUnitTypeID.TankMine )
 		{
 		    //init cache no collect	
 			EUnitTypeID researchID = EUnitTypeID.Mine;
-			if (temp.data == Logic.LogicalTypes.TANKMINECOLLECTOR_DATAID)
+			if (temp.data == (int)EUnitTypeID.TankMine)
 			{
 				researchID = EUnitTypeID.TankMine;
 			}
@@ -3846,7 +3843,7 @@ public class OnlineClient : WISubsystem
 		{
 			List<CSTxResUpdate> resList = new List<CSTxResUpdate>();
 			CSTxResUpdate tempRes = new CSTxResUpdate();
-			tempRes.res_type = (sbyte)ECSResourceType.CS_RES_DIAMOND;
+			tempRes.res_type = (sbyte)EResourceType.Diamond;
 			tempRes.res_balance = (int)DataManager.Instance.resourceData.GetResourceCount(EResourceType.Diamond) - 5;
 			resList.Add(tempRes);
 			DataManager.Instance.UpdateResource(resList, false);
@@ -3862,7 +3859,7 @@ public class OnlineClient : WISubsystem
 		int diamondPriceResetElite = LogicalData.GetDiamondPriceResetElite(worldMapObject.pveEliteAttrib.ResetTimesToday);
 		List<CSTxResUpdate> resList = new List<CSTxResUpdate>();
 		CSTxResUpdate tempRes = new CSTxResUpdate();
-		tempRes.res_type = (sbyte)ECSResourceType.CS_RES_DIAMOND;
+		tempRes.res_type = (sbyte)EResourceType.Diamond;
 		tempRes.res_balance = (int)DataManager.Instance.resourceData.GetResourceCount(EResourceType.Diamond) - diamondPriceResetElite;
 		resList.Add(tempRes);
 		DataManager.Instance.UpdateResource(resList, false);
@@ -3907,7 +3904,7 @@ public class OnlineClient : WISubsystem
 			int awardTime = (int)data.award_time;
 			int seasonEndTime = (int)data.season_end_time;
 			int rank = (int)data.rank;
-			bool rankDemote = data.rank_demote == (uint)ECSLeagueRankDemote.CS_LEAGUE_RANK_DEMOTE_DEMOTE;
+			bool rankDemote = data.rank_demote == (uint)CSLeagueRankChangeFlag.CS_LEAGUE_RANK_DEMOTED;
 			DataManager.Instance.SaveLeagueAwardInfo(awardList, awardTime, rank, seasonEndTime, rankDemote);
 		}
 	}
@@ -3989,7 +3986,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Need To request package resync, in case of  5001 code (package is missing).
-			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlag.LHF_ResourceInfo);
+			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_ress);
 		}
 	}
 
@@ -4022,7 +4019,7 @@ public class OnlineClient : WISubsystem
 		else
 		{
 			//Need To request package resync, in case of  5001 code (package is missing).
-			OnlineRequest_Home_PartialUpdate((int)ELoadHomeFlag.LHF_ResourceInfo);
+			OnlineRequest_Home_PartialUpdate((int)CSLoadHomeFlags.kCSLoadHomeFlag_ress);
 		}
 	}
 

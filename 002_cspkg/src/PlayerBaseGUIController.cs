@@ -274,7 +274,7 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
             var pviPve = LogicalWorld.Instance.TheWorldMap.GetWorldMapObject(GUIManager.Instance.currentMatchMapID);
             if (pviPve != null && pviPve.IsWorldTypePVI())
             {
-                var modus = pviPve.IsEndlessLevelBase() ? WorldMapObject.WorldTypePVIMode.Challenge : WorldMapObject.WorldTypePVIMode.NpcOccupied;
+                var modus = pviPve.IsEndlessLevelBase() ? WorldMapObject.WorldTypePVIMode.Endless : WorldMapObject.WorldTypePVIMode.NpcOccupied;
                 GUIManager.Instance.GUIModulesController.OpenPVILevelPanel(modus);
             }
             else if (pviPve != null && pviPve.IsWorldTypePVE())
@@ -734,7 +734,7 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
                     HeroStatusInfo hsi = DataManager.Instance.GetHeroStatusInfoById(hero.ID);
                     // An unowned hero's training is creation, so it gets "create now" text instead
                     // of "repair" text.
-                    if (hsi != null && hsi.status == (int)CSHeroStatus.HERO_UNOWNED)
+                    if (hsi != null && hsi.status == (int)msg.EHeroStatus.kHeroStatus_Init)
                     {
                         HeaderText = L10NUtil.GetText("TID_CREAT_HERO_NOW");
                         ContentText = L10NUtil.GetSpeedUpCreateHeroContent(totalNeededDiamondNum);
@@ -951,7 +951,7 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
                     // sent for a build about to finish anyway.
                     if (currentTime + 3u < endTime)
                     {
-                        OnlineClient.Instance.OnlineRequest_Home_SpeedUpCreateBuilding(targetBuilding.logicalUnit.data, targetBuilding.logicalUnit.uniqueIndex);
+                        OnlineClient.Instance.OnlineRequest_Home_SpeedUpCreateBuilding(targetBuilding.logicalUnit.data, targetBuilding.logicalUnit.uniqueIndex, (int)(endTime - currentTime));
                     }
                 }
                 else if (targetBuilding.logicalUnit.InUpgradingProcess())
@@ -960,7 +960,7 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
 
                     if (currentTime + 3u < endTime)
                     {
-                        OnlineClient.Instance.OnlineRequest_Home_SpeedUpUpgradeBuilding(targetBuilding.logicalUnit.data, targetBuilding.logicalUnit.uniqueIndex);
+                        OnlineClient.Instance.OnlineRequest_Home_SpeedUpUpgradeBuilding(targetBuilding.logicalUnit.data, targetBuilding.logicalUnit.uniqueIndex, (int)(endTime - currentTime));
                     }
                 }
             }
@@ -1051,7 +1051,7 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
                 LogicalObstacle logicalObstacle = targetUnit as LogicalObstacle;
                 if (logicalObstacle != null)
                 {
-                    Resource res = DataManager.Instance.resourceData.GetResource(logicalObstacle.lootResource);
+                    Resource res = DataManager.Instance.resourceData.GetResource(logicalObstacle.lootResource, false);
 
                     // Clearing is only offered if the loot fits into free storage. Otherwise the
                     // message says the storage is full if that storage building exists, or that it
@@ -1685,7 +1685,7 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
         // runs only for mail that was not pushed.
         if (mailList.Count > 0)
         {
-            GUIManager.Instance.GUIModulesController.OpenMailWindowDetail(0, (int)CSMailFolderType.Security);
+            GUIManager.Instance.GUIModulesController.OpenMailWindowDetail(0, (int)msg.MailType.CS_MAIL_TYPE_SECURITY);
         }
         else
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using WhiteCat;
 using msg;
 
 /// <summary>
@@ -519,7 +518,7 @@ public class PlayerBaseInGameGUIController : MonoBehaviour, IGUISubsystem {
 						// Producing buildings get a collect item; its value is 1 when that
 						// resource's storage is full and 0 otherwise.
 						if(logicalBuilding.resourcePerHour > 0) {
-                            switch(logicalBuilding.resourceType) {
+                            switch((EResourceType)logicalBuilding.resourceType) {
                                 case EResourceType.Gold:
 						            menuItemPropertyList.Add(new PopupMenuItemProperty(EPopupMenuItemType.EPMIT_Gold, DataManager.Instance.resourceData.IsStorageFull((int)EResourceType.Gold) ? 1 : 0));
                                     break;

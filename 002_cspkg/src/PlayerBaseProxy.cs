@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Proto;
 using System.Linq;
 
 public static class PlayerBaseProxy

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using CSProto;
-using Cross;
 
 public class PlayerInfoItem : MonoBehaviour
 {
@@ -339,22 +338,22 @@ public class PlayerInfoItem : MonoBehaviour
 		switch(infoType)
 		{
 			case EPlayerInfoType.Gold:
-				resType = (int)ConstProto.ResourceTypeID.ORDINARY_GOLD;
+				resType = (int)EResourceType.Gold;
 				break;
 			case EPlayerInfoType.Wood:
-				resType = (int)ConstProto.ResourceTypeID.ORDINARY_WOOD;
+				resType = (int)EResourceType.Wood;
 				break;
 			case EPlayerInfoType.Stone:
-				resType = (int)ConstProto.ResourceTypeID.STONE;
+				resType = (int)EResourceType.Stone;
 				break;
 			case EPlayerInfoType.Iron:
-				resType = (int)ConstProto.ResourceTypeID.ORE;
+				resType = (int)EResourceType.Metal;
 				break;
 		case EPlayerInfoType.Diamond:
-			resType = (int)ConstProto.ResourceTypeID.RIUM;
+			resType = (int)EResourceType.Diamond;
 			break;
 		case EPlayerInfoType.Level:
-			resType = (int)ConstProto.ResourceTypeID.EXPERIENCE;
+			resType = (int)EResourceType.Level;
 			break;
 		}
 
@@ -363,30 +362,30 @@ public class PlayerInfoItem : MonoBehaviour
 	
 	public static EPlayerInfoType GetInfoTypeByResourceType(int resType)
 	{
-		// This includes Coin (GOLD_COIN), which has no reverse mapping in
+		// This includes Coin (Currency), which has no reverse mapping in
 		// GetResourceTypeByInfoType.
 		EPlayerInfoType infoType = EPlayerInfoType.None;
 		switch(resType)
 		{
-			case (int)ConstProto.ResourceTypeID.ORDINARY_GOLD:
+			case (int)EResourceType.Gold:
 				infoType = EPlayerInfoType.Gold;
 				break;
-			case (int)ConstProto.ResourceTypeID.ORDINARY_WOOD:
+			case (int)EResourceType.Wood:
 				infoType = EPlayerInfoType.Wood;
 				break;
-			case (int)ConstProto.ResourceTypeID.STONE:
+			case (int)EResourceType.Stone:
 				infoType = EPlayerInfoType.Stone;
 				break;
-			case (int)ConstProto.ResourceTypeID.ORE:
+			case (int)EResourceType.Metal:
 				infoType = EPlayerInfoType.Iron;
 				break;
-		case (int)ConstProto.ResourceTypeID.RIUM:
+		case (int)EResourceType.Diamond:
 			infoType = EPlayerInfoType.Diamond;
 			break;
-		case (int)ConstProto.ResourceTypeID.EXPERIENCE:
+		case (int)EResourceType.Level:
 			infoType = EPlayerInfoType.Level;
 			break;
-		case (int)ConstProto.ResourceTypeID.GOLD_COIN:
+		case (int)EResourceType.Currency:
 			infoType = EPlayerInfoType.Coin;
 			break;
 

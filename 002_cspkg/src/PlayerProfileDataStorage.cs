@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using msg;
-using Utility;
 
 /// <summary>
 /// One ranking row, built from friend battle, friend rank, world rank or league member messages;
@@ -98,14 +97,14 @@ public class FriendBattleInfo : IListBetterData
         // The result is stored from this player's side: as defender the server's victory stays a
         // victory, as attacker the server's defeat becomes a victory for this player, and any
         // other value becomes a defeat.
-        AsDefender = info.battle_role == (uint)AttackOrDefend.DEFEND;
+        AsDefender = info.battle_role == (uint)msg.BattleRole.AS_DEFENDER;
         if (AsDefender)
         {
-            LastBattleResult = info.battle_result == (uint)MatchResult.MR_Victory ? EMatchResult.MR_Victory : EMatchResult.MR_Defeat;
+            LastBattleResult = info.battle_result == (uint)EMatchResult.MR_Victory ? EMatchResult.MR_Victory : EMatchResult.MR_Defeat;
         }
         else
         {
-            LastBattleResult = info.battle_result == (uint)MatchResult.MR_Defeat ? EMatchResult.MR_Victory : EMatchResult.MR_Defeat;
+            LastBattleResult = info.battle_result == (uint)EMatchResult.MR_Defeat ? EMatchResult.MR_Victory : EMatchResult.MR_Defeat;
         }
         LastBattleTime = zeroTime.AddSeconds(info.battle_time);
         BattleCount = 0;

@@ -88,11 +88,11 @@ public class Resource
     }
 
     /// <summary>
-    /// Crystal has no storage cap and is never clamped.
+    /// Diamond has no storage cap and is never clamped.
     /// </summary>
     public int ClampAddResourceCount(int countToAdd)
     {
-        if (type == (int)EResourceType.Crystal)
+        if (type == (int)EResourceType.Diamond)
         {
             return countToAdd;
         }

@@ -56,7 +56,7 @@ public class PopupButtons : PopupTooltip
 		Display(currentLocation);
 	}
 	
-	public void HidePopupButtons(PopupButtonProperty senderProperty, bool isCancel, int selectedIndex)
+	public void HidePopupButtons(PopupButtonProperty senderProperty, bool isCancel, int selectedIndex = -1)
 	{
 		this.hideIsCancel = isCancel;
 		this.hideSelectedIndex = selectedIndex;

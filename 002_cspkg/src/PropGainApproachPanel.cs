@@ -20,7 +20,7 @@ public class PropGainApproachPanel : GUIWindow {
 
     public void ShowPropGainApproachPanel(int propID, string ownPropStr)
     {
-        this.Show();
+        this.Show(null);
         if (propInfoItem != null)
         {
             propInfoItem.Show(propID);            

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Galnetix;
 
 /// <summary>
 /// Maps sprite and UI shaders to Android variants that take a separate alpha texture, and caches

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using WIFramework;
-using EDirection = WIBattlefield.EDirection;
 
 /// <summary>
 /// Adds the farming states. They are created in Initialize, so looking up those statuses before

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Nel.Util;
 
 public class RecommendFriendItem : MonoBehaviour, IListBetterView
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 
 /// <summary>
 /// One day in the sign-in calendar: its reward icon and count, and a mark whose state shows whether
@@ -62,7 +61,7 @@ public class RegistrationItem : MonoBehaviour
 		string iconName = null;
 		if(!string.IsNullOrEmpty(propid))
 		{
-			LogicalPropBaseData propBaseData = LogicalData.GetPropBaseDataByID(propid);
+			LogicalPropBaseData propBaseData = LogicalData.GetPropBaseDataByID(int.Parse(propid));
 			if(propBaseData != null)
 			{
 				iconName = propBaseData.PicStr;

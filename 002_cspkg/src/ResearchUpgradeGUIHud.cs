@@ -576,7 +576,7 @@ public class ResearchUpgradeGUIHud : GUIWindow
                 int missingGoldCount = DataManager.Instance.resourceData.GetResourceCount(EResourceType.Gold) - researchItemInfoList[SelectedResearchItemIndex].GetUpgradeGoldCost(researchItemInfoList[SelectedResearchItemIndex].researchInfo.CurrentLevel);
                 if (missingGoldCount >= 0)
                 {
-                    OnlineClient.Instance.OnlineRequest_Home_Research((int)researchItemInfoList[SelectedResearchItemIndex].id, researchItemInfoList[SelectedResearchItemIndex].researchInfo.CurrentLevel);
+                    OnlineClient.Instance.OnlineRequest_Home_Research((int)researchItemInfoList[SelectedResearchItemIndex].id, researchItemInfoList[SelectedResearchItemIndex].researchInfo.CurrentLevel, false);
                 }
                 else if (GUIManager.Instance.GUIPlayerBaseController.ConfirmWindow != null)
                 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using windows;
 
 /// <summary>
 /// Struct, so each assignment or argument pass copies all three fields.

@@ -17,7 +17,7 @@ public class SceneEffect : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        if (SystemSettings.Instance.GetCurrentRenderingLevel() != EQualityOptions.EffectFinest || LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Attack)
+        if (SystemSettings.Instance.GetCurrentRenderingLevel() != SystemSettings.GraphicsRenderingLevel.High || LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Attack)
         {
             // Destroy(this) removes only this component, not its GameObject.
             Destroy(this);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Guard-tower style building that forwards fire and target events to its GuardTowerAnimation.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;  
 using UnityEngine;  
   
-using Galnetix;
 
 /// <summary>
 /// Static helpers for parsing and formatting strings; parse failures log a warning and fall back to

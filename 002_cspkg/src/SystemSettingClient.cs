@@ -93,7 +93,7 @@ public class SystemSettingClient
     private void RestartAppCallback(MessageBoxResult result)
     {
 
-        if (result == MessageBoxResult.ButtonOK)
+        if (result == MessageBoxResult.OK)
         {
             LogicalWorld.Instance.RequestRestartApp();
         }
@@ -133,7 +133,7 @@ public class SystemSettingClient
     private void RestartAppOrResetSetting(MessageBoxResult result)
     {
 
-        if (result == MessageBoxResult.ButtonOK)
+        if (result == MessageBoxResult.OK)
         {
             // Cached resources are dropped before restarting so they reload at the new level.
             AssetStore.Instance.ClearResources();

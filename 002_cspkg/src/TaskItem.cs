@@ -313,7 +313,7 @@ public class TaskItem : MonoBehaviourBase
                     {
                         OperationUtil.PlayResourceIncrementAnimation(
                             diamondIcon.transform.position,
-                            diamondIcon.transform.position, ResourceType.Diamond, additionalDiamondAmount,
+                            diamondIcon.transform.position, (int)OperationUtil.EResourceIncrementAnimationResourceType.Diamond, additionalDiamondAmount,
                             false, true, true);
                     }
                 }

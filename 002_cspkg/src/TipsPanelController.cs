@@ -93,7 +93,7 @@ public class TipsPanelController : GUIWindow
 
     public void ShowDescribe(string tipsTitle = "", string tipsContent ="", ETipsPanelType panelType = ETipsPanelType.None)
     {
-		this.Show();
+		this.Show(null);
         tipsPanelType = panelType;
         SwitchPanelStatus();
 
@@ -112,7 +112,7 @@ public class TipsPanelController : GUIWindow
     public void ShowConfirmBuying(YesButtonClickHandler yesClickHandler = null, int price = 0, string confirmTile = "", string confirmContent="")
     {
 
-        this.Show();
+        this.Show(null);
         tipsPanelType = ETipsPanelType.ConfirmBuying;
         SwitchPanelStatus();
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CSProto;
 using System.Collections.Generic;
 
 public class TipsWithButton : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Troop transporter building: shows the training progress bar, the capacity/flag facade, landing
@@ -205,7 +204,7 @@ public class Transporter : Building
 					{
 						this.facade.SetFlag(ETransporterFlagState.Training);
 					}
-					else if (troopData.SoldierType == ESoldierType.ESoldierType_None)
+					else if (troopData.SoldierType == EUnitTypeID.None)
 					{
 						this.facade.SetFlag(ETransporterFlagState.NotFull);
 					}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Mine building: plays an idle animation, an explosion effect and takes its level from research.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using WCommon;
 
 public class TreasureBoxPanelController : GUIWindow
 {
@@ -37,7 +36,7 @@ public class TreasureBoxPanelController : GUIWindow
     float rollLotteryEffectMaxTime = 5f;
 
 
-    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+    public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         GameClient.Instance.ClientMusicManager.PlayPostwarLotteryStartSound();
         lotteryOpportunities = BattleData.GetCurrentBattleInfo().GetDropLotteryBoxesCount();
@@ -379,16 +378,16 @@ public class TreasureBoxPanelController : GUIWindow
         while (true)
         {
             yield return new WaitForSeconds(0.01f);
-            WCommon.WICore.InternalLog(string.Format("TreasureBox.Kim:Waiting for confirmation of victory on server. IslandID:{0}", curIslandID));
+            WICore.InternalLog(string.Format("TreasureBox.Kim:Waiting for confirmation of victory on server. IslandID:{0}", curIslandID));
             if (DataManager.Instance.GetConfirmMatchVictoryOnServerResult())
             {
-                WCommon.WICore.InternalLog(string.Format("TreasureBox.Kim:Confirm victory from server,now send UseTreasureBox message. IslandID:{0}", curIslandID));
+                WICore.InternalLog(string.Format("TreasureBox.Kim:Confirm victory from server,now send UseTreasureBox message. IslandID:{0}", curIslandID));
                 OnlineClient.Instance.OnlineRequest_Battle_UseDropLotteryBox(curIslandID, curIslandType, curLotteryID, curTownHallLevel, curRemoveResIDList);                
                 break;
             }
             else if(!DataManager.Instance.GetConfirmMatchVictoryOnServerResult() && Time.time > (startLotteryTime + rollLotteryEffectMaxTime))
             {
-                WCommon.WICore.InternalLog(string.Format("TreasureBox.Kim: UnSync Event Happened,client can't send UseTreasureBox message. IslandID:{0}",curIslandID));
+                WICore.InternalLog(string.Format("TreasureBox.Kim: UnSync Event Happened,client can't send UseTreasureBox message. IslandID:{0}",curIslandID));
                 ShowTipsUnSyncBattleResult();
                 break;
             }
@@ -399,7 +398,7 @@ public class TreasureBoxPanelController : GUIWindow
     protected IEnumerator StartLottery()
     {
         float startLotteryTime = Time.time;
-        WCommon.WICore.GeneralLog(string.Format("KimPark: The Displaying Treasure Box Count is {0}", displayingTreasureBoxList.Count));
+        WICore.GeneralLog(string.Format("KimPark: The Displaying Treasure Box Count is {0}", displayingTreasureBoxList.Count));
         while (true)
         {
             // With more than one box left the highlight rolls across the boxes. With one box or
@@ -474,7 +473,7 @@ public class TreasureBoxPanelController : GUIWindow
             int winTreasureBoxID = BattleData.GetCurrentBattleInfo().GetCurrentLotteryBoxResult().GetWinTreasureID();
             if (curRemoveResIDList.Contains(winTreasureBoxID))
             {
-                WCommon.WICore.InternalError("WinTreasureID From Server is invalid");
+                WICore.InternalError("WinTreasureID From Server is invalid");
             }
             if (displayingTreasureBoxList[i].GetTreasureBoxID() != winTreasureBoxID)
             {
@@ -553,7 +552,7 @@ public class TreasureBoxPanelController : GUIWindow
         while (true)
         {
             yield return new WaitForSeconds(0.2f);
-            WCommon.WICore.InternalLog("Kim:Buy All,Waiting for confirmation of victory on server.");
+            WICore.InternalLog("Kim:Buy All,Waiting for confirmation of victory on server.");
             if (DataManager.Instance.GetConfirmMatchVictoryOnServerResult())
             {
                 OnlineClient.Instance.OnlineRequest_Battle_BuyAllDropLotteryBox(curIslandID, curIslandType, curTownHallLevel,curLotteryID);
@@ -586,7 +585,7 @@ public class TreasureBoxPanelController : GUIWindow
         for (int j = 0; j < 5; j++)
         {
             DropLotteryResource dropLotteryResource = new DropLotteryResource();
-            Resource resource = new Resource();
+            msg.Resource resource = new msg.Resource();
             resource.res_type = 1;
             resource.res_num = 100;
             dropLotteryResource.resource = resource;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 /// <summary>
 /// Tree obstacle that fades when units overlap it or for a set time after a translucent event.

@@ -23,7 +23,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 	
 	private bool ShouldReturnButtonShow = false;
 	
-	private EUnitTypeID SelectedTroopSoldierType = EUnitTypeID.NONE;
+	private EUnitTypeID SelectedTroopSoldierType = EUnitTypeID.None;
 	
 	private UILabel ChangeTroopButtonText;
 	private UILabel SupplyTroopButtonText;
@@ -486,7 +486,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 			// An empty transporter goes straight to the picker. A hero transporter with zero
 			// soldiers still shows its info panel, because that count means the loaded hero needs
 			// repair, not that the transporter is empty.
-			if (SelectedTransporter.TroopData == null || SelectedTransporter.TroopData.SoldierType == EUnitTypeID.NONE || 
+			if (SelectedTransporter.TroopData == null || SelectedTransporter.TroopData.SoldierType == EUnitTypeID.None || 
 				(SelectedTransporter.TroopData.SoldierNum == 0 && !IsHeroTransporter))
 			{
 				// Reset here so the picker opened directly has no way back to an info panel that
@@ -680,7 +680,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 							sprite.SetGrayScale(false);
 							// For heroes, a loaded type with zero soldiers means a defeated hero,
 							// shown greyed out.
-							if (IsHeroTransporter && troopData.SoldierNum == 0 && troopData.SoldierType != EUnitTypeID.NONE)
+							if (IsHeroTransporter && troopData.SoldierNum == 0 && troopData.SoldierType != EUnitTypeID.None)
 								sprite.SetGrayScale(true);
 						}
 					}
@@ -991,7 +991,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 		LogicalTransporter transporter = null;
 		transporter = SelectedTransporter.logicalUnit as LogicalTransporter;
 		
-		if (transporter != null && SelectedTroopSoldierType != EUnitTypeID.NONE)
+		if (transporter != null && SelectedTroopSoldierType != EUnitTypeID.None)
 		{
 			int num = OperationUtil.GetSoldierCapacityForTransporter(transporter.lvl, SelectedTroopSoldierType);
 			
@@ -1034,7 +1034,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 	{
 		bool needAddition = true;
 		LogicalTransporter transporter = null;
-		if (SelectedTransporter != null && SelectedTroopSoldierType != EUnitTypeID.NONE)
+		if (SelectedTransporter != null && SelectedTroopSoldierType != EUnitTypeID.None)
 		{
 			transporter = SelectedTransporter.logicalUnit as LogicalTransporter;
 			

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NorneVia;
 
 /// <summary>
 /// Drives a soldier's sprite animation and footstep sounds from events raised by its

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using NorneVia;
 
 /// <summary>
 /// Turret animation driven by an Animator with 11 blend directions; it sweeps randomly while idle
@@ -105,7 +104,7 @@ public class TurrentAnimationController : AnimationController
     {
         Vector3 onwardsGridDir;
 
-        if (LogicalWorld.Instance.Game.BeachDir == EBeachDirection.BeachDirection_Horizontal)
+        if (LogicalWorld.Instance.Game.BeachDir == LogicalGame.BeachDirectionType.BD_DownLeft)
         {
             onwardsGridDir = new Vector3(1.0f, 0, 0);
         }
@@ -302,7 +301,7 @@ public class TurrentAnimationController : AnimationController
 
         // Candidates with a non-positive component along the beach axis are discarded so the idle
         // turret keeps facing that way; when both qualify one is picked at random.
-        if (LogicalWorld.Instance.Game.BeachDir == EBeachDirection.BeachDirection_Horizontal)
+        if (LogicalWorld.Instance.Game.BeachDir == LogicalGame.BeachDirectionType.BD_DownLeft)
         {
             if (LeftGridPosition.S > 0 && RightGridPosition.S > 0)
             {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using NorneVia;
 
 /// <summary>
 /// Sprite-swap variant of the turret: it chooses a sprite from turretSprites by angle and mirrors
@@ -74,7 +73,7 @@ public class TurretAnimation : MonoBehaviour
     {
         Vector3 onwardsGridDir;
 
-        if(LogicalWorld.Instance.Game.BeachDir == EBeachDirection.BeachDirection_Horizontal)
+        if(LogicalWorld.Instance.Game.BeachDir == LogicalGame.BeachDirectionType.BD_DownLeft)
         {
             onwardsGridDir = new Vector3(1.0f, 0, 0);
         }
@@ -223,7 +222,7 @@ public class TurretAnimation : MonoBehaviour
 
         // Same side filtering as the Animator turret: prefer candidates on the positive side of
         // the beach axis.
-        if (LogicalWorld.Instance.Game.BeachDir == EBeachDirection.BeachDirection_Horizontal)
+        if (LogicalWorld.Instance.Game.BeachDir == LogicalGame.BeachDirectionType.BD_DownLeft)
         {
             if (LeftGridPosition.S > 0 && RightGridPosition.S > 0)
             {
@@ -305,7 +304,7 @@ public class TurretAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// PositiveX mirrors when the move goes further in x than in z; every other mirror type tests
+    /// SMT_Right mirrors when the move goes further in x than in z; every other mirror type tests
     /// the opposite.
     /// </summary>
     public bool ShouldSpriteFlip(ESpriteMirrorType spriteMirrorType, Vector3 from, Vector3 to)
@@ -316,7 +315,7 @@ public class TurretAnimation : MonoBehaviour
 
         switch (spriteMirrorType)
         {
-            case ESpriteMirrorType.PositiveX: return xDifference > zDifference ? true : false;
+            case ESpriteMirrorType.SMT_Right: return xDifference > zDifference ? true : false;
             default: return zDifference > xDifference ? true : false;
         }
     } 

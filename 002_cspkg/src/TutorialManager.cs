@@ -1432,7 +1432,7 @@ public class TutorialManager : MonoBehaviourSingleton<TutorialManager>
 		}
 		
 		if(LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Scout && 
-			LogicalWorld.Instance.Game.CurrentGameType == EGameplayMode.Attack &&
+			LogicalWorld.Instance.Game.CurrentGameType == EGameplayMode.Normal &&
 			!TutorialUtil.IsFriendBattle())
 		{
 			// Show scout tutorial when entering PvP battle
@@ -1505,7 +1505,7 @@ public class TutorialManager : MonoBehaviourSingleton<TutorialManager>
 			if(!logData.newLog)
 				continue;
 			
-			if(logData.logType == EBattleLogType.BattleLog_Visitor && 
+			if(logData.logType == EBattleLogType.BattleLog_Home && 
 				logData.battleResult == EBattleResult.BattleResult_Lost)
 			{
 				// PlayerHelp_Attacked is tried only when no revenge tutorial was triggered for

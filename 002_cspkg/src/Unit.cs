@@ -1198,7 +1198,7 @@ public class Unit : MonoBehaviour
         LogicalUnit attachTo = null, float scale = 1.0f)
     {
         GameObject go = null;
-        if (EAssetTypeID.ENONE != targetAsset) // 播特效
+        if (EAssetTypeID.None != targetAsset) // 播特效
         {
             Vector3 start = WICore.HundredfoldIntCoordToUnityCoord(pos);
             go = ClientObjectPool.Instance.Spawn(
@@ -1257,7 +1257,7 @@ public class Unit : MonoBehaviour
             }
             else
             {
-                if (targetAsset != EAssetTypeID.ENONE)
+                if (targetAsset != EAssetTypeID.None)
                 {
                     if (effectsMap == null)
                     {
@@ -1272,12 +1272,12 @@ public class Unit : MonoBehaviour
     }
 
     /// <summary>
-    /// ENONE refers to the weapon skill effect; any other value refers to an entry in effectsMap,
+    /// None refers to the weapon skill effect; any other value refers to an entry in effectsMap,
     /// and unknown entries are ignored.
     /// </summary>
     protected void EventRemoveEffect(EAssetTypeID targetAsset)
     {
-        if (EAssetTypeID.ENONE == targetAsset)
+        if (EAssetTypeID.None == targetAsset)
         {
             if (skillEffect != null)
             {
@@ -1300,10 +1300,10 @@ public class Unit : MonoBehaviour
     {
         // The flare scope effect is shown only if its asset is present, and it is removed after 2
         // seconds.
-        if (AssetStore.Instance.FindAsset((int)EAssetTypeID.ECommandCenterScope) != null)
+        if (AssetStore.Instance.FindAsset((int)EAssetTypeID.Flare_target01) != null)
         {
             GameObject scopeEffect = ClientObjectPool.Instance.Spawn(
-                AssetStore.Instance.FindAsset((int)EAssetTypeID.ECommandCenterScope),
+                AssetStore.Instance.FindAsset((int)EAssetTypeID.Flare_target01),
                 transform.position,
                 CameraController.cameraRot,
                 1.0f,

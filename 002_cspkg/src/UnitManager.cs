@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CSProto;
 
 public sealed class UnitManager : WISubsystem
 {
@@ -411,7 +410,7 @@ public sealed class UnitManager : WISubsystem
         for (int i = 0; i < unitList.Count; ++i)
         {
             Unit unit = unitList[i];
-            if (unit.logicalUnit != null && unit.logicalUnit.data == (int)(EUnitTypeID.Radar) && !unit.logicalUnit.IsPreviewState && !unit.logicalUnit.InBuildingProcess())
+            if (unit.logicalUnit != null && unit.logicalUnit.data == (int)(EUnitTypeID.MapRoom) && !unit.logicalUnit.IsPreviewState && !unit.logicalUnit.InBuildingProcess())
             {
                 return unit.logicalUnit.lvl;
             }
@@ -1210,7 +1209,7 @@ public sealed class UnitManager : WISubsystem
                             }
                         }
 
-                        if (transporterInfo.TroopData.SoldierType == EUnitTypeID.INVALID)
+                        if (transporterInfo.TroopData.SoldierType == EUnitTypeID.None)
                         {
                             isAllTroopsReady = false;
                             break;
@@ -1329,7 +1328,7 @@ public sealed class UnitManager : WISubsystem
             LogicalTransporter logicTransporter = transporter != null ? (transporter.logicalUnit as LogicalTransporter) : null;
             // Counts only plain transporters that have troop data. Hero transporters are not
             // counted.
-            if (logicTransporter != null && logicTransporter.data == (int)(EUnitTypeID.Transporter) && logicTransporter.TroopData != null)
+            if (logicTransporter != null && logicTransporter.data == (int)(EUnitTypeID.Boat) && logicTransporter.TroopData != null)
             {
                 ret++;
             }
@@ -1643,7 +1642,7 @@ public sealed class UnitManager : WISubsystem
             // Matches a hero transporter that has a hero assigned, zero soldiers and no training
             // in progress.
             if (logicalTransporter != null && logicalTransporter.data == typeID && logicalTransporter.TroopData != null &&
-                logicalTransporter.TroopData.SoldierType != EUnitTypeID.INVALID && logicalTransporter.TroopData.SoldierNum == 0 &&
+                logicalTransporter.TroopData.SoldierType != EUnitTypeID.None && logicalTransporter.TroopData.SoldierNum == 0 &&
                 logicalTransporter.TroopData.IsHero && !logicalTransporter.TroopData.IsTraining)
             {
                 return buildingList[i];

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CSProto;
 
 public class UnlockPanel : GUIWindow
 {
@@ -32,7 +31,7 @@ public class UnlockPanel : GUIWindow
     }
 
     public override void Show(
-        GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Normal)
+        GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
         base.Show(target, priority, mode);
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using msg;
-using com.game;
 
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Galnetix;
 
 /// <summary>
 /// RalteRia CrashMonitor

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WIHeroSystem;
 
 public class Warrior : Soldier
 {

@@ -747,7 +747,7 @@ public class WorldMapBuilding : BaseWorldMapBuilding, IWorldMapBuildingButton
             switch (dataID)
             {
                 case 1: prefab = EAssetTypeID.WBuildHome; break;
-                case 2: prefab = worldMapData.IsMainPassLevel() ? EAssetTypeID.WBuildMainPassNPC : EAssetTypeID.WBuildSubLevelNPC; break;
+                case 2: prefab = worldMapData.IsMainPassLevel() ? EAssetTypeID.WBuildMainPassNPC : EAssetTypeID.WBuildNPC; break;
                 case 5: prefab = EAssetTypeID.WBuildMainPassNPCEmpty; break;
                 case 10: prefab = EAssetTypeID.WBuildReg; break;
                 case 6: prefab = EAssetTypeID.WBuildPlayer; break;
@@ -779,7 +779,7 @@ public class WorldMapBuilding : BaseWorldMapBuilding, IWorldMapBuildingButton
             switch (dataID)
             {
                 case 9: prefab = EAssetTypeID.WBuildGUIMainPassDefence; break;
-                case 2: prefab = worldMapData.IsMainPassLevel() ? EAssetTypeID.WBuildGUIMainPassNPC : EAssetTypeID.WBuildGUISubLevelNPC; break;
+                case 2: prefab = worldMapData.IsMainPassLevel() ? EAssetTypeID.WBuildGUIMainPassNPC : EAssetTypeID.WBuildGUINPC; break;
                 case 8: prefab = EAssetTypeID.WBuildGUIInfinite; break;
                 case 3: prefab = EAssetTypeID.WBuildGUIElite; break;
                 default: break;
@@ -813,7 +813,7 @@ public class WorldMapBuilding : BaseWorldMapBuilding, IWorldMapBuildingButton
         bool free = worldMapData.IsIslandFree();
         if (isPrefabIngameUI)
         {
-            flagPrefab = free ? EAssetTypeID.FlagIslandFree : EAssetTypeID.FlagIslandOccupied;
+            flagPrefab = free ? EAssetTypeID.WBuildFlagGreen : EAssetTypeID.WBuildFlagRed;
             if (worldMapData.IsHomeBase())
             {
                 flagPrefab = EAssetTypeID.None;
@@ -821,7 +821,7 @@ public class WorldMapBuilding : BaseWorldMapBuilding, IWorldMapBuildingButton
         }
         else
         {
-            flagPrefab = free ? EAssetTypeID.GUIFlagIslandFree : EAssetTypeID.GUIFlagIslandOccupied;
+            flagPrefab = free ? EAssetTypeID.WBuildFlagGUIGreen : EAssetTypeID.WBuildFlagGUIRed;
             if (worldMapData.IsHomeBase() || worldMapData.IsEndlessLevelBase())
             {
                 flagPrefab = EAssetTypeID.None;

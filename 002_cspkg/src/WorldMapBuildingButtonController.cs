@@ -208,7 +208,7 @@ public class WorldMapBuildingButtonController : IWorldMapBuildingButtonControlle
     }
 
 	// move camera to current island
-    public void MoveCameraToCurrentIsland(int mapId, EGameMode mode, EGameplayMode playerMode = EGameplayMode.EGM_Normal)
+    public void MoveCameraToCurrentIsland(int mapId, EGameMode mode, EGameplayMode playerMode = EGameplayMode.Normal)
     {
         WorldMapObject worldMapObject = LogicalWorld.Instance.TheWorldMap.GetWorldMapObject(mapId);
 
@@ -227,7 +227,7 @@ public class WorldMapBuildingButtonController : IWorldMapBuildingButtonControlle
                 // The location is stored as hundredfold integers and converted to Unity units
                 // before projecting.
                 Vector3 targetPosition = Camera.main.WorldToScreenPoint(WICore.HundredfoldIntCoordToUnityCoord(worldMapObject.location));
-                cameraCtrl.FocusOnScreenPosition(cameraCtrl.ScreenCenter, targetPosition);
+                cameraCtrl.FocusOnScreenPosition(cameraCtrl.ScreenCenter, targetPosition, 0.5f);
             }
         }
     }

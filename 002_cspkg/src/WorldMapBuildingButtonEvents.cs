@@ -372,7 +372,7 @@ public class WorldMapBuildingButtonEvents
         if (LogicalWorld.Instance.TheWorldMap != null)
         {
             WorldMapObject wmo = LogicalWorld.Instance.TheWorldMap.GetWorldMapObject(mapId);
-            if (wmo != null && wmo.worldType == EWorldType.PVP && GUIManager.Instance.WorldMapSceneGUILoader != null
+            if (wmo != null && wmo.worldType == WorldMapObject.WorldType.PVP && GUIManager.Instance.WorldMapSceneGUILoader != null
                 && GUIManager.Instance.WorldMapSceneGUILoader.worldMapBuildingButtonController != null)
             {
                 GUIManager.Instance.WorldMapSceneGUILoader.worldMapBuildingButtonController.MoveCameraToCurrentIsland(mapId, mode, EGameplayMode.Normal);

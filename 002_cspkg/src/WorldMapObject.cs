@@ -434,7 +434,7 @@ public class WorldMapObject
         // Resets the copied fields before the object goes back to the pool, so a later
         // AllocWorldMapObject does not carry the previous island's data in them.
         recycleObject.SetData(resetedObject);        
-        CommonObjectPool.RecycleObject<WorldMapObject>(recycleObject);
+        CommonObjectPool.RecycleObject(recycleObject);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debug=MonoBehaviourDebugger;
 
 /// <summary>
 /// A linear tutorial. Guidelines run one at a time in the order they were added, and it finishes

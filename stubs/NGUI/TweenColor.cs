@@ -1,0 +1,44 @@
+// Stand-in of the NGUI widget kit: TweenColor, which moves the colour of the object's widget.
+using UnityEngine;
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+
+    public Color to = Color.white;
+
+    UIWidget mWidget;
+
+    public Color value
+    {
+        get
+        {
+            if (mWidget == null) mWidget = GetComponent<UIWidget>();
+            return mWidget != null ? mWidget.color : Color.black;
+        }
+        set
+        {
+            if (mWidget == null) mWidget = GetComponent<UIWidget>();
+            if (mWidget != null) mWidget.color = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
+
+    public static TweenColor Begin(GameObject go, float duration, Color color)
+    {
+        TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
+        comp.from = comp.value;
+        comp.to = color;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+
+    public override void SetEndToCurrentValue() { to = value; }
+}

@@ -1,0 +1,86 @@
+// Stand-in of the Unity engine for running the game's scripts outside the engine: the Java bridge, which
+// finds no class (there is no Java side here): every call finds nothing and returns the default.
+using System;
+using System.Runtime.InteropServices;
+
+namespace UnityEngine
+{
+    [StructLayout(LayoutKind.Explicit)]
+    public struct jvalue
+    {
+        [FieldOffset(0)] public bool z;
+        [FieldOffset(0)] public byte b;
+        [FieldOffset(0)] public char c;
+        [FieldOffset(0)] public short s;
+        [FieldOffset(0)] public int i;
+        [FieldOffset(0)] public long j;
+        [FieldOffset(0)] public float f;
+        [FieldOffset(0)] public double d;
+        [FieldOffset(0)] public IntPtr l;
+    }
+
+    public static class AndroidJNI
+    {
+        public static IntPtr FindClass(string name) { return IntPtr.Zero; }
+        public static IntPtr GetMethodID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
+        public static IntPtr GetStaticMethodID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
+        public static IntPtr GetFieldID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
+        public static IntPtr GetStaticFieldID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
+        public static IntPtr NewStringUTF(string bytes) { return IntPtr.Zero; }
+        public static string GetStringUTFChars(IntPtr str) { return null; }
+        public static void DeleteLocalRef(IntPtr obj) { }
+        public static void DeleteGlobalRef(IntPtr obj) { }
+        public static IntPtr NewGlobalRef(IntPtr obj) { return IntPtr.Zero; }
+        public static IntPtr ExceptionOccurred() { return IntPtr.Zero; }
+        public static void ExceptionClear() { }
+        public static void CallStaticVoidMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { }
+        public static bool CallStaticBooleanMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return false; }
+        public static int CallStaticIntMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0; }
+        public static long CallStaticLongMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0L; }
+        public static float CallStaticFloatMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0f; }
+        public static double CallStaticDoubleMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0.0; }
+        public static string CallStaticStringMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return null; }
+        public static IntPtr CallStaticObjectMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return IntPtr.Zero; }
+        public static void CallVoidMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { }
+        public static bool CallBooleanMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return false; }
+        public static int CallIntMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return 0; }
+        public static long CallLongMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return 0L; }
+        public static double CallDoubleMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return 0.0; }
+        public static string CallStringMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return null; }
+        public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return IntPtr.Zero; }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+        public void Call(string methodName, params object[] args) { }
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+        public void CallStatic(string methodName, params object[] args) { }
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+        public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
+        public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+        public void Set<FieldType>(string fieldName, FieldType val) { }
+        public void SetStatic<FieldType>(string fieldName, FieldType val) { }
+        public IntPtr GetRawObject() { return IntPtr.Zero; }
+        public IntPtr GetRawClass() { return IntPtr.Zero; }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    public class AndroidJavaProxy
+    {
+        public readonly string javaInterface;
+        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
+    }
+
+    public class UnityException : SystemException
+    {
+        public UnityException() : base("A Unity Runtime error occurred!") { }
+        public UnityException(string message) : base(message) { }
+        public UnityException(string message, Exception innerException) : base(message, innerException) { }
+    }
+}
