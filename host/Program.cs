@@ -1,8 +1,186 @@
-// The host plays the engine's part: it loads a scene and runs the frame loop (filled in by the start issue).
+// The host plays the engine's part, no more: it builds a scene's root objects by scene name, runs the
+// frame loop at the game's 30 frames a second, and reads an optional script of taps:
+//   tap PATH        the player taps the GameObject at PATH (its button or OnClick)
+//   type PATH TEXT  the player types TEXT into the input field at PATH
+//   wait N          N frames go by
+//   dump            prints the active GameObject tree with each label's text
+// Usage: Host SCENE [SCRIPT]   (without a script: 150 frames, then a dump)
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
 public static class Program
 {
+    // The scenes in build order: the index is the scene ID that WorldMapStore's SCENEID_ constants name.
+    public static readonly string[] SceneNames =
+    {
+        "Splash", "PlayerBase", "WorldMap", "wanjia_01", "PlayerBaseMainScene",
+        "med_a", "small_a", "small_b", "mainland_a", "mainland_b", "enemybase",
+    };
+
+    // The root objects of each scene that holds the game's scripts; terrain scenes hold none.
+    public static readonly Dictionary<string, Type[]> SceneRoots = new Dictionary<string, Type[]>
+    {
+        { "Splash", new[] { typeof(WorldInfo), typeof(SplashSceneGUILoader) } },
+        { "PlayerBaseMainScene", new[] { typeof(WorldInfo), typeof(MapLoader), typeof(SceneLoader), typeof(PlayerBaseSceneGUILoader) } },
+        { "PlayerBase", new[] { typeof(WorldInfo), typeof(MapLoader), typeof(SceneLoader), typeof(PlayerBaseSceneGUILoader) } },
+        { "WorldMap", new[] { typeof(WorldInfo), typeof(WorldMapSceneGUILoader) } },
+        { "wanjia_01", new[] { typeof(WorldInfo), typeof(MapLoader), typeof(SceneLoader) } },
+    };
+
+    public static bool RealTime = true;
+
     public static int Main(string[] args)
     {
+        string scene = args.Length > 0 ? args[0] : "Splash";
+        Start(scene);
+        if (args.Length > 1)
+        {
+            foreach (string line in File.ReadAllLines(args[1]))
+            {
+                Run(line, Console.Out);
+            }
+        }
+        else
+        {
+            Frames(150);
+            Dump(Console.Out);
+        }
+        EngineLoop.SendToAll("OnApplicationQuit");
         return 0;
+    }
+
+    /// <summary>Builds the named scene as the engine loads it at start.</summary>
+    public static void Start(string scene)
+    {
+        EngineLoop.SceneNames = SceneNames;
+        EngineLoop.SceneBuilder = BuildScene;
+        EngineLoop.LoadScene(scene);
+    }
+
+    private static void BuildScene(string scene)
+    {
+        Type[] roots;
+        if (!SceneRoots.TryGetValue(scene, out roots))
+        {
+            return;
+        }
+        foreach (Type type in roots)
+        {
+            new GameObject(type.Name).AddComponent(type);
+        }
+    }
+
+    /// <summary>Runs one line of a script.</summary>
+    public static void Run(string line, TextWriter output)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return;
+        }
+        switch (words[0])
+        {
+            case "wait":
+                Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
+                break;
+            case "tap":
+                if (!UICamera.Tap(Find(words[1])))
+                {
+                    output.WriteLine("[host] nothing to tap at " + words[1]);
+                }
+                Frames(1);
+                break;
+            case "type":
+                GameObject field = Find(words[1]);
+                UIInput input = field != null ? field.GetComponent<UIInput>() : null;
+                if (input == null)
+                {
+                    output.WriteLine("[host] no input field at " + words[1]);
+                }
+                else
+                {
+                    input.value = words.Length > 2 ? words[2] : "";
+                }
+                Frames(1);
+                break;
+            case "dump":
+                Dump(output);
+                break;
+            default:
+                output.WriteLine("[host] unknown command: " + line);
+                break;
+        }
+    }
+
+    /// <summary>Runs frames, at the game's rate in real time unless RealTime is off.</summary>
+    public static void Frames(int count)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        for (int i = 0; i < count; i++)
+        {
+            EngineLoop.Step();
+            if (RealTime)
+            {
+                int ahead = (int)((i + 1) * 1000 / 30 - clock.ElapsedMilliseconds);
+                if (ahead > 0)
+                {
+                    Thread.Sleep(ahead);
+                }
+            }
+        }
+    }
+
+    /// <summary>The active GameObject at a path of names from a root, such as "UIRoot/Login/Button".</summary>
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Trim('/').Split('/');
+        foreach (GameObject root in EngineLoop.RootGameObjects())
+        {
+            if (root.name != names[0] || !root.activeInHierarchy)
+            {
+                continue;
+            }
+            Transform found = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names, 1, names.Length - 1));
+            if (found != null && found.gameObject.activeInHierarchy)
+            {
+                return found.gameObject;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>Prints the active GameObject tree with each label's text.</summary>
+    public static void Dump(TextWriter output)
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject root in EngineLoop.RootGameObjects())
+        {
+            Dump(root.transform, 0, sb);
+        }
+        output.Write(sb.ToString());
+    }
+
+    private static void Dump(Transform t, int depth, StringBuilder sb)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return;
+        }
+        sb.Append(' ', depth * 2).Append(t.name);
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null)
+        {
+            sb.Append(" \"").Append(label.text).Append('"');
+        }
+        sb.AppendLine();
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Dump(t.GetChild(i), depth + 1, sb);
+        }
     }
 }

@@ -1178,7 +1178,7 @@ public class Building : Unit
 					DataManager.Instance.UpdateUpgradeBuildingInfo(upgradeInfo);
 				}
 				//ask for building finish down time
-				OnlineClient.Instance.OnlineRequest_Home_PartialUpdate();
+				OnlineClient.Instance.OnlineRequest_Home_PartialUpdate((int)msg.CSLoadHomeFlags.kCSLoadHomeFlag_buildings);
 			}
 			else
 			{

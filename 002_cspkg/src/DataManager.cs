@@ -1924,7 +1924,7 @@ public class DataManager : WISubsystem
     /// <summary>
     /// 更新可用免费加速时间
     /// </summary>
-    public void UpdateFreeSpeedUpTime(msg.FreeSpeedUp building, msg.FreeSpeedUp research, msg.FreeSpeedUp troop)
+    public void UpdateFreeSpeedUpTime(msg.FreeSpeedUp building = null, msg.FreeSpeedUp research = null, msg.FreeSpeedUp troop = null)
     {
         // All three being null means a level-up sync. Each maximum is only ever raised to the
         // table value for the main base level, never lowered, and the time left is not touched.

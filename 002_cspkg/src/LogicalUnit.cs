@@ -183,6 +183,26 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
         set { enableLookingForEnemy = value; }
     }
 
+    public int ReloadFrameCount
+    {
+        get { return reloadFrameCount; }
+    }
+
+    public int CurShotsBeforeReload
+    {
+        get { return curShotsBeforeReload; }
+    }
+
+    public int FireIntervalFrameCount
+    {
+        get { return fireIntervalFrameCount; }
+    }
+
+    public int CurfireIntervalFrameCount
+    {
+        get { return curfireIntervalFrameCount; }
+    }
+
     public int IntervalFrameCountBeforeAttacking
     {
         get { return intervalFrameCountBeforeAttacking; }
@@ -306,6 +326,15 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     public static class labelWood { public const int data = (int)EUnitTypeID.WoodcuttersHut; }
     public static class labelStone { public const int data = (int)EUnitTypeID.StoneQuarry; }
     public static class labelMetal { public const int data = (int)EUnitTypeID.MetalMine; }
+    /// <summary>Storage building ids per resource kind.</summary>
+    public static class labelTreasury { public const int data = (int)EUnitTypeID.GoldStorage; }
+    public static class labelTailor { public const int data = (int)EUnitTypeID.WoodStorage; }
+    public static class labelSmith { public const int data = (int)EUnitTypeID.StoneStorage; }
+    public static class labelMess { public const int data = (int)EUnitTypeID.MetalStorage; }
+    /// <summary>The building where heroes are recruited and trained.</summary>
+    public static class labelTrainingGround { public const int data = (int)EUnitTypeID.ArtifactWorkshop; }
+    /// <summary>The transporter that brings in treasure (currency).</summary>
+    public static class labelTreasure { public const int data = (int)EUnitTypeID.OfficialBoat; }
 
     public int resourceType = -1;
     public int resourcePerHour;
@@ -394,23 +423,21 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     }
 
     /// <summary>
-    /// Clears the stored amounts; OperationUtil fills them as it shares the player's resources out
-    /// over the storages.
+    /// Sets up, per resource kind, the amount stored here (empty) and the capacity of this level
+    /// ("MaxStoredResource" of the building data); OperationUtil shares the player's resources out
+    /// over these.
     /// </summary>
     public void InitializeResourceStorage()
     {
         storageInfo = new Pair<int, int>[Resource.MaxType];
-    }
-
-    public void SetStorageInfo(int type, int storedCount, int capacity)
-    {
-        if (storageInfo == null)
+        for (int type = 0; type < storageInfo.Length; ++type)
         {
-            InitializeResourceStorage();
-        }
-        if (type >= 0 && type < storageInfo.Length)
-        {
-            storageInfo[type] = capacity > 0 ? new Pair<int, int>(storedCount, capacity) : null;
+            int capacity = 0;
+            OperationUtil.GetBuildingMaxResouceStorage(data, lvl, type, ref capacity);
+            if (capacity > 0)
+            {
+                storageInfo[type] = new Pair<int, int>(0, capacity);
+            }
         }
     }
 
@@ -419,11 +446,26 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     /// </summary>
     public Pair<int, int> GetStorageInfo(int type)
     {
-        if (storageInfo == null || type < 0 || type >= storageInfo.Length)
+        if (storageInfo == null)
+        {
+            InitializeResourceStorage();
+        }
+        if (type < 0 || type >= storageInfo.Length)
         {
             return null;
         }
         return storageInfo[type];
+    }
+
+    public int GetRealStorageCapacity(int type)
+    {
+        Pair<int, int> info = GetStorageInfo(type);
+        return info == null ? 0 : info.second;
+    }
+
+    public int GetRealStorageCapacity(EResourceType type)
+    {
+        return GetRealStorageCapacity((int)type);
     }
 
     /// <summary>
@@ -600,6 +642,20 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
             LogicalNaviGrid.Instance.SetBlockedAt(blockingStartP, blockingStartQ, blockingWidth, blockingHeight, true);
             blocking = true;
         }
+    }
+
+    /// <summary>
+    /// Whether the building's sprite is mirrored: its target lies on the far side of the
+    /// down-right diagonal (further along S than along R), as the turret animation mirrors.
+    /// </summary>
+    public bool IsFlip()
+    {
+        if (targetUnit == null)
+        {
+            return false;
+        }
+        HundredfoldIntPosition dir = targetUnit.Location - Location;
+        return dir.S > dir.R;
     }
 
     public bool InMyBlockingArea(int p, int q)
@@ -843,11 +899,6 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     {
         LogicalFlameEffectModule module = FindModule(typeof(LogicalFlameEffectModule)) as LogicalFlameEffectModule;
         return module == null ? 0 : Math.Max(0, module.GetLeftTime());
-    }
-
-    public new void OnMakeHealthBarBlink()
-    {
-        base.OnMakeHealthBarBlink();
     }
 
     /// <summary>
@@ -1160,6 +1211,14 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     public SkillEffectNugget Skill
     {
         get { return skillEffectNugget; }
+    }
+
+    public void ResetSkill()
+    {
+        if (skillEffectNugget != null)
+        {
+            skillEffectNugget.Reset();
+        }
     }
 
     /// <summary>

@@ -161,7 +161,7 @@ public sealed class NonSynchronizableActorManager : WISubsystem
     /// mode, the start of building or upgrading, and everything else, which sends builders back to
     /// Idle.
     /// </summary>
-    public void ResponseOnBuildingOperate(bool isBeginCreatingOrUpgradingOperate, LogicalUnit operateBuildingUnit, Building operateBuilding, bool isUnitMoved = false, bool isBuildingStop = false)
+    public void ResponseOnBuildingOperate(bool isBeginCreatingOrUpgradingOperate, LogicalUnit operateBuildingUnit, Building operateBuilding = null, bool isUnitMoved = false, bool isBuildingStop = false)
     {
         if (LogicalWorld.Instance.Game.CurrentGameType == EGameplayMode.Defence)
         {

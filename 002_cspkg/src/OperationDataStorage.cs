@@ -68,7 +68,7 @@ public class OperationDataStorage : IDataStore
 		get {
 			return (LogicalWorld.Instance.PendingPreferredGameMode == EGameMode.Replay
 				|| LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Replay)
-			 	&& LogicalWorld.Instance.Game.CurrentGameType == EGameType.PVE
+			 	&& LogicalWorld.Instance.GetCurrentIslandWorldMapObject()?.IsWorldTypePVE() == true
 				&& LogicalWorld.Instance.Game.SyncManager != null
 				&& LogicalWorld.Instance.Game.SyncManager.LoadedResearchInfoList != null;
 		}

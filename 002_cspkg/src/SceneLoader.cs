@@ -72,7 +72,7 @@ public class SceneLoader : MonoBehaviour
         else
         {
             int sceneId = 0;
-            if (LogicalWorld.Instance.Game.CurrentGameType == EGameType.PVP &&
+            if ((LogicalWorld.Instance.GetPendingIslandWorldMapObject()?.worldType ?? WorldMapObject.WorldType.PVP) == WorldMapObject.WorldType.PVP &&
                 LogicalWorld.Instance.PendingPreferredGameMode == EGameMode.Replay &&
                 LogicalSyncManager.DownloadedReplaySceneId > 0)
             {

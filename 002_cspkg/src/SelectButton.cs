@@ -626,7 +626,7 @@ public class SelectButtonController: IGUISubsystem
         else
         {
             if (LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Scout &&
-                LogicalWorld.Instance.Game.CurrentGameType == EGameType.Invalid && targetUnit != null && targetUnit.logicalUnit != null &&
+                LogicalWorld.Instance.GetCurrentIslandWorldMapObject() == null && targetUnit != null && targetUnit.logicalUnit != null &&
                 targetUnit.logicalUnit is LogicalSoldier && !(targetUnit.logicalUnit is LogicalHeroGeneral))
             {
                 targetUnit = null;
@@ -635,7 +635,7 @@ public class SelectButtonController: IGUISubsystem
             UnitManager.Instance.SelectUnit(targetUnit);
             if (targetUnit != null)
             {
-                targetUnit.ShowUnitInfo();
+                targetUnit.ShowUnitInfo(true);
             }
         }
         return targetUnit != null;

@@ -102,14 +102,18 @@ public class UICamera : MonoBehaviour
 
     /// <summary>
     /// Taps go with a touch at screenPosition: the touch goes down on it and comes up on it. An
-    /// inactive object, or one whose collider is off (a disabled UIButton), takes no touch; then
-    /// false is returned and nothing is sent.
+    /// inactive object, or one whose collider is off or whose button is disabled (isEnabled false),
+    /// takes no touch; then false is returned and nothing is sent.
     /// </summary>
     public static bool Tap(GameObject go, Vector2 screenPosition)
     {
         if (go == null || !go.activeInHierarchy) return false;
         Collider col = go.GetComponent<Collider>();
         if (col != null && !col.enabled) return false;
+        foreach (UIButtonColor button in go.GetComponents<UIButtonColor>())
+        {
+            if (button.enabled && !button.isEnabled) return false;
+        }
 
         MouseOrTouch touch = new MouseOrTouch();
         touch.pos = screenPosition;

@@ -1,0 +1,9 @@
+/// <summary>
+/// How BaseTextOutline draws a label's outline.
+/// </summary>
+public enum OutlineType
+{
+    OutlineOnly,
+    OutlineWithLightShadow,
+    OutlineWithStrongShadow,
+}

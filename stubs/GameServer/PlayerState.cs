@@ -1,0 +1,549 @@
+// Game server stand-in (not the real server): the one player's state kept in memory and the
+// answer to each request the client sends. The home is built from the level data file
+// Resources/LevelConfig/level/playerbase.json; every change a request asks for is applied to
+// the state and sent back.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace GameServer
+{
+    using cspkg;
+    using msg;
+
+    public class PlayerState
+    {
+        public const string HomeFile = "Resources/LevelConfig/level/playerbase.json";
+
+        /// <summary>A response message and the command id it is sent under.</summary>
+        public class Answer
+        {
+            public EMessageCmd command;
+            public object message;
+
+            public Answer(EMessageCmd inCommand, object inMessage)
+            {
+                command = inCommand;
+                message = inMessage;
+            }
+        }
+
+        private delegate Answer Handler(object request);
+
+        private readonly Dictionary<EMessageCmd, KeyValuePair<Type, Handler>> handlers = new Dictionary<EMessageCmd, KeyValuePair<Type, Handler>>();
+
+        public string Nickname = "Commander";
+        public int Exp;
+        public ulong RequiredStep;
+        public ulong TriggeredStep;
+        public readonly Dictionary<int, long> Resources = new Dictionary<int, long>();
+        public HomeMapInfo Home;
+        public int NextBuildIndex;
+        public readonly List<Troop> Troops = new List<Troop>();
+        public readonly List<Research> Researchs = new List<Research>();
+        public readonly List<CSMail> Mails = new List<CSMail>();
+        public readonly List<Commodity> Commodities = new List<Commodity>();
+        public readonly List<byte[]> Friends = new List<byte[]>();
+        public int MallRefreshTimes;
+
+        public static uint Now()
+        {
+            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        public PlayerState()
+        {
+            Resources[(int)EResourceType.Gold] = 5000;
+            Resources[(int)EResourceType.Wood] = 5000;
+            Resources[(int)EResourceType.Stone] = 2000;
+            Resources[(int)EResourceType.Metal] = 1000;
+            Resources[(int)EResourceType.Diamond] = 500;
+            Resources[(int)EResourceType.Currency] = 100;
+            Home = LoadHome();
+            foreach (Building building in Home.buildings)
+            {
+                NextBuildIndex = Math.Max(NextBuildIndex, building.build_index + 1);
+            }
+            for (int i = 0; i < 6; i++)
+            {
+                Commodities.Add(new Commodity { index = i, id = i < 4 ? i : (int)EResourceType.Diamond, num = 100 * (i + 1), diamond_price = 10 * (i + 1) });
+            }
+            Mails.Add(new CSMail { index = 1, recv_time = (int)Now(), content = new MailContent { title = "Welcome", content = "Welcome, commander." } });
+            Register();
+        }
+
+        private static HomeMapInfo LoadHome()
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, HomeFile);
+            if (!File.Exists(path))
+            {
+                Console.WriteLine("Home data file {0} not found: the home is empty", path);
+                return new HomeMapInfo();
+            }
+            return JsonConvert.DeserializeObject<HomeMapInfo>(File.ReadAllText(path));
+        }
+
+        private void On<T>(EMessageCmd command, Func<T, Answer> handler)
+        {
+            handlers[command] = new KeyValuePair<Type, Handler>(typeof(T), request => handler((T)request));
+        }
+
+        /// <summary>Reads the request body of a command and returns its answer, or null when it has none.</summary>
+        public Answer Handle(EMessageCmd command, byte[] body, int length, CSProtoSerializer serializer)
+        {
+            KeyValuePair<Type, Handler> entry;
+            if (!handlers.TryGetValue(command, out entry))
+            {
+                return null;
+            }
+            object request;
+            using (MemoryStream stream = new MemoryStream(body, 0, length))
+            {
+                request = serializer.Deserialize(stream, null, entry.Key);
+            }
+            return entry.Value(request);
+        }
+
+        private Building FindBuilding(int buildIndex)
+        {
+            return Home.buildings.Find(b => b.build_index == buildIndex);
+        }
+
+        private List<Resource> ResourceList()
+        {
+            List<Resource> list = new List<Resource>();
+            foreach (KeyValuePair<int, long> pair in Resources)
+            {
+                list.Add(new Resource { res_type = pair.Key, res_num = pair.Value, storage_capacity = 1000000, num_from_home = pair.Value });
+            }
+            return list;
+        }
+
+        /// <summary>Applies the client's resource deltas and returns the balances after them.</summary>
+        private List<CSTxResUpdate> Apply(List<CSTxResDelta> deltas)
+        {
+            List<CSTxResUpdate> updates = new List<CSTxResUpdate>();
+            foreach (CSTxResDelta delta in deltas)
+            {
+                updates.Add(Change(delta.res_type, delta.res_delta));
+            }
+            return updates;
+        }
+
+        private CSTxResUpdate Change(int type, int delta)
+        {
+            long balance;
+            Resources.TryGetValue(type, out balance);
+            balance += delta;
+            Resources[type] = balance;
+            return new CSTxResUpdate { res_type = type, res_delta = delta, res_balance = (int)balance };
+        }
+
+        private Troop FindTroop(int boatIndex)
+        {
+            Troop troop = Troops.Find(t => t.boat_index == boatIndex);
+            if (troop == null)
+            {
+                troop = new Troop { boat_index = boatIndex };
+                Troops.Add(troop);
+            }
+            return troop;
+        }
+
+        private void Register()
+        {
+            On<CSAccountLoginReq>(EMessageCmd.CSMSG_CMD_ACCOUNTLOGIN_REQ, req =>
+            {
+                // Any account is accepted; the answer hands out the session key (key B).
+                CSAccountLoginRes res = new CSAccountLoginRes();
+                res.result = 0;
+                res.exp = Exp;
+                res.crypt_key = Guid.NewGuid().ToString("N").Substring(0, 16);
+                res.get_guide_succ = 1;
+                res.required_step = RequiredStep;
+                res.triggered_step = TriggeredStep;
+                return new Answer(EMessageCmd.CSMSG_CMD_ACCOUNTLOGIN_RES, res);
+            });
+            On<CSAccountSetGuideStepReq>(EMessageCmd.CSMSG_CMD_ACCOUNTSETGUIDESTEP_REQ, req =>
+            {
+                RequiredStep = req.required_step;
+                TriggeredStep = req.triggered_step;
+                return new Answer(EMessageCmd.CSMSG_CMD_ACCOUNTSETGUIDESTEP_RES, new CSAccountSetGuideStepRes { result = 0 });
+            });
+            On<CSHeartbeat>(EMessageCmd.CSMSG_CMD_HEARTBEAT, req => new Answer(EMessageCmd.CSMSG_CMD_HEARTBEAT, new CSHeartbeat()));
+            On<CSLoadHomeReq>(EMessageCmd.CSMSG_CMD_LOADHOME_REQ, req =>
+            {
+                CSLoadHomeRes res = new CSLoadHomeRes();
+                res.result = 0;
+                res.load_flags = req.load_flags;
+                res.reason = req.reason;
+                res.nickname = Nickname;
+                res.exp = Exp;
+                res.ress.AddRange(ResourceList());
+                res.home_map_info = Home;
+                res.troops.AddRange(Troops);
+                res.researchs.AddRange(Researchs);
+                res.next_build_index = NextBuildIndex;
+                res.daily_count_next_reset_time = Now() + 86400;
+                return new Answer(EMessageCmd.CSMSG_CMD_LOADHOME_RES, res);
+            });
+            On<CSCreateBuildingReq>(EMessageCmd.CSMSG_CMD_CREATEBUILDING_REQ, req =>
+            {
+                uint now = Now();
+                Building building = new Building { data = req.data, x = req.x, y = req.y, lvl = 0, build_index = NextBuildIndex++, build_start_time = now, build_end_time = now };
+                Home.buildings.Add(building);
+                CSCreateBuildingRes res = new CSCreateBuildingRes { result = 0, data = building.data, lvl = building.lvl, x = building.x, y = building.y, build_index = building.build_index, build_start_time = now, build_end_time = now, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
+                res.res_updates.AddRange(Apply(req.res_deltas));
+                return new Answer(EMessageCmd.CSMSG_CMD_CREATEBUILDING_RES, res);
+            });
+            On<CSEndCreateBuildingReq>(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_REQ, req =>
+            {
+                Building building = FindBuilding(req.build_index);
+                if (building == null)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_RES, new CSEndCreateBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, build_index = req.build_index });
+                }
+                building.lvl = Math.Max(building.lvl, 1);
+                CSEndCreateBuildingRes res = new CSEndCreateBuildingRes { result = 0, data = building.data, lvl = building.lvl, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
+                res.res_updates.AddRange(Apply(req.res_deltas));
+                return new Answer(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_RES, res);
+            });
+            On<CSUpgradeBuildingReq>(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_REQ, req =>
+            {
+                uint now = Now();
+                Building building = FindBuilding(req.build_index);
+                if (building != null)
+                {
+                    building.upgrade_start_time = now;
+                    building.upgrade_end_time = now;
+                }
+                Apply(req.res_deltas);
+                CSUpgradeBuildingRes res = new CSUpgradeBuildingRes { result = building == null ? (int)ECSErrCodes.kCSErr_IllegalCoord : 0, data = req.data, lvl = req.lvl, build_index = req.build_index, upgrade_start_time = now, upgrade_end_time = now, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
+                return new Answer(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_RES, res);
+            });
+            On<CSEndUpgradeBuildingReq>(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_REQ, req =>
+            {
+                Building building = FindBuilding(req.build_index);
+                if (building == null)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_RES, new CSEndUpgradeBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, build_index = req.build_index });
+                }
+                if (req.end_method == (int)ECSEndSchedMethod.kCSEndSchedMethod_FinishNow || req.end_method == 0)
+                {
+                    building.lvl++;
+                }
+                building.upgrade_start_time = 0;
+                building.upgrade_end_time = 0;
+                CSEndUpgradeBuildingRes res = new CSEndUpgradeBuildingRes { result = 0, data = building.data, lvl = (uint)building.lvl, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
+                res.res_updates.AddRange(Apply(req.res_deltas));
+                return new Answer(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_RES, res);
+            });
+            On<CSArrangeHomeReq>(EMessageCmd.CSMSG_CMD_ARRANGEHOME_REQ, req =>
+            {
+                CSArrangeHomeRes res = new CSArrangeHomeRes { result = 0 };
+                foreach (CSHomeUnit unit in req.move_units)
+                {
+                    Building building = FindBuilding(unit.build_index);
+                    if (building != null)
+                    {
+                        building.x = unit.x;
+                        building.y = unit.y;
+                    }
+                    res.move_units.Add(unit);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_ARRANGEHOME_RES, res);
+            });
+            On<CSCollectMineReq>(EMessageCmd.CSMSG_CMD_COLLECTMINE_REQ, req =>
+            {
+                uint now = Now();
+                CSCollectMineRes res = new CSCollectMineRes { result = 0, mine_collect_time = now, mine_display_time = now };
+                foreach (CSCollectMineItem item in req.collect_mines)
+                {
+                    Building building = FindBuilding(item.build_index);
+                    if (building != null)
+                    {
+                        building.mine_collect_time = now;
+                        building.mine_uncollect_num = 0;
+                    }
+                    res.collect_mines.Add(item);
+                }
+                res.res_updates.AddRange(Apply(req.res_deltas));
+                return new Answer(EMessageCmd.CSMSG_CMD_COLLECTMINE_RES, res);
+            });
+            On<CSRemoveObstacleReq>(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_REQ, req =>
+            {
+                Home.obstacles.RemoveAll(o => o.data == req.data && o.x == req.x && o.y == req.y);
+                return new Answer(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_RES, new CSRemoveObstacleRes { result = 0, data = req.data, x = req.x, y = req.y, buy_missing_res = req.buy_missing_res });
+            });
+            On<CSProduceTroopReq>(EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ, req =>
+            {
+                uint now = Now();
+                CSProduceTroopRes res = new CSProduceTroopRes { result = 0 };
+                foreach (CSProduceTroopReqItem item in req.prods)
+                {
+                    Troop troop = FindTroop(item.boat_index);
+                    troop.data = item.data;
+                    troop.is_hero = item.is_hero;
+                    troop.prod_num = item.prod_num;
+                    troop.prod_start_time = now;
+                    troop.prod_end_time = now;
+                    res.troops.Add(troop);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_PRODUCETROOP_RES, res);
+            });
+            On<CSEndProduceTroopReq>(EMessageCmd.CSMSG_CMD_ENDPRODUCETROOP_REQ, req =>
+            {
+                CSEndProduceTroopRes res = new CSEndProduceTroopRes { result = 0 };
+                foreach (int boatIndex in req.boat_indexs)
+                {
+                    Troop troop = FindTroop(boatIndex);
+                    if (req.end_method == (int)ECSTroopProductionEndMethod.CS_TROOP_END_INSTANT)
+                    {
+                        troop.num += troop.prod_num;
+                    }
+                    troop.prod_num = 0;
+                    troop.prod_start_time = 0;
+                    troop.prod_end_time = 0;
+                    res.troops.Add(troop);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_ENDPRODUCETROOP_RES, res);
+            });
+            On<CSResearchReq>(EMessageCmd.CSMSG_CMD_RESEARCH_REQ, req =>
+            {
+                uint now = Now();
+                Research research = Researchs.Find(r => r.data == req.data);
+                if (research == null)
+                {
+                    research = new Research { data = req.data, lvl = req.lvl };
+                    Researchs.Add(research);
+                }
+                research.upgrade_start_time = now;
+                research.upgrade_end_time = now;
+                Apply(req.res_deltas);
+                return new Answer(EMessageCmd.CSMSG_CMD_RESEARCH_RES, new CSResearchRes { result = 0, data = req.data, lvl = research.lvl, upgrade_start_time = now, upgrade_end_time = now, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res });
+            });
+            On<CSEndResearchReq>(EMessageCmd.CSMSG_CMD_ENDRESEARCH_REQ, req =>
+            {
+                Research research = Researchs.Find(r => r.data == req.data);
+                if (research == null)
+                {
+                    research = new Research { data = req.data };
+                    Researchs.Add(research);
+                }
+                if (req.end_method != (int)ECSTroopProductionEndMethod.CS_TROOP_END_CANCEL)
+                {
+                    research.lvl++;
+                }
+                research.upgrade_start_time = 0;
+                research.upgrade_end_time = 0;
+                CSEndResearchRes res = new CSEndResearchRes { result = 0, data = research.data, lvl = research.lvl, end_method = req.end_method };
+                res.res_updates.AddRange(Apply(req.res_deltas));
+                return new Answer(EMessageCmd.CSMSG_CMD_ENDRESEARCH_RES, res);
+            });
+            On<CSLoadVictoryPointReq>(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_RES, new CSLoadVictoryPointRes { result = 0 }));
+            On<CSGetMailListReq>(EMessageCmd.CSMSG_CMD_MAIL_GET_MAIL_LIST_REQ, req =>
+            {
+                CSGetMailListRes res = new CSGetMailListRes { result = 0 };
+                foreach (int mailType in req.mail_types)
+                {
+                    CSMailList list = new CSMailList { mail_type = mailType };
+                    if (mailType == (int)MailType.CS_MAIL_TYPE_SYSTEM)
+                    {
+                        list.mail_list.AddRange(Mails);
+                    }
+                    res.mail_lists.Add(list);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_MAIL_GET_MAIL_LIST_RES, res);
+            });
+            On<CSReadMailsReq>(EMessageCmd.CSMSG_CMD_MAIL_READ_REQ, req =>
+            {
+                foreach (int index in req.indexs)
+                {
+                    CSMail mail = Mails.Find(m => m.index == index);
+                    if (mail != null)
+                    {
+                        mail.read_flag = 1;
+                        if (req.del_flg != 0)
+                        {
+                            Mails.Remove(mail);
+                        }
+                    }
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_MAIL_READ_RES, new CSReadMailsRes { result = 0 });
+            });
+            On<SendMailsReq>(EMessageCmd.CSMSG_CMD_MAIL_SEND_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_MAIL_SEND_RES, new SendMailsRes { result = 0 }));
+            On<CSMallGetReq>(EMessageCmd.CSMSG_CMD_MALL_GET_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_MALL_GET_RES, MallAnswer<CSMallGetRes>()));
+            On<CSMallRefreshReq>(EMessageCmd.CSMSG_CMD_MALL_REFRESH_REQ, req =>
+            {
+                MallRefreshTimes++;
+                foreach (Commodity commodity in Commodities)
+                {
+                    commodity.has_sold_out = false;
+                }
+                CSMallRefreshRes res = MallAnswer<CSMallRefreshRes>();
+                res.res_update_list.Add(Change((int)EResourceType.Diamond, -10));
+                return new Answer(EMessageCmd.CSMSG_CMD_MALL_REFRESH_RES, res);
+            });
+            On<CSMallBuyReq>(EMessageCmd.CSMSG_CMD_MALL_BUY_REQ, req =>
+            {
+                Commodity commodity = Commodities.Find(c => c.index == req.commodity_index);
+                if (commodity == null || commodity.has_sold_out)
+                {
+                    CSMallBuyRes failed = MallAnswer<CSMallBuyRes>();
+                    failed.result = (int)(commodity == null ? MallErrCode.MALL_ERR_COMMODITY_NOT_EXIST_FAIL : MallErrCode.MALL_ERR_COMMODITY_SOLDOUT_FAIL);
+                    return new Answer(EMessageCmd.CSMSG_CMD_MALL_BUY_RES, failed);
+                }
+                commodity.has_sold_out = true;
+                CSMallBuyRes res = MallAnswer<CSMallBuyRes>();
+                res.res_update_list.Add(Change((int)EResourceType.Diamond, -commodity.diamond_price));
+                res.res_update_list.Add(Change(commodity.id, commodity.num));
+                return new Answer(EMessageCmd.CSMSG_CMD_MALL_BUY_RES, res);
+            });
+            On<GameFriendGetFriendsReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIENDS_REQ, req =>
+            {
+                GameFriendGetFriendsRes res = new GameFriendGetFriendsRes { result = 0 };
+                foreach (byte[] openid in Friends)
+                {
+                    res.friend_list.Add(new CSGameFriend { openid = openid });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIENDS_RES, res);
+            });
+            On<GameFriendAddReq>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_REQ, req =>
+            {
+                if (Friends.Exists(f => System.Linq.Enumerable.SequenceEqual(f, req.openid)))
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_RES, new GameFriendAddRes { result = (int)GameFriendErrCode.GAME_FRIEND_ERR_ALREADY_FRIEND_FAIL });
+                }
+                Friends.Add(req.openid);
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_RES, new GameFriendAddRes { result = 0 });
+            });
+            On<GameFriendDelReq>(EMessageCmd.CSMSG_CMD_FRIEND_DEL_REQ, req =>
+            {
+                Friends.RemoveAll(f => System.Linq.Enumerable.SequenceEqual(f, req.openid));
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_DEL_RES, new GameFriendDelRes { result = 0 });
+            });
+            On<IsFriendReq>(EMessageCmd.CSMSG_CMD_FRIEND_IS_FRIEND_REQ, req =>
+                new Answer(EMessageCmd.CSMSG_CMD_FRIEND_IS_FRIEND_RES, new IsFriendRes { result = 0, is_friend = Friends.Exists(f => System.Linq.Enumerable.SequenceEqual(f, req.openid)) }));
+            On<GameFriendGetNewMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_NUM_RES, new GameFriendGetNewMessageNumRes { result = 0 }));
+            On<GetNewFriendMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_RES, new GetNewFriendMessageNumRes { result = 0 }));
+            On<GameFriendGetMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_RES, new GameFriendGetMessageRes { result = 0 }));
+            On<GetFriendMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_RES, new GetFriendMessageRes { result = 0 }));
+            On<CSFriendRecommendGetReq>(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_RES, new CSFriendRecommendGetRes { result = 0 }));
+            On<CSGetNewLogNumReq>(EMessageCmd.CSMSG_CMD_GET_NEW_LOG_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_NEW_LOG_NUM_RES, new CSGetNewLogNumRes { result = 0 }));
+            On<CSGetLogListReq>(EMessageCmd.CSMSG_CMD_GET_LOG_LIST_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_LOG_LIST_NTF, new CSGetLogListRes { result = 0, log_type = req.log_type }));
+            On<CSGetAnnouncementReq>(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_RES, new CSGetAnnouncementRes { result = 0 }));
+            On<CSAchievemnetInfoReq>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_RES, new CSAchievementInfoRes { result = 0 }));
+            On<ActivityInfoReq>(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_RES, new ActivityInfoRes { result = 0 }));
+            On<CSFeedbackLoadReq>(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_RES, new CSFeedbackLoadRes { result = 0 }));
+            On<CSCrashReportReq>(EMessageCmd.CSMSG_CMD_CRASH_REPORT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_CRASH_REPORT_RES, new CSCrashReportRes { result = 0 }));
+
+            // The other requests the client sends are answered with success and their own fields
+            // echoed, so the client applies the change it asked for.
+            Echo<CSLoadWorldReq, CSLoadWorldRes>(EMessageCmd.CSMSG_CMD_WORLD_LOAD_REQ, EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES);
+            Echo<CSCollectBoatResourReq, CSCollectBoatResourRes>(EMessageCmd.CSMSG_CMD_COLLECT_BOAT_RESOURCE_REQ, EMessageCmd.CSMSG_CMD_COLLECT_BOAT_RESOURCE_RES);
+            Echo<CSChangePlayerReq, CSChangePlayerRes>(EMessageCmd.CSMSG_CMD_CHANGE_PLAYER_REQ, EMessageCmd.CSMSG_CMD_CHANGE_PLAYER_RES);
+            Echo<CSEnhanceStatueReq, CSEnhanceStatueRes>(EMessageCmd.CSMSG_CMD_ENHANCESTATUE_REQ, EMessageCmd.CSMSG_CMD_ENHANCESTATUE_RES);
+            Echo<CSReclaimStatueReq, CSReclaimStatueRes>(EMessageCmd.CSMSG_CMD_RECLAIMSTATUE_REQ, EMessageCmd.CSMSG_CMD_RECLAIMSTATUE_RES);
+            Echo<CSResBaseArrangeReq, CSResBaseArrangeRes>(EMessageCmd.CSMSG_CMD_RESBASE_ARRANGE_REQ, EMessageCmd.CSMSG_CMD_RESBASE_ARRANGE_RES);
+            Echo<CSResBaseRemoveObstacleReq, CSResBaseRemoveObstacleRes>(EMessageCmd.CSMSG_CMD_RESBASE_REMOVEOBSTACLE_REQ, EMessageCmd.CSMSG_CMD_RESBASE_REMOVEOBSTACLE_RES);
+            Echo<CSFeedbackSubmitReq, CSFeedbackSubmitRes>(EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_REQ, EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_RES);
+            Echo<CSDiamondRechargeReportReq, CSDiamondRechargeReportRes>(EMessageCmd.CSMSG_CMD_DIAMOND_RECHARGE_REPORT_REQ, EMessageCmd.CSMSG_CMD_DIAMOND_RECHARGE_REPORT_RES);
+            Echo<CSBattleLogicalEventSyncReq, CSBattleLogicalEventSyncRes>(EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_REQ, EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_RES);
+            Echo<CSFriendBattleGetFriendsReq, CSFriendBattleGetFriendsRes>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_GET_FRIENDS_REQ, EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_GET_FRIENDS_RES);
+            Echo<CSFriendBattleScoutReq, CSFriendBattleScoutRes>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_REQ, EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_RES);
+            Echo<CSFriendBattleAttackReq, CSFriendBattleAttackRes>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES);
+            Echo<CSGetFRankListReq, CSGetFRankListRes>(EMessageCmd.CSMSG_CMD_FRIEND_RANK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_RANK_RES);
+            Echo<CSGetLogAwardReq, CSGetLogAwardRes>(EMessageCmd.CSMSG_CMD_GET_LOG_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_LOG_AWARD_RES);
+            Echo<CSWorldScoutIslandReq, CSWorldScoutIslandRes>(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_REQ, EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_RES);
+            Echo<CSWorldAttackIslandReq, CSWorldAttackIslandRes>(EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_REQ, EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_RES);
+            Echo<CSWorldLoadIslandReq, CSWorldLoadIslandRes>(EMessageCmd.CSMSG_CMD_WORLD_LOAD_ISLAND_REQ, EMessageCmd.CSMSG_CMD_WORLD_LOAD_ISLAND_RES);
+            Echo<CSBuyRefreshWorldReq, CSBuyRefreshWorldRes>(EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_REQ, EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_RES);
+            Echo<CSBuyRevengeTicketReq, CSBuyRevengeTicketRes>(EMessageCmd.CSMSG_CMD_BUY_REVENGE_TICKET_REQ, EMessageCmd.CSMSG_CMD_BUY_REVENGE_TICKET_RES);
+            Echo<CSMissionFinishMissionReq, CSMissionFinishMissionRes>(EMessageCmd.CSMSG_CMD_FINISH_MISSION_REQ, EMessageCmd.CSMSG_CMD_FINISH_MISSION_RES);
+            Echo<CSMissionReceiveAwardReq, CSMissionReceiveAwardRes>(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_REQ, EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_RES);
+            Echo<CSAchievementGetAwardReq, CSAchievementGetAwardRes>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_REQ, EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_RES);
+            Echo<CSLeagueGetAwardInfoReq, CSLeagueGetAwardInfoRes>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_AWARD_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_LEAGUE_AWARD_INFO_RES);
+            Echo<CSLeagueVisitReq, CSLeagueVisitRes>(EMessageCmd.CSMSG_CMD_LEAGUE_VISIT_REQ, EMessageCmd.CSMSG_CMD_LEAGUE_VISIT_RES);
+            Echo<CSLeagueGetGroupInfoReq, CSLeagueGetGroupInfoRes>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_RES);
+            Echo<CSGetTopRankReq, CSGetTopRankRes>(EMessageCmd.CSMSG_CMD_GET_TOP_RANK_REQ, EMessageCmd.CSMSG_CMD_GET_TOP_RANK_RES);
+            Echo<CSGetRewardNoteReq, CSGetRewardNoteRes>(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_REQ, EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_RES);
+            Echo<CSBagInfoReq, CSBagInfoRes>(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_BAG_INFO_RES);
+            Echo<CSBagCurrencyBuyReq, CSBagCurrencyBuyRes>(EMessageCmd.CSMSG_CMD_BUY_CURRENCY_REQ, EMessageCmd.CSMSG_CMD_BUY_CURRENCY_RES);
+            Echo<CSSalePropReq, CSSalePropRes>(EMessageCmd.CSMSG_CMD_SALE_PROP_REQ, EMessageCmd.CSMSG_CMD_SALE_PROP_RES);
+            Echo<CSGetFriendRankReq, CSGetFriendRankRes>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES);
+            Echo<GetStaminaReq, GetStaminaRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_RES);
+            Echo<BuyStaminaReq, BuyStaminaRes>(EMessageCmd.CSMSG_CMD_BUY_STAMINA_REQ, EMessageCmd.CSMSG_CMD_BUY_STAMINA_RES);
+            Echo<CSDeductPropReq, CSDeductPropRes>(EMessageCmd.CSMSG_CMD_USE_PROP_REQ, EMessageCmd.CSMSG_CMD_USE_PROP_RES);
+            Echo<GameFriendAddAnswerReq, GameFriendAddAnswerRes>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_REQ, EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_RES);
+            Echo<SendFriendMessageReq, SendFriendMessageRes>(EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_REQ, EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_RES);
+            Echo<CSGetLeagueRankReq, CSGetLeagueRankRes>(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_RES);
+            Echo<CSGetFriendHelpListReq, CSGetFriendHelpListRes>(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_REQ, EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_RES);
+            Echo<CSAwakeFriendNtf, CSAwakeFriendRes>(EMessageCmd.CSMSG_CMD_AWAKE_FRIEND_NTF, EMessageCmd.CSMSG_CMD_AWAKE_FRIEND_RES);
+            Echo<CSQuitFriendHelpNtf, CSQuitFriendHelpRes>(EMessageCmd.CSMSG_CMD_QUIT_FRIEND_HELP_NTF, EMessageCmd.CSMSG_CMD_QUIT_FRIEND_HELP_RES);
+            Echo<CSPVEAttackReq, CSPVEAttackRes>(EMessageCmd.CSMSG_CMD_PVE_ATTACK_REQ, EMessageCmd.CSMSG_CMD_PVE_ATTACK_RES);
+            Echo<RegistrationInfoReq, RegistrationInfoRes>(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_REQ, EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES);
+            Echo<CSPVEMopUpReq, CSPVEMopUpRes>(EMessageCmd.CSMSG_CMD_PVE_SWEEP_REQ, EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES);
+            Echo<CSPVEEliteResetReq, CSPVEEliteResetRes>(EMessageCmd.CSMSG_CMD_PVE_ELITERESET_REQ, EMessageCmd.CSMSG_CMD_PVE_ELITERESET_RES);
+            Echo<GetStaminaAwardReq, GetStaminaAwardRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES);
+            Echo<GetAwardReq, GetAwardRes>(EMessageCmd.CSMSG_CMD_GET_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_AWARD_RES);
+            Echo<DropLotteryBoxUseReq, DropLotteryBoxUseRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_RES);
+            Echo<CSSpeedUpCreateBuildingReq, CSSpeedUpCreateBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_RES);
+            Echo<CSSpeedUpUpgradeBuildingReq, CSSpeedUpUpgradeBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_RES);
+            Echo<CSSpeedUpResearchReq, CSSpeedUpResearchRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_RES);
+            Echo<CSSpeedUpProduceTroopReq, CSSpeedUpProduceTroopRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_RES);
+            Echo<CSHeroInfoReq, CSHeroInfoRes>(EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_RES);
+            Echo<CSRecruitHeroReq, CSRecruitHeroRes>(EMessageCmd.CSMSG_CMD_GET_ONE_OFFICER_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_ONE_OFFICER_INFO_RES);
+            Echo<CSHeroUpgradeLvlReq, CSHeroUpgradeLvlRes>(EMessageCmd.CSMSG_CMD_HERO_UPGRADE_LVL_REQ, EMessageCmd.CSMSG_CMD_HERO_UPGRADE_LVL_RES);
+            Echo<CSHeroUpgradeStarReq, CSHeroUpgradeStarRes>(EMessageCmd.CSMSG_CMD_HERO_UPGRADE_STAR_REQ, EMessageCmd.CSMSG_CMD_HERO_UPGRADE_STAR_RES);
+            Echo<CSBookAssembleReq, CSBookAssembleRes>(EMessageCmd.CSMSG_CMD_BOOK_ASSEMBLE_REQ, EMessageCmd.CSMSG_CMD_BOOK_ASSEMBLE_RES);
+            Echo<CSBookLearnReq, CSBookLearnRes>(EMessageCmd.CSMSG_CMD_BOOK_LEARN_REQ, EMessageCmd.CSMSG_CMD_BOOK_LEARN_RES);
+            Echo<CSLotteryInfoReq, CSLotteryInfoRes>(EMessageCmd.CSMSG_CMD_LOTTERY_INFO_REQ, EMessageCmd.CSMSG_CMD_LOTTERY_INFO_RES);
+            Echo<CSLotteryReq, CSLotteryRes>(EMessageCmd.CSMSG_CMD_LOTTERY_REQ, EMessageCmd.CSMSG_CMD_LOTTERY_RES);
+            Echo<DropLotteryBoxBuyAllReq, DropLotteryBoxBuyAllRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_RES);
+        }
+
+        private void Echo<TReq, TRes>(EMessageCmd command, EMessageCmd responseCommand) where TRes : new()
+        {
+            On<TReq>(command, req => new Answer(responseCommand, EchoOf<TRes>(req)));
+        }
+
+        /// <summary>
+        /// A response with result 0, the request's fields of the same name and type copied into it
+        /// and every required message field filled, so that it always reads back.
+        /// </summary>
+        private static T EchoOf<T>(object request) where T : new()
+        {
+            T res = new T();
+            foreach (System.Reflection.PropertyInfo property in typeof(T).GetProperties())
+            {
+                System.Reflection.PropertyInfo source = request.GetType().GetProperty(property.Name);
+                if (property.CanWrite && source != null && source.PropertyType == property.PropertyType)
+                {
+                    property.SetValue(res, source.GetValue(request));
+                }
+                ProtoBuf.ProtoMemberAttribute member = (ProtoBuf.ProtoMemberAttribute)Attribute.GetCustomAttribute(property, typeof(ProtoBuf.ProtoMemberAttribute));
+                if (member != null && member.IsRequired && property.CanWrite && property.GetValue(res) == null)
+                {
+                    property.SetValue(res, property.PropertyType == typeof(string) ? string.Empty
+                        : property.PropertyType == typeof(byte[]) ? new byte[0] : Activator.CreateInstance(property.PropertyType));
+                }
+            }
+            return res;
+        }
+
+        private T MallAnswer<T>() where T : new()
+        {
+            T res = new T();
+            dynamic mall = res;
+            mall.result = 0;
+            mall.next_auto_refresh_time = (int)Now() + 3600;
+            mall.refresh_times_cur_day = MallRefreshTimes;
+            foreach (Commodity commodity in Commodities)
+            {
+                mall.commodity_list.Add(commodity);
+            }
+            return res;
+        }
+    }
+}
