@@ -264,7 +264,7 @@ namespace msg
   }
   
   /// <summary>
-  /// Success is 0; every failure is in 2001 to 2018, so a non-zero value is a failure.
+  /// Success is 0 and every failure is in 2001 to 2018; 2 tells that a whitelisted player won at once.
   /// </summary>
   [global::ProtoBuf.ProtoContract(Name=@"EBattleRetCode")]
   public enum EBattleRetCode
@@ -308,8 +308,8 @@ namespace msg
     BATTLE_RET_NO_ENDGAME = 2017,
     [global::ProtoBuf.ProtoEnum(Name=@"BATTLE_RET_INVALID_BATTLE", Value=2018)]
     BATTLE_RET_INVALID_BATTLE = 2018,
-    [global::ProtoBuf.ProtoEnum(Name=@"BATTLE_RET_WHITELIST_AUTO_WIN", Value=2019)]
-    BATTLE_RET_WHITELIST_AUTO_WIN = 2019
+    [global::ProtoBuf.ProtoEnum(Name=@"BATTLE_RET_WHITELIST_AUTO_WIN", Value=2)]
+    BATTLE_RET_WHITELIST_AUTO_WIN = 2
   }
   
   /// <summary>

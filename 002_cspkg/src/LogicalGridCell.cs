@@ -13,6 +13,8 @@ public class LogicalGridCell
 {
     /// <summary>Cell side in hundredfold units (four base cells).</summary>
     public const int CellSize = 400;
+    /// <summary>A soldier counts as a disc of this radius (half a navigation cell).</summary>
+    public const int SoldierRadius = LogicalCore.DoubledGridScale;
 
     private static LogicalGridCell instance;
 
@@ -144,7 +146,7 @@ public class LogicalGridCell
     }
 
     /// <summary>
-    /// Soldiers whose location lies within radius of center.
+    /// Soldiers whose body comes within radius of center (location within radius + SoldierRadius).
     /// </summary>
     public void GetSoldierInRadius(HundredfoldIntPosition center, int radius, ref List<LogicalUnit> result)
     {
@@ -182,9 +184,11 @@ public class LogicalGridCell
             result = new List<LogicalUnit>();
         }
         ++queryStamp;
-        int firstR = CellR(center.R - radius), lastR = CellR(center.R + radius);
-        int firstS = CellS(center.S - radius), lastS = CellS(center.S + radius);
+        int reach = radius + SoldierRadius;
+        int firstR = CellR(center.R - reach), lastR = CellR(center.R + reach);
+        int firstS = CellS(center.S - reach), lastS = CellS(center.S + reach);
         long radiusSquare = (long)radius * radius;
+        long soldierReachSquare = (long)reach * reach;
         for (int r = firstR; r <= lastR; ++r)
         {
             for (int s = firstS; s <= lastS; ++s)
@@ -214,7 +218,7 @@ public class LogicalGridCell
                             continue;
                         }
                         long dR = unit.Location.R - center.R, dS = unit.Location.S - center.S;
-                        if (dR * dR + dS * dS <= radiusSquare)
+                        if (dR * dR + dS * dS <= soldierReachSquare)
                         {
                             result.Add(unit);
                         }

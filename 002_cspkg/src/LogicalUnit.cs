@@ -683,9 +683,12 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
             return pos.R >= left && pos.R < left + width * LogicalCore.BaseGridScale &&
                    pos.S >= top && pos.S < top + height * LogicalCore.BaseGridScale;
         }
+        // The region's first cell lies Offset cells before the unit's own cell; flags run along
+        // P (Width columns) then Q.
         LogicalCore.DoubledGridPosition cell = LogicalCore.ConvertHundredfoldIntegerCoordinatesToDoubledGrid(pos);
-        int column = cell.P - (x * 2 + Collision2DData.OffsetX);
-        int row = cell.Q - (y * 2 + Collision2DData.OffsetY);
+        LogicalCore.DoubledGridPosition own = LogicalCore.ConvertHundredfoldIntegerCoordinatesToDoubledGrid(Location);
+        int column = cell.P - (own.P - Collision2DData.OffsetX);
+        int row = cell.Q - (own.Q - Collision2DData.OffsetY);
         if (column < 0 || row < 0 || column >= Collision2DData.Width || row >= Collision2DData.Height)
         {
             return false;

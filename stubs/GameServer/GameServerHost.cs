@@ -95,8 +95,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One client connection: its receive buffer and the TEA key of its session (key A, made from
-        /// the openid, until the login answer hands out key B).
+        /// One client connection: its receive buffer and the session key (key B) that the login
+        /// answer handed out; before it, frames travel under key A, made from their openid.
         /// </summary>
         private class Connection
         {
@@ -108,7 +108,6 @@ namespace GameServer
             private readonly CSProtoSerializer serializer = new CSProtoSerializer();
             private byte[] recvBuffer = new byte[BUFFER_LEN];
             private int received;
-            private byte[] keyA;
             private byte[] keyB;
 
             public Connection(Stream inStream, PlayerState inPlayer)
@@ -152,20 +151,21 @@ namespace GameServer
                 }
                 byte[] openid = new byte[TdrTypeUtil.cstrlen(request.stHead.szOpenid)];
                 Buffer.BlockCopy(request.stHead.szOpenid, 0, openid, 0, openid.Length);
-                if (keyA == null)
-                {
-                    PlayerProfile profile = new PlayerProfile();
-                    profile.SetTeaEncryptionKeyA(openid);
-                    keyA = profile.TeaEncryptionKeyA;
-                }
+                // Key A is made from the openid of each frame, the way the client makes it.
+                PlayerProfile profile = new PlayerProfile();
+                profile.SetTeaEncryptionKeyA(openid);
+                byte[] keyA = profile.TeaEncryptionKeyA;
 
                 byte[] body = new byte[BODY_MAX_SIZE];
                 int bodyLength = BODY_MAX_SIZE;
-                bool decrypted = keyB != null && TConndUtil.oi_symmetry_decrypt2(request.stBody.szData, (int)request.stBody.dwDataLen, keyB, body, ref bodyLength);
+                // The answer goes back under the key that the request came under.
+                byte[] key = keyB;
+                bool decrypted = key != null && TConndUtil.oi_symmetry_decrypt2(request.stBody.szData, (int)request.stBody.dwDataLen, key, body, ref bodyLength);
                 if (!decrypted)
                 {
+                    key = keyA;
                     bodyLength = BODY_MAX_SIZE;
-                    decrypted = TConndUtil.oi_symmetry_decrypt2(request.stBody.szData, (int)request.stBody.dwDataLen, keyA, body, ref bodyLength);
+                    decrypted = TConndUtil.oi_symmetry_decrypt2(request.stBody.szData, (int)request.stBody.dwDataLen, key, body, ref bodyLength);
                 }
                 if (!decrypted)
                 {
@@ -184,11 +184,9 @@ namespace GameServer
                     Console.WriteLine("No answer to command {0}", command);
                     return;
                 }
-                byte[] key = keyB ?? keyA;
                 if (command == EMessageCmd.CSMSG_CMD_ACCOUNTLOGIN_REQ)
                 {
                     // The login answer still travels under key A; the client takes key B from it.
-                    key = keyA;
                     keyB = System.Text.Encoding.ASCII.GetBytes(((CSAccountLoginRes)answer.message).crypt_key);
                 }
                 Send(answer, request.stHead.dwSequenceId, openid, key);

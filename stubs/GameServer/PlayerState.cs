@@ -1,7 +1,8 @@
 // Game server stand-in (not the real server): the one player's state kept in memory and the
 // answer to each request the client sends. The home is built from the level data file
-// Resources/LevelConfig/level/playerbase.json; every change a request asks for is applied to
-// the state and sent back.
+// Resources/LevelConfig/level/playerbase.json. Login, home, building, collecting, troop,
+// research, mail, mall and friend requests change that state and send it back; the other
+// requests are answered with success and their own fields echoed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -165,6 +166,8 @@ namespace GameServer
                 res.triggered_step = TriggeredStep;
                 return new Answer(EMessageCmd.CSMSG_CMD_ACCOUNTLOGIN_RES, res);
             });
+            On<CSAccountGetGuideStepReq>(EMessageCmd.CSMSG_CMD_ACCOUNTGETGUIDESTEP_REQ, req =>
+                new Answer(EMessageCmd.CSMSG_CMD_ACCOUNTGETGUIDESTEP_RES, new CSAccountGetGuideStepRes { result = 0, required_step = RequiredStep, triggered_step = TriggeredStep }));
             On<CSAccountSetGuideStepReq>(EMessageCmd.CSMSG_CMD_ACCOUNTSETGUIDESTEP_REQ, req =>
             {
                 RequiredStep = req.required_step;

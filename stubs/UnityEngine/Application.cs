@@ -75,13 +75,13 @@ namespace UnityEngine
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
         public static int loadedLevel { get { return s_LoadedLevel; } }
 
-        public static void LoadLevel(int index) { EngineLoop.RequestLevel(EngineLoop.SceneName(index), false); }
+        public static void LoadLevel(int index) { EngineLoop.RequestLevel(index, false); }
         public static void LoadLevel(string name) { EngineLoop.RequestLevel(name, false); }
-        public static AsyncOperation LoadLevelAsync(int index) { return EngineLoop.RequestLevel(EngineLoop.SceneName(index), false); }
+        public static AsyncOperation LoadLevelAsync(int index) { return EngineLoop.RequestLevel(index, false); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return EngineLoop.RequestLevel(levelName, false); }
-        public static void LoadLevelAdditive(int index) { EngineLoop.RequestLevel(EngineLoop.SceneName(index), true); }
+        public static void LoadLevelAdditive(int index) { EngineLoop.RequestLevel(index, true); }
         public static void LoadLevelAdditive(string name) { EngineLoop.RequestLevel(name, true); }
-        public static AsyncOperation LoadLevelAdditiveAsync(int index) { return EngineLoop.RequestLevel(EngineLoop.SceneName(index), true); }
+        public static AsyncOperation LoadLevelAdditiveAsync(int index) { return EngineLoop.RequestLevel(index, true); }
         public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return EngineLoop.RequestLevel(levelName, true); }
 
         // The host reads this to end its loop.

@@ -28,6 +28,7 @@ namespace UnityEngine
         private static string s_PendingLevel;
         private static bool s_PendingAdditive;
         private static AsyncOperation s_PendingOp;
+        private static int s_PendingIndex;
 
         private class InvokeEntry
         {
@@ -434,9 +435,12 @@ namespace UnityEngine
         }
 
         // ---------- scenes ----------
-        internal static AsyncOperation RequestLevel(string name, bool additive)
+        internal static AsyncOperation RequestLevel(int index, bool additive) { return RequestLevel(SceneName(index), additive, index); }
+        internal static AsyncOperation RequestLevel(string name, bool additive) { return RequestLevel(name, additive, Array.IndexOf(SceneNames, name)); }
+        private static AsyncOperation RequestLevel(string name, bool additive, int index)
         {
             s_PendingLevel = name;
+            s_PendingIndex = index;
             s_PendingAdditive = additive;
             s_PendingOp = new AsyncOperation();
             return s_PendingOp;
@@ -450,14 +454,15 @@ namespace UnityEngine
         /// <summary>Loads a scene now: destroys the root objects not kept by DontDestroyOnLoad and sets
         /// Application.loadedLevel/loadedLevelName (unless additive), asks SceneBuilder for the new
         /// roots, then runs their Awake/OnEnable and OnLevelWasLoaded.</summary>
-        public static void LoadScene(string name, bool additive = false)
+        public static void LoadScene(string name, bool additive = false) { LoadScene(name, additive, Array.IndexOf(SceneNames, name)); }
+
+        private static void LoadScene(string name, bool additive, int index)
         {
             if (!additive)
             {
                 foreach (GameObject root in RootGameObjects())
                     if (!root.m_DontDestroyOnLoad && !root.m_Destroyed) DestroyNow(root);
             }
-            int index = Array.IndexOf(SceneNames, name);
             if (!additive)
             {
                 Application.s_LoadedLevelName = name;
@@ -515,7 +520,7 @@ namespace UnityEngine
                 string level = s_PendingLevel;
                 AsyncOperation op = s_PendingOp;
                 s_PendingLevel = null;
-                LoadScene(level, s_PendingAdditive);
+                LoadScene(level, s_PendingAdditive, s_PendingIndex);
                 op.m_IsDone = true;
             }
         }

@@ -137,6 +137,7 @@ namespace UnityEngine
             if (type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
             return AddComponent(type);
         }
+        internal Component FindComponentOf(Type type) { return FindComponent(type); }
         private Component FindComponent(Type type)
         {
             foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;

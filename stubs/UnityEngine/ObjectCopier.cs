@@ -83,12 +83,13 @@ namespace UnityEngine
 namespace UnityEngine
 {
     // What the editor would have wired: a script's serialized fields that the scene left empty get
-    // blank objects (a child placeholder GameObject, its Transform, a blank stand-in component on
-    // it, a blank asset), and null serialized arrays, lists and strings get empty ones, as the
-    // engine's deserialization leaves them.
+    // blank objects (a child placeholder GameObject, its Transform, a blank component on it, a blank
+    // asset), and null serialized arrays, lists and strings get empty ones, as the engine's
+    // deserialization leaves them.
     internal static class BlankWiring
     {
         private static readonly Assembly s_StandIns = typeof(BlankWiring).Assembly;
+        private const int MaxDepth = 3;
 
         internal static bool IsStandIn(Type t) { return t.Assembly == s_StandIns; }
 
@@ -119,7 +120,20 @@ namespace UnityEngine
             if (ft == typeof(Transform)) return Child(owner, name).transform;
             if (ft.IsAbstract || ft.IsInterface || typeof(Delegate).IsAssignableFrom(ft)) return null;
             if (typeof(Component).IsAssignableFrom(ft))
-                return IsStandIn(ft) ? Child(owner, name).AddComponent(ft) : null;
+            {
+                if (IsStandIn(ft)) return Child(owner, name).AddComponent(ft);
+                // A script of the game: the one on this object or above it (a back reference), else a
+                // blank one on a new child, no deeper than a few placeholders down.
+                for (Transform t = owner.transform; t != null; t = t.parent)
+                {
+                    Component found = t.gameObject.FindComponentOf(ft);
+                    if (found != null) return found;
+                }
+                int depth = 0;
+                for (Transform t = owner.transform; t != null && t.gameObject.m_Placeholder; t = t.parent) depth++;
+                if (depth >= MaxDepth || ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+                return Child(owner, name).AddComponent(ft);
+            }
             if (typeof(Object).IsAssignableFrom(ft))
             {
                 if (!IsStandIn(ft) || ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
