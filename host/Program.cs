@@ -22,14 +22,48 @@ public static class Program
         "med_a", "small_a", "small_b", "mainland_a", "mainland_b", "enemybase",
     };
 
-    // The root objects of each scene that holds the game's scripts; terrain scenes hold none.
-    public static readonly Dictionary<string, Type[]> SceneRoots = new Dictionary<string, Type[]>
+    // One object of a scene as the editor saved it: its name, tag, components and children.
+    public sealed class SceneObject
     {
-        { "Splash", new[] { typeof(WorldInfo), typeof(SplashSceneGUILoader) } },
-        { "PlayerBaseMainScene", new[] { typeof(WorldInfo), typeof(MapLoader), typeof(SceneLoader), typeof(PlayerBaseSceneGUILoader) } },
-        { "PlayerBase", new[] { typeof(WorldInfo), typeof(MapLoader), typeof(SceneLoader), typeof(PlayerBaseSceneGUILoader) } },
-        { "WorldMap", new[] { typeof(WorldInfo), typeof(WorldMapSceneGUILoader) } },
-        { "wanjia_01", new[] { typeof(WorldInfo), typeof(MapLoader), typeof(SceneLoader) } },
+        public string Name;
+        public string Tag;
+        public Type[] Components;
+        public SceneObject[] Children;
+
+        public SceneObject(string name, params Type[] components) { Name = name; Components = components; }
+    }
+
+    private static SceneObject Obj(string name, params Type[] components) { return new SceneObject(name, components); }
+    private static SceneObject Tagged(string tag, SceneObject o) { o.Tag = tag; return o; }
+    private static SceneObject With(SceneObject o, params SceneObject[] children) { o.Children = children; return o; }
+
+    // The NGUI root of a scene: the scene's GUI loader sits on it, with the UI camera below.
+    private static SceneObject NguiRoot(params Type[] loader)
+    {
+        Type[] components = new Type[loader.Length + 1];
+        components[0] = typeof(UIRoot);
+        loader.CopyTo(components, 1);
+        return With(Obj("UI Root", components), Obj("Camera", typeof(Camera), typeof(UICamera)));
+    }
+
+    // The camera rig of the scenes with a map: CameraController at the root, the main camera below.
+    private static SceneObject CameraRig()
+    {
+        return With(Obj("Camera", typeof(CameraController)),
+            With(Obj("TranslateGO"), With(Tagged("MainCamera", Obj("Main Camera", typeof(Camera))), Obj("Listener"))));
+    }
+
+    // The root objects of each scene that holds the game's scripts; terrain scenes hold none.
+    public static readonly Dictionary<string, SceneObject[]> SceneRoots = new Dictionary<string, SceneObject[]>
+    {
+        { "Splash", new[] { Obj("WorldInfo", typeof(WorldInfo)), Tagged("MainCamera", Obj("Main Camera", typeof(Camera))),
+            NguiRoot(typeof(SplashSceneGUILoader), typeof(LoginGUIController)) } },
+        { "PlayerBaseMainScene", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
+            CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)) } },
+        { "PlayerBase", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
+            CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)) } },
+        { "WorldMap", new[] { Obj("WorldInfo", typeof(WorldInfo)), CameraRig(), NguiRoot(typeof(WorldMapSceneGUILoader)) } },
+        { "wanjia_01", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)), CameraRig() } },
     };
 
     public static bool RealTime = true;
@@ -64,14 +98,35 @@ public static class Program
 
     private static void BuildScene(string scene)
     {
-        Type[] roots;
+        SceneObject[] roots;
         if (!SceneRoots.TryGetValue(scene, out roots))
         {
             return;
         }
-        foreach (Type type in roots)
+        foreach (SceneObject root in roots)
         {
-            new GameObject(type.Name).AddComponent(type);
+            Build(root, null);
+        }
+    }
+
+    private static void Build(SceneObject o, Transform parent)
+    {
+        GameObject go = new GameObject(o.Name);
+        if (o.Tag != null)
+        {
+            go.tag = o.Tag;
+        }
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        foreach (Type type in o.Components)
+        {
+            go.AddComponent(type);
+        }
+        foreach (SceneObject child in o.Children ?? new SceneObject[0])
+        {
+            Build(child, go.transform);
         }
     }
 

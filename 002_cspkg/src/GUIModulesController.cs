@@ -509,9 +509,12 @@ public class GUIModulesController : IGUISubsystem
         SetModuleTipsNumber(ModuleIconButton.ModuleType.Friends, count);
     }
 
+    /// <summary>
+    /// The rankings arrive after the friends window asked for them in its Show; they go to the
+    /// window when it exists.
+    /// </summary>
     public void UpdateWorldBattles(List<FriendBattleInfo> topList, List<FriendBattleInfo> neighbourList)
     {
-        CheckCreateWindowFriends(false);
         if (windowFriends != null)
         {
             windowFriends.UpdateWorldBattles(topList, neighbourList);
@@ -520,7 +523,6 @@ public class GUIModulesController : IGUISubsystem
 
     public void UpdateWorldBattlesReward(List<RankingAwardInfo> awardInfos)
     {
-        CheckCreateWindowFriends(false);
         if (windowFriends != null)
         {
             windowFriends.UpdateWorldBattlesReward(awardInfos);
@@ -529,7 +531,6 @@ public class GUIModulesController : IGUISubsystem
 
     public void UpdateLeagueBattles(List<FriendBattleInfo> topList)
     {
-        CheckCreateWindowFriends(false);
         if (windowFriends != null)
         {
             windowFriends.UpdateLeagueBattles(topList);
@@ -538,7 +539,6 @@ public class GUIModulesController : IGUISubsystem
 
     public void UpdateLeagueBattlesLeagueReward(LeagueUserGroupInfo userGroupInfo)
     {
-        CheckCreateWindowFriends(false);
         if (windowFriends != null)
         {
             windowFriends.UpdateLeagueBattlesLeagueReward(userGroupInfo);

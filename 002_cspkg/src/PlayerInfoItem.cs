@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CSProto;
 
 public class PlayerInfoItem : MonoBehaviour
 {

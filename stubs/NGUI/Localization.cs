@@ -88,18 +88,10 @@ public class Localization : MonoBehaviour
         }
     }
 
-    public void Set(string languageName, Dictionary<string, string> dictionary)
-    {
-        mLanguage = languageName;
-        mDictionary = dictionary ?? new Dictionary<string, string>();
-    }
-
     public string Get(string key)
     {
         string val;
         if (key != null && mDictionary.TryGetValue(key, out val)) return val;
         return key;
     }
-
-    public bool Exists(string key) { return key != null && mDictionary.ContainsKey(key); }
 }

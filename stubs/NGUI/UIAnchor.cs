@@ -11,10 +11,6 @@ public class UIAnchor : MonoBehaviour
 
     public Side side = Side.Center;
 
-    public bool runOnlyOnce = true;
-
-    public Vector2 relativeOffset = Vector2.zero;
-
     public Vector2 pixelOffset = Vector2.zero;
 
     /// <summary>Finds the UI camera again when none was given.</summary>

@@ -8,14 +8,6 @@ public class UIButton : UIButtonColor
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    public string normalSprite;
-
-    public string hoverSprite;
-
-    public string pressedSprite;
-
-    public string disabledSprite;
-
     protected virtual void OnClick()
     {
         if (current == null && isEnabled)

@@ -25,8 +25,6 @@ public class UICamera : MonoBehaviour
 
     public static List<UICamera> list = new List<UICamera>();
 
-    public static UICamera current;
-
     public static Camera currentCamera;
 
     public static int currentTouchID = -100;
@@ -34,16 +32,6 @@ public class UICamera : MonoBehaviour
     public static MouseOrTouch currentTouch;
 
     public static RaycastHit lastHit;
-
-    public static Vector2 lastTouchPosition = Vector2.zero;
-
-    public static GameObject genericEventHandler;
-
-    public static GameObject hoveredObject;
-
-    static GameObject mSelected;
-
-    public LayerMask eventReceiverMask = -1;
 
     Camera mCam;
 
@@ -67,18 +55,6 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    public static GameObject selectedObject
-    {
-        get { return mSelected; }
-        set
-        {
-            if (mSelected == value) return;
-            if (mSelected != null) Notify(mSelected, "OnSelect", false);
-            mSelected = value;
-            if (mSelected != null) Notify(mSelected, "OnSelect", true);
-        }
-    }
-
     void Awake() { if (!list.Contains(this)) list.Add(this); }
 
     void OnEnable() { if (!list.Contains(this)) list.Add(this); }
@@ -87,16 +63,12 @@ public class UICamera : MonoBehaviour
 
     void OnDestroy() { list.Remove(this); }
 
-    /// <summary>Sends funcName with obj to go (and to the generic event handler).</summary>
+    /// <summary>Sends funcName with obj to the scripts of go.</summary>
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (go != null && go.activeInHierarchy)
         {
             go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-            if (genericEventHandler != null && genericEventHandler != go)
-            {
-                genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-            }
         }
     }
 
@@ -128,14 +100,11 @@ public class UICamera : MonoBehaviour
         currentTouch = touch;
         currentTouchID = -1;
         currentCamera = touch.pressedCam;
-        lastTouchPosition = screenPosition;
         lastHit = new RaycastHit();
         lastHit.point = go.transform.position;
         lastHit.collider = col;
-        hoveredObject = go;
 
         Notify(go, "OnPress", true);
-        selectedObject = go;
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
 

@@ -16,8 +16,6 @@ public class UIInput : MonoBehaviour
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
-
     protected string mValue;
     protected string mDefaultText = "";
 
@@ -58,16 +56,6 @@ public class UIInput : MonoBehaviour
                 EventDelegate.Execute(onChange);
                 current = null;
             }
-        }
-    }
-
-    public void Submit()
-    {
-        if (current == null)
-        {
-            current = this;
-            EventDelegate.Execute(onSubmit);
-            current = null;
         }
     }
 }

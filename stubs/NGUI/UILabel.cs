@@ -13,7 +13,6 @@ public class UILabel : UIWidget
     protected int mFontSize = 16;
     protected FontStyle mFontStyle = FontStyle.Normal;
     protected Effect mEffectStyle = Effect.None;
-    protected Color mEffectColor = Color.black;
     protected Overflow mOverflow = Overflow.ShrinkContent;
     protected int mMaxLineCount = 0;
     protected int mSpacingX = 0;
@@ -29,8 +28,6 @@ public class UILabel : UIWidget
 
     public UIFont font { get { return mFont; } set { mFont = value; } }
 
-    public UIFont bitmapFont { get { return mFont; } set { mFont = value; } }
-
     public Font trueTypeFont { get { return mTrueTypeFont; } set { mTrueTypeFont = value; } }
 
     public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
@@ -38,8 +35,6 @@ public class UILabel : UIWidget
     public FontStyle fontStyle { get { return mFontStyle; } set { mFontStyle = value; } }
 
     public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
-
-    public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
 
     public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
 

@@ -28,8 +28,4 @@ public class UIPopupList : UIWidgetContainer
             }
         }
     }
-
-    public void AddItem(string text) { items.Add(text); }
-
-    public void Clear() { items.Clear(); }
 }

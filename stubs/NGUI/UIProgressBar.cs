@@ -6,8 +6,6 @@ public class UIProgressBar : UIWidgetContainer
 {
     public static UIProgressBar current;
 
-    public UIWidget foregroundWidget;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     protected float mValue = 1f;
@@ -20,8 +18,6 @@ public class UIProgressBar : UIWidgetContainer
             float val = Mathf.Clamp01(value);
             if (mValue == val) return;
             mValue = val;
-            UIBasicSprite sprite = foregroundWidget as UIBasicSprite;
-            if (sprite != null && sprite.type == UIBasicSprite.Type.Filled) sprite.fillAmount = val;
             if (current == null)
             {
                 current = this;

@@ -13,19 +13,6 @@ public abstract class UIRect : MonoBehaviour
 
         public AnchorPoint() { }
         public AnchorPoint(float relative) { this.relative = relative; }
-
-        public void Set(float relative, float absolute)
-        {
-            this.relative = relative;
-            this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-        }
-
-        public void Set(Transform target, float relative, float absolute)
-        {
-            this.target = target;
-            this.relative = relative;
-            this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-        }
     }
 
     public AnchorPoint leftAnchor = new AnchorPoint();

@@ -15,13 +15,9 @@ public class UIScrollView : MonoBehaviour
 
     public float scrollWheelFactor = 0.25f;
 
-    public bool restrictWithinPanel = true;
-
     public OnDragNotification onDragStarted;
 
     public OnDragNotification onDragFinished;
-
-    public OnDragNotification onStoppedMoving;
 
     protected UIPanel mPanel;
     protected Vector3 mMomentum = Vector3.zero;
@@ -68,25 +64,14 @@ public class UIScrollView : MonoBehaviour
         mMomentum = Vector3.zero;
     }
 
-    public void UpdatePosition() { }
-
-    public void UpdateScrollbars() { }
-
-    public bool RestrictWithinBounds(bool instant) { return false; }
-
-    public void DisableSpring()
-    {
-        SpringPanel sp = GetComponent<SpringPanel>();
-        if (sp != null) sp.enabled = false;
-    }
-
     /// <summary>Drag notifications, sent by the drag helpers of the content.</summary>
     public void Press(bool pressed)
     {
         if (pressed)
         {
             mMomentum = Vector3.zero;
-            DisableSpring();
+            SpringPanel sp = NGUITools.GetExisting<SpringPanel>(gameObject);
+            if (sp != null) sp.enabled = false;
             if (onDragStarted != null) onDragStarted();
         }
         else if (onDragFinished != null)

@@ -12,10 +12,6 @@ public class UIToggle : UIWidgetContainer
 
     public bool startsActive = false;
 
-    public bool optionCanBeNone = false;
-
-    public UIWidget activeSprite;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     bool mIsActive = true;
@@ -27,7 +23,7 @@ public class UIToggle : UIWidgetContainer
         set
         {
             if (!mStarted) startsActive = value;
-            else if (group == 0 || value || optionCanBeNone || !mStarted) Set(value);
+            else if (group == 0 || value) Set(value);
         }
     }
 
@@ -79,7 +75,6 @@ public class UIToggle : UIWidgetContainer
             }
         }
         mIsActive = state;
-        if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
         if (current == null)
         {
             UIToggle tog = current;

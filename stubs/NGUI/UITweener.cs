@@ -23,15 +23,9 @@ public abstract class UITweener : MonoBehaviour
 
     public float duration = 1f;
 
-    public bool steeperCurves = false;
-
     public int tweenGroup = 0;
 
     public List<EventDelegate> onFinished = new List<EventDelegate>();
-
-    public GameObject eventReceiver;
-
-    public string callWhenFinished;
 
     bool mStarted = false;
     float mStartTime = 0f;
@@ -53,11 +47,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
-    public AnimationOrTween.Direction direction
-    {
-        get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-    }
 
     void Reset()
     {
@@ -123,18 +112,8 @@ public abstract class UITweener : MonoBehaviour
         UITweener before = current;
         current = this;
         EventDelegate.Execute(onFinished);
-        if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-        {
-            eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-        }
         current = before;
     }
-
-    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
-    public void RemoveOnFinished(EventDelegate del) { EventDelegate.Remove(onFinished, del); }
 
     void OnDisable() { mStarted = false; }
 
@@ -145,12 +124,10 @@ public abstract class UITweener : MonoBehaviour
         if (method == Method.EaseIn)
         {
             val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-            if (steeperCurves) val *= val;
         }
         else if (method == Method.EaseOut)
         {
             val = Mathf.Sin(0.5f * Mathf.PI * val);
-            if (steeperCurves) { val = 1f - val; val = 1f - val * val; }
         }
         else if (method == Method.EaseInOut)
         {
@@ -233,8 +210,6 @@ public abstract class UITweener : MonoBehaviour
         comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
         comp.style = Style.Once;
         comp.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-        comp.eventReceiver = null;
-        comp.callWhenFinished = null;
         comp.enabled = true;
         if (duration <= 0f)
         {

@@ -65,16 +65,6 @@ public class UIWidget : UIRect
         }
     }
 
-    public virtual Vector3[] worldCorners
-    {
-        get
-        {
-            Vector3[] corners = localCorners;
-            for (int i = 0; i < corners.Length; ++i) corners[i] = cachedTransform.TransformPoint(corners[i]);
-            return corners;
-        }
-    }
-
     public UIPanel panel
     {
         get
@@ -93,8 +83,6 @@ public class UIWidget : UIRect
     }
 
     public virtual void MakePixelPerfect() { }
-
-    public virtual void MarkAsChanged() { }
 
     public void ResizeCollider()
     {

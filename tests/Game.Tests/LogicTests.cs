@@ -96,6 +96,10 @@ public class LogicTests
         Assert.Equal(400 - 19, housing.hitpoints);
     }
 
+    /// <summary>
+    /// What a replay rests on: the same seed and the same deployments on the same frames give the
+    /// same battle, actor by actor.
+    /// </summary>
     [Fact]
     public void SameSeedAndSameEventsReplayToTheSameState()
     {
