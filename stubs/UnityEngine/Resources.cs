@@ -67,6 +67,8 @@ namespace UnityEngine
         private static Object Make(string path, Type type, string file)
         {
             string name = file != null ? Path.GetFileNameWithoutExtension(file) : Path.GetFileName(path);
+            if (PrefabFile.IsPrefab(file) && (type == typeof(Object) || type == typeof(GameObject))) return PrefabFile.Load(file);
+            if (PrefabFile.IsPrefab(file) && typeof(Component).IsAssignableFrom(type)) return PrefabFile.Load(file).GetComponent(type);
             if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
                 return new TextAsset(File.ReadAllBytes(file)) { name = name };
             if (type == typeof(TextAsset)) return null;
@@ -93,6 +95,19 @@ namespace UnityEngine
         }
 
         internal static void ClearLoaded() { s_Loaded.Clear(); }
+
+        // The Resources path (no extension) of the first file named name in any folder, or null.
+        internal static string PathOfName(string name)
+        {
+            if (string.IsNullOrEmpty(name) || !Directory.Exists(Folder)) return null;
+            foreach (string f in Directory.GetFiles(Folder, name + ".*", SearchOption.AllDirectories))
+            {
+                if (Path.GetFileNameWithoutExtension(f) != name) continue;
+                string rel = Path.GetRelativePath(Folder, f);
+                return Path.Combine(Path.GetDirectoryName(rel), name).Replace('\\', '/');
+            }
+            return null;
+        }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }

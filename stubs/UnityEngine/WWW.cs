@@ -31,6 +31,9 @@ namespace UnityEngine
             string path = url ?? "";
             if (path.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) path = path.Substring(7);
             if (path.Contains("://")) { m_Error = "Could not resolve host: no network in this build"; return; }
+            // The art's asset bundles are not in this build: a missing bundle is a blank placeholder,
+            // whose assets come from Resources (see AssetBundle).
+            if (path.EndsWith(".unity3d", StringComparison.OrdinalIgnoreCase) && !File.Exists(path)) { m_Bytes = new byte[0]; return; }
             try { m_Bytes = File.ReadAllBytes(path); }
             catch (Exception e) { m_Error = "Couldn't open file " + path + ": " + e.Message; }
         }
@@ -80,12 +83,13 @@ namespace UnityEngine
         public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
     }
 
-    // A bundle's assets are blank placeholders of the asked type (as Resources gives when it has no file).
+    // A bundle's assets, by name: the file of that name under Resources (a prefab file, say), else a blank
+    // placeholder of the asked type (as Resources gives when it has no file).
     public sealed class AssetBundle : Object
     {
         public Object mainAsset { get { return null; } }
         public Object Load(string name) { return Load(name, typeof(Object)); }
-        public Object Load(string name, Type type) { return Resources.Load(name, type); }
+        public Object Load(string name, Type type) { return Resources.Load(Resources.PathOfName(name) ?? name, type); }
         public Object LoadAsset(string name, Type type) { return Load(name, type); }
         public T LoadAsset<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
         public bool Contains(string name) { return true; }
