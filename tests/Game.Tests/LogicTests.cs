@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using ProtoBuf;
 using Xunit;
 
 /// <summary>
@@ -14,11 +17,26 @@ public class LogicTests
         "{\"data\":1000022,\"x\":40,\"y\":30,\"lvl\":1,\"build_index\":2}]," +
         "\"obstacles\":[],\"traps\":[],\"decos\":[],\"resource_ships\":[]}";
 
-    /// <summary>
-    /// Loads the base as the game does for an attack: seeded sync manager, map and terrain from
-    /// the loader, each created unit initialized by its drawable with its team, then the match.
-    /// </summary>
+    // The boats of an attack need a beach: this island's terrain has its landing area along the
+    // left edge, and its landing line at x 3 (S 300).
+    const string BeachTerrainType = "small_a";
+    static readonly List<msg.Research> Researches = new List<msg.Research> {
+        new msg.Research { data = (int)EUnitTypeID.Rifleman, lvl = 1 },
+        new msg.Research { data = (int)EUnitTypeID.Heavy, lvl = 1 } };
+
     static LogicalGame LoadBattle(int seed)
+    {
+        LogicalGame game = StartAttack(seed, new List<msg.Troop>(), null);
+        game.BeginBattle();
+        return game;
+    }
+
+    /// <summary>
+    /// Loads the base as the game does for an attack: the attack reply's seed and troops in the
+    /// battle info, map and terrain from the loader, each created unit initialized by its drawable
+    /// with its team, then the match, before the battle until the first deployment.
+    /// </summary>
+    static LogicalGame StartAttack(int seed, List<msg.Troop> troops, string terrainType)
     {
         LogicalData.LoadAllData();
         LogicalWorld world = LogicalWorld.Instance;
@@ -28,20 +46,114 @@ public class LogicTests
         world.Init();
         world.CurrentMapID = WorldMapStore.MAPID_FRIENDBATTLE_ENEMYBASE;
         world.PendingPreferredGameMode = EGameMode.Attack;
-        LogicalMapLoader.Instance.EventLogicalUnitsCreated -= InitializeAsDrawable;
-        LogicalMapLoader.Instance.EventLogicalUnitsCreated += InitializeAsDrawable;
+        LogicalBattleInfo battle = BattleData.GetCurrentBattleInfo();
+        battle.SetRandSeed(seed);
+        battle.AttackUnits = BattleData.ParseAttackUnitInfos(new List<msg.Hero>(), Researches, troops);
+        // Every frame's verification data is kept (2: saved locally at the match end, not uploaded).
+        battle.SetOutputFrameDetailsFlag(2);
+        InitializeAsDrawables();
 
         world.Game.SyncManager.InitializeSyncManager();
-        world.Game.SyncManager.InitializeRandomNumberGenerator(seed);
-        Assert.True(LogicalMapLoader.Instance.LoadMapFromJson(BaseJson, world.GetTerrainFile(world.CurrentMapID)));
+        string terrain = terrainType == null ? world.GetTerrainFile(world.CurrentMapID) : "LevelConfig/terrain/terrain_" + terrainType;
+        Assert.True(LogicalMapLoader.Instance.LoadMapFromJson(BaseJson, terrain));
         world.Game.StartMatch(EGameMode.Attack, LogicalMapLoader.Instance.GameInfo);
-        world.Game.BeginBattle();
         return world.Game;
+    }
+
+    static void InitializeAsDrawables()
+    {
+        LogicalMapLoader loader = LogicalMapLoader.Instance;
+        loader.EventLogicalUnitsCreated -= InitializeAsDrawable;
+        loader.EventLogicalUnitsCreated += InitializeAsDrawable;
+        loader.EventLogicalSoldierCreated -= InitializeAsDrawable;
+        loader.EventLogicalSoldierCreated += InitializeAsDrawable;
+        loader.EventLogicalTransporterCreated -= InitializeAsDrawable;
+        loader.EventLogicalTransporterCreated += InitializeAsDrawable;
+        loader.EventLogicalGunBoatCreated -= InitializeAsDrawable;
+        loader.EventLogicalGunBoatCreated += InitializeAsDrawable;
+        loader.EventLogicalArtilleryLauncherCreated -= InitializeAsDrawable;
+        loader.EventLogicalArtilleryLauncherCreated += InitializeAsDrawable;
     }
 
     static void InitializeAsDrawable(LogicalMapLoader sender, LogicalUnit unit, byte teamNum, byte type, bool isUpgrade)
     {
         unit.Initialize(teamNum);
+    }
+
+    static bool InitializeAsDrawable(LogicalMapLoader sender, LogicalSoldier soldier, byte teamNum)
+    {
+        soldier.Initialize(teamNum);
+        return true;
+    }
+
+    static bool InitializeAsDrawable(LogicalMapLoader sender, LogicalTransporter transporter, byte teamNum)
+    {
+        transporter.Initialize(teamNum);
+        return true;
+    }
+
+    static bool InitializeAsDrawable(LogicalMapLoader sender, LogicalGunBoat gunboat)
+    {
+        gunboat.Initialize(0);
+        return true;
+    }
+
+    static bool InitializeAsDrawable(LogicalMapLoader sender, LogicalArtilleryLauncher launcher)
+    {
+        launcher.Initialize(1);
+        return true;
+    }
+
+    /// <summary>
+    /// The replay that the server keeps of a battle: the seed, the commands at their frames, the
+    /// length, the defender's base and terrain, the attacker's troops.
+    /// </summary>
+    static byte[] ReplayData(int seed, List<msg.LogicalCommand> commands, int frameCount, List<msg.Troop> troops)
+    {
+        msg.BattleReplay replay = new msg.BattleReplay { random_seed = seed, replay_frame_count = frameCount,
+            defender_terrain_type = BeachTerrainType, defender_map_info = new msg.HomeMapInfo() };
+        replay.defender_map_info.buildings.Add(new msg.Building { data = 1000001, x = 30, y = 30, lvl = 1, build_index = 1 });
+        replay.defender_map_info.buildings.Add(new msg.Building { data = 1000022, x = 40, y = 30, lvl = 1, build_index = 2 });
+        replay.commands.AddRange(commands);
+        replay.attacker_troops.AddRange(troops);
+        replay.attacker_researches.AddRange(Researches);
+        MemoryStream data = new MemoryStream();
+        Serializer.Serialize(data, replay);
+        return data.ToArray();
+    }
+
+    /// <summary>
+    /// Starts a downloaded replay as the game does: the level pending in replay mode (as the
+    /// level request leaves it), the world reset and initialized by the new scene, then the map
+    /// loaded from the replay data.
+    /// </summary>
+    static LogicalGame StartReplay(byte[] replayData)
+    {
+        LogicalWorld world = LogicalWorld.Instance;
+        LogicalSyncManager.DownloadedReplayData = replayData;
+        world.PendingMapID = WorldMapStore.MAPID_FRIENDBATTLE_ENEMYBASE;
+        world.PendingPreferredGameMode = EGameMode.Replay;
+        world.Reset();
+        world.Init();
+        InitializeAsDrawables();
+        world.LoadMap(world.PendingMapID);
+        Assert.Equal(EGameMode.Replay, world.Game.CurrentGameMode);
+        return world.Game;
+    }
+
+    static byte[] SavedFile(string kind)
+    {
+        return File.ReadAllBytes(Path.Combine(WICore.GetDataFolderPath(), LogicalSyncManager.ParentDirectory,
+            kind + "_" + LogicalWorld.Instance.Game.SyncManager.ReplayIdentifier + ".pbdata"));
+    }
+
+    static void UpdateUntilTheBattleEnds(LogicalGame game)
+    {
+        for (int frame = 0; frame < 8000 && game.MatchStatus != EMatchStatus.BattleEnded; ++frame)
+        {
+            LogicalWorld.Instance.Update();
+        }
+        Assert.Equal(EMatchStatus.BattleEnded, game.MatchStatus);
     }
 
     /// <summary>
@@ -97,28 +209,74 @@ public class LogicTests
     }
 
     /// <summary>
-    /// What a replay rests on: the same seed and the same deployments on the same frames give the
-    /// same battle, actor by actor.
+    /// A battle recorded as the game records it (deployments and a retreat pushed into the sync
+    /// manager through the GUI's events, the sync events saved at the match end) and replayed from
+    /// them: the same seed and the same commands on the same frames give the same battle, frame by
+    /// frame, to the same end.
     /// </summary>
     [Fact]
-    public void SameSeedAndSameEventsReplayToTheSameState()
+    public void AReplayOfTheSavedSyncEventsEndsInTheSameState()
     {
-        string[] ends = new string[2];
-        for (int run = 0; run < 2; ++run)
+        List<msg.Troop> troops = new List<msg.Troop> {
+            new msg.Troop { data = (int)EUnitTypeID.Rifleman, num = 3, boat_index = 0 },
+            new msg.Troop { data = (int)EUnitTypeID.Heavy, num = 2, boat_index = 1 } };
+        LogicalGame game = StartAttack(77, troops, BeachTerrainType);
+        MatchGUIEvents gui = new MatchGUIEvents();
+        for (int frame = 0; frame < 700; ++frame)
         {
-            LogicalGame game = LoadBattle(77);
-            LogicalBuilding housing = Building(game, EUnitTypeID.Housing);
-            Deploy<LogicalRifleman>(game, EUnitTypeID.Rifleman, new HundredfoldIntPosition(3100, 2650));
-            // In range of the housing and of the machine gun, which shoots back.
-            LogicalHeavy heavy = Deploy<LogicalHeavy>(game, EUnitTypeID.Heavy, new HundredfoldIntPosition(3450, 3100));
-            for (int frame = 0; frame < 600; ++frame)
-            {
-                LogicalWorld.Instance.Update();
-            }
-            Assert.True(heavy.IsDamaged() && housing.IsDamaged());
-            ends[run] = Snapshot();
+            if (frame == 30)
+                gui.DeploymentSoldier(0, 0, WICore.HundredfoldIntCoordToUnityCoord(new HundredfoldIntPosition(3000, 300)));
+            if (frame == 130)
+                gui.DeploymentSoldier(1, 1, WICore.HundredfoldIntCoordToUnityCoord(new HundredfoldIntPosition(4000, 300)));
+            LogicalWorld.Instance.Update();
         }
-        Assert.Equal(ends[0], ends[1]);
+        Assert.True(Building(game, EUnitTypeID.Housing).IsDamaged());
+        gui.RequireRetreat();
+        UpdateUntilTheBattleEnds(game);
+        int endFrame = LogicalWorld.Instance.FrameCount;
+        string end = Snapshot();
+        byte[] recordedFrames = SavedFile("SavedActorData");
+        // The saved sync events: the seed (4 bytes, little-endian), then the request as sent.
+        byte[] saved = SavedFile("SavedSyncEvents");
+        msg.CSBattleLogicalEventSyncReq sent = Serializer.Deserialize<msg.CSBattleLogicalEventSyncReq>(new MemoryStream(saved, 4, saved.Length - 4));
+        List<msg.LogicalCommand> commands = sent.sync_events.FindAll(e => e.event_type == 1).ConvertAll(e => e.logical_command);
+        Assert.Equal(3, commands.Count);
+        int lastFrame = sent.sync_events.FindLast(e => e.event_type == 2).logical_verifier.frame_index;
+
+        game = StartReplay(ReplayData(BitConverter.ToInt32(saved, 0), commands, lastFrame, troops));
+        UpdateUntilTheBattleEnds(game);
+
+        Assert.Equal(EMatchResult.MR_Defeat, game.MatchResult);
+        Assert.Equal(endFrame, LogicalWorld.Instance.FrameCount);
+        Assert.Equal(end, Snapshot());
+        Assert.Equal(recordedFrames, SavedFile("SavedActorData"));
+    }
+
+    /// <summary>
+    /// The replay's rules: it draws from the replay's seed, not the one the sync manager took from
+    /// the clock, lasts its frame count, and runs each loaded command on its frame, not earlier.
+    /// </summary>
+    [Fact]
+    public void AReplayRunsEachCommandOnItsFrameWithTheReplaysSeed()
+    {
+        List<msg.Troop> troops = new List<msg.Troop> { new msg.Troop { data = (int)EUnitTypeID.Rifleman, num = 3, boat_index = 0 } };
+        msg.LogicalCommand deployment = new msg.LogicalCommand { frame_index = 30, command_type = 1,
+            target_position = new msg.HundredfoldIntPosition { r = 3000, s = 300 },
+            deployment_command = new msg.LogicalDeploymentCommand { groupid_to_be_deployed = 0, boat_index_to_be_deployed = 0 } };
+
+        LogicalGame game = StartReplay(ReplayData(4711, new List<msg.LogicalCommand> { deployment }, 600, troops));
+
+        Assert.Equal(4711, game.SyncManager.RandomSeed);
+        Assert.Equal(601, game.SyncManager.GetReplayLengthInFrame());
+        for (int frame = 0; frame < 30; ++frame)
+        {
+            LogicalWorld.Instance.Update();
+        }
+        Assert.Equal(LogicalTransporterStatus.AttackReady, game.LogicalTransporters[0].transporterStatus);
+        Assert.Equal(EMatchStatus.BeforeBattle, game.MatchStatus);
+        LogicalWorld.Instance.Update();
+        Assert.NotEqual(LogicalTransporterStatus.AttackReady, game.LogicalTransporters[0].transporterStatus);
+        Assert.Equal(EMatchStatus.InBattle, game.MatchStatus);
     }
 
     [Fact]
