@@ -189,6 +189,10 @@ namespace GameServer
                     // The login answer still travels under key A; the client takes key B from it.
                     keyB = System.Text.Encoding.ASCII.GetBytes(((CSAccountLoginRes)answer.message).crypt_key);
                 }
+                foreach (PlayerState.Answer notice in answer.notices)
+                {
+                    Send(notice, 0, openid, key);
+                }
                 Send(answer, request.stHead.dwSequenceId, openid, key);
             }
 

@@ -1,8 +1,9 @@
 // Game server stand-in (not the real server): the one player's state kept in memory and the
 // answer to each request the client sends. The home is built from the level data file
 // Resources/LevelConfig/level/playerbase.json. Login, home, building, collecting, troop,
-// research, mail, mall and friend requests change that state and send it back; the other
-// requests are answered with success and their own fields echoed.
+// research, mail, mall, friend and world requests change that state and send it back, with the
+// costs, times and limits of the client's own rules (OperationUtil over LogicalData's files);
+// the other requests are answered with success and their own fields echoed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,8 @@ namespace GameServer
         {
             public EMessageCmd command;
             public object message;
+            /// <summary>Notifications pushed before the answer (sequence id 0).</summary>
+            public readonly List<Answer> notices = new List<Answer>();
 
             public Answer(EMessageCmd inCommand, object inMessage)
             {
@@ -56,7 +59,7 @@ namespace GameServer
         public PlayerState()
         {
             Resources[(int)EResourceType.Gold] = 5000;
-            Resources[(int)EResourceType.Wood] = 5000;
+            Resources[(int)EResourceType.Wood] = 1000;
             Resources[(int)EResourceType.Stone] = 2000;
             Resources[(int)EResourceType.Metal] = 1000;
             Resources[(int)EResourceType.Diamond] = 500;
@@ -68,9 +71,26 @@ namespace GameServer
             }
             for (int i = 0; i < 6; i++)
             {
-                Commodities.Add(new Commodity { index = i, id = i < 4 ? i : (int)EResourceType.Diamond, num = 100 * (i + 1), diamond_price = 10 * (i + 1) });
+                // The four basic resources for diamonds, then two for bag currency.
+                Commodity commodity = new Commodity { index = i, id = i % 4, num = 100 * (i + 1) };
+                if (i < 4)
+                {
+                    commodity.diamond_price = 10 * (i + 1);
+                }
+                else
+                {
+                    commodity.bag_currency_price = 10 * (i + 1);
+                }
+                Commodities.Add(commodity);
             }
-            Mails.Add(new CSMail { index = 1, recv_time = (int)Now(), content = new MailContent { title = "Welcome", content = "Welcome, commander." } });
+            // Every soldier of the data is known to the player at its first level.
+            for (int id = (int)EUnitTypeID.Rifleman; LogicalData.GetSoldierData(id) != null; id++)
+            {
+                Researchs.Add(new Research { data = id, lvl = 1 });
+            }
+            CSMail welcome = new CSMail { index = 1, recv_time = (int)Now(), content = new MailContent { title = "Welcome", content = "Welcome, commander." } };
+            welcome.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Gold, award_resource_count = 100 });
+            Mails.Add(welcome);
             Register();
         }
 
@@ -98,12 +118,49 @@ namespace GameServer
             {
                 return null;
             }
+            Settle();
             object request;
             using (MemoryStream stream = new MemoryStream(body, 0, length))
             {
                 request = serializer.Deserialize(stream, null, entry.Key);
             }
             return entry.Value(request);
+        }
+
+        /// <summary>Ends the building, research and training timers that have run out.</summary>
+        private void Settle()
+        {
+            uint now = Now();
+            foreach (Building building in Home.buildings)
+            {
+                if (building.build_end_time != 0 && building.build_end_time <= now)
+                {
+                    building.lvl = 1;
+                    building.build_start_time = building.build_end_time = building.build_time_len = 0;
+                }
+                if (building.upgrade_end_time != 0 && building.upgrade_end_time <= now)
+                {
+                    building.lvl++;
+                    building.upgrade_start_time = building.upgrade_end_time = building.upgrade_time_len = 0;
+                }
+            }
+            foreach (Research research in Researchs)
+            {
+                if (research.upgrade_end_time != 0 && research.upgrade_end_time <= now)
+                {
+                    research.lvl++;
+                    research.upgrade_start_time = research.upgrade_end_time = research.upgrade_time_len = 0;
+                }
+            }
+            foreach (Troop troop in Troops)
+            {
+                if (troop.prod_end_time != 0 && troop.prod_end_time <= now)
+                {
+                    troop.num += troop.prod_num;
+                    troop.prod_num = 0;
+                    troop.prod_start_time = troop.prod_end_time = troop.prod_time_len = 0;
+                }
+            }
         }
 
         private Building FindBuilding(int buildIndex)
@@ -116,9 +173,22 @@ namespace GameServer
             List<Resource> list = new List<Resource>();
             foreach (KeyValuePair<int, long> pair in Resources)
             {
-                list.Add(new Resource { res_type = pair.Key, res_num = pair.Value, storage_capacity = 1000000, num_from_home = pair.Value });
+                list.Add(new Resource { res_type = pair.Key, res_num = pair.Value, storage_capacity = Capacity(pair.Key), num_from_home = pair.Value });
             }
             return list;
+        }
+
+        /// <summary>What the home's buildings store of a resource, by the client's own data.</summary>
+        private int Capacity(int resType)
+        {
+            int capacity = 0;
+            foreach (Building building in Home.buildings)
+            {
+                int storage = 0;
+                OperationUtil.GetBuildingMaxResouceStorage(building.data, building.lvl, resType, ref storage);
+                capacity += storage;
+            }
+            return capacity;
         }
 
         /// <summary>Applies the client's resource deltas and returns the balances after them.</summary>
@@ -139,6 +209,85 @@ namespace GameServer
             balance += delta;
             Resources[type] = balance;
             return new CSTxResUpdate { res_type = type, res_delta = delta, res_balance = (int)balance };
+        }
+
+        /// <summary>
+        /// Takes a cost (as the client's rules give it) from the resources and adds the balances
+        /// to updates. A shortage is paid in diamonds by the client's rule when the request buys
+        /// the missing resources; otherwise, or without the diamonds, nothing is taken and the
+        /// request is refused.
+        /// </summary>
+        private int Pay(List<CSTxResDelta> cost, bool buyMissingRes, List<CSTxResUpdate> updates)
+        {
+            Dictionary<int, int> totals = new Dictionary<int, int>();
+            foreach (CSTxResDelta delta in cost)
+            {
+                int total;
+                totals.TryGetValue(delta.res_type, out total);
+                totals[delta.res_type] = total + delta.res_delta;
+            }
+            List<ShortageOfResource> shortages = new List<ShortageOfResource>();
+            foreach (KeyValuePair<int, int> total in totals)
+            {
+                long balance;
+                Resources.TryGetValue(total.Key, out balance);
+                if (balance + total.Value < 0 && total.Key != (int)EResourceType.Diamond)
+                {
+                    shortages.Add(new ShortageOfResource((EResourceType)total.Key, -total.Value, (int)(-total.Value - balance)));
+                }
+            }
+            if (shortages.Count > 0)
+            {
+                if (!buyMissingRes)
+                {
+                    return (int)ECSErrCodes.kCSErr_InsufficientResource;
+                }
+                foreach (ShortageOfResource shortage in shortages)
+                {
+                    totals[(int)shortage.ResourceType] += shortage.ShortageCount;
+                }
+                int diamonds;
+                totals.TryGetValue((int)EResourceType.Diamond, out diamonds);
+                totals[(int)EResourceType.Diamond] = diamonds - OperationUtil.GetDiamondNumForShortageOfResource(shortages);
+            }
+            long diamondBalance;
+            Resources.TryGetValue((int)EResourceType.Diamond, out diamondBalance);
+            int diamondCost;
+            if (totals.TryGetValue((int)EResourceType.Diamond, out diamondCost) && diamondBalance + diamondCost < 0)
+            {
+                return (int)ECSErrCodes.kCSErr_InsufficientResource;
+            }
+            foreach (KeyValuePair<int, int> total in totals)
+            {
+                updates.Add(Change(total.Key, total.Value));
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Ends a building timer: finishing now pays the time left in diamonds (the client's
+        /// rule), a stop gives the cost back, and an end without a method needs the time to have
+        /// run out.
+        /// </summary>
+        private int EndTimer(int endMethod, uint endTime, uint length, List<CSTxResDelta> cost, List<CSTxResUpdate> updates)
+        {
+            uint now = Now();
+            if (endMethod == (int)ECSEndSchedMethod.kCSEndSchedMethod_FinishNow)
+            {
+                int diamonds = endTime > now ? OperationUtil.GetDiamondNumForTime(endTime - now, length) : 0;
+                List<CSTxResDelta> price = new List<CSTxResDelta>();
+                price.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -diamonds });
+                return Pay(price, false, updates);
+            }
+            if (endMethod == (int)ECSEndSchedMethod.kCSEndSchedMethod_Stop)
+            {
+                foreach (CSTxResDelta delta in cost)
+                {
+                    updates.Add(Change(delta.res_type, -delta.res_delta));
+                }
+                return 0;
+            }
+            return endTime <= now ? 0 : (int)ECSErrCodes.kCSErr_WorkerBusy;
         }
 
         private Troop FindTroop(int boatIndex)
@@ -193,53 +342,108 @@ namespace GameServer
             });
             On<CSCreateBuildingReq>(EMessageCmd.CSMSG_CMD_CREATEBUILDING_REQ, req =>
             {
+                // The cost and the time of level 1 by the client's own rules; an instant build
+                // pays its time in diamonds and is done at once.
                 uint now = Now();
-                Building building = new Building { data = req.data, x = req.x, y = req.y, lvl = 0, build_index = NextBuildIndex++, build_start_time = now, build_end_time = now };
+                CSCreateBuildingRes res = new CSCreateBuildingRes { data = req.data, x = req.x, y = req.y, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
+                res.result = Pay(OperationUtil.GetResDeltaForBuildingOperation(req.data, 1, req.instant_finish), req.buy_missing_res, res.res_updates);
+                if (res.result != 0)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_CREATEBUILDING_RES, res);
+                }
+                uint length = req.instant_finish ? 0 : (uint)OperationUtil.GetBuildTimeInSeconds(req.data, 1);
+                Building building = new Building { data = req.data, x = req.x, y = req.y, lvl = length == 0 ? 1 : 0, build_index = NextBuildIndex++ };
+                if (length > 0)
+                {
+                    building.build_start_time = now;
+                    building.build_end_time = now + length;
+                    building.build_time_len = length;
+                }
                 Home.buildings.Add(building);
-                CSCreateBuildingRes res = new CSCreateBuildingRes { result = 0, data = building.data, lvl = building.lvl, x = building.x, y = building.y, build_index = building.build_index, build_start_time = now, build_end_time = now, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
-                res.res_updates.AddRange(Apply(req.res_deltas));
+                res.lvl = building.lvl;
+                res.build_index = building.build_index;
+                res.build_start_time = building.build_start_time;
+                res.build_end_time = building.build_end_time;
+                res.build_time_len = length;
                 return new Answer(EMessageCmd.CSMSG_CMD_CREATEBUILDING_RES, res);
             });
             On<CSEndCreateBuildingReq>(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_REQ, req =>
             {
                 Building building = FindBuilding(req.build_index);
-                if (building == null)
+                if (building == null || building.build_end_time == 0)
                 {
-                    return new Answer(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_RES, new CSEndCreateBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, build_index = req.build_index });
+                    return new Answer(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_RES, new CSEndCreateBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, data = req.data, build_index = req.build_index });
                 }
-                building.lvl = Math.Max(building.lvl, 1);
-                CSEndCreateBuildingRes res = new CSEndCreateBuildingRes { result = 0, data = building.data, lvl = building.lvl, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
-                res.res_updates.AddRange(Apply(req.res_deltas));
+                CSEndCreateBuildingRes res = new CSEndCreateBuildingRes { data = building.data, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
+                res.result = EndTimer(req.end_method, building.build_end_time, building.build_time_len, OperationUtil.GetResDeltaForBuildingOperation(building.data, 1, false), res.res_updates);
+                if (res.result == 0)
+                {
+                    if (req.end_method == (int)ECSEndSchedMethod.kCSEndSchedMethod_Stop)
+                    {
+                        Home.buildings.Remove(building);
+                    }
+                    building.lvl = 1;
+                    building.build_start_time = 0;
+                    building.build_end_time = 0;
+                    building.build_time_len = 0;
+                }
+                res.lvl = building.lvl;
                 return new Answer(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_RES, res);
             });
             On<CSUpgradeBuildingReq>(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_REQ, req =>
             {
+                // The cost and the time of the next level by the client's own rules.
                 uint now = Now();
                 Building building = FindBuilding(req.build_index);
-                if (building != null)
+                CSUpgradeBuildingRes res = new CSUpgradeBuildingRes { data = req.data, lvl = req.lvl, build_index = req.build_index, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
+                if (building == null)
+                {
+                    res.result = (int)ECSErrCodes.kCSErr_IllegalCoord;
+                    return new Answer(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_RES, res);
+                }
+                res.result = Pay(OperationUtil.GetResDeltaForBuildingOperation(building.data, building.lvl + 1, req.instant_finish), req.buy_missing_res, res.res_updates);
+                if (res.result != 0)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_RES, res);
+                }
+                uint length = req.instant_finish ? 0 : (uint)OperationUtil.GetBuildTimeInSeconds(building.data, building.lvl + 1);
+                if (length == 0)
+                {
+                    building.lvl++;
+                }
+                else
                 {
                     building.upgrade_start_time = now;
-                    building.upgrade_end_time = now;
+                    building.upgrade_end_time = now + length;
+                    building.upgrade_time_len = length;
                 }
-                Apply(req.res_deltas);
-                CSUpgradeBuildingRes res = new CSUpgradeBuildingRes { result = building == null ? (int)ECSErrCodes.kCSErr_IllegalCoord : 0, data = req.data, lvl = req.lvl, build_index = req.build_index, upgrade_start_time = now, upgrade_end_time = now, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
+                res.lvl = building.lvl;
+                res.upgrade_start_time = building.upgrade_start_time;
+                res.upgrade_end_time = building.upgrade_end_time;
+                res.upgrade_time_len = length;
+                res.mine_collect_time = now;
                 return new Answer(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_RES, res);
             });
             On<CSEndUpgradeBuildingReq>(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_REQ, req =>
             {
                 Building building = FindBuilding(req.build_index);
-                if (building == null)
+                if (building == null || building.upgrade_end_time == 0)
                 {
-                    return new Answer(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_RES, new CSEndUpgradeBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, build_index = req.build_index });
+                    return new Answer(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_RES, new CSEndUpgradeBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, data = req.data, build_index = req.build_index });
                 }
-                if (req.end_method == (int)ECSEndSchedMethod.kCSEndSchedMethod_FinishNow || req.end_method == 0)
+                CSEndUpgradeBuildingRes res = new CSEndUpgradeBuildingRes { data = building.data, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
+                res.result = EndTimer(req.end_method, building.upgrade_end_time, building.upgrade_time_len, OperationUtil.GetResDeltaForBuildingOperation(building.data, building.lvl + 1, false), res.res_updates);
+                if (res.result == 0)
                 {
-                    building.lvl++;
+                    if (req.end_method != (int)ECSEndSchedMethod.kCSEndSchedMethod_Stop)
+                    {
+                        building.lvl++;
+                    }
+                    building.upgrade_start_time = 0;
+                    building.upgrade_end_time = 0;
+                    building.upgrade_time_len = 0;
                 }
-                building.upgrade_start_time = 0;
-                building.upgrade_end_time = 0;
-                CSEndUpgradeBuildingRes res = new CSEndUpgradeBuildingRes { result = 0, data = building.data, lvl = (uint)building.lvl, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
-                res.res_updates.AddRange(Apply(req.res_deltas));
+                res.lvl = (uint)building.lvl;
                 return new Answer(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_RES, res);
             });
             On<CSArrangeHomeReq>(EMessageCmd.CSMSG_CMD_ARRANGEHOME_REQ, req =>
@@ -259,19 +463,31 @@ namespace GameServer
             });
             On<CSCollectMineReq>(EMessageCmd.CSMSG_CMD_COLLECTMINE_REQ, req =>
             {
+                // The mines give what they made since their last collect by the client's own
+                // rule, no more than the client counted and the storage holds.
                 uint now = Now();
                 CSCollectMineRes res = new CSCollectMineRes { result = 0, mine_collect_time = now, mine_display_time = now };
+                int made = 0;
                 foreach (CSCollectMineItem item in req.collect_mines)
                 {
                     Building building = FindBuilding(item.build_index);
                     if (building != null)
                     {
+                        int resType = 0, perHour = 0, max = 0;
+                        OperationUtil.GetBuildingResourceProductionInfo(building.data, building.lvl, ref resType, ref perHour, ref max);
+                        made += OperationUtil.CalcCollectResourceCountFromHome(now > building.mine_collect_time ? now - building.mine_collect_time : 0, (int)building.mine_uncollect_num, perHour, max, resType);
                         building.mine_collect_time = now;
                         building.mine_uncollect_num = 0;
                     }
                     res.collect_mines.Add(item);
                 }
-                res.res_updates.AddRange(Apply(req.res_deltas));
+                foreach (CSTxResDelta delta in req.res_deltas)
+                {
+                    long balance;
+                    Resources.TryGetValue(delta.res_type, out balance);
+                    int room = Math.Max(Capacity(delta.res_type) - (int)balance, 0);
+                    res.res_updates.Add(Change(delta.res_type, Math.Min(Math.Min(delta.res_delta, made), room)));
+                }
                 return new Answer(EMessageCmd.CSMSG_CMD_COLLECTMINE_RES, res);
             });
             On<CSRemoveObstacleReq>(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_REQ, req =>
@@ -281,39 +497,93 @@ namespace GameServer
             });
             On<CSProduceTroopReq>(EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ, req =>
             {
+                // Gold and training time by the client's own rules: a change of troop type pays
+                // only what the new troop is worth above the soldiers aboard, who leave.
                 uint now = Now();
-                CSProduceTroopRes res = new CSProduceTroopRes { result = 0 };
+                CSProduceTroopRes res = new CSProduceTroopRes();
+                int gold = 0;
+                foreach (CSProduceTroopReqItem item in req.prods)
+                {
+                    Troop old = Troops.Find(t => t.boat_index == item.boat_index);
+                    int cost = item.is_hero ? 0 : OperationUtil.GetTrainGoldForSoldier((EUnitTypeID)item.data, item.prod_num);
+                    if (item.change && old != null)
+                    {
+                        cost -= OperationUtil.GetTrainGoldForSoldier((EUnitTypeID)old.data, old.num);
+                    }
+                    gold += Math.Max(cost, 0);
+                }
+                List<CSTxResDelta> price = new List<CSTxResDelta>();
+                price.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -gold });
+                res.result = Pay(price, req.buy_missing_res, res.res_updates);
+                if (res.result != 0)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_PRODUCETROOP_RES, res);
+                }
                 foreach (CSProduceTroopReqItem item in req.prods)
                 {
                     Troop troop = FindTroop(item.boat_index);
+                    if (item.change)
+                    {
+                        troop.num = 0;
+                        troop.prod_num = 0;
+                    }
                     troop.data = item.data;
                     troop.is_hero = item.is_hero;
-                    troop.prod_num = item.prod_num;
-                    troop.prod_start_time = now;
-                    troop.prod_end_time = now;
+                    troop.prod_num += item.prod_num;
+                    if (troop.prod_start_time == 0)
+                    {
+                        troop.prod_start_time = now;
+                    }
+                    troop.prod_time_len = (uint)OperationUtil.GetTrainTimeForSoldier((EUnitTypeID)troop.data, troop.prod_num);
+                    troop.prod_end_time = troop.prod_start_time + troop.prod_time_len;
                     res.troops.Add(troop);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_PRODUCETROOP_RES, res);
             });
             On<CSEndProduceTroopReq>(EMessageCmd.CSMSG_CMD_ENDPRODUCETROOP_REQ, req =>
             {
-                CSEndProduceTroopRes res = new CSEndProduceTroopRes { result = 0 };
+                // Finishing at once pays the training time left in diamonds (the client's rule);
+                // a cancel keeps the soldiers aboard and drops the ones in training.
+                uint now = Now();
+                CSEndProduceTroopRes res = new CSEndProduceTroopRes();
+                if (req.end_method == (int)ECSTroopProductionEndMethod.CS_TROOP_END_INSTANT)
+                {
+                    int diamonds = 0;
+                    foreach (int boatIndex in req.boat_indexs)
+                    {
+                        Troop training = FindTroop(boatIndex);
+                        if (training.prod_end_time > now)
+                        {
+                            diamonds += OperationUtil.GetDiamondNumForTime(training.prod_end_time - now, training.prod_time_len);
+                        }
+                    }
+                    List<CSTxResDelta> price = new List<CSTxResDelta>();
+                    price.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -diamonds });
+                    res.result = Pay(price, false, res.res_updates);
+                    if (res.result != 0)
+                    {
+                        return new Answer(EMessageCmd.CSMSG_CMD_ENDPRODUCETROOP_RES, res);
+                    }
+                }
                 foreach (int boatIndex in req.boat_indexs)
                 {
                     Troop troop = FindTroop(boatIndex);
-                    if (req.end_method == (int)ECSTroopProductionEndMethod.CS_TROOP_END_INSTANT)
+                    if (req.end_method == (int)ECSTroopProductionEndMethod.CS_TROOP_END_INSTANT || troop.prod_end_time <= now)
                     {
                         troop.num += troop.prod_num;
                     }
                     troop.prod_num = 0;
                     troop.prod_start_time = 0;
                     troop.prod_end_time = 0;
+                    troop.prod_time_len = 0;
                     res.troops.Add(troop);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_ENDPRODUCETROOP_RES, res);
             });
             On<CSResearchReq>(EMessageCmd.CSMSG_CMD_RESEARCH_REQ, req =>
             {
+                // The gold and the time of the next level by the client's own rules; an instant
+                // research pays both in diamonds and is done at once.
                 uint now = Now();
                 Research research = Researchs.Find(r => r.data == req.data);
                 if (research == null)
@@ -321,29 +591,80 @@ namespace GameServer
                     research = new Research { data = req.data, lvl = req.lvl };
                     Researchs.Add(research);
                 }
-                research.upgrade_start_time = now;
-                research.upgrade_end_time = now;
-                Apply(req.res_deltas);
-                return new Answer(EMessageCmd.CSMSG_CMD_RESEARCH_RES, new CSResearchRes { result = 0, data = req.data, lvl = research.lvl, upgrade_start_time = now, upgrade_end_time = now, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res });
+                SoldierUpgradeInfo info = new SoldierUpgradeInfo((EUnitTypeID)req.data, LogicalData.GetSoldierData(req.data), new ResearchInfo(req.data, research.lvl, 0, 0, 0));
+                List<CSTxResDelta> price = new List<CSTxResDelta>();
+                if (req.instant_finish)
+                {
+                    price.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -OperationUtil.GetDiamondForInstantUpgrade(info) });
+                }
+                else
+                {
+                    price.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -info.GetUpgradeGoldCost(research.lvl) });
+                }
+                CSResearchRes res = new CSResearchRes { data = req.data, instant_finish = req.instant_finish, buy_missing_res = req.buy_missing_res };
+                res.result = Pay(price, req.buy_missing_res, res.res_updates);
+                if (res.result == 0)
+                {
+                    if (req.instant_finish)
+                    {
+                        research.lvl++;
+                    }
+                    else
+                    {
+                        research.upgrade_start_time = now;
+                        research.upgrade_time_len = (uint)info.GetUpgradeTimeCost(research.lvl);
+                        research.upgrade_end_time = now + research.upgrade_time_len;
+                    }
+                }
+                res.lvl = research.lvl;
+                res.upgrade_start_time = research.upgrade_start_time;
+                res.upgrade_end_time = research.upgrade_end_time;
+                res.upgrade_time_len = research.upgrade_time_len;
+                return new Answer(EMessageCmd.CSMSG_CMD_RESEARCH_RES, res);
             });
             On<CSEndResearchReq>(EMessageCmd.CSMSG_CMD_ENDRESEARCH_REQ, req =>
             {
                 Research research = Researchs.Find(r => r.data == req.data);
-                if (research == null)
+                if (research == null || research.upgrade_end_time == 0)
                 {
-                    research = new Research { data = req.data };
-                    Researchs.Add(research);
+                    return new Answer(EMessageCmd.CSMSG_CMD_ENDRESEARCH_RES, new CSEndResearchRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, data = req.data });
                 }
-                if (req.end_method != (int)ECSTroopProductionEndMethod.CS_TROOP_END_CANCEL)
+                CSEndResearchRes res = new CSEndResearchRes { data = research.data, end_method = req.end_method };
+                uint now = Now();
+                if (req.end_method == (int)ECSTroopProductionEndMethod.CS_TROOP_END_INSTANT)
                 {
-                    research.lvl++;
+                    List<CSTxResDelta> price = new List<CSTxResDelta>();
+                    price.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = research.upgrade_end_time > now ? -OperationUtil.GetDiamondNumForTime(research.upgrade_end_time - now, research.upgrade_time_len) : 0 });
+                    res.result = Pay(price, false, res.res_updates);
                 }
-                research.upgrade_start_time = 0;
-                research.upgrade_end_time = 0;
-                CSEndResearchRes res = new CSEndResearchRes { result = 0, data = research.data, lvl = research.lvl, end_method = req.end_method };
-                res.res_updates.AddRange(Apply(req.res_deltas));
+                if (res.result == 0)
+                {
+                    if (req.end_method != (int)ECSTroopProductionEndMethod.CS_TROOP_END_CANCEL)
+                    {
+                        research.lvl++;
+                    }
+                    research.upgrade_start_time = 0;
+                    research.upgrade_end_time = 0;
+                    research.upgrade_time_len = 0;
+                }
+                res.lvl = research.lvl;
                 return new Answer(EMessageCmd.CSMSG_CMD_ENDRESEARCH_RES, res);
             });
+            On<CSLoadWorldReq>(EMessageCmd.CSMSG_CMD_WORLD_LOAD_REQ, req =>
+            {
+                // The world holds the islands of the client's region data, each held by its NPCs.
+                CSLoadWorldRes res = new CSLoadWorldRes { result = 0, Islands = new IslandsInfo() };
+                if (LogicalData.RegionDatabase != null)
+                {
+                    foreach (RegionData region in LogicalData.RegionDatabase.Values)
+                    {
+                        res.Islands.island_array.Add(new IslandsAttrib { id = region.Id, type = region.IslandType, state = WorldMapObject.STATE_OCCUPY, update_time = Now() });
+                    }
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES, res);
+            });
+            On<CSBagInfoReq>(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_REQ, req =>
+                new Answer(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_RES, new CSBagInfoRes { currency = (int)Resources[(int)EResourceType.Currency] }));
             On<CSLoadVictoryPointReq>(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_RES, new CSLoadVictoryPointRes { result = 0 }));
             On<CSGetMailListReq>(EMessageCmd.CSMSG_CMD_MAIL_GET_MAIL_LIST_REQ, req =>
             {
@@ -361,13 +682,22 @@ namespace GameServer
             });
             On<CSReadMailsReq>(EMessageCmd.CSMSG_CMD_MAIL_READ_REQ, req =>
             {
+                // Reading a system mail hands out its attachments and takes it away, as the
+                // client does (DataManager.ReadAndDeleteSystemMail); other mails are marked read.
                 foreach (int index in req.indexs)
                 {
                     CSMail mail = Mails.Find(m => m.index == index);
                     if (mail != null)
                     {
                         mail.read_flag = 1;
-                        if (req.del_flg != 0)
+                        if (req.mail_type == (int)MailType.CS_MAIL_TYPE_SYSTEM)
+                        {
+                            foreach (MailAttachment attachment in mail.content.attachment_list)
+                            {
+                                Change(attachment.award_resource_type, attachment.award_resource_count);
+                            }
+                        }
+                        if (req.del_flg != 0 || req.mail_type == (int)MailType.CS_MAIL_TYPE_SYSTEM)
                         {
                             Mails.Remove(mail);
                         }
@@ -397,11 +727,28 @@ namespace GameServer
                     failed.result = (int)(commodity == null ? MallErrCode.MALL_ERR_COMMODITY_NOT_EXIST_FAIL : MallErrCode.MALL_ERR_COMMODITY_SOLDOUT_FAIL);
                     return new Answer(EMessageCmd.CSMSG_CMD_MALL_BUY_RES, failed);
                 }
-                commodity.has_sold_out = true;
+                // Paid in bag currency when it has that price, else in diamonds (CommodityItem).
+                List<CSTxResDelta> trade = new List<CSTxResDelta>();
+                if (commodity.bag_currency_price > 0)
+                {
+                    trade.Add(new CSTxResDelta { res_type = (int)EResourceType.Currency, res_delta = -commodity.bag_currency_price });
+                }
+                else
+                {
+                    trade.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -commodity.diamond_price });
+                }
+                trade.Add(new CSTxResDelta { res_type = commodity.id, res_delta = commodity.num });
                 CSMallBuyRes res = MallAnswer<CSMallBuyRes>();
-                res.res_update_list.Add(Change((int)EResourceType.Diamond, -commodity.diamond_price));
-                res.res_update_list.Add(Change(commodity.id, commodity.num));
-                return new Answer(EMessageCmd.CSMSG_CMD_MALL_BUY_RES, res);
+                res.result = Pay(trade, false, res.res_update_list);
+                commodity.has_sold_out = res.result == 0;
+                Answer answer = new Answer(EMessageCmd.CSMSG_CMD_MALL_BUY_RES, res);
+                if (commodity.has_sold_out && commodity.bag_currency_price > 0)
+                {
+                    // The bag's currency changes by the bag's own notification.
+                    CSBagUpdate change = new CSBagUpdate { currency_delta = -commodity.bag_currency_price, currency = (int)Resources[(int)EResourceType.Currency] };
+                    answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BAG_UPDATE_NTF, new CSUpdateBagNtf { bagchange = change }));
+                }
+                return answer;
             });
             On<GameFriendGetFriendsReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIENDS_REQ, req =>
             {
@@ -443,7 +790,6 @@ namespace GameServer
 
             // The other requests the client sends are answered with success and their own fields
             // echoed, so the client applies the change it asked for.
-            Echo<CSLoadWorldReq, CSLoadWorldRes>(EMessageCmd.CSMSG_CMD_WORLD_LOAD_REQ, EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES);
             Echo<CSCollectBoatResourReq, CSCollectBoatResourRes>(EMessageCmd.CSMSG_CMD_COLLECT_BOAT_RESOURCE_REQ, EMessageCmd.CSMSG_CMD_COLLECT_BOAT_RESOURCE_RES);
             Echo<CSChangePlayerReq, CSChangePlayerRes>(EMessageCmd.CSMSG_CMD_CHANGE_PLAYER_REQ, EMessageCmd.CSMSG_CMD_CHANGE_PLAYER_RES);
             Echo<CSEnhanceStatueReq, CSEnhanceStatueRes>(EMessageCmd.CSMSG_CMD_ENHANCESTATUE_REQ, EMessageCmd.CSMSG_CMD_ENHANCESTATUE_RES);
@@ -471,7 +817,6 @@ namespace GameServer
             Echo<CSLeagueGetGroupInfoReq, CSLeagueGetGroupInfoRes>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_RES);
             Echo<CSGetTopRankReq, CSGetTopRankRes>(EMessageCmd.CSMSG_CMD_GET_TOP_RANK_REQ, EMessageCmd.CSMSG_CMD_GET_TOP_RANK_RES);
             Echo<CSGetRewardNoteReq, CSGetRewardNoteRes>(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_REQ, EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_RES);
-            Echo<CSBagInfoReq, CSBagInfoRes>(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_BAG_INFO_RES);
             Echo<CSBagCurrencyBuyReq, CSBagCurrencyBuyRes>(EMessageCmd.CSMSG_CMD_BUY_CURRENCY_REQ, EMessageCmd.CSMSG_CMD_BUY_CURRENCY_RES);
             Echo<CSSalePropReq, CSSalePropRes>(EMessageCmd.CSMSG_CMD_SALE_PROP_REQ, EMessageCmd.CSMSG_CMD_SALE_PROP_RES);
             Echo<CSGetFriendRankReq, CSGetFriendRankRes>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES);

@@ -14,6 +14,8 @@ namespace GameServer
         {
             string host = args.Length > 0 ? args[0] : "127.0.0.1";
             int port = args.Length > 1 ? int.Parse(args[1]) : 65010;
+            // The player's home and its rules come from the client's own data files.
+            LogicalData.LoadAllData();
             GameServerHost server = new GameServerHost(IPAddress.Parse(host), port);
             server.Start();
             Console.WriteLine("Game server stand-in listening on {0}:{1}", host, server.Port);

@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.Net;
 using cspkg;
 using msg;
 using tsf4g_tdr_csharp;
@@ -39,32 +37,10 @@ public class NetworkTests
     [Fact]
     public void LoginSentThroughNetworkManagerIsAnsweredByTheServerStandIn()
     {
-        GameServer.GameServerHost server = new GameServer.GameServerHost(IPAddress.Loopback, 0);
-        server.Start();
-        server.RunInBackground();
+        int loginResult;
+        GameServer.GameServerHost server = OnlineSession.Login(out loginResult);
         try
         {
-            // Start from a closed session, as after a log out.
-            OnlineClient.Instance.Shutdown();
-            WIConfig.GetConfig().SetProperty("server_host", "127.0.0.1");
-            WIConfig.GetConfig().SetProperty("server_port", server.Port.ToString());
-            DataManager.Instance.SetAccessToken("token");
-            DataManager.Instance.SetOpenID(WGPlatform.ePlat.QQPLATID, "tester");
-            DataManager.Instance.SetTeaEncryptionKeyA(DataManager.Instance.GetOpenIdWithPrefixInByteArray());
-
-            int loginResult = -1;
-            OnlineClient.Instance.loginSuccessHandler = (retCode, info) => loginResult = retCode;
-            OnlineClient.Instance.loginFailHandler = (retCode, info) => loginResult = retCode;
-
-            // Init connects (or reconnects); once connected the client logs in by itself.
-            OnlineClient.Instance.Init();
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!OnlineClient.accountLoggedIn && clock.ElapsedMilliseconds < 5000)
-            {
-                OnlineClient.Instance.Update();
-                System.Threading.Thread.Sleep(10);
-            }
-
             Assert.True(OnlineClient.accountLoggedIn);
             Assert.Equal(OnlineClient.RESULT_OK, loginResult);
             // The answer carried the session key and echoed the sequence id of the login (ids
@@ -77,8 +53,7 @@ public class NetworkTests
         }
         finally
         {
-            OnlineClient.Instance.Shutdown();
-            server.Stop();
+            OnlineSession.Close(server);
         }
     }
 

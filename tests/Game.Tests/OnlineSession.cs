@@ -1,0 +1,63 @@
+using System;
+using System.Diagnostics;
+using System.Net;
+using Xunit;
+
+/// <summary>
+/// A session with the game server stand-in as the game opens one: the server runs in-process on
+/// a free port, the settings server_host/server_port point the client at it and OnlineClient.Init
+/// connects and logs in.
+/// </summary>
+internal static class OnlineSession
+{
+    /// <summary>Starts the server stand-in and logs the shared OnlineClient in; returns the login's result code.</summary>
+    public static GameServer.GameServerHost Login(out int loginResult)
+    {
+        GameServer.GameServerHost server = new GameServer.GameServerHost(IPAddress.Loopback, 0);
+        server.Start();
+        server.RunInBackground();
+
+        // Start from a closed session, as after a log out.
+        OnlineClient.Instance.Shutdown();
+        WIConfig.GetConfig().SetProperty("server_host", "127.0.0.1");
+        WIConfig.GetConfig().SetProperty("server_port", server.Port.ToString());
+        DataManager.Instance.SetAccessToken("token");
+        DataManager.Instance.SetOpenID(WGPlatform.ePlat.QQPLATID, "tester");
+        DataManager.Instance.SetTeaEncryptionKeyA(DataManager.Instance.GetOpenIdWithPrefixInByteArray());
+
+        int result = -1;
+        OnlineClient.Instance.loginSuccessHandler = (retCode, info) => result = retCode;
+        OnlineClient.Instance.loginFailHandler = (retCode, info) => result = retCode;
+
+        // Init connects (or reconnects); once connected the client logs in by itself.
+        OnlineClient.Instance.Init();
+        Pump(() => OnlineClient.accountLoggedIn);
+        loginResult = result;
+        return server;
+    }
+
+    /// <summary>Runs the client's updates until the condition holds or 5 seconds pass; returns the condition.</summary>
+    public static bool Pump(Func<bool> done)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.ElapsedMilliseconds < 5000)
+        {
+            OnlineClient.Instance.Update();
+            System.Threading.Thread.Sleep(10);
+        }
+        return done();
+    }
+
+    /// <summary>Runs the client's updates until every request sent so far is answered.</summary>
+    public static void PumpUntilAnswered()
+    {
+        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
+        Assert.True(Pump(() => network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID));
+    }
+
+    public static void Close(GameServer.GameServerHost server)
+    {
+        OnlineClient.Instance.Shutdown();
+        server.Stop();
+    }
+}
