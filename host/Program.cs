@@ -1,7 +1,7 @@
 // The host plays the engine's part, no more: it builds a scene's root objects by scene name, runs the
 // frame loop at the game's 30 frames a second, and reads an optional script of taps:
 //   tap PATH        the player taps the GameObject at PATH (its button or OnClick)
-//   type PATH TEXT  the player types TEXT into the input field at PATH
+//   type PATH TEXT  the player types TEXT (one word) into the input field at PATH
 //   wait N          N frames go by
 //   dump            prints the active GameObject tree with each label's text
 // Usage: Host SCENE [SCRIPT]   (without a script: 150 frames, then a dump)
@@ -53,17 +53,15 @@ public static class Program
             With(Obj("TranslateGO"), With(Tagged("MainCamera", Obj("Main Camera", typeof(Camera))), Obj("Listener"))));
     }
 
-    // The root objects of each scene that holds the game's scripts; terrain scenes hold none.
+    // The root objects of each scene that holds the game's scripts. The terrain scenes (PlayerBase,
+    // wanjia_01 …), which SceneLoader adds to the main scene, hold none.
     public static readonly Dictionary<string, SceneObject[]> SceneRoots = new Dictionary<string, SceneObject[]>
     {
         { "Splash", new[] { Obj("WorldInfo", typeof(WorldInfo)), Tagged("MainCamera", Obj("Main Camera", typeof(Camera))),
             NguiRoot(typeof(SplashSceneGUILoader), typeof(LoginGUIController)) } },
         { "PlayerBaseMainScene", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
             CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)) } },
-        { "PlayerBase", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
-            CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)) } },
         { "WorldMap", new[] { Obj("WorldInfo", typeof(WorldInfo)), CameraRig(), NguiRoot(typeof(WorldMapSceneGUILoader)) } },
-        { "wanjia_01", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)), CameraRig() } },
     };
 
     public static bool RealTime = true;
@@ -133,33 +131,38 @@ public static class Program
     /// <summary>Runs one line of a script.</summary>
     public static void Run(string line, TextWriter output)
     {
-        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        // Names in a path may hold spaces ("UI Root GUI/Center"): the path runs to the end of the
+        // line, or for "type" to the last space before the text.
+        string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
             return;
         }
+        string rest = words.Length > 1 ? words[1].Trim() : "";
         switch (words[0])
         {
             case "wait":
-                Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
+                Frames(rest.Length > 0 ? int.Parse(rest) : 1);
                 break;
             case "tap":
-                if (!UICamera.Tap(Find(words[1])))
+                if (!UICamera.Tap(Find(rest)))
                 {
-                    output.WriteLine("[host] nothing to tap at " + words[1]);
+                    output.WriteLine("[host] nothing to tap at " + rest);
                 }
                 Frames(1);
                 break;
             case "type":
-                GameObject field = Find(words[1]);
+                int space = rest.LastIndexOf(' ');
+                string path = space < 0 ? rest : rest.Substring(0, space);
+                GameObject field = Find(path);
                 UIInput input = field != null ? field.GetComponent<UIInput>() : null;
                 if (input == null)
                 {
-                    output.WriteLine("[host] no input field at " + words[1]);
+                    output.WriteLine("[host] no input field at " + path);
                 }
                 else
                 {
-                    input.value = words.Length > 2 ? words[2] : "";
+                    input.value = space < 0 ? "" : rest.Substring(space + 1);
                 }
                 Frames(1);
                 break;
@@ -227,8 +230,8 @@ public static class Program
             return;
         }
         sb.Append(' ', depth * 2).Append(t.name);
-        UILabel label = t.GetComponent<UILabel>();
-        if (label != null)
+        // GetComponents, which never adds a blank component to a placeholder as GetComponent does.
+        foreach (UILabel label in t.GetComponents<UILabel>())
         {
             sb.Append(" \"").Append(label.text).Append('"');
         }

@@ -102,7 +102,11 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+                    // A hidden field is still serialized (its arrays, lists and strings come out empty);
+                    // only no object is wired into it in the editor.
+                    bool container = f.FieldType == typeof(string) || f.FieldType.IsArray
+                        || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
+                    if (f.GetCustomAttribute<HideInInspector>() != null && !container) continue;
                     object v = f.GetValue(c);
                     if (v is Object ? (Object)v != null : v != null) continue;
                     object blank = Blank(c, f.Name, f.FieldType);

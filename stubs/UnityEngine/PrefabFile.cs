@@ -3,9 +3,11 @@
 // under Resources is a small JSON tree of the same:
 //   { "name": "Panel", "active": true, "components": { "UIButton": {}, "UILabel": { "text": "..." } },
 //     "children": [ { "name": "Child", ... } ] }
+// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type).
 // The art is not there: the objects stay blank placeholders, so a component asked for and not listed is
 // added blank, as for any other placeholder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
 
@@ -17,12 +19,18 @@ namespace UnityEngine
 
         internal static GameObject Load(string file)
         {
-            return Build(JObject.Parse(File.ReadAllText(file)), null, Path.GetFileNameWithoutExtension(file));
+            List<KeyValuePair<Component, JObject>> values = new List<KeyValuePair<Component, JObject>>();
+            GameObject root = Build(JObject.Parse(File.ReadAllText(file)), null, Path.GetFileNameWithoutExtension(file), values);
+            foreach (KeyValuePair<Component, JObject> v in values) SetValues(v.Key, v.Value, root);
+            // The fields the file leaves empty are wired blank, as for any placeholder.
+            foreach (Component c in root.GetComponentsInChildren<Component>(true)) BlankWiring.Wire(c);
+            return root;
         }
 
-        private static GameObject Build(JObject node, GameObject parent, string defaultName)
+        private static GameObject Build(JObject node, GameObject parent, string defaultName, List<KeyValuePair<Component, JObject>> values)
         {
             GameObject go = GameObject.CreateAsset((string)node["name"] ?? defaultName);
+            go.m_Placeholder = false;
             go.m_ActiveSelf = (bool?)node["active"] ?? true;
             if (parent != null)
             {
@@ -37,26 +45,37 @@ namespace UnityEngine
                     Type type = GameObject.TypeNamed(p.Name);
                     if (type == null) throw new InvalidDataException("Prefab " + go.name + ": no component type " + p.Name);
                     Component c = go.AddComponent(type);
-                    JObject values = p.Value as JObject;
-                    if (values != null) SetValues(c, values);
+                    JObject v = p.Value as JObject;
+                    if (v != null) values.Add(new KeyValuePair<Component, JObject>(c, v));
                 }
             }
             JArray children = node["children"] as JArray;
             if (children != null)
-                foreach (JObject child in children) Build(child, go, "GameObject");
+                foreach (JObject child in children) Build(child, go, "GameObject", values);
+            go.m_Placeholder = true;
             return go;
         }
 
-        // The serialized values of a component: its public fields and properties by name.
-        private static void SetValues(Component c, JObject values)
+        // The serialized values of a component: its public fields and properties by name; "@a/b" is a
+        // reference to the object at that path below the prefab's root (or its component of the type).
+        private static void SetValues(Component c, JObject values, GameObject root)
         {
             foreach (JProperty v in values.Properties())
             {
                 System.Reflection.FieldInfo f = c.GetType().GetField(v.Name);
-                if (f != null) { f.SetValue(c, v.Value.ToObject(f.FieldType)); continue; }
-                System.Reflection.PropertyInfo pi = c.GetType().GetProperty(v.Name);
-                if (pi == null || !pi.CanWrite) throw new InvalidDataException("Prefab: " + c.GetType().Name + " has no member " + v.Name);
-                pi.SetValue(c, v.Value.ToObject(pi.PropertyType));
+                System.Reflection.PropertyInfo pi = f == null ? c.GetType().GetProperty(v.Name) : null;
+                if (f == null && (pi == null || !pi.CanWrite)) throw new InvalidDataException("Prefab: " + c.GetType().Name + " has no member " + v.Name);
+                Type type = f != null ? f.FieldType : pi.PropertyType;
+                string text = v.Value.Type == JTokenType.String ? (string)v.Value : null;
+                object value;
+                if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type))
+                {
+                    Transform t = text == "@" ? root.transform : root.transform.Find(text.Substring(1));
+                    if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
+                    value = type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
+                }
+                else value = v.Value.ToObject(type);
+                if (f != null) f.SetValue(c, value); else pi.SetValue(c, value);
             }
         }
     }
