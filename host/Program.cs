@@ -2,8 +2,10 @@
 // frame loop at the game's 30 frames a second, and reads an optional script of taps:
 //   tap PATH        the player taps the GameObject at PATH (its button or OnClick)
 //   type PATH TEXT  the player types TEXT (one word) into the input field at PATH
+//   touch X Y       the player touches the screen at X Y (a press, then a release the next frame)
+//   touch PATH      the same, at the screen point where the main camera shows the GameObject at PATH
 //   wait N          N frames go by
-//   dump            prints the active GameObject tree with each label's text
+//   dump            prints the active GameObject tree with each label's text (UILabel, TextMesh)
 // Usage: Host SCENE [SCRIPT]   (without a script: 150 frames, then a dump)
 using System;
 using System.Collections.Generic;
@@ -29,6 +31,9 @@ public static class Program
         public string Tag;
         public Type[] Components;
         public SceneObject[] Children;
+        public string Layer;
+        // What the editor set on the object beyond its components (sizes, positions).
+        public Action<GameObject> Setup;
 
         public SceneObject(string name, params Type[] components) { Name = name; Components = components; }
     }
@@ -46,21 +51,51 @@ public static class Program
         return With(Obj("UI Root", components), Obj("Camera", typeof(Camera), typeof(UICamera)));
     }
 
-    // The camera rig of the scenes with a map: CameraController at the root, the main camera below.
-    private static SceneObject CameraRig()
+    // An object at the place the editor put it, below its parent.
+    private static SceneObject Placed(SceneObject o, Vector3 localPosition, Vector3 localEulerAngles)
     {
-        return With(Obj("Camera", typeof(CameraController)),
-            With(Obj("TranslateGO"), With(Tagged("MainCamera", Obj("Main Camera", typeof(Camera))), Obj("Listener"))));
+        o.Setup = go =>
+        {
+            go.transform.localPosition = localPosition;
+            go.transform.localEulerAngles = localEulerAngles;
+        };
+        return o;
     }
 
-    // The root objects of each scene that holds the game's scripts. The terrain scenes (PlayerBase,
-    // wanjia_01 …), which SceneLoader adds to the main scene, hold none.
+    // The camera rig of the scenes with a map: CameraController at the root, the main camera below,
+    // placed as CameraControllerParams' defaults place them (turned 225° about the map, looking
+    // down at 46°, 175 back).
+    private static SceneObject CameraRig()
+    {
+        return With(Placed(Obj("Camera", typeof(CameraController)), new Vector3(90f, 0f, 90f), new Vector3(0f, 225f, 0f)),
+            With(Placed(Obj("TranslateGO"), new Vector3(0f, 0f, 141f), new Vector3(46f, 0f, 0f)),
+                With(Placed(Tagged("MainCamera", Obj("Main Camera", typeof(Camera))), new Vector3(0f, 0f, -175f), Vector3.zero), Obj("Listener"))));
+    }
+
+    // The terrain of the home, which SceneLoader adds to the main scene: the ground that taps on the
+    // map are cast onto, at height 0.
+    private static SceneObject Ground()
+    {
+        SceneObject ground = Obj("Ground", typeof(BoxCollider));
+        ground.Layer = "Ground";
+        ground.Setup = go =>
+        {
+            BoxCollider box = go.GetComponent<BoxCollider>();
+            box.center = new Vector3(0f, -0.5f, 0f);
+            box.size = new Vector3(1000f, 1f, 1000f);
+        };
+        return ground;
+    }
+
+    // The root objects of each scene that holds the game's scripts. The other terrain scenes
+    // (wanjia_01 …) hold none.
     public static readonly Dictionary<string, SceneObject[]> SceneRoots = new Dictionary<string, SceneObject[]>
     {
         { "Splash", new[] { Obj("WorldInfo", typeof(WorldInfo)), Tagged("MainCamera", Obj("Main Camera", typeof(Camera))),
             NguiRoot(typeof(SplashSceneGUILoader), typeof(LoginGUIController)) } },
         { "PlayerBaseMainScene", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
             CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)) } },
+        { "PlayerBase", new[] { Ground() } },
         { "WorldMap", new[] { Obj("WorldInfo", typeof(WorldInfo)), CameraRig(), NguiRoot(typeof(WorldMapSceneGUILoader)) } },
     };
 
@@ -118,9 +153,17 @@ public static class Program
         {
             go.transform.SetParent(parent, false);
         }
+        if (o.Layer != null)
+        {
+            go.layer = LayerMask.NameToLayer(o.Layer);
+        }
         foreach (Type type in o.Components)
         {
             go.AddComponent(type);
+        }
+        if (o.Setup != null)
+        {
+            o.Setup(go);
         }
         foreach (SceneObject child in o.Children ?? new SceneObject[0])
         {
@@ -150,6 +193,30 @@ public static class Program
                     output.WriteLine("[host] nothing to tap at " + rest);
                 }
                 Frames(1);
+                break;
+            case "touch":
+                string[] xy = rest.Split(' ');
+                float x, y;
+                Vector3 point;
+                if (xy.Length == 2 && float.TryParse(xy[0], out x) && float.TryParse(xy[1], out y))
+                {
+                    point = new Vector3(x, y, 0f);
+                }
+                else if (Find(rest) != null && Camera.main != null)
+                {
+                    point = Camera.main.WorldToScreenPoint(Find(rest).transform.position);
+                }
+                else
+                {
+                    output.WriteLine("[host] nothing to touch at " + rest);
+                    break;
+                }
+                // The touch lands on no widget: NGUI's raycast under it finds none.
+                UICamera.lastHit = new RaycastHit();
+                Input.FeedMouse(point, 0, true);
+                Frames(1);
+                Input.FeedMouse(point, 0, false);
+                Frames(2);
                 break;
             case "type":
                 int space = rest.LastIndexOf(' ');
@@ -234,6 +301,10 @@ public static class Program
         foreach (UILabel label in t.GetComponents<UILabel>())
         {
             sb.Append(" \"").Append(label.text).Append('"');
+        }
+        foreach (TextMesh text in t.GetComponents<TextMesh>())
+        {
+            sb.Append(" \"").Append(text.text).Append('"');
         }
         sb.AppendLine();
         for (int i = 0; i < t.childCount; i++)

@@ -120,6 +120,12 @@ public class GUIModulesController : IGUISubsystem
             case GUISystemEventType.ShowSurveyButton:
                 SetSurveyButtonVisible(true, false);
                 break;
+            case GUISystemEventType.UpdateMallInfo:
+                if (windowMall != null)
+                {
+                    windowMall.UpdateMallInfo();
+                }
+                break;
         }
     }
     #endregion

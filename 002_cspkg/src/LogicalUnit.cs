@@ -355,53 +355,54 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     }
 
     /// <summary>
-    /// The player's own record of this building (creating and upgrading times); only the home
-    /// island in operating mode has one.
+    /// The creation or upgrade of this building that the player's builder runs: DataManager's
+    /// current operating building (set from the home's data on load and by each build or upgrade,
+    /// and copied into PlayerBaseBackup from these getters); only the home island in operating
+    /// mode has one.
     /// </summary>
-    protected MapObjectData GetOwnBuildingRecord()
+    protected BuildingOperationInfo GetOwnOperation(BuildingOperateType operationType)
     {
-        if (LogicalWorld.Instance.Game == null || LogicalWorld.Instance.Game.CurrentGameMode != EGameMode.Operate ||
-            DataManager.Instance == null || DataManager.Instance.playerBaseBackup == null)
+        if (LogicalWorld.Instance.Game == null || LogicalWorld.Instance.Game.CurrentGameMode != EGameMode.Operate || DataManager.Instance == null)
         {
             return null;
         }
-        return PlayerBaseProxy.GetBuildingByIndex(uniqueIndex);
+        BuildingOperationInfo info = DataManager.Instance.GetCurrentOperatingBuildingInfo();
+        return info != null && info.operationType == operationType && info.index == uniqueIndex && info.data == data
+            && (info.start_Time != 0 || info.end_Time != 0) ? info : null;
     }
 
     public bool InBuildingProcess()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        return record != null && record.InBuildingProcess();
+        return GetOwnOperation(BuildingOperateType.BOT_Create) != null;
     }
 
     public bool InUpgradingProcess()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        return record != null && record.InUpgradingProcess();
+        return GetOwnOperation(BuildingOperateType.BOT_Upgrade) != null;
     }
 
     public uint GetBuildingCreatingStartTime()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        return record == null ? 0 : record.build_start_time;
+        BuildingOperationInfo info = GetOwnOperation(BuildingOperateType.BOT_Create);
+        return info == null ? 0 : info.start_Time;
     }
 
     public uint GetBuildingCreatingEndTime()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        return record == null ? 0 : record.build_end_time;
+        BuildingOperationInfo info = GetOwnOperation(BuildingOperateType.BOT_Create);
+        return info == null ? 0 : info.end_Time;
     }
 
     public uint GetBuildingUpgradingStartTime()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        return record == null ? 0 : record.upgrade_start_time;
+        BuildingOperationInfo info = GetOwnOperation(BuildingOperateType.BOT_Upgrade);
+        return info == null ? 0 : info.start_Time;
     }
 
     public uint GetBuildingUpgradeEndTime()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        return record == null ? 0 : record.upgrade_end_time;
+        BuildingOperationInfo info = GetOwnOperation(BuildingOperateType.BOT_Upgrade);
+        return info == null ? 0 : info.end_Time;
     }
 
     /// <summary>
@@ -409,12 +410,8 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     /// </summary>
     public uint GetBuildingTotalTime()
     {
-        MapObjectData record = GetOwnBuildingRecord();
-        if (record == null)
-        {
-            return 0;
-        }
-        return record.InBuildingProcess() ? record.build_time_len : record.upgrade_time_len;
+        BuildingOperationInfo info = GetOwnOperation(BuildingOperateType.BOT_Create) ?? GetOwnOperation(BuildingOperateType.BOT_Upgrade);
+        return info == null ? 0 : info.total_Time;
     }
 
     public bool CanProduceResource()
@@ -550,12 +547,13 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     }
 
     /// <summary>
-    /// Centre of the footprint in base grid units (engine units): x + width / 2, y + height / 2.
+    /// Centre of the footprint in engine units, as WICore.HundredfoldIntCoordToUnityCoord maps
+    /// GetHundredfoldCenterPosition: engine x from y + height / 2, engine z from x + width / 2.
     /// </summary>
     public void GetUnityCenterPosition(out float centerX, out float centerZ)
     {
-        centerX = x + width * 0.5f;
-        centerZ = y + height * 0.5f;
+        centerX = y + height * 0.5f;
+        centerZ = x + width * 0.5f;
     }
 
     public int GetFloorSpaceWidth()

@@ -49,6 +49,8 @@ namespace GameServer
         public readonly List<CSMail> Mails = new List<CSMail>();
         public readonly List<Commodity> Commodities = new List<Commodity>();
         public readonly List<byte[]> Friends = new List<byte[]>();
+        public readonly List<CSAddFriendMessage> FriendRequests = new List<CSAddFriendMessage>();
+        public readonly Dictionary<string, string> FriendNicknames = new Dictionary<string, string>();
         public int MallRefreshTimes;
 
         public static uint Now()
@@ -91,6 +93,10 @@ namespace GameServer
             CSMail welcome = new CSMail { index = 1, recv_time = (int)Now(), content = new MailContent { title = "Welcome", content = "Welcome, commander." } };
             welcome.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Gold, award_resource_count = 100 });
             Mails.Add(welcome);
+            // Another player has asked to be the player's friend.
+            FriendRequests.Add(new CSAddFriendMessage { type = (int)msg.AddFriendMessageType.ADD_FRIEND_MESSAGE_TYPE_REQUEST, openid = System.Text.Encoding.UTF8.GetBytes("friend-1"),
+                source = (int)AddFriendMessageSource.ADD_FRIEND_SOURCE_FRIEND_RECOMMEND, add_time = Now(),
+                friend_profile = new SimpleProfile { nickname = System.Text.Encoding.UTF8.GetBytes("Ally"), exp = 100 } });
             Register();
         }
 
@@ -777,7 +783,12 @@ namespace GameServer
                 new Answer(EMessageCmd.CSMSG_CMD_FRIEND_IS_FRIEND_RES, new IsFriendRes { result = 0, is_friend = Friends.Exists(f => System.Linq.Enumerable.SequenceEqual(f, req.openid)) }));
             On<GameFriendGetNewMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_NUM_RES, new GameFriendGetNewMessageNumRes { result = 0 }));
             On<GetNewFriendMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_RES, new GetNewFriendMessageNumRes { result = 0 }));
-            On<GameFriendGetMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_RES, new GameFriendGetMessageRes { result = 0 }));
+            On<GameFriendGetMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_REQ, req =>
+            {
+                GameFriendGetMessageRes res = new GameFriendGetMessageRes { result = 0 };
+                res.message_list.AddRange(FriendRequests);
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_RES, res);
+            });
             On<GetFriendMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_RES, new GetFriendMessageRes { result = 0 }));
             On<CSFriendRecommendGetReq>(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_RES, new CSFriendRecommendGetRes { result = 0 }));
             On<CSGetNewLogNumReq>(EMessageCmd.CSMSG_CMD_GET_NEW_LOG_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_NEW_LOG_NUM_RES, new CSGetNewLogNumRes { result = 0 }));
@@ -819,11 +830,33 @@ namespace GameServer
             Echo<CSGetRewardNoteReq, CSGetRewardNoteRes>(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_REQ, EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_RES);
             Echo<CSBagCurrencyBuyReq, CSBagCurrencyBuyRes>(EMessageCmd.CSMSG_CMD_BUY_CURRENCY_REQ, EMessageCmd.CSMSG_CMD_BUY_CURRENCY_RES);
             Echo<CSSalePropReq, CSSalePropRes>(EMessageCmd.CSMSG_CMD_SALE_PROP_REQ, EMessageCmd.CSMSG_CMD_SALE_PROP_RES);
-            Echo<CSGetFriendRankReq, CSGetFriendRankRes>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES);
+            On<CSGetFriendRankReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, req =>
+            {
+                // One page holding every friend, in the order they were added.
+                CSGetFriendRankRes res = EchoOf<CSGetFriendRankRes>(req);
+                for (int i = 0; i < Friends.Count; i++)
+                {
+                    string openid = System.Text.Encoding.UTF8.GetString(Friends[i]);
+                    string nickname;
+                    res.friend_info.Add(new FriendRankInfo { openid = Friends[i], nickname = FriendNicknames.TryGetValue(openid, out nickname) ? nickname : openid, locate = i + 1 });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES, res);
+            });
             Echo<GetStaminaReq, GetStaminaRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_RES);
             Echo<BuyStaminaReq, BuyStaminaRes>(EMessageCmd.CSMSG_CMD_BUY_STAMINA_REQ, EMessageCmd.CSMSG_CMD_BUY_STAMINA_RES);
             Echo<CSDeductPropReq, CSDeductPropRes>(EMessageCmd.CSMSG_CMD_USE_PROP_REQ, EMessageCmd.CSMSG_CMD_USE_PROP_RES);
-            Echo<GameFriendAddAnswerReq, GameFriendAddAnswerRes>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_REQ, EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_RES);
+            On<GameFriendAddAnswerReq>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_REQ, req =>
+            {
+                // An accepted request (flag 1) makes the asker a friend; either answer ends the request.
+                CSAddFriendMessage request = FriendRequests.Find(r => System.Linq.Enumerable.SequenceEqual(r.openid, req.openid));
+                FriendRequests.Remove(request);
+                if (request != null && req.accept_flag == 1 && !Friends.Exists(f => System.Linq.Enumerable.SequenceEqual(f, req.openid)))
+                {
+                    Friends.Add(req.openid);
+                    FriendNicknames[System.Text.Encoding.UTF8.GetString(req.openid)] = System.Text.Encoding.UTF8.GetString(request.friend_profile.nickname);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_RES, EchoOf<GameFriendAddAnswerRes>(req));
+            });
             Echo<SendFriendMessageReq, SendFriendMessageRes>(EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_REQ, EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_RES);
             Echo<CSGetLeagueRankReq, CSGetLeagueRankRes>(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_RES);
             Echo<CSGetFriendHelpListReq, CSGetFriendHelpListRes>(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_REQ, EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_RES);

@@ -144,6 +144,7 @@ namespace UnityEngine
         private readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
         private readonly HashSet<string> m_Keywords = new HashSet<string>();
 
+        private Material() { name = ""; }
         public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
         public Material(Material source)
         {

@@ -17,6 +17,9 @@ namespace UnityEngine
         // A blank placeholder (missing art or an editor-wired object): asking it for a component it
         // lacks adds a blank one, so the code that fills it runs.
         internal bool m_Placeholder;
+        // Built from a prefab file, which lists the components the object carries: asking it for
+        // another finds none, as in the engine.
+        internal bool m_FromFile;
         internal Transform m_Transform;
         private string m_Tag = "Untagged";
 
@@ -51,6 +54,7 @@ namespace UnityEngine
             m_ActiveSelf = original.m_ActiveSelf;
             isStatic = original.isStatic;
             m_Placeholder = original.m_Placeholder;
+            m_FromFile = original.m_FromFile;
         }
 
         internal void AttachComponent(Component c)
@@ -107,7 +111,7 @@ namespace UnityEngine
                     if (required != null && !required.IsAbstract && FindComponent(required) == null) AddComponent(required);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             AttachComponent(c);
-            if (m_Placeholder) BlankWiring.Wire(c);
+            if (m_Placeholder && !m_FromFile) BlankWiring.Wire(c);
             EngineLoop.ComponentAdded(c);
             return c;
         }
@@ -117,7 +121,8 @@ namespace UnityEngine
         {
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type t = a.GetType(type, false);
+                // The engine's own components may be named without their namespace.
+                Type t = a.GetType(type, false) ?? a.GetType("UnityEngine." + type, false);
                 if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
             }
             return null;
@@ -127,12 +132,15 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-            return Materialize(type);
+            return Materialize(type, false);
         }
 
-        // On a placeholder, a concrete component type that is asked for is added blank.
-        private Component Materialize(Type type)
+        // On a placeholder, a concrete component type that is asked for is added blank. An object
+        // from a prefab file gets none, and a search (in children) no blank script of the game:
+        // whether one is there is the answer the code asks for.
+        private Component Materialize(Type type, bool search)
         {
+            if (m_FromFile || (search && !BlankWiring.IsStandIn(type))) return null;
             if (!m_Placeholder || m_Destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
             if (type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
             return AddComponent(type);
@@ -162,7 +170,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component c = FindInChildren(type, includeInactive);
-            return c != null ? c : (includeInactive || activeInHierarchy || m_IsAsset ? Materialize(type) : null);
+            return c != null ? c : (includeInactive || activeInHierarchy || m_IsAsset ? Materialize(type, true) : null);
         }
         private Component FindInChildren(Type type, bool includeInactive)
         {

@@ -1,11 +1,12 @@
 // Stand-in of the Unity engine for running the game's scripts outside the engine: a prefab saved as a file.
 // The engine deserializes a prefab into a tree of GameObjects with their components; here a ".prefab" file
 // under Resources is a small JSON tree of the same:
-//   { "name": "Panel", "active": true, "components": { "UIButton": {}, "UILabel": { "text": "..." } },
+//   { "name": "Panel", "active": true, "layer": "UI", "components": { "UIButton": {}, "UILabel": { "text": "..." } },
 //     "children": [ { "name": "Child", ... } ] }
-// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type).
-// The art is not there: the objects stay blank placeholders, so a component asked for and not listed is
-// added blank, as for any other placeholder.
+// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type);
+// another name given to an asset field (a material, a sprite) is the asset at that Resources path.
+// The art is not there (sprites, materials are blank), but the components are those listed, no other, as
+// in the engine (GameObject.m_FromFile); the fields the file leaves empty are wired blank.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,7 +32,9 @@ namespace UnityEngine
         {
             GameObject go = GameObject.CreateAsset((string)node["name"] ?? defaultName);
             go.m_Placeholder = false;
+            go.m_FromFile = true;
             go.m_ActiveSelf = (bool?)node["active"] ?? true;
+            if (node["layer"] != null) go.layer = LayerMask.NameToLayer((string)node["layer"]);
             if (parent != null)
             {
                 go.transform.m_Parent = parent.transform;
@@ -74,6 +77,8 @@ namespace UnityEngine
                     if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
                     value = type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
                 }
+                // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
+                else if (text != null && typeof(Object).IsAssignableFrom(type)) value = Resources.Load(text, type);
                 else value = v.Value.ToObject(type);
                 if (f != null) f.SetValue(c, value); else pi.SetValue(c, value);
             }

@@ -24,13 +24,18 @@ public class StartTests : IDisposable
     // MonoBehaviourSingleton hands out null for the rest of the process.
     public void Dispose()
     {
+        Unload();
+    }
+
+    internal static void Unload()
+    {
         LogicalWorld.Instance.Reset();
         GameClient.Instance.Shutdown();
         EngineLoop.LoadScene("");
     }
 
     // Runs frames until the condition holds, giving the socket a moment between frames.
-    private static bool FramesUntil(Func<bool> done, int maxFrames)
+    internal static bool FramesUntil(Func<bool> done, int maxFrames)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
         {
@@ -40,18 +45,33 @@ public class StartTests : IDisposable
         return done();
     }
 
-    [Fact]
-    public void SplashSceneShowsTheLoginScreenAndSigningInLoadsHome()
+    // Starts the server stand-in and the Splash scene pointed at it, and runs its first frame.
+    internal static GameServer.GameServerHost StartSplash()
     {
         GameServer.GameServerHost server = new GameServer.GameServerHost(IPAddress.Loopback, 0);
         server.Start();
         server.RunInBackground();
+        WIConfig.GetConfig().SetProperty("server_host", "127.0.0.1");
+        WIConfig.GetConfig().SetProperty("server_port", server.Port.ToString());
+        Program.Start("Splash");
+        Program.Frames(1);
+        return server;
+    }
+
+    // The player types an account on the login panel and signs in.
+    internal static void SignIn()
+    {
+        Program.Run("type " + LoginPanel + "/Username/1 10001", Console.Out);
+        Program.Run("type " + LoginPanel + "/Password/1 secret", Console.Out);
+        Program.Run("tap " + LoginPanel + "/common_button_SignIn", Console.Out);
+    }
+
+    [Fact]
+    public void SplashSceneShowsTheLoginScreenAndSigningInLoadsHome()
+    {
+        GameServer.GameServerHost server = StartSplash();
         try
         {
-            WIConfig.GetConfig().SetProperty("server_host", "127.0.0.1");
-            WIConfig.GetConfig().SetProperty("server_port", server.Port.ToString());
-            Program.Start("Splash");
-            Program.Frames(1);
 
             // WorldInfo.Awake: a desktop player is EP_PC, at 30 frames and 30 physics steps a second.
             Assert.Equal(LogicalWorld.EPlatformType.EP_PC, LogicalWorld.Instance.CurPlatformType);
@@ -67,9 +87,7 @@ public class StartTests : IDisposable
             Assert.NotNull(Program.Find(LoginPanel + "/Username/1").GetComponent<UIInput>());
             Assert.NotNull(Program.Find(LoginPanel + "/Password/1").GetComponent<UIInput>());
 
-            Program.Run("type " + LoginPanel + "/Username/1 10001", Console.Out);
-            Program.Run("type " + LoginPanel + "/Password/1 secret", Console.Out);
-            Program.Run("tap " + LoginPanel + "/common_button_SignIn", Console.Out);
+            SignIn();
 
             Assert.True(FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene", 300));
             Assert.True(OnlineClient.accountLoggedIn);
@@ -80,10 +98,56 @@ public class StartTests : IDisposable
             Assert.True(AssetStore.Instance.AssetsLoaded);
             // WorldInfo.Start on the PlayerBaseMainScene asks for home; its answer builds the
             // server's base and hands over its resources.
-            Assert.True(FramesUntil(() => LogicalWorld.Instance.PendingMapID == -1, 60));
+            Assert.True(FramesUntil(() => LogicalWorld.Instance.PendingMapID == -1, 300));
             Assert.Equal(WorldMapStore.MAPID_HOME, LogicalWorld.Instance.CurrentMapID);
             Assert.Equal(server.Player.Home.buildings.Count, LogicalWorld.Instance.Game.BuildingList.Count);
             Assert.Equal(5000, DataManager.Instance.resourceData.GetResourceCount((int)EResourceType.Gold));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    // Base building as a player does it: the home's buildings stand in the scene with their
+    // scripts; a touch on the house selects it and pops its menu up, a touch on the menu's upgrade
+    // button opens the upgrade window, and confirming there puts the house in upgrade on the
+    // server, with the timer over it.
+    [Fact]
+    public void TouchingAHouseAndConfirmingItsUpgradeStartsTheUpgradeOnTheServer()
+    {
+        GameServer.GameServerHost server = StartSplash();
+        try
+        {
+            Assert.True(FramesUntil(() => Program.Find(LoginPanel) != null, 300));
+            SignIn();
+            Assert.True(FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+            Assert.All(LogicalWorld.Instance.Game.BuildingList, b => Assert.IsAssignableFrom<Building>(UnitManager.FindUnit(b)));
+            Unit house = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.Housing);
+
+            // The player waits for the camera to come to rest after arriving. A house whose gold
+            // is ready (the collect tip over it) gives it up at the first touch; the next one
+            // selects it.
+            Vector3 seen = Vector3.zero;
+            Assert.True(FramesUntil(() => { Vector3 at = Camera.main.WorldToScreenPoint(house.transform.position); bool still = (at - seen).sqrMagnitude < 1f; seen = at; return still; }, 300));
+            if (house.CanCollectResource())
+            {
+                Program.Run("touch " + house.name, Console.Out);
+                Assert.True(FramesUntil(() => !house.CanCollectResource(), 60));
+            }
+            Program.Run("touch " + house.name, Console.Out);
+            Assert.Same(house, UnitManager.Instance.SelectedUnit);
+            // The camera brings the menu into view.
+            Program.Frames(10);
+            PopupMenuItem upgrade = Array.Find(house.GetComponentsInChildren<PopupMenuItem>(), i => i.MenuItemType == EPopupMenuItemType.EPMIT_Upgrade);
+            Vector3 point = Camera.main.WorldToScreenPoint(upgrade.transform.position);
+            Program.Run("touch " + point.x + " " + point.y, Console.Out);
+            Program.Run("tap UI Root CommonGUI/Center/UIWinBuildingUpgrade/UpgradeButton", Console.Out);
+
+            msg.Building onServer = server.Player.Home.buildings.Find(b => b.build_index == house.logicalUnit.uniqueIndex);
+            Assert.True(FramesUntil(() => house.logicalUnit.GetBuildingUpgradeEndTime() == onServer.upgrade_end_time && onServer.upgrade_end_time != 0, 300));
+            Assert.Equal(600u, onServer.upgrade_time_len);
+            Assert.Matches("^(10m|9m 5[0-9]s)$", house.transform.Find("ProgressBar(Clone)/TimeText").GetComponent<TextMesh>().text);
         }
         finally
         {

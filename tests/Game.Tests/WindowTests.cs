@@ -1,0 +1,112 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The module windows as the player uses them from home: a tap on the slide menu opens the window
+/// through GUIWindowManager, the window shows what the client holds, and a tap in it reaches the
+/// server stand-in and changes the client's state.
+/// </summary>
+[Collection("Network")]
+public class WindowTests : IDisposable
+{
+    private const string Windows = "UI Root CommonGUI/Center/";
+
+    private readonly GameServer.GameServerHost server;
+
+    public WindowTests()
+    {
+        Program.RealTime = false;
+        server = StartTests.StartSplash();
+        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
+        StartTests.SignIn();
+        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+    }
+
+    public void Dispose()
+    {
+        StartTests.Unload();
+        server.Stop();
+    }
+
+    private static void Tap(string path)
+    {
+        Assert.True(UICamera.Tap(Program.Find(path)), path);
+        StartTests.FramesUntil(() => false, 10);
+    }
+
+    private static void TapModule(ModuleIconButton.ModuleType module)
+    {
+        Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(module).gameObject));
+        StartTests.FramesUntil(() => false, 10);
+    }
+
+    private static string Label(string path)
+    {
+        return Program.Find(path).GetComponent<UILabel>().text;
+    }
+
+    private static int Count(EResourceType type)
+    {
+        return DataManager.Instance.resourceData.GetResourceCount((int)type);
+    }
+
+    [Fact]
+    public void ReadingTheWelcomeMailInTheMailWindowTakesItsGold()
+    {
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.GetSystemMailList().Count == 1, 300));
+        TapModule(ModuleIconButton.ModuleType.Mail);
+        Assert.Equal("Welcome", Label(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem/MailTitle"));
+
+        Tap(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem");
+        Assert.Equal("+100", Label(Windows + "UIWinMailPanel/MailDetailPanel/RewardPanel/MailRewardGrid/MailRewardItemPrefab(Clone)/Text"));
+        int gold = Count(EResourceType.Gold);
+        Tap(Windows + "UIWinMailPanel/MailDetailPanel/BtnAcceptMail");
+        Assert.True(StartTests.FramesUntil(() => Count(EResourceType.Gold) == gold + 100, 300));
+        Assert.Empty(DataManager.Instance.GetSystemMailList());
+        Assert.Empty(server.Player.Mails);
+        Assert.Null(Program.Find(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem"));
+    }
+
+    [Fact]
+    public void BuyingGoldInTheMallWindowPaysItsDiamonds()
+    {
+        TapModule(ModuleIconButton.ModuleType.Mall);
+        const string item = Windows + "UIWinMall/commodityGrid/CommodityItem";
+        // Commodity 0 of the server's mall: 100 gold for 10 diamonds.
+        Assert.True(StartTests.FramesUntil(() => Label(item + "/nameLab") == "Gold", 300));
+        Assert.Equal("10", Label(item + "/price"));
+        int gold = Count(EResourceType.Gold), diamonds = Count(EResourceType.Diamond);
+
+        Tap(item + "/buyBtn");
+        Assert.Equal("Gold", Label(Windows + "UIWinMall/BuyCommodityConfirmPanel/buyPropName"));
+        Tap(Windows + "UIWinMall/BuyCommodityConfirmPanel/buyConfirmBtn");
+        Assert.True(StartTests.FramesUntil(() => Count(EResourceType.Gold) == gold + 100, 300));
+        Assert.Equal(diamonds - 10, Count(EResourceType.Diamond));
+        Assert.Equal(StringUtil.FormatNumber(diamonds - 10), Label(Windows + "UIWinMall/goldLab"));
+        Assert.NotNull(Program.Find(item + "/soldOutPic"));
+    }
+
+    [Fact]
+    public void AcceptingTheFriendRequestInMyFriendsListsTheNewFriend()
+    {
+        const string window = Windows + "UIWinMyFriends/";
+        TapModule(ModuleIconButton.ModuleType.MyFriends);
+        Tap(window + "FriendsChannelToggle");
+        const string request = window + "FriendsChannelContent/FriendsChannelGrid/listitem(0)/FriendsChannelInfoItem(Clone)/friendsAdd/";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(request + "friendsAddNicknameLabel") != null, 300));
+        Assert.Equal("Ally", Label(request + "friendsAddNicknameLabel"));
+
+        Tap(request + "friendsAddAcceptButton");
+        Assert.True(StartTests.FramesUntil(() => server.Player.Friends.Count == 1, 300));
+        Assert.Null(Program.Find(request + "friendsAddNicknameLabel"));
+
+        // Opened again, the window asks for the friend list anew: the new friend is on it.
+        Tap(window + "btnClose");
+        TapModule(ModuleIconButton.ModuleType.MyFriends);
+        const string friend = window + "FriendsContent/FriendsGrid/listitem(0)/FriendBattleListItem(Clone)/Nickname";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(friend) != null, 300));
+        Assert.Equal("Ally", Label(friend));
+        Assert.Equal("friend-1", GUIWindow_MyFriends.GetFriendBattleInfo("friend-1").OpenIdWithPrefix);
+    }
+}
