@@ -1,6 +1,7 @@
 // The host plays the engine's part, no more: it builds a scene's root objects by scene name, runs the
 // frame loop at the game's 30 frames a second, and reads an optional script of taps:
-//   tap PATH        the player taps the GameObject at PATH (its button or OnClick)
+//   tap PATH        the player taps the GameObject at PATH (its button or OnClick); a name
+//                   in PATH may end in [N], the Nth active child of that name
 //   type PATH TEXT  the player types TEXT (one word) into the input field at PATH
 //   touch X Y       the player touches the screen at X Y (a press, then a release the next frame)
 //   touch PATH      the same, at the screen point where the main camera shows the GameObject at PATH
@@ -270,10 +271,35 @@ public static class Program
             {
                 continue;
             }
-            Transform found = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names, 1, names.Length - 1));
+            Transform found = root.transform;
+            for (int n = 1; n < names.Length && found != null; n++)
+            {
+                found = Child(found, names[n]);
+            }
             if (found != null && found.gameObject.activeInHierarchy)
             {
                 return found.gameObject;
+            }
+        }
+        return null;
+    }
+
+    // The active child of that name; "Name[N]" is the Nth active one of that name, counting from 0.
+    private static Transform Child(Transform parent, string name)
+    {
+        int index = 0;
+        int open = name.LastIndexOf('[');
+        if (open > 0 && name.EndsWith("]"))
+        {
+            index = int.Parse(name.Substring(open + 1, name.Length - open - 2));
+            name = name.Substring(0, open);
+        }
+        for (int c = 0; c < parent.childCount; c++)
+        {
+            Transform child = parent.GetChild(c);
+            if (child.name == name && child.gameObject.activeInHierarchy && index-- == 0)
+            {
+                return child;
             }
         }
         return null;
