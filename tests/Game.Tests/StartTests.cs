@@ -51,6 +51,9 @@ public class StartTests : IDisposable
         GameServer.GameServerHost server = new GameServer.GameServerHost(IPAddress.Loopback, 0);
         server.Start();
         server.RunInBackground();
+        // Start from a closed session, as after a log out: no connection, queued packages or
+        // error left by an earlier test.
+        OnlineClient.Instance.Shutdown();
         WIConfig.GetConfig().SetProperty("server_host", "127.0.0.1");
         WIConfig.GetConfig().SetProperty("server_port", server.Port.ToString());
         Program.Start("Splash");
