@@ -95,9 +95,10 @@ public static class Program
         { "Splash", new[] { Obj("WorldInfo", typeof(WorldInfo)), Tagged("MainCamera", Obj("Main Camera", typeof(Camera))),
             NguiRoot(typeof(SplashSceneGUILoader), typeof(LoginGUIController)) } },
         { "PlayerBaseMainScene", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
-            CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)) } },
+            CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)), Obj("MusicManager", typeof(MusicManager)) } },
         { "PlayerBase", new[] { Ground() } },
-        { "WorldMap", new[] { Obj("WorldInfo", typeof(WorldInfo)), CameraRig(), NguiRoot(typeof(WorldMapSceneGUILoader)) } },
+        { "WorldMap", new[] { Obj("WorldInfo", typeof(WorldInfo)), CameraRig(), NguiRoot(typeof(WorldMapSceneGUILoader)),
+            Obj("MusicManager", typeof(MusicManager)) } },
     };
 
     public static bool RealTime = true;

@@ -30,6 +30,10 @@ public class GUIModulesController : IGUISubsystem
         ModuleIconButton.ModuleType.TroopTraining,
         ModuleIconButton.ModuleType.PlayerHelp,
         ModuleIconButton.ModuleType.Setup,
+        ModuleIconButton.ModuleType.Lottery,
+        ModuleIconButton.ModuleType.Announcement,
+        ModuleIconButton.ModuleType.Feedback,
+        ModuleIconButton.ModuleType.Registration,
     };
 
     /// <summary>

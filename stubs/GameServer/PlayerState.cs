@@ -14,7 +14,7 @@ namespace GameServer
     using cspkg;
     using msg;
 
-    public class PlayerState
+    public partial class PlayerState
     {
         public const string HomeFile = "Resources/LevelConfig/level/playerbase.json";
 
@@ -882,7 +882,30 @@ namespace GameServer
             Echo<CSLotteryInfoReq, CSLotteryInfoRes>(EMessageCmd.CSMSG_CMD_LOTTERY_INFO_REQ, EMessageCmd.CSMSG_CMD_LOTTERY_INFO_RES);
             Echo<CSLotteryReq, CSLotteryRes>(EMessageCmd.CSMSG_CMD_LOTTERY_REQ, EMessageCmd.CSMSG_CMD_LOTTERY_RES);
             Echo<DropLotteryBoxBuyAllReq, DropLotteryBoxBuyAllRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_RES);
+
+            // Each part of the game answers its own requests (and sets up its part of the
+            // starting player) in a file of its own, PlayerState.<Part>.cs; a handler registered
+            // there takes the place of the echo above.
+            RegisterBuilding();
+            RegisterTroops();
+            RegisterHeroes();
+            RegisterWorld();
+            RegisterBattleLog();
+            RegisterFriends();
+            RegisterShop();
+            RegisterTasks();
+            RegisterTutorial();
         }
+
+        partial void RegisterBuilding();
+        partial void RegisterTroops();
+        partial void RegisterHeroes();
+        partial void RegisterWorld();
+        partial void RegisterBattleLog();
+        partial void RegisterFriends();
+        partial void RegisterShop();
+        partial void RegisterTasks();
+        partial void RegisterTutorial();
 
         private void Echo<TReq, TRes>(EMessageCmd command, EMessageCmd responseCommand) where TRes : new()
         {

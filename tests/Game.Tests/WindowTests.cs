@@ -109,4 +109,24 @@ public class WindowTests : IDisposable
         Assert.Equal("Ally", Label(friend));
         Assert.Equal("friend-1", GUIWindow_MyFriends.GetFriendBattleInfo("friend-1").OpenIdWithPrefix);
     }
+
+    [Fact]
+    public void HomeShowsItsNavButtonsAndARefusedPurchaseShowsItsMessage()
+    {
+        foreach (ENavButtonType type in new[] { ENavButtonType.WorldMap, ENavButtonType.PVELevel, ENavButtonType.AddBuilding })
+        {
+            Assert.True(GUIManager.Instance.GUINavigationController.GetButton(type).ThisButton.gameObject.activeInHierarchy, type.ToString());
+        }
+        // The bag currency (100) buys commodity 4 (50); commodity 5 (60) is then refused.
+        TapModule(ModuleIconButton.ModuleType.Mall);
+        const string grid = Windows + "UIWinMall/commodityGrid/";
+        Assert.True(StartTests.FramesUntil(() => Label(grid + "CommodityItem(Clone)[4]/price") == "60", 300));
+        Tap(grid + "CommodityItem(Clone)[3]/buyBtn");
+        Tap(Windows + "UIWinMall/BuyCommodityConfirmPanel/buyConfirmBtn");
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 50, 300));
+        Tap(grid + "CommodityItem(Clone)[4]/buyBtn");
+        Tap(Windows + "UIWinMall/BuyCommodityConfirmPanel/buyConfirmBtn");
+        Assert.Equal("not enough money", Program.Find("UI Root CommonGUI/Top/MessageList/TextList").GetComponent<UITextList>().textLabel.text);
+        Assert.Equal(50, DataManager.Instance.PlayerBagData.Currency);
+    }
 }
