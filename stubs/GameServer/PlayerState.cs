@@ -52,6 +52,10 @@ namespace GameServer
         public readonly List<CSAddFriendMessage> FriendRequests = new List<CSAddFriendMessage>();
         public readonly Dictionary<string, string> FriendNicknames = new Dictionary<string, string>();
         public int MallRefreshTimes;
+        // Held here as more than one part of the game changes them (the parts' files set them up).
+        public int Stamina;
+        public readonly List<BagItem> Bag = new List<BagItem>();
+        public readonly List<HeroGrowthInfo> Heroes = new List<HeroGrowthInfo>();
 
         public static uint Now()
         {
