@@ -496,12 +496,7 @@ namespace UnityEngine
             UnityEngine.Time.Advance();
             Input.BeginFrame();
 
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-            {
-                if (mb.m_Started || mb.m_Destroyed || !mb.isActiveAndEnabled) continue;
-                mb.m_Started = true;
-                CallMessage(mb, "Start");
-            }
+            RunStarts();
             while (UnityEngine.Time.s_FixedTime + UnityEngine.Time.fixedDeltaTime <= UnityEngine.Time.s_Time + 1E-05f)
             {
                 UnityEngine.Time.s_FixedTime += UnityEngine.Time.fixedDeltaTime;
@@ -510,6 +505,8 @@ namespace UnityEngine
                 finally { UnityEngine.Time.s_InFixedUpdate = false; }
             }
             Broadcast("Update");
+            // As the engine's delayed start-up pass: what was enabled in Update starts before the timers run.
+            RunStarts();
             RunInvokes();
             RunCoroutines(false);
             Broadcast("LateUpdate");
@@ -522,6 +519,16 @@ namespace UnityEngine
                 s_PendingLevel = null;
                 LoadScene(level, s_PendingAdditive, s_PendingIndex);
                 op.m_IsDone = true;
+            }
+        }
+
+        private static void RunStarts()
+        {
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            {
+                if (mb.m_Started || mb.m_Destroyed || !mb.isActiveAndEnabled) continue;
+                mb.m_Started = true;
+                CallMessage(mb, "Start");
             }
         }
 
