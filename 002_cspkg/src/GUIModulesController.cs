@@ -801,16 +801,25 @@ public class GUIModulesController : IGUISubsystem
 
     #region Lottery
     /// <summary>
-    /// The lottery window opens once the server has sent the lottery history (OnShowLotteryPanel).
+    /// The lottery window opens once the server has sent the lottery history (OnShowLotteryPanel);
+    /// the history the home asks for when it loads only updates the free-draw dot.
     /// </summary>
     public void OpenPlayerLotteryWindow()
     {
+        isLotteryWindowAsked = true;
         OnlineClient.Instance.OnlineRequest_Home_HistroyLotteryInfo();
     }
+
+    private bool isLotteryWindowAsked;
 
     public void OnShowLotteryPanel()
     {
         UpdateFreeLotteryTipsVisibility();
+        if (!isLotteryWindowAsked)
+        {
+            return;
+        }
+        isLotteryWindowAsked = false;
         CheckCreateWindowLottery(false);
         if (windowLottery != null && !windowLottery.gameObject.activeInHierarchy)
         {
