@@ -961,6 +961,7 @@ public sealed class LogicalMapLoader : WISubsystem
                 break;
 
             case EUnitTypeID.MapRoom:
+            case EUnitTypeID.ArtifactWorkshop:
                 building = new LogicalSupportBuilding((EUnitTypeID)unitInfo.data);
                 break;
 

@@ -300,6 +300,8 @@ public class MapLoader : MonoBehaviour
 				return AssetStore.Instance.FindAsset(1000035);
 			case EUnitTypeID.Crates5:
 				return AssetStore.Instance.FindAsset(1000036);
+			case EUnitTypeID.ArtifactWorkshop:
+				return AssetStore.Instance.FindAsset(1000011);
 			case EUnitTypeID.HeroBoat:
 				return AssetStore.Instance.FindAsset(100000062);
 			case EUnitTypeID.OfficialBoat:

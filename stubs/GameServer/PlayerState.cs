@@ -674,7 +674,11 @@ namespace GameServer
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES, res);
             });
             On<CSBagInfoReq>(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_REQ, req =>
-                new Answer(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_RES, new CSBagInfoRes { currency = (int)Resources[(int)EResourceType.Currency] }));
+            {
+                CSBagInfoRes res = new CSBagInfoRes { currency = (int)Resources[(int)EResourceType.Currency] };
+                res.items.AddRange(Bag);
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_RES, res);
+            });
             On<CSLoadVictoryPointReq>(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_RES, new CSLoadVictoryPointRes { result = 0 }));
             On<CSGetMailListReq>(EMessageCmd.CSMSG_CMD_MAIL_GET_MAIL_LIST_REQ, req =>
             {
