@@ -59,7 +59,7 @@ namespace GameServer
                 }
                 else
                 {
-                    AddProp(req.propid, -req.num);
+                    ChangeProp(req.propid, -req.num);
                     res.currency_delta = data.SalePrice * req.num;
                     Change((int)EResourceType.Currency, res.currency_delta);
                 }
@@ -76,7 +76,7 @@ namespace GameServer
                 }
                 else
                 {
-                    AddProp(req.propid, -req.num);
+                    ChangeProp(req.propid, -req.num);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_USE_PROP_RES, res);
             });
@@ -160,34 +160,10 @@ namespace GameServer
             On<CSLotteryReq>(EMessageCmd.CSMSG_CMD_LOTTERY_REQ, Draw);
         }
 
-        private int TownHallLevel()
-        {
-            Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
-            return hq == null ? 0 : hq.lvl;
-        }
-
         private int PropCount(int propID)
         {
             BagItem item = Bag.Find(b => b.data == propID);
             return item == null ? 0 : item.num;
-        }
-
-        /// <summary>Changes a prop's count in the bag (an empty stack is dropped) and returns the new count.</summary>
-        private int AddProp(int propID, int delta)
-        {
-            BagItem item = Bag.Find(b => b.data == propID);
-            if (item == null)
-            {
-                item = new BagItem { data = propID };
-                Bag.Add(item);
-            }
-            item.num += delta;
-            if (item.num <= 0)
-            {
-                Bag.Remove(item);
-                return 0;
-            }
-            return item.num;
         }
 
         /// <summary>One stamina point for each interval gone by since the last count, up to the level's cap.</summary>
@@ -275,7 +251,7 @@ namespace GameServer
                 {
                     int prize = prizes[lotteryRandom.Next(prizes.Count)];
                     res.props.Add(new msg.PropItem { PropId = prize, PropNum = 1 });
-                    counts[prize] = AddProp(prize, 1);
+                    counts[prize] = ChangeProp(prize, 1).num;
                 }
                 foreach (KeyValuePair<int, int> count in counts)
                 {

@@ -21,7 +21,7 @@ public class ShopTests : IDisposable
         StartTests.SignIn();
         Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
         // The home asks for the bag and the stamina after it loads.
-        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.PropList.Count == 3 && DataManager.Instance.GetPlayerStamina() == 30, 300));
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.GetPropCount((int)EPropID.CurrencyFirework) == 3 && DataManager.Instance.GetPlayerStamina() == 30, 300));
         StartTests.FramesUntil(() => false, 90);
     }
 
@@ -66,6 +66,7 @@ public class ShopTests : IDisposable
         TapModule(ModuleIconButton.ModuleType.Bag);
         const string bag = Windows + "UIWinBag/";
         Assert.Equal("1/1", Label(bag + "pageInfoLabel"));
+        Tap(bag + "showDisposablePropBtn");
         Tap(bag + "itemGrid/UIBagItem(Clone)[1]/infoBtn");
         Assert.Equal("TID_PROP_CURRENCY_FIREWORK", Label(bag + "PropInfoPanel/nameLabel"));
         Assert.Equal("1/3", Label(bag + "PropInfoPanel/saleCountLabel"));
