@@ -36,6 +36,7 @@ namespace UnityEngine
             public string Method;
             public float Time;
             public float Rate;
+            public int Frame;
         }
 
         // ---------- objects ----------
@@ -180,7 +181,7 @@ namespace UnityEngine
         // ---------- Invoke ----------
         internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
         {
-            s_Invokes.Add(new InvokeEntry { Owner = mb, Method = name, Time = UnityEngine.Time.time + time, Rate = rate });
+            s_Invokes.Add(new InvokeEntry { Owner = mb, Method = name, Time = UnityEngine.Time.time + time, Rate = rate, Frame = UnityEngine.Time.frameCount });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string name)
         {
@@ -196,7 +197,8 @@ namespace UnityEngine
             {
                 if (!s_Invokes.Contains(e)) continue;
                 if (e.Owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
-                if (UnityEngine.Time.time < e.Time) continue;
+                // As in the engine, a call set in this frame (even at time 0) runs from the next one.
+                if (UnityEngine.Time.time < e.Time || e.Frame == UnityEngine.Time.frameCount) continue;
                 if (e.Rate >= 0f) e.Time += Math.Max(e.Rate, UnityEngine.Time.deltaTime); else s_Invokes.Remove(e);
                 MethodInfo m = FindMethod(e.Owner.GetType(), e.Method, 0);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + e.Owner.GetType().Name + "." + e.Method + " couldn't be called."); continue; }
@@ -496,7 +498,12 @@ namespace UnityEngine
             UnityEngine.Time.Advance();
             Input.BeginFrame();
 
-            RunStarts();
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            {
+                if (mb.m_Started || mb.m_Destroyed || !mb.isActiveAndEnabled) continue;
+                mb.m_Started = true;
+                CallMessage(mb, "Start");
+            }
             while (UnityEngine.Time.s_FixedTime + UnityEngine.Time.fixedDeltaTime <= UnityEngine.Time.s_Time + 1E-05f)
             {
                 UnityEngine.Time.s_FixedTime += UnityEngine.Time.fixedDeltaTime;
@@ -505,8 +512,6 @@ namespace UnityEngine
                 finally { UnityEngine.Time.s_InFixedUpdate = false; }
             }
             Broadcast("Update");
-            // As the engine's delayed start-up pass: what was enabled in Update starts before the timers run.
-            RunStarts();
             RunInvokes();
             RunCoroutines(false);
             Broadcast("LateUpdate");
@@ -519,16 +524,6 @@ namespace UnityEngine
                 s_PendingLevel = null;
                 LoadScene(level, s_PendingAdditive, s_PendingIndex);
                 op.m_IsDone = true;
-            }
-        }
-
-        private static void RunStarts()
-        {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-            {
-                if (mb.m_Started || mb.m_Destroyed || !mb.isActiveAndEnabled) continue;
-                mb.m_Started = true;
-                CallMessage(mb, "Start");
             }
         }
 
