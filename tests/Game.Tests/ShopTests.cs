@@ -68,7 +68,7 @@ public class ShopTests : IDisposable
         Assert.Equal("1/1", Label(bag + "pageInfoLabel"));
         Tap(bag + "showDisposablePropBtn");
         Tap(bag + "itemGrid/UIBagItem(Clone)[1]/infoBtn");
-        Assert.Equal("TID_PROP_CURRENCY_FIREWORK", Label(bag + "PropInfoPanel/nameLabel"));
+        Assert.Equal("Coin Fireworks", Label(bag + "PropInfoPanel/nameLabel"));
         Assert.Equal("1/3", Label(bag + "PropInfoPanel/saleCountLabel"));
 
         Tap(bag + "PropInfoPanel/sellBtn");
@@ -78,6 +78,36 @@ public class ShopTests : IDisposable
         Assert.Equal(120, server.Player.Resources[(int)EResourceType.Currency]);
         Assert.Equal(2, server.Player.Bag.Find(item => item.data == firework).num);
         Assert.Equal("2", Label(bag + "itemGrid/UIBagItem(Clone)[1]/countLabel"));
+
+        // A victory uses a firework as MatchResultController does: the bag's, then the server's.
+        const int diamondFirework = (int)EPropID.DiamondFirework;
+        Assert.True(DataManager.Instance.PlayerBagData.UseProp(diamondFirework, 1));
+        OnlineClient.Instance.OnlineRequest_Battle_UseProp(diamondFirework, 1);
+        Assert.True(StartTests.FramesUntil(() => server.Player.Bag.Find(item => item.data == diamondFirework).num == 1, 300));
+        Assert.Equal(1, DataManager.Instance.PlayerBagData.GetPropCount(diamondFirework));
+    }
+
+    [Fact]
+    public void TheDiamondDrawIsFreeOnceADayByItsTimer()
+    {
+        server.Player.DiamondLotteryEndTime = GameServer.PlayerState.Now();
+        TapModule(ModuleIconButton.ModuleType.Lottery);
+        const string lottery = Windows + "UIWinLottery/";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(lottery + "DiamondPanel/PageOne/CheckButton") != null, 300));
+        Tap(lottery + "DiamondPanel/PageOne/CheckButton");
+        Assert.NotNull(Program.Find(lottery + "DiamondPanel/PageTwo/TryOnceFreeHintLabel"));
+        int diamonds = Diamonds(), props = ServerBagCount();
+
+        Tap(lottery + "DiamondPanel/PageTwo/TryOnceButton");
+        Assert.True(StartTests.FramesUntil(() => Program.Find(lottery + "LotteryResultPanel/confirmLotteryResultButton") != null, 600));
+        Assert.Equal(diamonds, Diamonds());
+        Assert.Equal(diamonds, server.Player.Resources[(int)EResourceType.Diamond]);
+        Assert.Equal(props + 1, ServerBagCount());
+        // The next free one is a day away; until then a draw costs its diamonds.
+        Assert.Equal((ulong)server.Player.DiamondLotteryEndTime, DataManager.Instance.lotteryData.diamondLotteryEndTime);
+        Assert.True(server.Player.DiamondLotteryEndTime >= GameServer.PlayerState.Now() + GameServer.PlayerState.DiamondLotteryWait - 5);
+        Tap(lottery + "LotteryResultPanel/confirmLotteryResultButton");
+        Assert.Equal(LotteryDataStorage.DIAMOND_TRY_ONCE_COST.ToString(), Label(lottery + "DiamondPanel/PageTwo/TryOnceCost/TryOnceCostInfo"));
     }
 
     [Fact]
@@ -89,7 +119,7 @@ public class ShopTests : IDisposable
         // 100 bag currency, a draw costs 10,000 and the free one's timer still runs.
         Tap(lottery + "CurrencyPanel/PageOne/CheckButton");
         Tap(lottery + "CurrencyPanel/PageTwo/TryOnceButton");
-        Assert.Equal("TID_INSUFFICENT_CURRENCY", Label(Windows + "MessageBox/labelInfo"));
+        Assert.Equal("Not enough coins for this draw. Buy coins?", Label(Windows + "MessageBox/labelInfo"));
         Assert.Equal(1, server.Player.LotteryCount);
         Assert.Equal(100, server.Player.Resources[(int)EResourceType.Currency]);
         Tap(Windows + "MessageBox/cancelButton");
