@@ -88,6 +88,20 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
+    public void APaymentChosenInThePayPanelStaysUnpaid()
+    {
+        TapModule(ModuleIconButton.ModuleType.Mall);
+        Tap(Windows + "UIWinMall/buyDiamondBtn");
+        const string item = Windows + "UIPayPanel/PayItemGrid/UIPayItem(Clone)";
+        Assert.Equal(LogicalData.GetPaymentList()[0].DiamondNum.ToString(), Label(item + "[0]/gainDiamondNumLabel"));
+        int diamonds = Diamonds();
+        Tap(item + "[0]/button");
+        StartTests.FramesUntil(() => false, 30);
+        Assert.Equal(diamonds, Diamonds());
+        Assert.Equal(diamonds, server.Player.Resources[(int)EResourceType.Diamond]);
+    }
+
+    [Fact]
     public void TheDiamondDrawIsFreeOnceADayByItsTimer()
     {
         server.Player.DiamondLotteryEndTime = GameServer.PlayerState.Now();
