@@ -13,6 +13,9 @@ public class EventDelegate
 
     public EventDelegate(Callback call) { Set(call); }
 
+    /// <summary>The editor's wiring: the named method of a script.</summary>
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { Set((Callback)System.Delegate.CreateDelegate(typeof(Callback), target, methodName)); }
+
     public object target { get { return mCallback != null ? mCallback.Target : null; } }
 
     public string methodName { get { return mCallback != null ? mCallback.Method.Name : null; } }

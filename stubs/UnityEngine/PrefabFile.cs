@@ -79,9 +79,25 @@ namespace UnityEngine
                 }
                 // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
                 else if (text != null && typeof(Object).IsAssignableFrom(type)) value = Resources.Load(text, type);
+                // An event list as the editor wires it: [ { "target": "@path", "method": "Name" } ], the method of a script there.
+                else if (type == typeof(List<EventDelegate>)) value = Delegates((JArray)v.Value, root);
                 else value = v.Value.ToObject(type);
                 if (f != null) f.SetValue(c, value); else pi.SetValue(c, value);
             }
+        }
+
+        private static List<EventDelegate> Delegates(JArray entries, GameObject root)
+        {
+            List<EventDelegate> list = new List<EventDelegate>();
+            foreach (JObject e in entries)
+            {
+                string path = (string)e["target"], method = (string)e["method"];
+                Transform t = path == "@" ? root.transform : root.transform.Find(path.Substring(1));
+                MonoBehaviour target = t == null ? null : System.Array.Find(t.GetComponents<MonoBehaviour>(), m => m.GetType().GetMethod(method) != null);
+                if (target == null) throw new InvalidDataException("Prefab " + root.name + ": no method " + method + " at " + path);
+                list.Add(new EventDelegate(target, method));
+            }
+            return list;
         }
     }
 }
