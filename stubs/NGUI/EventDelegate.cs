@@ -1,6 +1,7 @@
 // Stand-in of the NGUI widget kit: EventDelegate, a callback kept in the onClick/onChange/onFinished lists of the widgets.
 using System.Collections.Generic;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
@@ -9,25 +10,30 @@ public class EventDelegate
 
     private Callback mCallback;
 
+    // The editor's wiring: a script and the name of its method (Instantiate points the copy at the copied script).
+    private UnityEngine.MonoBehaviour mTarget;
+    private string mMethodName;
+
     public EventDelegate() { }
 
     public EventDelegate(Callback call) { Set(call); }
 
     /// <summary>The editor's wiring: the named method of a script.</summary>
-    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { Set((Callback)System.Delegate.CreateDelegate(typeof(Callback), target, methodName)); }
+    public EventDelegate(UnityEngine.MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
-    public object target { get { return mCallback != null ? mCallback.Target : null; } }
+    public object target { get { return mTarget != null ? mTarget : mCallback != null ? mCallback.Target : null; } }
 
-    public string methodName { get { return mCallback != null ? mCallback.Method.Name : null; } }
+    public string methodName { get { return mTarget != null ? mMethodName : mCallback != null ? mCallback.Method.Name : null; } }
 
-    public bool isValid { get { return mCallback != null; } }
+    public bool isValid { get { return mCallback != null || mTarget != null; } }
 
-    public void Set(Callback call) { mCallback = call; }
+    public void Set(Callback call) { mCallback = call; mTarget = null; mMethodName = null; }
 
     public bool Execute()
     {
-        if (mCallback == null) return false;
-        mCallback();
+        Callback call = mTarget != null ? (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, mMethodName) : mCallback;
+        if (call == null) return false;
+        call();
         return true;
     }
 
