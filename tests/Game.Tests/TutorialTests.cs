@@ -1,0 +1,99 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The mainline tutorial as a new player meets it from the start: its dialogues and arrow steer
+/// the taps with the home's buttons hidden, each step is saved on the server stand-in, a new
+/// sign-in resumes after the last saved step, and the end shows the buttons again.
+/// </summary>
+[Collection("Network")]
+public class TutorialTests : IDisposable
+{
+    private const string Speech = "UI Root/Dialogue(Clone)/Root/SpeechAnchor/SpeechBubble/Text";
+    private const string SlideMenu = "UI Root GUI/BottomLeft/SlideMenu";
+
+    private readonly GameServer.GameServerHost server;
+
+    public TutorialTests()
+    {
+        Program.RealTime = false;
+        server = StartTests.StartSplash();
+    }
+
+    public void Dispose()
+    {
+        StartTests.Unload();
+        server.Stop();
+    }
+
+    // A new player types an account of their own and signs in; home loads.
+    private static void SignIn(string account)
+    {
+        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
+        Program.Run("type UI Root GUI/Center/LoginInputPanel/Username/1 " + account, Console.Out);
+        Program.Run("type UI Root GUI/Center/LoginInputPanel/Password/1 secret", Console.Out);
+        Program.Run("tap UI Root GUI/Center/LoginInputPanel/common_button_SignIn", Console.Out);
+        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+    }
+
+    // The dialogue shows the text, written out; a tap on it goes on.
+    private static void TapDialogue(string tid)
+    {
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Speech) != null && Program.Find(Speech).GetComponent<UILabel>().text == L10NUtil.GetText(tid), 300));
+        StartTests.FramesUntil(() => false, 10);
+        Program.Run("tap UI Root/Dialogue(Clone)/Background", Console.Out);
+        StartTests.FramesUntil(() => false, 40);
+    }
+
+    private bool Saved(ETutorialStep step)
+    {
+        return StartTests.FramesUntil(() => (server.Player.RequiredStep & (ulong)step) != 0, 60);
+    }
+
+    [Fact]
+    public void ANewPlayerIsGuidedThroughTheMainlineAndItsButtonsShowAtTheEnd()
+    {
+        SignIn("20001");
+        Assert.Equal(0ul, server.Player.RequiredStep);
+        TapDialogue("TID_TUTORIAL_WELCOME");
+        Assert.Null(Program.Find(SlideMenu));
+        Assert.True(Saved(ETutorialStep.Step00));
+
+        TapDialogue("TID_TUTORIAL_UPGRADE");
+        Assert.Equal(ETutorialOp.Upgrade_Start, TutorialManager.Instance.GetTargetOp());
+        StartTests.FramesUntil(() => false, 60);
+        // A touch on another building than the house is refused: no popup menu there.
+        Program.Run("touch HQ(Clone)", Console.Out);
+        StartTests.FramesUntil(() => false, 10);
+        Assert.Null(Program.Find("HQ(Clone)/PopupMenu(Clone)"));
+        Assert.True(TutorialManager.Instance.ShouldDisableSelection(UnitManager.GetBuilding((int)EUnitTypeID.HQ).logicalUnit));
+
+        Program.Run("touch Housing(Clone)", Console.Out);
+        StartTests.FramesUntil(() => false, 10);
+        Program.Run("touch Housing(Clone)/PopupMenu(Clone)/PopupMenuItem(Clone)[1]", Console.Out);
+        StartTests.FramesUntil(() => false, 10);
+        Program.Run("tap UI Root CommonGUI/Center/UIWinBuildingUpgrade/UpgradeButton", Console.Out);
+        Assert.True(Saved(ETutorialStep.Step01));
+
+        TapDialogue("TID_TUTORIAL_FINISH");
+        Assert.True(Saved(ETutorialStep.Step02));
+        Assert.False(TutorialManager.Instance.InTutorial());
+        Assert.NotNull(Program.Find(SlideMenu));
+    }
+
+    [Fact]
+    public void ASecondSignInResumesAfterTheLastSavedStep()
+    {
+        SignIn("20002");
+        TapDialogue("TID_TUTORIAL_WELCOME");
+        Assert.True(Saved(ETutorialStep.Step00));
+
+        StartTests.Unload();
+        Program.Start("Splash");
+        SignIn("20002");
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Speech) != null && Program.Find(Speech).GetComponent<UILabel>().text == L10NUtil.GetText("TID_TUTORIAL_UPGRADE"), 300));
+        Assert.True(TutorialManager.Instance.InMainlineTutorial());
+        Assert.Null(Program.Find(SlideMenu));
+    }
+}
