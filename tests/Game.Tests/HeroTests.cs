@@ -45,6 +45,11 @@ public class HeroTests : IDisposable
         return Program.Find(path).GetComponent<UILabel>().text;
     }
 
+    private msg.HeroGrowthInfo Grown(int heroID)
+    {
+        return server.Player.Heroes.Find(h => h.data == heroID);
+    }
+
     private static HeroInfo Info(int heroID)
     {
         return DataManager.Instance.GetHeroInfoByID(heroID);
@@ -97,7 +102,7 @@ public class HeroTests : IDisposable
         Assert.Equal(80, DataManager.Instance.PlayerBagData.Currency);
         Tap(Hero + "rightAttributePanel/starUp_Panel/starUp_Btn");
         Tap(Hero + "heroStarSuccess/okBtn");
-        Assert.True(StartTests.FramesUntil(() => server.Player.Heroes[0].star == 2, 300));
+        Assert.True(StartTests.FramesUntil(() => Grown(GuanYu).star == 2, 300));
         Assert.Equal(2, SolidStars());
         Assert.Equal(5, DataManager.Instance.PlayerBagData.GetPropCount((int)EPropID.GuanYuSoul));
 
@@ -106,7 +111,7 @@ public class HeroTests : IDisposable
         Tap(Hero + "HeroBookPanel/BookCompositionPanel/BtnComposition");
         Assert.Equal("Art of War I", Label(Hero + "HeroBookPanel/BookInfoPanel/BookName"));
         Tap(Hero + "HeroBookPanel/BookInfoPanel/BtnLearnBook");
-        Assert.True(StartTests.FramesUntil(() => server.Player.Heroes[0].books.Count == 1, 300));
+        Assert.True(StartTests.FramesUntil(() => Grown(GuanYu).books.Count == 1, 300));
         Assert.Equal(1, Info(GuanYu).TalentList[0].BookLevel);
         Assert.Equal(70, server.Player.Resources[(int)EResourceType.Currency]);
         Assert.Equal(0, DataManager.Instance.PlayerBagData.GetPropCount((int)EPropID.Book1_lvl1));
@@ -114,7 +119,7 @@ public class HeroTests : IDisposable
         // The next star asks 20 souls: the window refuses it with its message, and nothing is sent.
         Tap(Hero + "rightAttributePanel/starUp_Panel/starUp_Btn");
         Assert.EndsWith("Not enough souls for the next star.", Program.Find("UI Root CommonGUI/Top/MessageList/TextList").GetComponent<UITextList>().textLabel.text);
-        Assert.Equal(2, server.Player.Heroes[0].star);
+        Assert.Equal(2, Grown(GuanYu).star);
     }
 
     [Fact]
@@ -132,13 +137,13 @@ public class HeroTests : IDisposable
         Assert.False(OperationUtil.CanHeroUpgradeLevel(luSu, ref limit));
         Assert.Equal(EHeroUpgradeLimit.TownHallLevelLimit, limit);
         Send(() => OnlineClient.Instance.OnlineRequest_Home_UpgradeHeroLevel(luSu));
-        Assert.Equal(2, server.Player.Heroes[0].lvl);
+        Assert.Equal(2, Grown(LuSu).lvl);
         Assert.Equal(80, DataManager.Instance.PlayerBagData.Currency);
 
         // A star costs the souls of the present star: 10 for star 1, 20 for star 2 (15 left).
         Assert.True(OperationUtil.CanHeroUpgradeStar(luSu, ref limit));
         Send(() => OnlineClient.Instance.OnlineRequest_Home_UpgradeHeroStar(luSu));
-        Assert.Equal(2, server.Player.Heroes[0].star);
+        Assert.Equal(2, Grown(LuSu).star);
         Assert.False(OperationUtil.CanHeroUpgradeStar(luSu, ref limit));
         Assert.Equal(EHeroUpgradeLimit.SoulStarLimit, limit);
 
@@ -160,6 +165,6 @@ public class HeroTests : IDisposable
 
         // A book learnt out of turn (level 3 before 2) is refused by the server.
         Send(() => OnlineClient.Instance.OnlineRequest_Home_LearnBook(LuSu, 1, talent.BookType, 3));
-        Assert.Equal(1, server.Player.Heroes[0].books[0].book_lvl);
+        Assert.Equal(1, Grown(LuSu).books[0].book_lvl);
     }
 }
