@@ -39,6 +39,12 @@ namespace msg
       get { return _total_page; }
       set { _total_page = value; }
     }
+    private readonly System.Collections.Generic.List<FriendLeagueRankInfo> _friend_info = new System.Collections.Generic.List<FriendLeagueRankInfo>();
+    [ProtoMember(5, Name=@"friend_info", DataFormat = DataFormat.Default)]
+    public System.Collections.Generic.List<FriendLeagueRankInfo> friend_info
+    {
+      get { return _friend_info; }
+    }
     private IExtension extensionObject;
     IExtension IExtensible.GetExtensionObject(bool createIfMissing)
       { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

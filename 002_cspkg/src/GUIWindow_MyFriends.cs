@@ -181,8 +181,7 @@ public class GUIWindow_MyFriends : GUIWindow, IUIListBetterAdapter
     }
 
     /// <summary>
-    /// Page 0 starts the league ranking anew; the ranking is ready with the last page. The page
-    /// message of this build carries only its paging, so no rows come with it.
+    /// Page 0 starts the league ranking anew; the ranking is ready with the last page.
     /// </summary>
     public static void AppendFriendsLeagueRankingData(msg.CSGetLeagueRankRes data, bool isLastPage)
     {
@@ -190,6 +189,10 @@ public class GUIWindow_MyFriends : GUIWindow, IUIListBetterAdapter
         {
             leagueRankingItemList.Clear();
             leagueRankingReady = false;
+        }
+        for (int i = 0; i < data.friend_info.Count; i++)
+        {
+            leagueRankingItemList.Add(new FriendsLeagueRankingData(data.friend_info[i]));
         }
         if (isLastPage)
         {

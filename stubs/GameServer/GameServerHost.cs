@@ -177,6 +177,7 @@ namespace GameServer
                 PlayerState.Answer answer;
                 lock (player)
                 {
+                    player.OpenId = System.Text.Encoding.UTF8.GetString(openid);
                     answer = player.Handle(command, body, bodyLength, serializer);
                 }
                 if (answer == null)

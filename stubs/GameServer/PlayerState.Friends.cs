@@ -1,0 +1,298 @@
+// Game server stand-in (not the real server): friends, the friend and world rankings, the league
+// and the mails of the one player. The other players it holds (for recommend, rank, league, visit
+// and friend battles) are kept here; each has a base of its own, built from the same level data
+// file as the player's home.
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace GameServer
+{
+    using cspkg;
+    using msg;
+
+    public partial class PlayerState
+    {
+        /// <summary>Another player the stand-in holds.</summary>
+        public class OtherPlayer
+        {
+            public string OpenId;
+            public string Nickname;
+            public int Exp;
+            public int Cup;
+            /// <summary>Takes a friend request at once (the others leave it waiting).</summary>
+            public bool AcceptsRequests;
+            public int AttackWins;
+            public int DefendWins;
+        }
+
+        /// <summary>The friend battles a day allows (remain_friend_battle_times_today).</summary>
+        public const int FriendBattleTimesPerDay = 5;
+        /// <summary>Seconds after midnight (UTC) when the league's daily award is given.</summary>
+        public const int LeagueAwardTime = 21 * 3600;
+
+        /// <summary>The player's open id as its frames carry it (set by the host); its own rows in the rankings.</summary>
+        public string OpenId = string.Empty;
+        public int Cup = 450;
+        public int FriendBattleTimes = FriendBattleTimesPerDay;
+        public readonly List<OtherPlayer> OtherPlayers = new List<OtherPlayer>();
+        public readonly List<CSFriendMessage> FriendMessages = new List<CSFriendMessage>();
+        public readonly List<SendFriendMessageReq> SentFriendMessages = new List<SendFriendMessageReq>();
+        public readonly List<string> SentFriendRequests = new List<string>();
+
+        private static byte[] Utf8(string text)
+        {
+            return Encoding.UTF8.GetBytes(text);
+        }
+
+        private OtherPlayer FindPlayer(byte[] openid)
+        {
+            string id = openid == null ? string.Empty : Encoding.UTF8.GetString(openid);
+            return OtherPlayers.Find(p => p.OpenId == id);
+        }
+
+        private bool IsFriend(string openid)
+        {
+            return Friends.Exists(f => Encoding.UTF8.GetString(f) == openid);
+        }
+
+        private void MakeFriend(OtherPlayer player)
+        {
+            if (!IsFriend(player.OpenId))
+            {
+                Friends.Add(Utf8(player.OpenId));
+            }
+            FriendNicknames[player.OpenId] = player.Nickname;
+        }
+
+        /// <summary>The league group (its rank in the LeagueGroups table) that a number of cups falls in; 0 for none.</summary>
+        private static int LeagueGroupOf(int cup)
+        {
+            foreach (LogicalLeagueGroup group in LogicalData.GlobalLeagueGroupDatabase.Values)
+            {
+                if (cup >= group.CupLowerBound && cup <= group.CupUpperBound)
+                {
+                    return group.Rank;
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>Every player with the player's own row, most cups first.</summary>
+        private List<OtherPlayer> Ranking()
+        {
+            List<OtherPlayer> ranking = new List<OtherPlayer>(OtherPlayers);
+            ranking.Add(new OtherPlayer { OpenId = OpenId, Nickname = Nickname, Exp = Exp, Cup = Cup });
+            ranking.Sort((a, b) => b.Cup.CompareTo(a.Cup));
+            return ranking;
+        }
+
+        /// <summary>What a scout or visit of another player's base shows: the base, its troops and the attacker's own.</summary>
+        private ScoutInfo ScoutOf(OtherPlayer player)
+        {
+            ScoutInfo info = new ScoutInfo();
+            info.defender_detail = new BattlePlayerInfo { player_openid = Utf8(player.OpenId), nickname = player.Nickname, exp = player.Exp, victory_point = player.Cup };
+            info.defender_map_info = LoadHome();
+            info.defender_researches.AddRange(Researchs);
+            info.attacker_researches.AddRange(Researchs);
+            info.attacker_troops.AddRange(Troops);
+            return info;
+        }
+
+        partial void RegisterFriends()
+        {
+            OtherPlayers.Add(new OtherPlayer { OpenId = "friend-1", Nickname = "Ally", Exp = 100, Cup = 300 });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-2", Nickname = "Bravo", Exp = 400, Cup = 520, AttackWins = 2, DefendWins = 1 });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-3", Nickname = "Charlie", Exp = 250, Cup = 610 });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-4", Nickname = "Delta", Exp = 600, Cup = 700, AcceptsRequests = true });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-5", Nickname = "Echo", Exp = 50, Cup = 150, AcceptsRequests = true });
+            // Bravo has been a friend for a while and has left a message; Charlie asks too.
+            MakeFriend(OtherPlayers[1]);
+            FriendMessages.Add(new CSFriendMessage { openid = Utf8("player-2"), content = Utf8("Good luck in the league!"), time = Now() - 600,
+                friend_profile = new SimpleProfile { nickname = Utf8("Bravo"), exp = 400 } });
+            FriendRequests.Add(new CSAddFriendMessage { type = (int)AddFriendMessageType.ADD_FRIEND_MESSAGE_TYPE_REQUEST, openid = Utf8("player-3"),
+                source = (int)AddFriendMessageSource.ADD_FRIEND_SOURCE_FRIEND_RECOMMEND, add_time = Now() - 60,
+                friend_profile = new SimpleProfile { nickname = Utf8("Charlie"), exp = 250 } });
+            // A second system mail with an attachment: the league's daily award.
+            CSMail award = new CSMail { index = 2, recv_time = (int)Now(), content = new MailContent { title = "League award", content = "Your league group's daily award." } };
+            award.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Wood, award_resource_count = 200 });
+            Mails.Add(award);
+
+            On<CSFriendRecommendGetReq>(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_REQ, req =>
+            {
+                // Players who are not friends yet, those of the last list after the others (the
+                // change button asks again with the last list).
+                CSFriendRecommendGetRes res = new CSFriendRecommendGetRes { result = 0 };
+                List<OtherPlayer> players = OtherPlayers.FindAll(p => !IsFriend(p.OpenId));
+                players.Sort((a, b) => req.last_recommend_list.Exists(r => r.openid == a.OpenId).CompareTo(req.last_recommend_list.Exists(r => r.openid == b.OpenId)));
+                for (int i = 0; i < players.Count && i < 3; i++)
+                {
+                    res.recommend_list.Add(new RecommendFriend { openid = players[i].OpenId, nickname = Utf8(players[i].Nickname), level = OperationUtil.GetPlayerLevelByExperience(players[i].Exp) });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_RES, res);
+            });
+            On<GameFriendAddReq>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_REQ, req =>
+            {
+                // A request to a friend or one already waiting is refused; a player who takes
+                // requests at once becomes a friend and the player hears of it.
+                OtherPlayer player = FindPlayer(req.openid);
+                GameFriendAddRes res = new GameFriendAddRes { result = 0 };
+                if (player == null)
+                {
+                    res.result = (int)GameFriendErrCode.GAME_FRIEND_ERR_OTHER_FAIL;
+                }
+                else if (IsFriend(player.OpenId))
+                {
+                    res.result = (int)GameFriendErrCode.GAME_FRIEND_ERR_ALREADY_FRIEND_FAIL;
+                }
+                else if (SentFriendRequests.Contains(player.OpenId))
+                {
+                    res.result = (int)GameFriendErrCode.GAME_FRIEND_ERR_ALREADY_SEND_REQ_FAIL;
+                }
+                Answer answer = new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_RES, res);
+                if (res.result != 0)
+                {
+                    return answer;
+                }
+                SentFriendRequests.Add(player.OpenId);
+                if (player.AcceptsRequests)
+                {
+                    SentFriendRequests.Remove(player.OpenId);
+                    MakeFriend(player);
+                    answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_MESSAGE_NTF, new GameFriendAddMessageNotify { message = new CSAddFriendMessage {
+                        type = (int)AddFriendMessageType.ADD_FRIEND_MESSAGE_TYPE_RESPONSE, openid = Utf8(player.OpenId), source = req.source, add_time = Now(),
+                        accept_flag = (int)EGameFriendAddAction.EGFAA_AGREE_ADD, friend_profile = new SimpleProfile { nickname = Utf8(player.Nickname), exp = player.Exp } } }));
+                }
+                return answer;
+            });
+            On<GetFriendMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_REQ, req =>
+            {
+                GetFriendMessageRes res = new GetFriendMessageRes { result = 0 };
+                res.message_list.AddRange(FriendMessages);
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_RES, res);
+            });
+            On<GetNewFriendMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_REQ, req =>
+                new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_RES, new GetNewFriendMessageNumRes { result = 0, new_message_num = FriendMessages.Count }));
+            On<SendFriendMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_REQ, req =>
+            {
+                // Only a friend gets a message, and only one with some text.
+                bool sent = req.openid != null && IsFriend(Encoding.UTF8.GetString(req.openid)) && req.content != null && req.content.Length > 0;
+                if (sent)
+                {
+                    SentFriendMessages.Add(req);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_RES,
+                    new SendFriendMessageRes { result = sent ? 0 : (int)GameFriendErrCode.GAME_FRIEND_ERR_OTHER_FAIL });
+            });
+            On<CSGetFriendRankReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, req =>
+            {
+                // One page: the friends and the player's own row, most cups first.
+                CSGetFriendRankRes res = EchoOf<CSGetFriendRankRes>(req);
+                res.total_page = 1;
+                res.remain_friend_battle_times_today = FriendBattleTimes;
+                List<OtherPlayer> ranking = Ranking().FindAll(p => p.OpenId == OpenId || IsFriend(p.OpenId));
+                for (int i = 0; i < ranking.Count; i++)
+                {
+                    OtherPlayer p = ranking[i];
+                    res.friend_info.Add(new FriendRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, locate = i + 1, last_time_locate = (uint)(i + 1),
+                        victory_point = (uint)p.Cup, attack_wins_this_season = (uint)p.AttackWins, defend_wins_this_season = (uint)p.DefendWins, is_login_this_season = 1 });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES, res);
+            });
+            On<CSGetLeagueRankReq>(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_REQ, req =>
+            {
+                CSGetLeagueRankRes res = new CSGetLeagueRankRes { result = 0, page_index = 0, page_friend_count = req.page_friend_count, total_page = 1 };
+                foreach (OtherPlayer p in Ranking().FindAll(p => p.OpenId == OpenId || IsFriend(p.OpenId)))
+                {
+                    int group = LeagueGroupOf(p.Cup);
+                    res.friend_info.Add(new FriendLeagueRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, victory_point = p.Cup, league_rank = group,
+                        is_league_rank_vaild = group > 0 ? 1u : 0u, attack_wins_this_season = p.AttackWins, defend_wins_this_season = p.DefendWins });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_RES, res);
+            });
+            On<CSGetTopRankReq>(EMessageCmd.CSMSG_CMD_GET_TOP_RANK_REQ, req =>
+            {
+                // One page of every player; the neighbours are the rows beside the player's own.
+                CSGetTopRankRes res = new CSGetTopRankRes { result = 0, page_count = 1, page_no = 0 };
+                List<OtherPlayer> ranking = Ranking();
+                int own = ranking.FindIndex(p => p.OpenId == OpenId);
+                res.req_player_rank = own;
+                for (int i = 0; i < ranking.Count; i++)
+                {
+                    rank_info row = new rank_info { openid = Utf8(ranking[i].OpenId), cup_num = ranking[i].Cup, nickname = ranking[i].Nickname, exp = ranking[i].Exp };
+                    res.top_players.Add(row);
+                    if (Math.Abs(i - own) <= 1)
+                    {
+                        res.neighbour_players.Add(row);
+                    }
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_TOP_RANK_RES, res);
+            });
+            On<CSGetRewardNoteReq>(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_REQ, req =>
+            {
+                CSGetRewardNoteRes res = new CSGetRewardNoteRes();
+                res.infos.Add(new reward_info { begin_rank_no = 1, end_rank_no = 1, reward_value = 100 });
+                res.infos.Add(new reward_info { begin_rank_no = 2, end_rank_no = 2, reward_value = 50 });
+                res.infos.Add(new reward_info { begin_rank_no = 3, end_rank_no = 10, reward_value = 20 });
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_RES, res);
+            });
+            On<CSLeagueGetGroupInfoReq>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_REQ, req =>
+            {
+                // The members of the player's group (by cups), ranked by their cups.
+                int group = LeagueGroupOf(Cup);
+                CSLeagueGetGroupInfoRes res = new CSLeagueGetGroupInfoRes { result = 0, rank = group, cup = Cup };
+                List<OtherPlayer> members = Ranking().FindAll(p => LeagueGroupOf(p.Cup) == group);
+                for (int i = 0; i < members.Count; i++)
+                {
+                    res.members.Add(new CSGroupMember { openid = members[i].OpenId, nickname = members[i].Nickname, exp = members[i].Exp, cup = members[i].Cup, rank = i + 1, yesterday_rank = i + 1 });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_RES, res);
+            });
+            On<CSLeagueGetAwardInfoReq>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_AWARD_INFO_REQ, req =>
+            {
+                // The daily award of the player's group, as the LeagueGroups table gives it; the
+                // season ends at the next Monday.
+                int group = LeagueGroupOf(Cup);
+                CSLeagueGetAwardInfoRes res = new CSLeagueGetAwardInfoRes { result = 0, rank = group, award_time = LeagueAwardTime };
+                LogicalLeagueGroup data;
+                if (LogicalData.GlobalLeagueGroupDatabase.TryGetValue(group, out data))
+                {
+                    res.award_list.Add(new LeagueAwardInfo { award_resource_type = (int)EResourceType.Diamond, award_resource_count = data.DailyAwardDiamond });
+                }
+                DateTime today = DateTime.UtcNow.Date;
+                res.season_end_time = (uint)new DateTimeOffset(today.AddDays(7 - ((int)today.DayOfWeek + 6) % 7)).ToUnixTimeSeconds();
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_LEAGUE_AWARD_INFO_RES, res);
+            });
+            On<CSLeagueVisitReq>(EMessageCmd.CSMSG_CMD_LEAGUE_VISIT_REQ, req =>
+            {
+                OtherPlayer player = FindPlayer(req.openid);
+                return new Answer(EMessageCmd.CSMSG_CMD_LEAGUE_VISIT_RES, player == null
+                    ? new CSLeagueVisitRes { result = (int)EFriendBattleRetCode.FRIEND_BATTLE_RET_RECORD_NOT_EXIST }
+                    : new CSLeagueVisitRes { result = 0, scout_info = ScoutOf(player) });
+            });
+            On<CSFriendBattleScoutReq>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_REQ, req =>
+            {
+                OtherPlayer player = FindPlayer(req.friend_openid);
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_RES, player == null || !IsFriend(player.OpenId)
+                    ? new CSFriendBattleScoutRes { result = (int)EFriendBattleRetCode.FRIEND_BATTLE_RET_RECORD_NOT_EXIST }
+                    : new CSFriendBattleScoutRes { result = 0, scout_info = ScoutOf(player) });
+            });
+            On<CSFriendBattleAttackReq>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_REQ, req =>
+            {
+                // A friend battle uses one of the day's battles; with none left it is refused.
+                OtherPlayer player = FindPlayer(req.friend_openid);
+                if (player == null || !IsFriend(player.OpenId) || FriendBattleTimes <= 0)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, new CSFriendBattleAttackRes { result = (int)EFriendBattleRetCode.FRIEND_BATTLE_RET_FAIL });
+                }
+                FriendBattleTimes--;
+                ScoutInfo scout = ScoutOf(player);
+                AttackInfo attack = new AttackInfo { battle_id = (int)Now(), rand_seed = (int)(Now() % 100000), defender_detail = scout.defender_detail, defender_map_info = scout.defender_map_info };
+                attack.defender_researches.AddRange(scout.defender_researches);
+                attack.attacker_researches.AddRange(scout.attacker_researches);
+                attack.attacker_troops.AddRange(scout.attacker_troops);
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, new CSFriendBattleAttackRes { result = 0, attack_info = attack });
+            });
+        }
+    }
+}
