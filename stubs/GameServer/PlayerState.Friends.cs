@@ -28,6 +28,8 @@ namespace GameServer
 
         /// <summary>The friend battles a day allows (remain_friend_battle_times_today).</summary>
         public const int FriendBattleTimesPerDay = 5;
+        /// <summary>The rows of the top rank list (the rank window shows 100).</summary>
+        public const int TopRankCount = 100;
         /// <summary>Seconds after midnight (UTC) when the league's daily award is given.</summary>
         public const int LeagueAwardTime = 21 * 3600;
 
@@ -212,7 +214,7 @@ namespace GameServer
             });
             On<CSGetTopRankReq>(EMessageCmd.CSMSG_CMD_GET_TOP_RANK_REQ, req =>
             {
-                // One page of every player; the neighbours are the rows beside the player's own.
+                // One page of the top players; below them, the rows beside the player's own.
                 CSGetTopRankRes res = new CSGetTopRankRes { result = 0, page_count = 1, page_no = 0 };
                 List<OtherPlayer> ranking = Ranking();
                 int own = ranking.FindIndex(p => p.OpenId == OpenId);
@@ -220,8 +222,11 @@ namespace GameServer
                 for (int i = 0; i < ranking.Count; i++)
                 {
                     rank_info row = new rank_info { openid = Utf8(ranking[i].OpenId), cup_num = ranking[i].Cup, nickname = ranking[i].Nickname, exp = ranking[i].Exp };
-                    res.top_players.Add(row);
-                    if (Math.Abs(i - own) <= 1)
+                    if (i < TopRankCount)
+                    {
+                        res.top_players.Add(row);
+                    }
+                    else if (own >= TopRankCount && Math.Abs(i - own) <= 1)
                     {
                         res.neighbour_players.Add(row);
                     }
