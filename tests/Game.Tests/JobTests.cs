@@ -206,7 +206,7 @@ public class JobTests
         {
             OnlineClient.Instance.OnlineRequest_Home_GetMailList();
             OnlineSession.PumpUntilAnswered();
-            SystemMailInfo mail = Assert.Single(DataManager.Instance.GetSystemMailList());
+            SystemMailInfo mail = DataManager.Instance.GetSystemMailList()[0];
             Assert.Equal("Welcome", mail.Title);
 
             // As the mail panel's accept button does.
@@ -220,7 +220,7 @@ public class JobTests
             // Read mail is gone from the server too, so its gold can't be had again.
             OnlineClient.Instance.OnlineRequest_Home_GetMailList();
             OnlineSession.PumpUntilAnswered();
-            Assert.Empty(DataManager.Instance.GetSystemMailList());
+            Assert.Equal("League award", Assert.Single(DataManager.Instance.GetSystemMailList()).Title);
         }
         finally
         {
@@ -260,12 +260,13 @@ public class JobTests
         GameServer.GameServerHost server = LoadHome();
         try
         {
-            byte[] friend = System.Text.Encoding.ASCII.GetBytes("friend-1");
+            // Delta takes a request at once.
+            byte[] friend = System.Text.Encoding.ASCII.GetBytes("player-4");
             GUIWindow_MyFriends.FriendsOpenIdList.Clear();
             OnlineClient.Instance.OnlineRequest_Friend_AddRequest(friend, 0);
             OnlineClient.Instance.OnlineRequest_Friend_GetFriendsOpenId();
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(friend, Assert.Single(GUIWindow_MyFriends.FriendsOpenIdList));
+            Assert.Contains(friend, GUIWindow_MyFriends.FriendsOpenIdList);
         }
         finally
         {

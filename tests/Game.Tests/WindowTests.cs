@@ -54,7 +54,7 @@ public class WindowTests : IDisposable
     [Fact]
     public void ReadingTheWelcomeMailInTheMailWindowTakesItsGold()
     {
-        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.GetSystemMailList().Count == 1, 300));
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.GetSystemMailList().Count == 2, 300));
         TapModule(ModuleIconButton.ModuleType.Mail);
         Assert.Equal("Welcome", Label(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem/MailTitle"));
 
@@ -63,9 +63,9 @@ public class WindowTests : IDisposable
         int gold = Count(EResourceType.Gold);
         Tap(Windows + "UIWinMailPanel/MailDetailPanel/BtnAcceptMail");
         Assert.True(StartTests.FramesUntil(() => Count(EResourceType.Gold) == gold + 100, 300));
-        Assert.Empty(DataManager.Instance.GetSystemMailList());
-        Assert.Empty(server.Player.Mails);
-        Assert.Null(Program.Find(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem"));
+        Assert.Single(DataManager.Instance.GetSystemMailList());
+        Assert.Single(server.Player.Mails);
+        Assert.Equal("League award", Label(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem/MailTitle"));
     }
 
     [Fact]
@@ -98,13 +98,13 @@ public class WindowTests : IDisposable
         Assert.Equal("Ally", Label(request + "friendsAddNicknameLabel"));
 
         Tap(request + "friendsAddAcceptButton");
-        Assert.True(StartTests.FramesUntil(() => server.Player.Friends.Count == 1, 300));
-        Assert.Null(Program.Find(request + "friendsAddNicknameLabel"));
+        Assert.True(StartTests.FramesUntil(() => server.Player.Friends.Count == 2, 300));
+        Assert.Equal("Charlie", Label(request + "friendsAddNicknameLabel"));
 
         // Opened again, the window asks for the friend list anew: the new friend is on it.
         Tap(window + "btnClose");
         TapModule(ModuleIconButton.ModuleType.MyFriends);
-        const string friend = window + "FriendsContent/FriendsGrid/listitem(0)/FriendBattleListItem(Clone)/Nickname";
+        const string friend = window + "FriendsContent/FriendsGrid/listitem(2)/FriendBattleListItem(Clone)/Nickname";
         Assert.True(StartTests.FramesUntil(() => Program.Find(friend) != null, 300));
         Assert.Equal("Ally", Label(friend));
         Assert.Equal("friend-1", GUIWindow_MyFriends.GetFriendBattleInfo("friend-1").OpenIdWithPrefix);

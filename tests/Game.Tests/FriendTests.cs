@@ -1,0 +1,86 @@
+using System;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Friends, the rankings and the league: the rank window from the home's slide menu, and the
+/// server stand-in's rules for friend requests, messages and friend battles through the client's
+/// own requests.
+/// </summary>
+[Collection("Network")]
+public class FriendTests : IDisposable
+{
+    private const string Window = "UI Root CommonGUI/Center/UIWinFrindPanel/";
+
+    private readonly GameServer.GameServerHost server;
+
+    public FriendTests()
+    {
+        Program.RealTime = false;
+        server = StartTests.StartSplash();
+        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
+        StartTests.SignIn();
+        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+    }
+
+    public void Dispose()
+    {
+        StartTests.Unload();
+        server.Stop();
+    }
+
+    private static string Label(string path)
+    {
+        return Program.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void RankWindowShowsTheTopRankWithThePlayersOwnRowAndItsLeagueGroup()
+    {
+        Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(ModuleIconButton.ModuleType.Friends).gameObject));
+        string own = Window + "WorldContent/WorldBattleGrid/listitem(3)/FriendBattleListItem(Clone)/";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(own + "Nickname") != null, 300));
+        // Most cups first: Delta 700, Charlie 610, Bravo 520, the player 450.
+        Assert.Equal("Delta", Label(Window + "WorldContent/WorldBattleGrid/listitem(0)/FriendBattleListItem(Clone)/Nickname"));
+        Assert.Equal(server.Player.Nickname, Label(own + "Nickname"));
+        Assert.Equal("4", Label(own + "Ordinal"));
+        // 450 cups: the second group of LeagueGroups (400-799), with its daily award of 5 diamonds.
+        Assert.Equal("400-799", Label(Window + "LeagueContent/LeaguePlayerGroupItem/GroupRankScopeLabel"));
+        Assert.True(StartTests.FramesUntil(() => Label(Window + "LeagueContent/LeaguePlayerGroupItem/GroupDailyRewardsLabel") == "Daily award: 5 diamonds", 300));
+        Assert.Equal(2, DataManager.Instance.LeagueUserGroupInfo.Rank);
+        Assert.Null(Program.Find(Window + "LeagueContent/LeagueBattleGrid/listitem(4)"));
+    }
+
+    [Fact]
+    public void FriendRequestsAreRefusedToFriendsAndToPlayersAskedAlready()
+    {
+        GameServer.PlayerState player = server.Player;
+        OnlineClient.Instance.OnlineRequest_Friend_AddRequest(Encoding.UTF8.GetBytes("player-3"), 3);
+        Assert.True(StartTests.FramesUntil(() => player.SentFriendRequests.Contains("player-3"), 300));
+        // Asked again: the game's own message, and no second request.
+        OnlineClient.Instance.OnlineRequest_Friend_AddRequest(Encoding.UTF8.GetBytes("player-3"), 3);
+        UITextList messages = null;
+        Assert.True(StartTests.FramesUntil(() => (messages = Program.Find("UI Root CommonGUI/Top/MessageList/TextList")?.GetComponent<UITextList>()) != null
+            && messages.textLabel.text == L10NUtil.GetText("TID_FRIEND_REQUEST_ALREADY_SEND"), 300));
+        Assert.Single(player.SentFriendRequests);
+        // Bravo is a friend already; Delta takes the request at once.
+        int friends = player.Friends.Count;
+        OnlineClient.Instance.OnlineRequest_Friend_AddRequest(Encoding.UTF8.GetBytes("player-2"), 3);
+        OnlineClient.Instance.OnlineRequest_Friend_AddRequest(Encoding.UTF8.GetBytes("player-4"), 4);
+        Assert.True(StartTests.FramesUntil(() => GUIWindow_MyFriends.IsFriendAlready(Encoding.UTF8.GetBytes("player-4")), 300));
+        Assert.Equal(friends + 1, player.Friends.Count);
+    }
+
+    [Fact]
+    public void MessagesReachOnlyFriends()
+    {
+        GameServer.PlayerState player = server.Player;
+        OnlineClient.Instance.OnlineRequest_Friend_SendFriendMessage(Encoding.UTF8.GetBytes("player-5"), Encoding.UTF8.GetBytes("hi"), Encoding.UTF8.GetBytes("me"), "", 0);
+        OnlineClient.Instance.OnlineRequest_Friend_SendFriendMessage(Encoding.UTF8.GetBytes("player-2"), Encoding.UTF8.GetBytes("hi"), Encoding.UTF8.GetBytes("me"), "", 0);
+        Assert.True(StartTests.FramesUntil(() => player.SentFriendMessages.Count == 1, 300));
+        Assert.Equal("player-2", Encoding.UTF8.GetString(player.SentFriendMessages[0].openid));
+        UITextList messages = Program.Find("UI Root CommonGUI/Top/MessageList/TextList").GetComponent<UITextList>();
+        Assert.True(StartTests.FramesUntil(() => messages.textLabel.text.Contains(L10NUtil.GetText("TID_SEND_FRIEND_MESSAGE_FAILED")), 300), messages.textLabel.text);
+    }
+}
