@@ -275,6 +275,19 @@ namespace GameServer
                     ? new CSLeagueVisitRes { result = (int)EFriendBattleRetCode.FRIEND_BATTLE_RET_RECORD_NOT_EXIST }
                     : new CSLeagueVisitRes { result = 0, scout_info = ScoutOf(player) });
             });
+            On<CSGetFriendHelpListReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_REQ, req =>
+            {
+                // Every friend can help, once a day for free; a friend's help adds ten percent and
+                // its level to the attack and defence.
+                CSGetFriendHelpListRes res = new CSGetFriendHelpListRes { result = 0, page_index = 0, page_friend_count = req.page_friend_count, total_page = 1 };
+                foreach (OtherPlayer p in OtherPlayers.FindAll(p => IsFriend(p.OpenId)))
+                {
+                    int level = OperationUtil.GetPlayerLevelByExperience(p.Exp);
+                    res.friend_info.Add(new FriendHelpInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, attack_addition = 10 + level, defense_addition = 10 + level,
+                        base_help_cost = 10, is_help_able = 1, is_help_free = 1 });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_RES, res);
+            });
             On<CSFriendBattleScoutReq>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_REQ, req =>
             {
                 OtherPlayer player = FindPlayer(req.friend_openid);
