@@ -95,6 +95,7 @@ namespace GameServer
             ScoutInfo info = new ScoutInfo();
             info.defender_detail = new BattlePlayerInfo { player_openid = Utf8(player.OpenId), nickname = player.Nickname, exp = player.Exp, victory_point = player.Cup };
             info.defender_map_info = LoadHome();
+            Console.WriteLine("The base of {0} ({1}) is shown: {2} buildings", player.Nickname, player.OpenId, info.defender_map_info.buildings.Count);
             info.defender_researches.AddRange(Researchs);
             info.attacker_researches.AddRange(Researchs);
             info.attacker_troops.AddRange(Troops);
