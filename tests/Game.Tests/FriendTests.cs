@@ -53,6 +53,30 @@ public class FriendTests : IDisposable
     }
 
     [Fact]
+    public void PlayerRecommendedInTheFriendHelpWindowIsAddedAsAFriend()
+    {
+        const string windows = "UI Root CommonGUI/Center/";
+        // As an attack on a PVE island opens it (MatchBattleController.CheckFriendsHelp), once
+        // the home's own windows have come up.
+        StartTests.FramesUntil(() => false, 60);
+        GUIManager.Instance.GUIPlayerBaseController.ShowFriendsHelpWindow();
+        string helper = windows + "UIWinFriendsHelp/Grid/listitem(0)/FriendsHelpInfoItem(Clone)/nicknameLabel";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(helper) != null, 300));
+        Assert.Equal("Bravo", Label(helper));
+
+        Assert.True(UICamera.Tap(Program.Find(windows + "UIWinFriendsHelp/AddFriendsButton")));
+        // The highest level first: Delta (level 5).
+        string item = windows + "UIWinRecommendFriends/Grid/listitem(0)/RecommendFriendItem(Clone)/";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(item + "nicknameLabel") != null, 300));
+        Assert.Equal("Delta", Label(item + "nicknameLabel"));
+        Assert.True(UICamera.Tap(Program.Find(item + "addFriendBtn")));
+        Assert.True(StartTests.FramesUntil(() => Program.Find(windows + "UIWinFriendRequest/SendRequestButton") != null, 300));
+        Assert.True(UICamera.Tap(Program.Find(windows + "UIWinFriendRequest/SendRequestButton")));
+        Assert.True(StartTests.FramesUntil(() => GUIWindow_MyFriends.IsFriendAlready(Encoding.UTF8.GetBytes("player-4")), 300));
+        Assert.Contains(server.Player.Friends, f => Encoding.UTF8.GetString(f) == "player-4");
+    }
+
+    [Fact]
     public void FriendRequestsAreRefusedToFriendsAndToPlayersAskedAlready()
     {
         GameServer.PlayerState player = server.Player;
