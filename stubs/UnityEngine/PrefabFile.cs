@@ -3,7 +3,8 @@
 // under Resources is a small JSON tree of the same:
 //   { "name": "Panel", "active": true, "layer": "UI", "components": { "UIButton": {}, "UILabel": { "text": "..." } },
 //     "children": [ { "name": "Child", ... } ] }
-// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type);
+// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type),
+// a list ["@A", "@B"] to several;
 // another name given to an asset field (a material, a sprite) is the asset at that Resources path.
 // The art is not there (sprites, materials are blank), but the components are those listed, no other, as
 // in the engine (GameObject.m_FromFile); the fields the file leaves empty are wired blank.
@@ -59,6 +60,13 @@ namespace UnityEngine
             return go;
         }
 
+        private static object Refer(GameObject root, string text, Type type)
+        {
+            Transform t = text == "@" ? root.transform : root.transform.Find(text.Substring(1));
+            if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
+            return type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
+        }
+
         // The serialized values of a component: its public fields and properties by name; "@a/b" is a
         // reference to the object at that path below the prefab's root (or its component of the type).
         private static void SetValues(Component c, JObject values, GameObject root)
@@ -71,11 +79,13 @@ namespace UnityEngine
                 Type type = f != null ? f.FieldType : pi.PropertyType;
                 string text = v.Value.Type == JTokenType.String ? (string)v.Value : null;
                 object value;
-                if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type))
+                if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) value = Refer(root, text, type);
+                // A list of references, as ["@a", "@b"].
+                else if (v.Value.Type == JTokenType.Array && type.IsGenericType && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0]))
                 {
-                    Transform t = text == "@" ? root.transform : root.transform.Find(text.Substring(1));
-                    if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
-                    value = type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
+                    System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(type);
+                    foreach (JToken item in (JArray)v.Value) list.Add(Refer(root, (string)item, type.GetGenericArguments()[0]));
+                    value = list;
                 }
                 // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
                 else if (text != null && typeof(Object).IsAssignableFrom(type)) value = Resources.Load(text, type);

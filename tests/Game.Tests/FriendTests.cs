@@ -39,17 +39,24 @@ public class FriendTests : IDisposable
     public void RankWindowShowsTheTopRankWithThePlayersOwnRowAndItsLeagueGroup()
     {
         Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(ModuleIconButton.ModuleType.Friends).gameObject));
+        // The league tab first: the player's group, 450 cups, is the second of LeagueGroups
+        // (400-799) with its daily award of 5 diamonds; its members, most cups first.
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Window + "LeagueContent/LeagueBattleGrid/listitem(3)/FriendBattleListItem(Clone)/Nickname") != null, 300));
+        Assert.Equal("Daily award: 5 diamonds", Label(Window + "LeagueContent/LeaguePlayerGroupItem/GroupDailyRewardsLabel"));
+        Assert.Equal("400-799", Label(Window + "LeagueContent/LeaguePlayerGroupItem/GroupRankScopeLabel"));
+        Assert.Equal(2, DataManager.Instance.LeagueUserGroupInfo.Rank);
+        Assert.Equal(server.Player.Nickname, Label(Window + "LeagueContent/LeagueBattleGrid/listitem(3)/FriendBattleListItem(Clone)/Nickname"));
+        Assert.Null(Program.Find(Window + "LeagueContent/LeagueBattleGrid/listitem(4)"));
+        Assert.Null(Program.Find(Window + "WorldContent"));
+
+        // The world tab: every player, Delta 700, Charlie 610, Bravo 520, then the player.
+        Assert.True(UICamera.Tap(Program.Find(Window + "PageButton_2world")));
+        StartTests.FramesUntil(() => false, 10);
         string own = Window + "WorldContent/WorldBattleGrid/listitem(3)/FriendBattleListItem(Clone)/";
-        Assert.True(StartTests.FramesUntil(() => Program.Find(own + "Nickname") != null, 300));
-        // Most cups first: Delta 700, Charlie 610, Bravo 520, the player 450.
         Assert.Equal("Delta", Label(Window + "WorldContent/WorldBattleGrid/listitem(0)/FriendBattleListItem(Clone)/Nickname"));
         Assert.Equal(server.Player.Nickname, Label(own + "Nickname"));
         Assert.Equal("4", Label(own + "Ordinal"));
-        // 450 cups: the second group of LeagueGroups (400-799), with its daily award of 5 diamonds.
-        Assert.Equal("400-799", Label(Window + "LeagueContent/LeaguePlayerGroupItem/GroupRankScopeLabel"));
-        Assert.True(StartTests.FramesUntil(() => Label(Window + "LeagueContent/LeaguePlayerGroupItem/GroupDailyRewardsLabel") == "Daily award: 5 diamonds", 300));
-        Assert.Equal(2, DataManager.Instance.LeagueUserGroupInfo.Rank);
-        Assert.Null(Program.Find(Window + "LeagueContent/LeagueBattleGrid/listitem(4)"));
+        Assert.Null(Program.Find(Window + "LeagueContent"));
     }
 
     [Fact]
