@@ -33,8 +33,6 @@ namespace GameServer
         /// <summary>Seconds after midnight (UTC) when the league's daily award is given.</summary>
         public const int LeagueAwardTime = 21 * 3600;
 
-        /// <summary>The player's open id as its frames carry it (set by the host); its own rows in the rankings.</summary>
-        public string OpenId = string.Empty;
         public int Cup = 450;
         public int FriendBattleTimes = FriendBattleTimesPerDay;
         public readonly List<OtherPlayer> OtherPlayers = new List<OtherPlayer>();
@@ -84,7 +82,7 @@ namespace GameServer
         private List<OtherPlayer> Ranking()
         {
             List<OtherPlayer> ranking = new List<OtherPlayer>(OtherPlayers);
-            ranking.Add(new OtherPlayer { OpenId = OpenId, Nickname = Nickname, Exp = Exp, Cup = Cup });
+            ranking.Add(new OtherPlayer { OpenId = Account, Nickname = Nickname, Exp = Exp, Cup = Cup });
             ranking.Sort((a, b) => b.Cup.CompareTo(a.Cup));
             return ranking;
         }
@@ -193,7 +191,7 @@ namespace GameServer
                 CSGetFriendRankRes res = EchoOf<CSGetFriendRankRes>(req);
                 res.total_page = 1;
                 res.remain_friend_battle_times_today = FriendBattleTimes;
-                List<OtherPlayer> ranking = Ranking().FindAll(p => p.OpenId == OpenId || IsFriend(p.OpenId));
+                List<OtherPlayer> ranking = Ranking().FindAll(p => p.OpenId == Account || IsFriend(p.OpenId));
                 for (int i = 0; i < ranking.Count; i++)
                 {
                     OtherPlayer p = ranking[i];
@@ -205,7 +203,7 @@ namespace GameServer
             On<CSGetLeagueRankReq>(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_REQ, req =>
             {
                 CSGetLeagueRankRes res = new CSGetLeagueRankRes { result = 0, page_index = 0, page_friend_count = req.page_friend_count, total_page = 1 };
-                foreach (OtherPlayer p in Ranking().FindAll(p => p.OpenId == OpenId || IsFriend(p.OpenId)))
+                foreach (OtherPlayer p in Ranking().FindAll(p => p.OpenId == Account || IsFriend(p.OpenId)))
                 {
                     int group = LeagueGroupOf(p.Cup);
                     res.friend_info.Add(new FriendLeagueRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, victory_point = p.Cup, league_rank = group,
@@ -218,7 +216,7 @@ namespace GameServer
                 // One page of the top players; below them, the rows beside the player's own.
                 CSGetTopRankRes res = new CSGetTopRankRes { result = 0, page_count = 1, page_no = 0 };
                 List<OtherPlayer> ranking = Ranking();
-                int own = ranking.FindIndex(p => p.OpenId == OpenId);
+                int own = ranking.FindIndex(p => p.OpenId == Account);
                 res.req_player_rank = own;
                 for (int i = 0; i < ranking.Count; i++)
                 {
