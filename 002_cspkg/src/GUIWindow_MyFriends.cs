@@ -118,6 +118,7 @@ public class GUIWindow_MyFriends : GUIWindow, IUIListBetterAdapter
                 FriendBattleInfo fbi = new FriendBattleInfo(data.friend_info[i]);
                 if (fbi.IsCurrentLoginedUser())
                 {
+                    fbi.RemainTimes = data.remain_friend_battle_times_today;
                     myFbi = fbi;
                 }
                 friendBattleItemList.Add(fbi);

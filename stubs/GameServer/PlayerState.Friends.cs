@@ -26,8 +26,10 @@ namespace GameServer
             public int DefendWins;
         }
 
-        /// <summary>The friend battles a day allows (remain_friend_battle_times_today).</summary>
-        public const int FriendBattleTimesPerDay = 5;
+        /// <summary>The friend battles a day allows (remain_friend_battle_times_today; the scout view shows them out of 10).</summary>
+        public const int FriendBattleTimesPerDay = 10;
+        /// <summary>The diamonds one more friend battle costs when the day's are used up.</summary>
+        public const int FriendBattlePrice = 20;
         /// <summary>The rows of the top rank list (the rank window shows 100).</summary>
         public const int TopRankCount = 100;
         /// <summary>Seconds after midnight (UTC) when the league's daily award is given.</summary>
@@ -296,19 +298,42 @@ namespace GameServer
             });
             On<CSFriendBattleAttackReq>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_REQ, req =>
             {
-                // A friend battle uses one of the day's battles; with none left it is refused.
+                // A friend battle uses one of the day's battles; with none left it is refused with
+                // the price of one more, which the player may pay in diamonds.
                 OtherPlayer player = FindPlayer(req.friend_openid);
-                if (player == null || !IsFriend(player.OpenId) || FriendBattleTimes <= 0)
+                CSFriendBattleAttackRes res = new CSFriendBattleAttackRes();
+                if (player == null || !IsFriend(player.OpenId))
                 {
-                    return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, new CSFriendBattleAttackRes { result = (int)EFriendBattleRetCode.FRIEND_BATTLE_RET_FAIL });
+                    res.result = (int)EFriendBattleRetCode.FRIEND_BATTLE_RET_FAIL;
                 }
-                FriendBattleTimes--;
+                else if (FriendBattleTimes <= 0 && !req.buy_battle_times)
+                {
+                    res.result = (int)EBattleRetCode.BATTLE_RET_USE_UP_BATTLETIMES;
+                    res.consume_diamonds = FriendBattlePrice;
+                }
+                else if (FriendBattleTimes <= 0 && Resources[(int)EResourceType.Diamond] < FriendBattlePrice)
+                {
+                    res.result = (int)EBattleRetCode.BATTLE_RET_MISSING_DIAMONDS;
+                }
+                if (res.result != 0)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, res);
+                }
+                if (FriendBattleTimes > 0)
+                {
+                    FriendBattleTimes--;
+                }
+                else
+                {
+                    Change((int)EResourceType.Diamond, -FriendBattlePrice);
+                    res.consume_diamonds = FriendBattlePrice;
+                }
                 ScoutInfo scout = ScoutOf(player);
-                AttackInfo attack = new AttackInfo { battle_id = (int)Now(), rand_seed = (int)(Now() % 100000), defender_detail = scout.defender_detail, defender_map_info = scout.defender_map_info };
-                attack.defender_researches.AddRange(scout.defender_researches);
-                attack.attacker_researches.AddRange(scout.attacker_researches);
-                attack.attacker_troops.AddRange(scout.attacker_troops);
-                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, new CSFriendBattleAttackRes { result = 0, attack_info = attack });
+                res.attack_info = new AttackInfo { battle_id = (int)Now(), rand_seed = (int)(Now() % 100000), defender_detail = scout.defender_detail, defender_map_info = scout.defender_map_info };
+                res.attack_info.defender_researches.AddRange(scout.defender_researches);
+                res.attack_info.attacker_researches.AddRange(scout.attacker_researches);
+                res.attack_info.attacker_troops.AddRange(scout.attacker_troops);
+                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, res);
             });
         }
     }

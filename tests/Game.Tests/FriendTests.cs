@@ -114,4 +114,19 @@ public class FriendTests : IDisposable
         UITextList messages = Program.Find("UI Root CommonGUI/Top/MessageList/TextList").GetComponent<UITextList>();
         Assert.True(StartTests.FramesUntil(() => messages.textLabel.text.Contains(L10NUtil.GetText("TID_SEND_FRIEND_MESSAGE_FAILED")), 300), messages.textLabel.text);
     }
+
+    [Fact]
+    public void FriendBattleBeyondTheDaysBattlesIsRefusedUnlessBought()
+    {
+        GameServer.PlayerState player = server.Player;
+        byte[] bravo = Encoding.UTF8.GetBytes("player-2");
+        player.FriendBattleTimes = 0;
+        int diamonds = DataManager.Instance.resourceData.GetResourceCount((int)EResourceType.Diamond);
+        OnlineClient.Instance.OnlineRequest_FriendBattle_Attack(bravo, false);
+        StartTests.FramesUntil(() => false, 30);
+        Assert.Equal(diamonds, (int)player.Resources[(int)EResourceType.Diamond]);
+        OnlineClient.Instance.OnlineRequest_FriendBattle_Attack(bravo, true);
+        Assert.True(StartTests.FramesUntil(() => player.Resources[(int)EResourceType.Diamond] == diamonds - GameServer.PlayerState.FriendBattlePrice, 300));
+        Assert.Equal(0, player.FriendBattleTimes);
+    }
 }
