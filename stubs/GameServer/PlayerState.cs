@@ -346,6 +346,7 @@ namespace GameServer
                 res.home_map_info = Home;
                 res.troops.AddRange(Troops);
                 res.researchs.AddRange(Researchs);
+                AddSpeedUps(res);
                 res.next_build_index = NextBuildIndex;
                 res.daily_count_next_reset_time = Now() + 86400;
                 return new Answer(EMessageCmd.CSMSG_CMD_LOADHOME_RES, res);
@@ -515,10 +516,10 @@ namespace GameServer
                 foreach (CSProduceTroopReqItem item in req.prods)
                 {
                     Troop old = Troops.Find(t => t.boat_index == item.boat_index);
-                    int cost = item.is_hero ? 0 : OperationUtil.GetTrainGoldForSoldier((EUnitTypeID)item.data, item.prod_num);
+                    int cost = item.is_hero ? 0 : TrainGold(item.data, item.prod_num);
                     if (item.change && old != null)
                     {
-                        cost -= OperationUtil.GetTrainGoldForSoldier((EUnitTypeID)old.data, old.num);
+                        cost -= TrainGold(old.data, old.num);
                     }
                     gold += Math.Max(cost, 0);
                 }
@@ -544,7 +545,7 @@ namespace GameServer
                     {
                         troop.prod_start_time = now;
                     }
-                    troop.prod_time_len = (uint)OperationUtil.GetTrainTimeForSoldier((EUnitTypeID)troop.data, troop.prod_num);
+                    troop.prod_time_len = (uint)TrainTime(troop.data, troop.prod_num);
                     troop.prod_end_time = troop.prod_start_time + troop.prod_time_len;
                     res.troops.Add(troop);
                 }
