@@ -21,6 +21,12 @@ namespace GameServer
         {
             Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ).lvl = 2;
             Home.buildings.Add(new Building { data = (int)EUnitTypeID.Boat, lvl = 1, build_index = NextBuildIndex++, boat_index = 1 });
+            // The home's gunboat places the soldiers aboard the boats (LogicalMapLoader hands it
+            // to LogicalSkillManager on the home island).
+            if (!Home.buildings.Exists(b => b.data == (int)EUnitTypeID.Gunboat))
+            {
+                Home.buildings.Add(new Building { data = (int)EUnitTypeID.Gunboat, lvl = 1, build_index = NextBuildIndex++ });
+            }
             Home.buildings.Add(new Building { data = (int)EUnitTypeID.Laboratory, x = 28, y = 34, lvl = 1, build_index = NextBuildIndex++ });
 
             On<CSSpeedUpProduceTroopReq>(EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_REQ, req =>
