@@ -362,8 +362,8 @@ public class JobTests
     [Fact]
     public void CollectingStopsAtWhatTheStorageHolds()
     {
-        // 1900 of the 2000 wood the headquarters stores.
-        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Wood] = 1900);
+        // 3900 of the 4000 wood the headquarters (level 2) stores.
+        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Wood] = 3900);
         try
         {
             LogicalBuilding hut = HomeBuilding(EUnitTypeID.WoodcuttersHut);
@@ -371,8 +371,8 @@ public class JobTests
             Assert.Equal(100, room);
             OnlineClient.Instance.OnlineRequest_Home_CollectMine(hut.data, hut.uniqueIndex, (int)EResourceType.Wood, room, OnlineClient.Instance.GetServerTime());
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(2000, Count(EResourceType.Wood));
-            Assert.Equal(2000, server.Player.Resources[(int)EResourceType.Wood]);
+            Assert.Equal(4000, Count(EResourceType.Wood));
+            Assert.Equal(4000, server.Player.Resources[(int)EResourceType.Wood]);
         }
         finally
         {
