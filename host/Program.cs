@@ -266,9 +266,17 @@ public static class Program
     public static GameObject Find(string path)
     {
         string[] names = path.Trim('/').Split('/');
+        // A root may be named as Name[N] too (two boats are both "Boat(Clone)").
+        int rootIndex = -1;
+        int open = names[0].LastIndexOf('[');
+        if (open > 0 && names[0].EndsWith("]"))
+        {
+            rootIndex = int.Parse(names[0].Substring(open + 1, names[0].Length - open - 2));
+            names[0] = names[0].Substring(0, open);
+        }
         foreach (GameObject root in EngineLoop.RootGameObjects())
         {
-            if (root.name != names[0] || !root.activeInHierarchy)
+            if (root.name != names[0] || !root.activeInHierarchy || (rootIndex >= 0 && rootIndex-- > 0))
             {
                 continue;
             }

@@ -12,7 +12,7 @@ public class JobTests
     /// Logs in and loads home the way the player base scene does; before is given the server's
     /// player to change before its home is sent.
     /// </summary>
-    static GameServer.GameServerHost LoadHome(System.Action<GameServer.PlayerState> before = null)
+    internal static GameServer.GameServerHost LoadHome(System.Action<GameServer.PlayerState> before = null)
     {
         LogicalData.LoadAllData();
         LogicalWorld.Instance.Reset();
