@@ -34,7 +34,11 @@ namespace GameServer
                 CSSpeedUpProduceTroopRes res = new CSSpeedUpProduceTroopRes();
                 foreach (int boatIndex in req.boat_indexs)
                 {
-                    Troop troop = FindTroop(boatIndex);
+                    Troop troop = Troops.Find(t => t.boat_index == boatIndex);
+                    if (troop == null)
+                    {
+                        continue;
+                    }
                     uint endTime = troop.prod_end_time;
                     TroopSpeedUpUsed += SpeedUp(ref endTime, TroopSpeedUpUsed, FreeSpeedUpMax().troopFreeSpeedUpTime);
                     troop.prod_end_time = endTime;
