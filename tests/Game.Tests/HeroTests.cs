@@ -22,6 +22,8 @@ public class HeroTests : IDisposable
     {
         Program.RealTime = false;
         server = StartTests.StartSplash();
+        // The rules below meet a headquarters at level 1 (the starting player's is at level 2).
+        server.Player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ).lvl = 1;
         Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
         StartTests.SignIn();
         Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
