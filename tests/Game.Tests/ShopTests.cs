@@ -192,8 +192,9 @@ public class ShopTests : IDisposable
         GUIManager.Instance.GUIPlayerBaseController.ShowBuyCurrencyWindow();
         StartTests.FramesUntil(() => false, 10);
         Tap(Windows + "UIWinBuyCurrency/okBtn");
-        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 100100, 300));
-        Assert.Equal(100100, server.Player.Resources[(int)EResourceType.Currency]);
+        // The level 2 headquarters buys 120,000 (Data/BuyCurrencyHQ).
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 120100, 300));
+        Assert.Equal(120100, server.Player.Resources[(int)EResourceType.Currency]);
         Assert.Equal(diamonds - 250, Diamonds());
         Assert.Equal("200", Label(Windows + "UIWinBuyCurrency/diamondLabel"));
 

@@ -69,6 +69,7 @@ public class TroopTests : IDisposable
             Assert.True(StartTests.FramesUntil(() => DataManager.Instance.resourceData.GetResourceCount((int)EResourceType.Gold) == 5000 - 750, 60));
 
             // While free speed-up time is left the popup offers it in place of the diamonds.
+            long diamonds = server.Player.Resources[(int)EResourceType.Diamond];
             Touch(hq);
             Program.Frames(5);
             Touch(boat);
@@ -77,7 +78,7 @@ public class TroopTests : IDisposable
             Assert.Equal(5, boat.TroopData.SoldierNum);
             // The server's answer sets the time left to what it counted as used.
             Assert.True(StartTests.FramesUntil(() => DataManager.Instance.playerProfile.TroopFreeSpeedUpTimeLeft == 300 - server.Player.TroopSpeedUpUsed, 60));
-            Assert.Equal(500, server.Player.Resources[(int)EResourceType.Diamond]);
+            Assert.Equal(diamonds, server.Player.Resources[(int)EResourceType.Diamond]);
         }
         finally
         {
