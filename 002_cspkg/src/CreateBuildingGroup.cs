@@ -225,6 +225,10 @@ public class CreateBuildingGroup : MonoBehaviour
 
 		foreach (BuildingItemButtonProperty property in groupItemProperties)
 		{
+			if (property == null)
+			{
+				continue;
+			}
 			property.buildGroupType = groupType;
 			property.bEnabled = OperationUtil.CanCreateBuilding(property.typeID);
 			property.textBuildingCountInfo = string.Format("{0}/{1}", OperationUtil.GetPlayerBuildingCount(property.typeID), OperationUtil.GetPlayerBuildingMaxCount(property.typeID, OperationUtil.GetPlayerHQLevel()));

@@ -362,7 +362,7 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
     /// </summary>
     protected BuildingOperationInfo GetOwnOperation(BuildingOperateType operationType)
     {
-        if (LogicalWorld.Instance.Game == null || LogicalWorld.Instance.Game.CurrentGameMode != EGameMode.Operate || DataManager.Instance == null)
+        if (LogicalWorld.Instance.Game == null || (LogicalWorld.Instance.Game.CurrentGameMode != EGameMode.Operate && LogicalWorld.Instance.PendingPreferredGameMode != EGameMode.Operate) || DataManager.Instance == null)
         {
             return null;
         }

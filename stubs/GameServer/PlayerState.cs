@@ -344,6 +344,7 @@ namespace GameServer
                 res.exp = Exp;
                 res.ress.AddRange(ResourceList());
                 res.home_map_info = Home;
+                res.building_speedup = BuildingSpeedup;
                 res.troops.AddRange(Troops);
                 res.researchs.AddRange(Researchs);
                 res.next_build_index = NextBuildIndex;
@@ -499,11 +500,6 @@ namespace GameServer
                     res.res_updates.Add(Change(delta.res_type, Math.Min(Math.Min(delta.res_delta, made), room)));
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_COLLECTMINE_RES, res);
-            });
-            On<CSRemoveObstacleReq>(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_REQ, req =>
-            {
-                Home.obstacles.RemoveAll(o => o.data == req.data && o.x == req.x && o.y == req.y);
-                return new Answer(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_RES, new CSRemoveObstacleRes { result = 0, data = req.data, x = req.x, y = req.y, buy_missing_res = req.buy_missing_res });
             });
             On<CSProduceTroopReq>(EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ, req =>
             {
@@ -873,8 +869,6 @@ namespace GameServer
             Echo<GetStaminaAwardReq, GetStaminaAwardRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES);
             Echo<GetAwardReq, GetAwardRes>(EMessageCmd.CSMSG_CMD_GET_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_AWARD_RES);
             Echo<DropLotteryBoxUseReq, DropLotteryBoxUseRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_RES);
-            Echo<CSSpeedUpCreateBuildingReq, CSSpeedUpCreateBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_RES);
-            Echo<CSSpeedUpUpgradeBuildingReq, CSSpeedUpUpgradeBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_RES);
             Echo<CSSpeedUpResearchReq, CSSpeedUpResearchRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_RES);
             Echo<CSSpeedUpProduceTroopReq, CSSpeedUpProduceTroopRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_RES);
             Echo<CSHeroInfoReq, CSHeroInfoRes>(EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_RES);

@@ -3,8 +3,9 @@
 // under Resources is a small JSON tree of the same:
 //   { "name": "Panel", "active": true, "layer": "UI", "components": { "UIButton": {}, "UILabel": { "text": "..." } },
 //     "children": [ { "name": "Child", ... } ] }
-// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type);
-// another name given to an asset field (a material, a sprite) is the asset at that Resources path.
+// A value "@Child/Label" refers to the object at that path below the root (its component of the field's type),
+// a list [ "@A", "@B" ] to those objects; another name given to an asset field (a material, a sprite) is the
+// asset at that Resources path, and a material { "shader": "Sprites/Default" } a new one with that shader.
 // The art is not there (sprites, materials are blank), but the components are those listed, no other, as
 // in the engine (GameObject.m_FromFile); the fields the file leaves empty are wired blank.
 using System;
@@ -76,6 +77,21 @@ namespace UnityEngine
                     Transform t = text == "@" ? root.transform : root.transform.Find(text.Substring(1));
                     if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
                     value = type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
+                }
+                // A material written as { "shader": "name" }: a new one with that shader.
+                else if (v.Value.Type == JTokenType.Object && type == typeof(Material)) value = new Material(Shader.Find((string)v.Value["shader"]));
+                // A list of "@path" references (a List<T> or T[] of objects below the root).
+                else if (v.Value.Type == JTokenType.Array && (type.IsArray || type.IsGenericType) && typeof(Object).IsAssignableFrom(type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0]))
+                {
+                    Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                    System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                    foreach (JToken item in (JArray)v.Value)
+                    {
+                        Transform t = root.transform.Find(((string)item).TrimStart('@'));
+                        if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + item);
+                        list.Add(element == typeof(GameObject) ? t.gameObject : element == typeof(Transform) ? (object)t : t.gameObject.GetComponent(element));
+                    }
+                    if (type.IsArray) { Array array = Array.CreateInstance(element, list.Count); list.CopyTo(array, 0); value = array; } else value = list;
                 }
                 // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
                 else if (text != null && typeof(Object).IsAssignableFrom(type)) value = Resources.Load(text, type);
