@@ -5,6 +5,8 @@
 //   type PATH TEXT  the player types TEXT (one word) into the input field at PATH
 //   touch X Y       the player touches the screen at X Y (a press, then a release the next frame)
 //   touch PATH      the same, at the screen point where the main camera shows the GameObject at PATH
+//   drag A -> B     the player presses at A, moves over 10 frames to B and lets go there; A and B
+//                   are each "X Y" or a PATH, as for touch
 //   wait N          N frames go by
 //   dump            prints the active GameObject tree with each label's text (UILabel, TextMesh)
 // Usage: Host SCENE [SCRIPT]   (without a script: 150 frames, then a dump)
@@ -197,18 +199,8 @@ public static class Program
                 Frames(1);
                 break;
             case "touch":
-                string[] xy = rest.Split(' ');
-                float x, y;
                 Vector3 point;
-                if (xy.Length == 2 && float.TryParse(xy[0], out x) && float.TryParse(xy[1], out y))
-                {
-                    point = new Vector3(x, y, 0f);
-                }
-                else if (Find(rest) != null && Camera.main != null)
-                {
-                    point = Camera.main.WorldToScreenPoint(Find(rest).transform.position);
-                }
-                else
+                if (!ScreenPoint(rest, out point))
                 {
                     output.WriteLine("[host] nothing to touch at " + rest);
                     break;
@@ -218,6 +210,27 @@ public static class Program
                 Input.FeedMouse(point, 0, true);
                 Frames(1);
                 Input.FeedMouse(point, 0, false);
+                Frames(2);
+                break;
+            case "drag":
+                // The finger goes down at the first point, moves to the second over DragFrames
+                // frames and is lifted there; like a touch, it lands on no widget.
+                string[] ends = rest.Split(new[] { " -> " }, StringSplitOptions.None);
+                Vector3 from, to;
+                if (ends.Length != 2 || !ScreenPoint(ends[0], out from) || !ScreenPoint(ends[1], out to))
+                {
+                    output.WriteLine("[host] nothing to drag at " + rest);
+                    break;
+                }
+                UICamera.lastHit = new RaycastHit();
+                Input.FeedMouse(from, 0, true);
+                Frames(1);
+                for (int i = 1; i <= DragFrames; i++)
+                {
+                    Input.FeedMouse(Vector3.Lerp(from, to, i / (float)DragFrames), 0, true);
+                    Frames(1);
+                }
+                Input.FeedMouse(to, 0, false);
                 Frames(2);
                 break;
             case "type":
@@ -242,6 +255,30 @@ public static class Program
                 output.WriteLine("[host] unknown command: " + line);
                 break;
         }
+    }
+
+    private const int DragFrames = 10;
+
+    // The screen point of "X Y", or where the main camera shows the GameObject at a path.
+    private static bool ScreenPoint(string where, out Vector3 point)
+    {
+        string[] xy = where.Trim().Split(' ');
+        float x, y;
+        GameObject go;
+        if (xy.Length == 2 && float.TryParse(xy[0], out x) && float.TryParse(xy[1], out y))
+        {
+            point = new Vector3(x, y, 0f);
+        }
+        else if ((go = Find(where.Trim())) != null && Camera.main != null)
+        {
+            point = Camera.main.WorldToScreenPoint(go.transform.position);
+        }
+        else
+        {
+            point = Vector3.zero;
+            return false;
+        }
+        return true;
     }
 
     /// <summary>Runs frames, at the game's rate in real time unless RealTime is off.</summary>

@@ -145,7 +145,7 @@ public class StartTests : IDisposable
             PopupMenuItem upgrade = Array.Find(house.GetComponentsInChildren<PopupMenuItem>(), i => i.MenuItemType == EPopupMenuItemType.EPMIT_Upgrade);
             Vector3 point = Camera.main.WorldToScreenPoint(upgrade.transform.position);
             Program.Run("touch " + point.x + " " + point.y, Console.Out);
-            Program.Run("tap UI Root CommonGUI/Center/UIWinBuildingUpgrade/UpgradeButton", Console.Out);
+            Program.Run("tap UI Root CommonGUI/Center/UIWinBuildingUpgrade/ButtonWidget/UpgradeButton", Console.Out);
 
             msg.Building onServer = server.Player.Home.buildings.Find(b => b.build_index == house.logicalUnit.uniqueIndex);
             Assert.True(FramesUntil(() => house.logicalUnit.GetBuildingUpgradeEndTime() == onServer.upgrade_end_time && onServer.upgrade_end_time != 0, 300));
