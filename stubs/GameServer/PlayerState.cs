@@ -467,6 +467,7 @@ namespace GameServer
                     {
                         building.x = unit.x;
                         building.y = unit.y;
+                        Console.WriteLine("Arranged building {0} ({1}) at {2},{3}", building.build_index, building.data, unit.x, unit.y);
                     }
                     res.move_units.Add(unit);
                 }
