@@ -1,0 +1,186 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Base building from the home: the add-building window, the place and its confirm, the free
+/// speed-up, obstacles, and a timer that runs at sign-in.
+/// </summary>
+[Collection("Network")]
+public class BuildingTests : IDisposable
+{
+    public BuildingTests()
+    {
+        Program.RealTime = false;
+    }
+
+    public void Dispose()
+    {
+        StartTests.Unload();
+    }
+
+    // Logs in and loads home as JobTests does; before changes the server's player first.
+    static GameServer.GameServerHost LoadHome(Action<GameServer.PlayerState> before = null)
+    {
+        LogicalData.LoadAllData();
+        LogicalWorld.Instance.Reset();
+        LogicalWorld.Instance.Init();
+        DataManager.Instance.Init();
+        GUIManager.Instance.GUIPlayerBaseController = new GUIPlayerBaseController();
+        int loginResult;
+        GameServer.GameServerHost server = OnlineSession.Login(out loginResult);
+        Assert.Equal(OnlineClient.RESULT_OK, loginResult);
+        if (before != null)
+        {
+            before(server.Player);
+        }
+        bool loaded = false;
+        DataManager.CommonEventDelegate onLoaded = () => loaded = true;
+        DataManager.Instance.EventLoadHomeFinished += onLoaded;
+        LogicalWorld.Instance.CurrentMapID = WorldMapStore.MAPID_HOME;
+        OnlineClient.Instance.OnlineRequest_Home_LoadHome();
+        Assert.True(OnlineSession.Pump(() => loaded));
+        DataManager.Instance.EventLoadHomeFinished -= onLoaded;
+        return server;
+    }
+
+    static int Count(EResourceType type)
+    {
+        return DataManager.Instance.resourceData.GetResourceCount((int)type);
+    }
+
+    static void TouchMenuItem(Unit unit, EPopupMenuItemType type)
+    {
+        PopupMenuItem item = Array.Find(unit.GetComponentsInChildren<PopupMenuItem>(), i => i.MenuItemType == type);
+        Assert.NotNull(item);
+        Vector3 point = Camera.main.WorldToScreenPoint(item.transform.position);
+        Program.Run("touch " + point.x + " " + point.y, Console.Out);
+    }
+
+    [Fact]
+    public void AQuarryChosenInTheAddBuildingWindowIsPlacedBuiltAndFinishedByTheFreeSpeedUp()
+    {
+        GameServer.GameServerHost server = StartTests.StartSplash();
+        try
+        {
+            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
+            StartTests.SignIn();
+            Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+
+            Program.Run("tap UI Root CommonGUI/BottomLeft/UIBtnNavButtonLarge/ThisButton", Console.Out);
+            const string item = "UI Root CommonGUI/Bottom/UIWinCreateBuilding/Economy/ScrollView/Grid/BuildingItemButton(Clone)[0]";
+            Assert.Equal("Stone Quarry", Program.Find(item + "/Name").GetComponent<UILabel>().text);
+            Program.Run("tap " + item, Console.Out);
+            Program.Frames(10);
+            Unit quarry = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.StoneQuarry);
+            Assert.True(quarry.logicalUnit.IsPreviewState);
+
+            TouchMenuItem(quarry, EPopupMenuItemType.EPMIT_Confirm);
+            Assert.True(StartTests.FramesUntil(() => server.Player.Home.buildings.Exists(b => b.data == (int)EUnitTypeID.StoneQuarry), 300));
+            msg.Building onServer = server.Player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.StoneQuarry);
+            Assert.Equal(60u, onServer.build_time_len);
+            Assert.Equal(1000 - 150, server.Player.Resources[(int)EResourceType.Wood]);
+            Assert.True(StartTests.FramesUntil(() => quarry.logicalUnit.InBuildingProcess(), 60));
+
+            // The free speed-up covers the minute: built at once, the minute spent of today's five.
+            Program.Frames(10);
+            TouchMenuItem(quarry, EPopupMenuItemType.EPMIT_FreeSpeedUpTime);
+            Assert.True(StartTests.FramesUntil(() => onServer.lvl == 1 && !quarry.logicalUnit.InBuildingProcess(), 300));
+            Assert.Equal(0u, onServer.build_end_time);
+            Assert.InRange(server.Player.BuildingSpeedup.used_speedup_seconds_today, 55, 60);
+            Assert.True(StartTests.FramesUntil(() => DataManager.Instance.playerProfile.BuildingFreeSpeedUpTimeLeft == 300 - server.Player.BuildingSpeedup.used_speedup_seconds_today, 60));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void AFreeSpeedUpSpendsNoMoreThanTheFreeTimeLeftToday()
+    {
+        GameServer.GameServerHost server = LoadHome();
+        try
+        {
+            LogicalBuilding housing = LogicalWorld.Instance.Game.BuildingList.Find(b => b.data == (int)EUnitTypeID.Housing);
+            OnlineClient.Instance.OnlineRequest_Home_UpgradeBuilding(housing.data, housing.uniqueIndex, false, housing.lvl);
+            OnlineSession.PumpUntilAnswered();
+            msg.Building onServer = server.Player.Home.buildings.Find(b => b.build_index == housing.uniqueIndex);
+            uint end = onServer.upgrade_end_time;
+
+            // Ten minutes to go and five free: the timer runs on, five minutes shorter. (The
+            // request goes out as OnlineRequest_Home_SpeedUpUpgradeBuilding sends it, without its
+            // local message, which needs the home's GUI.)
+            OnlineClient.Instance.TheNetworkManager.Request_Home_SpeedUpUpgradeBuilding(new msg.CSSpeedUpUpgradeBuildingReq { data = housing.data, build_index = housing.uniqueIndex, use_speedup_seconds = 600 });
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(end - 300, onServer.upgrade_end_time);
+            Assert.Equal(1, onServer.lvl);
+            Assert.Equal(onServer.upgrade_end_time, housing.GetBuildingUpgradeEndTime());
+            Assert.Equal(0, DataManager.Instance.playerProfile.BuildingFreeSpeedUpTimeLeft);
+
+            // None left: a second one changes nothing.
+            OnlineClient.Instance.TheNetworkManager.Request_Home_SpeedUpUpgradeBuilding(new msg.CSSpeedUpUpgradeBuildingReq { data = housing.data, build_index = housing.uniqueIndex, use_speedup_seconds = 300 });
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(end - 300, onServer.upgrade_end_time);
+            Assert.Equal(300, server.Player.BuildingSpeedup.used_speedup_seconds_today);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
+    public void RemovingAnObstaclePaysItsClearCostAndGivesItsLootOrIsRefusedWithoutTheGold()
+    {
+        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Gold] = 100);
+        try
+        {
+            msg.Obstacle trees = server.Player.Home.obstacles.Find(o => o.data == (int)EUnitTypeID.Trees1);
+            OnlineClient.Instance.OnlineRequest_RemoveObstacle(trees.data, trees.x, trees.y, false);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Contains(trees, server.Player.Home.obstacles);
+            Assert.Equal(100, server.Player.Resources[(int)EResourceType.Gold]);
+
+            server.Player.Resources[(int)EResourceType.Gold] = 5000;
+            OnlineClient.Instance.OnlineRequest_RemoveObstacle(trees.data, trees.x, trees.y, false);
+            OnlineSession.PumpUntilAnswered();
+            Assert.DoesNotContain(trees, server.Player.Home.obstacles);
+            Assert.Equal(4800, server.Player.Resources[(int)EResourceType.Gold]);
+            Assert.Equal(1050, server.Player.Resources[(int)EResourceType.Wood]);
+            Assert.Equal(1050, Count(EResourceType.Wood));
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
+    public void AnUpgradeRunningAtSignInCountsWhileTheHomeIsAboutToBeOperated()
+    {
+        uint now = GameServer.PlayerState.Now();
+        GameServer.GameServerHost server = LoadHome(player =>
+        {
+            msg.Building housing = player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.Housing);
+            housing.upgrade_start_time = now - 60;
+            housing.upgrade_end_time = now + 540;
+            housing.upgrade_time_len = 600;
+        });
+        EGameMode pending = LogicalWorld.Instance.PendingPreferredGameMode;
+        try
+        {
+            // As when the home's units are made: operating is pending, not yet the mode.
+            LogicalWorld.Instance.PendingPreferredGameMode = EGameMode.Operate;
+            LogicalWorld.Instance.Game.CurrentGameMode = EGameMode.None;
+            LogicalBuilding housing = LogicalWorld.Instance.Game.BuildingList.Find(b => b.data == (int)EUnitTypeID.Housing);
+            Assert.True(housing.InUpgradingProcess());
+            Assert.Equal(now + 540, housing.GetBuildingUpgradeEndTime());
+        }
+        finally
+        {
+            LogicalWorld.Instance.PendingPreferredGameMode = pending;
+            OnlineSession.Close(server);
+        }
+    }
+}
