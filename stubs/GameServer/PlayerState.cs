@@ -870,6 +870,8 @@ namespace GameServer
             Echo<GetStaminaAwardReq, GetStaminaAwardRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES);
             Echo<GetAwardReq, GetAwardRes>(EMessageCmd.CSMSG_CMD_GET_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_AWARD_RES);
             Echo<DropLotteryBoxUseReq, DropLotteryBoxUseRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_RES);
+            Echo<CSSpeedUpCreateBuildingReq, CSSpeedUpCreateBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_RES);
+            Echo<CSSpeedUpUpgradeBuildingReq, CSSpeedUpUpgradeBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_RES);
             Echo<CSSpeedUpResearchReq, CSSpeedUpResearchRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_RES);
             Echo<CSSpeedUpProduceTroopReq, CSSpeedUpProduceTroopRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_RES);
             Echo<CSHeroInfoReq, CSHeroInfoRes>(EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_RES);
