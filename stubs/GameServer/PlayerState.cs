@@ -344,6 +344,7 @@ namespace GameServer
                 res.exp = Exp;
                 res.ress.AddRange(ResourceList());
                 res.home_map_info = Home;
+                res.building_speedup = BuildingSpeedup;
                 res.troops.AddRange(Troops);
                 res.researchs.AddRange(Researchs);
                 AddSpeedUps(res);
@@ -467,6 +468,7 @@ namespace GameServer
                     {
                         building.x = unit.x;
                         building.y = unit.y;
+                        Console.WriteLine("Arranged building {0} ({1}) at {2},{3}", building.build_index, building.data, unit.x, unit.y);
                     }
                     res.move_units.Add(unit);
                 }
@@ -500,11 +502,6 @@ namespace GameServer
                     res.res_updates.Add(Change(delta.res_type, Math.Min(Math.Min(delta.res_delta, made), room)));
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_COLLECTMINE_RES, res);
-            });
-            On<CSRemoveObstacleReq>(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_REQ, req =>
-            {
-                Home.obstacles.RemoveAll(o => o.data == req.data && o.x == req.x && o.y == req.y);
-                return new Answer(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_RES, new CSRemoveObstacleRes { result = 0, data = req.data, x = req.x, y = req.y, buy_missing_res = req.buy_missing_res });
             });
             On<CSProduceTroopReq>(EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ, req =>
             {
