@@ -734,6 +734,14 @@ public class GUIModulesController : IGUISubsystem
 
     public void EventGetAchievementInfo(msg.CSAchievementInfoRes data)
     {
+        for (int i = 0; data != null && i < data.achievement.Count; i++)
+        {
+            LogicalAchievementData achievement = LogicalData.GetAchievementDataByID(data.achievement[i].achievement_id);
+            if (achievement != null)
+            {
+                achievement.currentLevel = data.achievement[i].level;
+            }
+        }
         if (windowTask != null)
         {
             windowTask.EventGetAchievementInfo(data);

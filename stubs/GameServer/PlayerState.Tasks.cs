@@ -1,0 +1,297 @@
+// Game server stand-in (not the real server): missions, achievements, activities, the daily
+// sign-in, announcements and the survey. Missions and achievements count what the player does:
+// the building and troop handlers registered before are wrapped, and a request they carry out
+// moves the missions and achievements of the client's Tasks and Achievements tables whose name
+// is that of the deed. Awards and sign-in rewards are those of the client's tables.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    using cspkg;
+    using msg;
+
+    public partial class PlayerState
+    {
+        /// <summary>What the wrapped requests count, by the task name of the Tasks table.</summary>
+        public const string DeedUpgradeBuilding = "UPGRADE_BUILDING";
+        public const string DeedTrainTroops = "TRAIN_TROOPS";
+
+        public readonly Dictionary<int, MissionAttrib> Missions = new Dictionary<int, MissionAttrib>();
+        public readonly Dictionary<int, int> AchievementProgress = new Dictionary<int, int>();
+        public readonly Dictionary<int, int> AchievementAwards = new Dictionary<int, int>();
+        public int RegistrationProgress;
+        public int RegistrationDay;
+        public readonly List<ActivityInfo> Activities = new List<ActivityInfo>();
+        public readonly List<Announcement> Announcements = new List<Announcement>();
+        public int SurveyId;
+        public readonly List<string> SurveyAnswers = new List<string>();
+
+        private static int Today()
+        {
+            return (int)(Now() / 86400);
+        }
+
+        partial void RegisterTasks()
+        {
+            // The daily and primary tasks of the table (a mission id is its row less the offset).
+            for (int i = 0; LogicalData.TaskDatabase != null && i < LogicalData.TaskDatabase.Count; i++)
+            {
+                LogicalTaskData task = LogicalData.TaskDatabase[i];
+                if (task.taskType == ETaskType.ETTDaily || task.taskType == ETaskType.ETTPrimary)
+                {
+                    int id = i - GUIModulesController.TASK_ID_INDEX_OFFSET;
+                    Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
+                }
+            }
+            // A player of some days: signed in on the two days before, one activity reached.
+            RegistrationProgress = 2;
+            RegistrationDay = Today() - 1;
+            ulong now = Now();
+            Activities.Add(new ActivityInfo { ActivityId = 101, ActivityGroupId = (int)EActivityGroupType.ActivityCopy, Order = 1, StartTime = now - 86400, EndTime = now + 7 * 86400,
+                Level = 1, Nowlevel = 1, TargetValue = 1, GoldNum = 300, RewardText = System.Text.Encoding.UTF8.GetBytes("Log in during the event week") });
+            Activities.Add(new ActivityInfo { ActivityId = 201, ActivityGroupId = (int)EActivityGroupType.Stamina, Order = 2, StartTime = now - 3600, EndTime = now + 3600,
+                Level = 1, Nowlevel = 1, TargetValue = 1, StaminaNum = 20, RewardText = System.Text.Encoding.UTF8.GetBytes("Lunch stamina") });
+            Announcements.Add(new Announcement { type = (int)CSAnnouncementType.CS_ANNOUNCEMENT_NORMAL, title = "Spring event", content = "The spring event starts today: double rewards in the activities.", release_time = Now() - 600 });
+            Announcements.Add(new Announcement { type = (int)CSAnnouncementType.CS_ANNOUNCEMENT_SERVER_MAINTAIN, title = "Maintenance", content = "The server is down for maintenance tomorrow 02:00-04:00 UTC.", release_time = Now() - 300, maintain_time = Now() + 86400 });
+            SurveyId = LogicalData.GetSurveyInfoByID(1) != null ? 1 : 0;
+
+            CountOn(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_REQ, DeedUpgradeBuilding);
+            CountOn(EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ, DeedTrainTroops);
+
+            On<CSMissionFinishMissionReq>(EMessageCmd.CSMSG_CMD_FINISH_MISSION_REQ, req =>
+            {
+                CSMissionFinishMissionRes res = new CSMissionFinishMissionRes { result = 0 };
+                res.mission.AddRange(Missions.Values);
+                return new Answer(EMessageCmd.CSMSG_CMD_FINISH_MISSION_RES, res);
+            });
+            On<CSMissionReceiveAwardReq>(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_REQ, req =>
+            {
+                // The diamonds of the task's row, once, for a finished mission.
+                MissionAttrib mission;
+                CSMissionReceiveAwardRes res = new CSMissionReceiveAwardRes { Id = req.Id };
+                if (!Missions.TryGetValue(req.Id, out mission) || mission.Finish == 0 || mission.IsAward != 0)
+                {
+                    res.result = (int)MissionMessageErrCode.MISSION_HASNOT_FINISH_OR_HAS_RECEIVED_AWARD;
+                    return new Answer(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_RES, res);
+                }
+                mission.IsAward = 1;
+                Change((int)EResourceType.Diamond, LogicalData.TaskDatabase[req.Id + GUIModulesController.TASK_ID_INDEX_OFFSET].diamondReward);
+                return new Answer(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_RES, res);
+            });
+            On<CSAchievemnetInfoReq>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_REQ, req =>
+            {
+                CSAchievementInfoRes res = new CSAchievementInfoRes { result = 0 };
+                foreach (LogicalAchievementData achievement in LogicalData.AchievementDatabase.Values)
+                {
+                    res.achievement.Add(new CSAchievementInfo { achievement_id = achievement.ID, level = AchievementLevel(achievement) });
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_RES, res);
+            });
+            On<CSAchievementGetAwardReq>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_REQ, req =>
+            {
+                // The award of the next level, reached and not taken yet; the answer holds the
+                // diamond balance.
+                LogicalAchievementData achievement = LogicalData.GetAchievementDataByID(req.achievement_id);
+                int awards;
+                AchievementAwards.TryGetValue(req.achievement_id, out awards);
+                CSAchievementGetAwardRes res = new CSAchievementGetAwardRes();
+                if (achievement == null || req.award_times != awards + 1 || AchievementLevel(achievement) < req.award_times)
+                {
+                    res.result = (int)AchievementMessageErrCode.ACHIEVEMENT_THIS_LEVEL_HASNOT_FINISH_OR_HAS_GET_AWARD;
+                    return new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_RES, res);
+                }
+                AchievementAwards[req.achievement_id] = req.award_times;
+                if (achievement.rewardType == AchievementRewardType.DIAMOND)
+                {
+                    Change((int)EResourceType.Diamond, achievement.GetDiamondRewardAmountOfLevel(req.award_times));
+                }
+                res.diamond_balance = (int)Resources[(int)EResourceType.Diamond];
+                return new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_RES, res);
+            });
+
+            On<RegistrationInfoReq>(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_REQ, req =>
+            {
+                // One sign-in a day: the day's row of the client's Registration table is given;
+                // a second one the same day is refused with the days signed so far.
+                RegistrationInfoRes res = new RegistrationInfoRes();
+                if (RegistrationDay == Today())
+                {
+                    res.result = (int)MissionMessageErrCode.MISSION_TODAY_HAS_REGIST_ALREADY_FAIL;
+                    res.registration_progress = RegistrationProgress;
+                    return new Answer(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES, res);
+                }
+                RegistrationDay = Today();
+                RegistrationProgress++;
+                List<RegistrationData> days = LogicalData.GetRegistrationList();
+                if (days != null && RegistrationProgress <= days.Count)
+                {
+                    RegistrationData day = days[RegistrationProgress - 1];
+                    EResourceType type = EResourceType.None;
+                    int num = 0;
+                    string propId = null;
+                    day.GetReward(ref type, ref num, ref propId);
+                    if (type != EResourceType.None && num > 0)
+                    {
+                        res.resource_update.Add(Change((int)type, num));
+                    }
+                }
+                res.registration_progress = RegistrationProgress;
+                return new Answer(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES, res);
+            });
+            On<ActivityInfoReq>(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_REQ, req =>
+            {
+                ActivityInfoRes res = new ActivityInfoRes { result = 0, login_num = 1 };
+                res.activitys.AddRange(Activities);
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_RES, res);
+            });
+            On<GetAwardReq>(EMessageCmd.CSMSG_CMD_GET_AWARD_REQ, req =>
+            {
+                ActivityInfo activity = ClaimableActivity(req.ActivityId, req.Level);
+                GetAwardRes res = new GetAwardRes { ActivityId = req.ActivityId };
+                if (activity == null)
+                {
+                    res.result = (int)MissionMessageErrCode.MISSION_HASNOT_FINISH_OR_HAS_RECEIVED_AWARD;
+                }
+                else
+                {
+                    int[] amounts = { activity.GoldNum, activity.WoodNum, activity.StoneNum, activity.MetalNum, activity.DiamondNum };
+                    EResourceType[] types = { EResourceType.Gold, EResourceType.Wood, EResourceType.Stone, EResourceType.Metal, EResourceType.Diamond };
+                    for (int i = 0; i < amounts.Length; i++)
+                    {
+                        if (amounts[i] > 0)
+                        {
+                            res.resource_update.Add(Change((int)types[i], amounts[i]));
+                        }
+                    }
+                    activity.AwardNum = req.Level;
+                }
+                res.NowLevel = activity != null ? activity.Nowlevel : 0;
+                res.AwardNum = activity != null ? activity.AwardNum : 0;
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_AWARD_RES, res);
+            });
+            On<GetStaminaAwardReq>(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_REQ, req =>
+            {
+                ActivityInfo activity = ClaimableActivity(req.ActivityId, req.Level);
+                GetStaminaAwardRes res = new GetStaminaAwardRes { ActivityId = req.ActivityId };
+                if (activity == null)
+                {
+                    res.result = (int)MissionMessageErrCode.MISSION_HASNOT_FINISH_OR_HAS_RECEIVED_AWARD;
+                }
+                else
+                {
+                    Stamina += activity.StaminaNum;
+                    activity.AwardNum = req.Level;
+                }
+                res.NowLevel = activity != null ? activity.Nowlevel : 0;
+                res.AwardNum = activity != null ? activity.AwardNum : 0;
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES, res);
+            });
+
+            On<CSGetAnnouncementReq>(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_REQ, req =>
+            {
+                CSGetAnnouncementRes res = new CSGetAnnouncementRes { result = 0 };
+                res.announcements.AddRange(Announcements.FindAll(a => a.release_time > req.newest_time));
+                return new Answer(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_RES, res);
+            });
+            On<CSFeedbackLoadReq>(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_REQ, req =>
+                new Answer(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_RES, new CSFeedbackLoadRes { result = 0, next_question_id = SurveyId }));
+            On<CSFeedbackSubmitReq>(EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_REQ, req =>
+            {
+                // The answers of the survey asked are kept, and it is not asked again.
+                if (SurveyId == 0 || req.question_id != SurveyId)
+                {
+                    return new Answer(EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_RES, new CSFeedbackSubmitRes { result = (int)FeedbackErrCode.FEEDBACK_ERR_QUESTION_INVALID_FAIL });
+                }
+                SurveyAnswers.Add(req.select_answer + " " + System.Text.Encoding.UTF8.GetString(req.extend_answer ?? new byte[0]));
+                Console.WriteLine("Survey {0} answered: {1}", req.question_id, SurveyAnswers[SurveyAnswers.Count - 1]);
+                SurveyId = 0;
+                return new Answer(EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_RES, new CSFeedbackSubmitRes { result = 0 });
+            });
+        }
+
+        /// <summary>
+        /// Wraps the handler registered for a command: a request it carries out (result 0)
+        /// counts a deed for the missions and achievements.
+        /// </summary>
+        private void CountOn(EMessageCmd command, string deed)
+        {
+            KeyValuePair<Type, Handler> inner = handlers[command];
+            handlers[command] = new KeyValuePair<Type, Handler>(inner.Key, request =>
+            {
+                Answer answer = inner.Value(request);
+                if ((int)((dynamic)answer.message).result == 0)
+                {
+                    Count(deed, answer);
+                }
+                return answer;
+            });
+        }
+
+        /// <summary>
+        /// Moves the missions and achievements of a deed on by one; the ones it finishes are told
+        /// to the client by notifications before the answer.
+        /// </summary>
+        private void Count(string deed, Answer answer)
+        {
+            CSMissionAccomplishNtf finished = new CSMissionAccomplishNtf();
+            foreach (MissionAttrib mission in Missions.Values)
+            {
+                LogicalTaskData task = LogicalData.TaskDatabase[mission.MissionId + GUIModulesController.TASK_ID_INDEX_OFFSET];
+                if (task.taskName == deed && mission.Finish == 0)
+                {
+                    mission.Progress++;
+                    if (mission.Progress >= task.totalProgress)
+                    {
+                        mission.Finish = 1;
+                        mission.CompletionTime = Now();
+                        finished.Id.Add(mission.MissionId);
+                    }
+                }
+            }
+            if (finished.Id.Count > 0)
+            {
+                answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_ACCOMPLISH_MISSION_NTF, finished));
+            }
+            CSAchievementAccomplish reached = new CSAchievementAccomplish();
+            foreach (LogicalAchievementData achievement in LogicalData.AchievementDatabase.Values)
+            {
+                if (achievement.nameTID == "TID_ACHIEVEMENT_" + deed)
+                {
+                    int level = AchievementLevel(achievement);
+                    int progress;
+                    AchievementProgress.TryGetValue(achievement.ID, out progress);
+                    AchievementProgress[achievement.ID] = progress + 1;
+                    if (AchievementLevel(achievement) > level)
+                    {
+                        reached.achievement.Add(new CSAchievementInfo { achievement_id = achievement.ID, level = AchievementLevel(achievement) });
+                    }
+                }
+            }
+            if (reached.achievement.Count > 0)
+            {
+                answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_ACCOMPLISH, reached));
+            }
+        }
+
+        /// <summary>The highest level of an achievement whose target the player's count reaches.</summary>
+        private int AchievementLevel(LogicalAchievementData achievement)
+        {
+            int progress;
+            AchievementProgress.TryGetValue(achievement.ID, out progress);
+            int level = 0;
+            while (level < LogicalAchievementData.MAX_LEVEL && achievement.GetTargetValueOfLevel(level + 1) > 0 && progress >= achievement.GetTargetValueOfLevel(level + 1))
+            {
+                level++;
+            }
+            return level;
+        }
+
+        /// <summary>The activity of a claim when the level asked is reached and not taken yet.</summary>
+        private ActivityInfo ClaimableActivity(int activityId, int level)
+        {
+            ulong now = Now();
+            return Activities.Find(a => a.ActivityId == activityId && a.Level == level && level <= a.Nowlevel && level > a.AwardNum && a.StartTime <= now && now < a.EndTime);
+        }
+    }
+}
