@@ -177,6 +177,7 @@ namespace GameServer
                 PlayerState.Answer answer;
                 lock (player)
                 {
+                    player.Account = System.Text.Encoding.ASCII.GetString(openid);
                     answer = player.Handle(command, body, bodyLength, serializer);
                 }
                 if (answer == null)

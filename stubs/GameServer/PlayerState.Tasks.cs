@@ -20,8 +20,14 @@ namespace GameServer
         public readonly Dictionary<int, MissionAttrib> Missions = new Dictionary<int, MissionAttrib>();
         public readonly Dictionary<int, int> AchievementProgress = new Dictionary<int, int>();
         public readonly Dictionary<int, int> AchievementAwards = new Dictionary<int, int>();
+        /// <summary>The account (openid) of the request being answered.</summary>
+        public string Account = string.Empty;
+        /// <summary>The account the starting player has played on.</summary>
+        public const string StartingAccount = "010001";
         public int RegistrationProgress;
-        public int RegistrationDay;
+        /// <summary>The day each account last signed in on, and the accounts that read the news.</summary>
+        public readonly Dictionary<string, int> RegistrationDays = new Dictionary<string, int>();
+        public readonly List<string> NewsRead = new List<string>();
         public readonly List<ActivityInfo> Activities = new List<ActivityInfo>();
         public readonly List<Announcement> Announcements = new List<Announcement>();
         public int SurveyId;
@@ -44,9 +50,12 @@ namespace GameServer
                     Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
                 }
             }
-            // A player of some days: signed in on the two days before, one activity reached.
-            RegistrationProgress = 2;
-            RegistrationDay = Today() - 1;
+            // A player of some days: signed in on the two days before and, on the account played
+            // on, today too, where the news were read; one activity reached. Another account is
+            // a newcomer of the day there: its sign-in and its news are still to come.
+            RegistrationProgress = 3;
+            RegistrationDays[StartingAccount] = Today();
+            NewsRead.Add(StartingAccount);
             ulong now = Now();
             Activities.Add(new ActivityInfo { ActivityId = 101, ActivityGroupId = (int)EActivityGroupType.ActivityCopy, Order = 1, StartTime = now - 86400, EndTime = now + 7 * 86400,
                 Level = 1, Nowlevel = 1, TargetValue = 1, GoldNum = 300, RewardText = System.Text.Encoding.UTF8.GetBytes("Log in during the event week") });
@@ -115,13 +124,14 @@ namespace GameServer
                 // One sign-in a day: the day's row of the client's Registration table is given;
                 // a second one the same day is refused with the days signed so far.
                 RegistrationInfoRes res = new RegistrationInfoRes();
-                if (RegistrationDay == Today())
+                int lastDay;
+                if (RegistrationDays.TryGetValue(Account, out lastDay) && lastDay == Today())
                 {
                     res.result = (int)MissionMessageErrCode.MISSION_TODAY_HAS_REGIST_ALREADY_FAIL;
                     res.registration_progress = RegistrationProgress;
                     return new Answer(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES, res);
                 }
-                RegistrationDay = Today();
+                RegistrationDays[Account] = Today();
                 RegistrationProgress++;
                 List<RegistrationData> days = LogicalData.GetRegistrationList();
                 if (days != null && RegistrationProgress <= days.Count)
@@ -190,8 +200,12 @@ namespace GameServer
 
             On<CSGetAnnouncementReq>(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_REQ, req =>
             {
+                // The news an account has not read; the client shows them at each sign-in.
                 CSGetAnnouncementRes res = new CSGetAnnouncementRes { result = 0 };
-                res.announcements.AddRange(Announcements.FindAll(a => a.release_time > req.newest_time));
+                if (!NewsRead.Contains(Account))
+                {
+                    res.announcements.AddRange(Announcements.FindAll(a => a.release_time > req.newest_time));
+                }
                 return new Answer(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_RES, res);
             });
             On<CSFeedbackLoadReq>(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_REQ, req =>
