@@ -85,7 +85,8 @@ namespace GameServer
                     return new Answer(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_RES, res);
                 }
                 mission.IsAward = 1;
-                Change((int)EResourceType.Diamond, LogicalData.TaskDatabase[req.Id + GUIModulesController.TASK_ID_INDEX_OFFSET].diamondReward);
+                CSTxResUpdate award = Change((int)EResourceType.Diamond, LogicalData.TaskDatabase[req.Id + GUIModulesController.TASK_ID_INDEX_OFFSET].diamondReward);
+                Console.WriteLine("Mission {0} award: {1} diamonds, balance {2}", req.Id, award.res_delta, award.res_balance);
                 return new Answer(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_RES, res);
             });
             On<CSAchievemnetInfoReq>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_REQ, req =>
@@ -114,6 +115,7 @@ namespace GameServer
                 if (achievement.rewardType == AchievementRewardType.DIAMOND)
                 {
                     Change((int)EResourceType.Diamond, achievement.GetDiamondRewardAmountOfLevel(req.award_times));
+                    Console.WriteLine("Achievement {0} level {1} award: {2} diamonds", achievement.ID, req.award_times, achievement.GetDiamondRewardAmountOfLevel(req.award_times));
                 }
                 res.diamond_balance = (int)Resources[(int)EResourceType.Diamond];
                 return new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_RES, res);
@@ -128,6 +130,7 @@ namespace GameServer
                 if (RegistrationDays.TryGetValue(Account, out lastDay) && lastDay == Today())
                 {
                     res.result = (int)MissionMessageErrCode.MISSION_TODAY_HAS_REGIST_ALREADY_FAIL;
+                    Console.WriteLine("Sign-in of {0} refused: signed in today already", Account);
                     res.registration_progress = RegistrationProgress;
                     return new Answer(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES, res);
                 }
@@ -144,6 +147,7 @@ namespace GameServer
                     if (type != EResourceType.None && num > 0)
                     {
                         res.resource_update.Add(Change((int)type, num));
+                        Console.WriteLine("Sign-in day {0} of {1}: {2} {3}, balance {4}", RegistrationProgress, Account, num, type, Resources[(int)type]);
                     }
                 }
                 res.registration_progress = RegistrationProgress;
@@ -172,6 +176,7 @@ namespace GameServer
                         if (amounts[i] > 0)
                         {
                             res.resource_update.Add(Change((int)types[i], amounts[i]));
+                            Console.WriteLine("Activity {0} award: {1} {2}, balance {3}", activity.ActivityId, amounts[i], types[i], Resources[(int)types[i]]);
                         }
                     }
                     activity.AwardNum = req.Level;
@@ -191,6 +196,7 @@ namespace GameServer
                 else
                 {
                     Stamina += activity.StaminaNum;
+                    Console.WriteLine("Activity {0} award: {1} stamina, stamina {2}", activity.ActivityId, activity.StaminaNum, Stamina);
                     activity.AwardNum = req.Level;
                 }
                 res.NowLevel = activity != null ? activity.Nowlevel : 0;
