@@ -57,10 +57,12 @@ namespace GameServer
             RegistrationDays[StartingAccount] = Today();
             NewsRead.Add(StartingAccount);
             ulong now = Now();
-            Activities.Add(new ActivityInfo { ActivityId = 101, ActivityGroupId = (int)EActivityGroupType.ActivityCopy, Order = 1, StartTime = now - 86400, EndTime = now + 7 * 86400,
+            // The stamina is given out each day between the times of day of its start and end.
+            ulong today = now - now % 86400;
+            Activities.Add(new ActivityInfo { ActivityId = 201, ActivityGroupId = (int)EActivityGroupType.Stamina, Order = 1, StartTime = today + 1, EndTime = today + 86399,
+                Level = 1, Nowlevel = 1, TargetValue = 1, StaminaNum = 20, RewardText = System.Text.Encoding.UTF8.GetBytes("Free stamina") });
+            Activities.Add(new ActivityInfo { ActivityId = 101, ActivityGroupId = (int)EActivityGroupType.ActivityCopy, Order = 2, StartTime = now - 86400, EndTime = now + 7 * 86400,
                 Level = 1, Nowlevel = 1, TargetValue = 1, GoldNum = 300, RewardText = System.Text.Encoding.UTF8.GetBytes("Log in during the event week") });
-            Activities.Add(new ActivityInfo { ActivityId = 201, ActivityGroupId = (int)EActivityGroupType.Stamina, Order = 2, StartTime = now - 3600, EndTime = now + 3600,
-                Level = 1, Nowlevel = 1, TargetValue = 1, StaminaNum = 20, RewardText = System.Text.Encoding.UTF8.GetBytes("Lunch stamina") });
             Announcements.Add(new Announcement { type = (int)CSAnnouncementType.CS_ANNOUNCEMENT_NORMAL, title = "Spring event", content = "The spring event starts today: double rewards in the activities.", release_time = Now() - 600 });
             Announcements.Add(new Announcement { type = (int)CSAnnouncementType.CS_ANNOUNCEMENT_SERVER_MAINTAIN, title = "Maintenance", content = "The server is down for maintenance tomorrow 02:00-04:00 UTC.", release_time = Now() - 300, maintain_time = Now() + 86400 });
             SurveyId = LogicalData.GetSurveyInfoByID(1) != null ? 1 : 0;
