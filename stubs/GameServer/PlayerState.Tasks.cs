@@ -228,6 +228,16 @@ namespace GameServer
                 SurveyAnswers.Add(req.select_answer + " " + System.Text.Encoding.UTF8.GetString(req.extend_answer ?? new byte[0]));
                 Console.WriteLine("Survey {0} answered: {1}", req.question_id, SurveyAnswers[SurveyAnswers.Count - 1]);
                 SurveyId = 0;
+                // Its diamonds (the Surveys table) come by a system mail.
+                LogicalSurveyInfo survey = LogicalData.GetSurveyInfoByID(req.question_id);
+                int index = 1;
+                foreach (CSMail mail in Mails)
+                {
+                    index = Math.Max(index, mail.index + 1);
+                }
+                CSMail thanks = new CSMail { index = index, recv_time = (int)Now(), content = new MailContent { title = "Survey", content = "Thank you for your answers." } };
+                thanks.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Diamond, award_resource_count = survey.rewardNum });
+                Mails.Add(thanks);
                 return new Answer(EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_RES, new CSFeedbackSubmitRes { result = 0 });
             });
         }
