@@ -59,6 +59,13 @@ namespace UnityEngine
             return go;
         }
 
+        private static object Reference(GameObject root, string text, Type type)
+        {
+            Transform t = text == "@" ? root.transform : root.transform.Find(text.Substring(1));
+            if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
+            return type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
+        }
+
         // The serialized values of a component: its public fields and properties by name; "@a/b" is a
         // reference to the object at that path below the prefab's root (or its component of the type).
         private static void SetValues(Component c, JObject values, GameObject root)
@@ -71,11 +78,14 @@ namespace UnityEngine
                 Type type = f != null ? f.FieldType : pi.PropertyType;
                 string text = v.Value.Type == JTokenType.String ? (string)v.Value : null;
                 object value;
-                if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type))
+                if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) value = Reference(root, text, type);
+                // An array of references: [ "@a", "@b" ].
+                else if (v.Value.Type == JTokenType.Array && type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
                 {
-                    Transform t = text == "@" ? root.transform : root.transform.Find(text.Substring(1));
-                    if (t == null) throw new InvalidDataException("Prefab " + root.name + ": nothing at " + text);
-                    value = type == typeof(GameObject) ? t.gameObject : type == typeof(Transform) ? (object)t : t.gameObject.GetComponent(type);
+                    JArray items = (JArray)v.Value;
+                    Array array = Array.CreateInstance(type.GetElementType(), items.Count);
+                    for (int i = 0; i < items.Count; i++) array.SetValue(Reference(root, (string)items[i], type.GetElementType()), i);
+                    value = array;
                 }
                 // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
                 else if (text != null && typeof(Object).IsAssignableFrom(type)) value = Resources.Load(text, type);

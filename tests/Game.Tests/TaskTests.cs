@@ -87,6 +87,20 @@ public class TaskTests : IDisposable
         OnlineClient.Instance.OnlineRequest_Task_GetTaskReward(2);
         StartTests.FramesUntil(() => false, 30);
         Assert.Equal(onServer + 10, server.Player.Resources[(int)EResourceType.Diamond]);
+
+        // The achievement reached by the same deed (its row shows it once the window opens
+        // again) gives its first level's diamonds, once.
+        Tap(Windows + "UIWinTaskPanel/BtnClose");
+        Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(ModuleIconButton.ModuleType.Task).gameObject));
+        StartTests.FramesUntil(() => false, 30);
+        Tap(Windows + "UIWinTaskPanel/Tabs/AchievementBtn");
+        Tap(Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/ReceiveRewardButton");
+        Assert.True(StartTests.FramesUntil(() => server.Player.AchievementAwards.ContainsKey(1), 120));
+        Assert.Equal(onServer + 15, server.Player.Resources[(int)EResourceType.Diamond]);
+        Assert.True(StartTests.FramesUntil(() => Count(EResourceType.Diamond) == diamonds + 15, 60));
+        OnlineClient.Instance.OnlineRequest_GetAchievementReward(1, 1);
+        StartTests.FramesUntil(() => false, 30);
+        Assert.Equal(onServer + 15, server.Player.Resources[(int)EResourceType.Diamond]);
     }
 
     [Fact]
