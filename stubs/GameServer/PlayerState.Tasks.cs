@@ -20,10 +20,11 @@ namespace GameServer
         public readonly Dictionary<int, MissionAttrib> Missions = new Dictionary<int, MissionAttrib>();
         public readonly Dictionary<int, int> AchievementProgress = new Dictionary<int, int>();
         public readonly Dictionary<int, int> AchievementAwards = new Dictionary<int, int>();
-        /// <summary>The account (openid) of the request being answered.</summary>
-        public string Account = string.Empty;
-        /// <summary>The account the starting player has played on.</summary>
-        public const string StartingAccount = "010001";
+        /// <summary>
+        /// The starting player's second account (open ID): played a while too, but not signed in
+        /// today and its news not read, where the played account has done both.
+        /// </summary>
+        public const string NewDayAccount = "020020";
         public int RegistrationProgress;
         /// <summary>The day each account last signed in on, and the accounts that read the news.</summary>
         public readonly Dictionary<string, int> RegistrationDays = new Dictionary<string, int>();
@@ -50,12 +51,14 @@ namespace GameServer
                     Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
                 }
             }
-            // A player of some days: signed in on the two days before and, on the account played
-            // on, today too, where the news were read; one activity reached. Another account is
-            // a newcomer of the day there: its sign-in and its news are still to come.
+            // A player of some days: signed in on the three days before, the last one today on
+            // the played account, where the news were read; a new account is a new player (its
+            // tutorial first, see PlayerState.Tutorial.cs), its sign-in and news still to come.
+            // The second account is done with its tutorial, the day's sign-in still to come.
             RegistrationProgress = 3;
-            RegistrationDays[StartingAccount] = Today();
-            NewsRead.Add(StartingAccount);
+            RegistrationDays["0" + PlayedAccount] = Today();
+            NewsRead.Add("0" + PlayedAccount);
+            guideSteps[NewDayAccount] = new ulong[] { ulong.MaxValue, 0 };
             ulong now = Now();
             // The stamina is given out each day between the times of day of its start and end.
             ulong today = now - now % 86400;
