@@ -51,10 +51,10 @@ namespace GameServer
                     Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
                 }
             }
-            // A player of some days: signed in on the three days before, the last one today on
-            // the played account, where the news were read; a new account is a new player (its
-            // tutorial first, see PlayerState.Tutorial.cs), its sign-in and news still to come.
-            // The second account is done with its tutorial, the day's sign-in still to come.
+            // A player of some days: signed in on three days, the last one today on the played
+            // account, where the news were read. A new account is a new player (its tutorial
+            // first, see PlayerState.Tutorial.cs), its sign-in and news still to come; so are
+            // those of the second account, which is done with its tutorial.
             RegistrationProgress = 3;
             RegistrationDays["0" + PlayedAccount] = Today();
             NewsRead.Add("0" + PlayedAccount);
