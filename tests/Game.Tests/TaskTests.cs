@@ -65,6 +65,7 @@ public class TaskTests : IDisposable
         Assert.Equal("0/1", Label(rows + "/Progress/ProgressLabel"));
         Assert.Equal("Drill", Label(rows + "[1]/Title"));
         Tap(Windows + "UIWinTaskPanel/Tabs/AchievementBtn");
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/Name") != null, 60));
         Assert.Equal("Master builder", Label(Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/Name"));
         Assert.Equal("0/1", Label(Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/Ratio"));
         Tap(Windows + "UIWinTaskPanel/Tabs/DailyTaskBtn");
@@ -94,7 +95,9 @@ public class TaskTests : IDisposable
         Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(ModuleIconButton.ModuleType.Task).gameObject));
         StartTests.FramesUntil(() => false, 30);
         Tap(Windows + "UIWinTaskPanel/Tabs/AchievementBtn");
-        Tap(Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/ReceiveRewardButton");
+        string receive = Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/ReceiveRewardButton";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(receive) != null, 60));
+        Tap(receive);
         Assert.True(StartTests.FramesUntil(() => server.Player.AchievementAwards.ContainsKey(1), 120));
         Assert.Equal(onServer + 15, server.Player.Resources[(int)EResourceType.Diamond]);
         Assert.True(StartTests.FramesUntil(() => Count(EResourceType.Diamond) == diamonds + 15, 60));
