@@ -4,8 +4,8 @@
 //   { "name": "Panel", "active": true, "layer": "UI", "components": { "UIButton": {}, "UILabel": { "text": "..." } },
 //     "children": [ { "name": "Child", ... } ] }
 // A value "@Child/Label" refers to the object at that path below the root (its component of the field's type),
-// a list ["@A", "@B"] to several;
-// another name given to an asset field (a material, a sprite) is the asset at that Resources path.
+// a list [ "@A", "@B" ] to those objects; another name given to an asset field (a material, a sprite) is the
+// asset at that Resources path, and a material { "shader": "Sprites/Default" } a new one with that shader.
 // The art is not there (sprites, materials are blank), but the components are those listed, no other, as
 // in the engine (GameObject.m_FromFile); the fields the file leaves empty are wired blank.
 using System;
@@ -80,12 +80,15 @@ namespace UnityEngine
                 string text = v.Value.Type == JTokenType.String ? (string)v.Value : null;
                 object value;
                 if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) value = Refer(root, text, type);
-                // A list of references, as ["@a", "@b"].
-                else if (v.Value.Type == JTokenType.Array && type.IsGenericType && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0]))
+                // A material written as { "shader": "name" }: a new one with that shader.
+                else if (v.Value.Type == JTokenType.Object && type == typeof(Material)) value = new Material(Shader.Find((string)v.Value["shader"]));
+                // A list of references, as ["@a", "@b"] (a List<T> or T[] of objects below the root).
+                else if (v.Value.Type == JTokenType.Array && (type.IsArray || type.IsGenericType) && typeof(Object).IsAssignableFrom(type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0]))
                 {
-                    System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(type);
-                    foreach (JToken item in (JArray)v.Value) list.Add(Refer(root, (string)item, type.GetGenericArguments()[0]));
-                    value = list;
+                    Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                    System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                    foreach (JToken item in (JArray)v.Value) list.Add(Refer(root, (string)item, element));
+                    if (type.IsArray) { Array array = Array.CreateInstance(element, list.Count); list.CopyTo(array, 0); value = array; } else value = list;
                 }
                 // An array of references: [ "@a", "@b" ].
                 else if (v.Value.Type == JTokenType.Array && type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))

@@ -73,7 +73,7 @@ public class TutorialTests : IDisposable
         StartTests.FramesUntil(() => false, 10);
         Program.Run("touch Housing(Clone)/PopupMenu(Clone)/PopupMenuItem(Clone)[1]", Console.Out);
         StartTests.FramesUntil(() => false, 10);
-        Program.Run("tap UI Root CommonGUI/Center/UIWinBuildingUpgrade/UpgradeButton", Console.Out);
+        Program.Run("tap UI Root CommonGUI/Center/UIWinBuildingUpgrade/ButtonWidget/UpgradeButton", Console.Out);
         Assert.True(Saved(ETutorialStep.Step01));
 
         TapDialogue("TID_TUTORIAL_FINISH");
