@@ -90,14 +90,6 @@ namespace UnityEngine
                     foreach (JToken item in (JArray)v.Value) list.Add(Refer(root, (string)item, element));
                     if (type.IsArray) { Array array = Array.CreateInstance(element, list.Count); list.CopyTo(array, 0); value = array; } else value = list;
                 }
-                // An array of references: [ "@a", "@b" ].
-                else if (v.Value.Type == JTokenType.Array && type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
-                {
-                    JArray items = (JArray)v.Value;
-                    Array array = Array.CreateInstance(type.GetElementType(), items.Count);
-                    for (int i = 0; i < items.Count; i++) array.SetValue(Refer(root, (string)items[i], type.GetElementType()), i);
-                    value = array;
-                }
                 // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
                 else if (text != null && typeof(Object).IsAssignableFrom(type)) value = Resources.Load(text, type);
                 // An event list as the editor wires it: [ { "target": "@path", "method": "Name" } ], the method of a script there.
