@@ -97,8 +97,9 @@ public static class Program
         { "PlayerBaseMainScene", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
             CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)), Obj("MusicManager", typeof(MusicManager)) } },
         { "PlayerBase", new[] { Ground() } },
-        { "WorldMap", new[] { Obj("WorldInfo", typeof(WorldInfo)), CameraRig(), NguiRoot(typeof(WorldMapSceneGUILoader)),
-            Obj("MusicManager", typeof(MusicManager)) } },
+        // Loaded on top of the scene before it (LogicalWorld.RequestLoadLevel): that scene's WorldInfo
+        // and camera rig serve the world map too.
+        { "WorldMap", new[] { NguiRoot(typeof(WorldMapSceneGUILoader)), Obj("MusicManager", typeof(MusicManager)) } },
     };
 
     public static bool RealTime = true;
