@@ -89,7 +89,7 @@ public static class Program
     }
 
     // The root objects of each scene that holds the game's scripts. The other terrain scenes
-    // (wanjia_01 …) hold none.
+    // (small_b …) hold none.
     public static readonly Dictionary<string, SceneObject[]> SceneRoots = new Dictionary<string, SceneObject[]>
     {
         { "Splash", new[] { Obj("WorldInfo", typeof(WorldInfo)), Tagged("MainCamera", Obj("Main Camera", typeof(Camera))),
@@ -97,6 +97,10 @@ public static class Program
         { "PlayerBaseMainScene", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
             CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)), Obj("MusicManager", typeof(MusicManager)) } },
         { "PlayerBase", new[] { Ground() } },
+        // The attack scene, built as the home's main scene; its SceneLoader adds the island's terrain.
+        { "wanjia_01", new[] { Obj("WorldInfo", typeof(WorldInfo)), Obj("MapLoader", typeof(MapLoader)), Obj("SceneLoader", typeof(SceneLoader)),
+            CameraRig(), NguiRoot(typeof(PlayerBaseSceneGUILoader)), Obj("MusicManager", typeof(MusicManager)) } },
+        { "small_a", new[] { Ground() } },
         // Loaded on top of the scene before it (LogicalWorld.RequestLoadLevel): that scene's WorldInfo
         // and camera rig serve the world map too.
         { "WorldMap", new[] { NguiRoot(typeof(WorldMapSceneGUILoader)), Obj("MusicManager", typeof(MusicManager)) } },

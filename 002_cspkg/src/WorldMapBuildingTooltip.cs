@@ -169,7 +169,7 @@ public class WorldMapBuildingTooltip : PopupTooltip
 		}
 	}
 
-	private void OnPopupButtonsHideFinish()
+	protected override void OnPopupButtonsHideFinish()
 	{
 		// A negative index means nothing was chosen, so the hide is reported as a cancel.
 		if (hideSelectedIndex < 0)

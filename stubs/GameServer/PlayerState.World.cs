@@ -54,7 +54,7 @@ namespace GameServer
             {
                 foreach (RegionData region in LogicalData.RegionDatabase.Values)
                 {
-                    IslandsAttrib island = new IslandsAttrib { id = region.Id, type = region.IslandType, state = WorldMapObject.STATE_OCCUPY, update_time = Now() };
+                    IslandsAttrib island = new IslandsAttrib { id = region.Id, type = region.IslandType, state = WorldMapObject.STATE_OCCUPY, explored = true, update_time = Now() };
                     if (region.IslandType == WorldMapObject.TYPE_PLAYER_BASE)
                     {
                         island.player_openid = System.Text.Encoding.UTF8.GetBytes("raider-" + region.Id);
@@ -82,6 +82,8 @@ namespace GameServer
                 }
                 res.scout_info = new ScoutInfo { defender_map_info = IslandBase(island), island_level = 1, defender_detail = Defender(island) };
                 res.scout_info.reward_resources.AddRange(Loot(island));
+                res.scout_info.attacker_troops.AddRange(Troops);
+                res.scout_info.attacker_researches.AddRange(Researchs);
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_RES, res);
             });
             On<CSWorldAttackIslandReq>(EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_REQ, req =>
@@ -94,7 +96,7 @@ namespace GameServer
                 if (res.result == 0)
                 {
                     List<CSTxResDelta> cost = new List<CSTxResDelta>();
-                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -OperationUtil.GetAttakLevelCost(island.id) });
+                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(island.id) });
                     res.result = Pay(cost, req.buy_missing_res, res.res_updates);
                 }
                 if (res.result == 0)
@@ -160,6 +162,24 @@ namespace GameServer
                 }
                 return answer;
             });
+        }
+
+        /// <summary>The gold of an attack as OperationUtil.GetAttakLevelCost gives it, at this player's level.</summary>
+        private int AttackCost(int islandId)
+        {
+            int level = OperationUtil.GetPlayerLevelByExperience(Exp);
+            LogicalNPCData npc;
+            if (LogicalData.NPCDatabase != null && LogicalData.NPCDatabase.TryGetValue(islandId, out npc) && npc.level > 0)
+            {
+                level = npc.level;
+            }
+            int cost = 0;
+            LogicalExperienceLevelsData data = LogicalData.GetExperienceLevelsData(level);
+            if (data != null)
+            {
+                data.GetIntValue(LogicalExperienceLevelsData.AttackCostKey, ref cost);
+            }
+            return cost;
         }
 
         private int TroopsAboard()
