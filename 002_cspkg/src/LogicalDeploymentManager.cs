@@ -189,6 +189,8 @@ public class LogicalDeploymentManager : WISubsystem
             }
 
             LogicalWorld.Instance.Game.SoldierList.Add(logicalSoldier);
+            // Hidden since the match started (LogicalGame.StartMatch), the soldier shows as it lands.
+            logicalSoldier.SetDrawableActive(true);
 
             // Each soldier gets its own random free cell within radius 3 of the landing point, so
             // the group spreads out instead of stacking.

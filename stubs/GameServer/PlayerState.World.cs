@@ -25,15 +25,21 @@ namespace GameServer
         public LogicalStartBattleVerifier BattleStart;
         public readonly List<DropLotteryBox> LotteryBoxes = new List<DropLotteryBox>();
         private readonly Random worldRandom = new Random(16);
+        // The gunboat's first skill (Skills.json), a research like the soldiers.
+        private const int ArtilleryId = 3000000;
 
         partial void RegisterWorld()
         {
             // A player who has played a while: the town hall level 3 that opens PVP (TutorialManager), a second boat,
-            // troops aboard both boats and stamina to spend.
+            // troops aboard both boats, the gunboat's artillery and stamina to spend.
             Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
             if (hq != null && hq.lvl < 3)
             {
                 hq.lvl = 3;
+            }
+            if (!Researchs.Exists(r => r.data == ArtilleryId))
+            {
+                Researchs.Add(new Research { data = ArtilleryId, lvl = 1 });
             }
             if (Stamina == 0)
             {
@@ -230,6 +236,8 @@ namespace GameServer
             info.attacker_troops.AddRange(Troops);
             info.attacker_researches.AddRange(Researchs);
             info.attacker_hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
+            // The player's gunboat, which carries the skills, at its first level.
+            info.attacker_gunboat = new Building { data = (int)EUnitTypeID.Gunboat, lvl = 1 };
             if (island.type == WorldMapObject.TYPE_PLAYER_BASE)
             {
                 // A won battle against a player drops a loot box.
