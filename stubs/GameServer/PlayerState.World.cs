@@ -24,6 +24,7 @@ namespace GameServer
         public readonly List<LogicalSyncEvent> BattleEvents = new List<LogicalSyncEvent>();
         public LogicalStartBattleVerifier BattleStart;
         public readonly List<DropLotteryBox> LotteryBoxes = new List<DropLotteryBox>();
+        private readonly List<DropLotteryBox> BattleBoxes = new List<DropLotteryBox>();
         private readonly Random worldRandom = new Random(16);
         // The gunboat's first skill (Skills.json), a research like the soldiers.
         private const int ArtilleryId = 3000000;
@@ -145,6 +146,47 @@ namespace GameServer
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES, res);
             });
+            On<DropLotteryBoxUseReq>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, req =>
+            {
+                // One draw from a won box, among the resources the player kept; each one taken
+                // away costs diamonds by the client's table (TreasureBoxRemove).
+                DropLotteryBoxUseRes res = new DropLotteryBoxUseRes { box_id = req.box_id };
+                DropLotteryBox box = LotteryBoxes.Find(b => b.box_id == req.box_id);
+                List<DropLotteryResource> kept = box == null ? new List<DropLotteryResource>() : box.resource_list.FindAll(r => !req.remove_res_ids.Contains(r.id));
+                TreasureBoxRemoveData prices = LogicalData.GetTreasureBoxRemovePrizeDataByTownHallLevel(req.townhall_level);
+                int removed = box == null ? 0 : box.resource_list.Count - kept.Count;
+                int price = prices == null || removed == 0 ? 0 : removed == 1 ? prices.RemoveOneBoxPrice : removed == 2 ? prices.RemoveTwoBoxesPrice : removed == 3 ? prices.RemoveThreeBoxesPrice : prices.RemoveFourBoxesPrice;
+                List<CSTxResDelta> cost = new List<CSTxResDelta>();
+                cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -price });
+                res.result = kept.Count == 0 ? (int)ECSErrCodes.kCSErr_IllegalCoord : Pay(cost, false, res.res_update_list);
+                if (res.result == 0)
+                {
+                    DropLotteryResource drawn = kept[worldRandom.Next(kept.Count)];
+                    res.res_id = drawn.id;
+                    res.res_update_list.Add(Change(drawn.resource.res_type, (int)drawn.resource.res_num));
+                    box.resource_list.Remove(drawn);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_RES, res);
+            });
+            On<DropLotteryBoxBuyAllReq>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_REQ, req =>
+            {
+                // Every resource left in a won box for the diamonds of the client's table (TreasureBoxBuyAll).
+                DropLotteryBoxBuyAllRes res = new DropLotteryBoxBuyAllRes { box_id = req.box_id };
+                DropLotteryBox box = LotteryBoxes.Find(b => b.box_id == req.box_id);
+                TreasureBoxBuyAllData price = LogicalData.GetTreasureBoxBuyAllPrizeDataByTownHallLevel(req.townhall_level);
+                List<CSTxResDelta> cost = new List<CSTxResDelta>();
+                cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -(price == null ? 0 : price.BuyAllPrize) });
+                res.result = box == null ? (int)ECSErrCodes.kCSErr_IllegalCoord : Pay(cost, false, res.res_update_list);
+                if (res.result == 0)
+                {
+                    foreach (DropLotteryResource drawn in box.resource_list)
+                    {
+                        res.res_update_list.Add(Change(drawn.resource.res_type, (int)drawn.resource.res_num));
+                    }
+                    LotteryBoxes.Remove(box);
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_RES, res);
+            });
             On<CSBattleLogicalEventSyncReq>(EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_REQ, req =>
             {
                 // The events are kept; the end of the battle is settled and its statistics pushed.
@@ -231,6 +273,7 @@ namespace GameServer
             BattleEvents.Clear();
             BattleLoot.Clear();
             BattleLoot.AddRange(Loot(island));
+            BattleBoxes.Clear();
             AttackInfo info = new AttackInfo { battle_id = BattleId, rand_seed = worldRandom.Next(1, int.MaxValue), island_level = 1, defender_map_info = IslandBase(island), defender_detail = Defender(island) };
             info.reward_resources.AddRange(BattleLoot);
             info.attacker_troops.AddRange(Troops);
@@ -247,6 +290,7 @@ namespace GameServer
                     box.resource_list.Add(new DropLotteryResource { id = i + 1, resource = new Resource { res_type = i, res_num = 100 * (i + 1) } });
                 }
                 info.drop_lottery_boxs.Add(box);
+                BattleBoxes.Add(box);
             }
             return info;
         }
@@ -279,6 +323,7 @@ namespace GameServer
                 {
                     stats.attacker_current_resources.Add(balance);
                 }
+                LotteryBoxes.AddRange(BattleBoxes);
                 BattleIsland.win_count++;
                 BattleIsland.star_rating = 3;
                 stats.attacker_star_rating = 3;
