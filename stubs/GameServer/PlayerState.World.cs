@@ -31,8 +31,8 @@ namespace GameServer
 
         partial void RegisterWorld()
         {
-            // A player who has played a while: the town hall level 3 that opens PVP (TutorialManager), a second boat,
-            // troops aboard both boats, the gunboat's artillery and stamina to spend.
+            // A player who has played a while: the town hall level 3 that opens PVP (TutorialManager), the gunboat's
+            // artillery and stamina to spend; the troops aboard are trained (issue 14's boats).
             Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
             if (hq != null && hq.lvl < 3)
             {
@@ -45,17 +45,6 @@ namespace GameServer
             if (Stamina == 0)
             {
                 Stamina = 60;
-            }
-            if (Troops.Count == 0)
-            {
-                Building boat = Home.buildings.Find(b => b.data == (int)EUnitTypeID.Boat);
-                if (boat != null)
-                {
-                    Building second = new Building { data = boat.data, x = boat.x, y = boat.y - 6, lvl = 1, build_index = NextBuildIndex++ };
-                    Home.buildings.Add(second);
-                    Troops.Add(new Troop { boat_index = boat.build_index, data = (int)EUnitTypeID.Rifleman, num = 10 });
-                    Troops.Add(new Troop { boat_index = second.build_index, data = (int)EUnitTypeID.Heavy, num = 5 });
-                }
             }
             if (LogicalData.RegionDatabase != null)
             {

@@ -363,8 +363,18 @@ public class JobTests
     [Fact]
     public void CollectingStopsAtWhatTheStorageHolds()
     {
-        // 3900 of the 4000 wood the headquarters (level 2) stores.
-        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Wood] = 3900);
+        // 100 below the wood the home's buildings store.
+        int storage = 0;
+        GameServer.GameServerHost server = LoadHome(player =>
+        {
+            foreach (msg.Building building in player.Home.buildings)
+            {
+                int stored = 0;
+                OperationUtil.GetBuildingMaxResouceStorage(building.data, building.lvl, (int)EResourceType.Wood, ref stored);
+                storage += stored;
+            }
+            player.Resources[(int)EResourceType.Wood] = storage - 100;
+        });
         try
         {
             LogicalBuilding hut = HomeBuilding(EUnitTypeID.WoodcuttersHut);
@@ -372,8 +382,8 @@ public class JobTests
             Assert.Equal(100, room);
             OnlineClient.Instance.OnlineRequest_Home_CollectMine(hut.data, hut.uniqueIndex, (int)EResourceType.Wood, room, OnlineClient.Instance.GetServerTime());
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(4000, Count(EResourceType.Wood));
-            Assert.Equal(4000, server.Player.Resources[(int)EResourceType.Wood]);
+            Assert.Equal(storage, Count(EResourceType.Wood));
+            Assert.Equal(storage, server.Player.Resources[(int)EResourceType.Wood]);
         }
         finally
         {

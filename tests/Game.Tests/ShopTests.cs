@@ -192,9 +192,9 @@ public class ShopTests : IDisposable
         GUIManager.Instance.GUIPlayerBaseController.ShowBuyCurrencyWindow();
         StartTests.FramesUntil(() => false, 10);
         Tap(Windows + "UIWinBuyCurrency/okBtn");
-        // The level 2 headquarters buys 120,000 (Data/BuyCurrencyHQ).
-        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 120100, 300));
-        Assert.Equal(120100, server.Player.Resources[(int)EResourceType.Currency]);
+        // The level 3 headquarters buys 150,000 (Data/BuyCurrencyHQ).
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 150100, 300));
+        Assert.Equal(150100, server.Player.Resources[(int)EResourceType.Currency]);
         Assert.Equal(diamonds - 250, Diamonds());
         Assert.Equal("200", Label(Windows + "UIWinBuyCurrency/diamondLabel"));
 

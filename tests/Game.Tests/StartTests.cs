@@ -48,6 +48,8 @@ public class StartTests : IDisposable
     // Starts the server stand-in and the Splash scene pointed at it, and runs its first frame.
     internal static GameServer.GameServerHost StartSplash()
     {
+        // The server stand-in's player is made from the game's data, as its Main loads it first.
+        LogicalData.LoadAllData();
         GameServer.GameServerHost server = new GameServer.GameServerHost(IPAddress.Loopback, 0);
         server.Start();
         server.RunInBackground();
