@@ -31,13 +31,8 @@ namespace GameServer
 
         partial void RegisterWorld()
         {
-            // A player who has played a while: the town hall level 3 that opens PVP (TutorialManager), a second boat,
-            // troops aboard both boats, the gunboat's artillery and stamina to spend.
-            Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
-            if (hq != null && hq.lvl < 3)
-            {
-                hq.lvl = 3;
-            }
+            // A player who has played a while: a second boat, troops aboard both boats, the
+            // gunboat's artillery and stamina to spend.
             if (!Researchs.Exists(r => r.data == ArtilleryId))
             {
                 Researchs.Add(new Research { data = ArtilleryId, lvl = 1 });
@@ -126,6 +121,7 @@ namespace GameServer
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.attack_info = StartBattle(island);
                     res.attack_info.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
+                    BattleLoot.Add(new Resource { res_type = (int)EResourceType.Currency, res_num = res.attack_info.pve_drop.drop_currency });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_PVE_ATTACK_RES, res);
             });
@@ -325,6 +321,10 @@ namespace GameServer
                 }
                 LotteryBoxes.AddRange(BattleBoxes);
                 BattleIsland.win_count++;
+                if (LogicalData.IsPVEIsland(BattleIsland.id))
+                {
+                    BattleIsland.state = WorldMapObject.STATE_ISLAND_FREE;
+                }
                 BattleIsland.star_rating = 3;
                 stats.attacker_star_rating = 3;
             }

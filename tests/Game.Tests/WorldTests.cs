@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using Xunit;
+
+/// <summary>
+/// The world map's jobs as the game sends them: the world's islands, an attack and the end of its
+/// battle, the loot box of a won battle, the PVE levels and their sweep, through OnlineClient and
+/// the game server stand-in.
+/// </summary>
+[Collection("Network")]
+public class WorldTests : System.IDisposable
+{
+    readonly MatchBattleController matchBattleController = GUIManager.Instance.MatchBattleController;
+    readonly GUIModulesController modulesController = GUIManager.Instance.GUIModulesController;
+
+    public void Dispose()
+    {
+        GUIManager.Instance.MatchBattleController = matchBattleController;
+        GUIManager.Instance.GUIModulesController = modulesController;
+    }
+
+    static GameServer.GameServerHost LoadHome(System.Action<GameServer.PlayerState> before = null)
+    {
+        LogicalData.LoadAllData();
+        LogicalWorld.Instance.Reset();
+        LogicalWorld.Instance.Init();
+        DataManager.Instance.Init();
+        GUIManager.Instance.GUIPlayerBaseController = new GUIPlayerBaseController();
+        // The battle screen and the modules that the answers go to (GUIManager.Init makes them).
+        GUIManager.Instance.MatchBattleController = new MatchBattleController();
+        GUIManager.Instance.GUIModulesController = new GUIModulesController();
+        int loginResult;
+        GameServer.GameServerHost server = OnlineSession.Login(out loginResult);
+        Assert.Equal(OnlineClient.RESULT_OK, loginResult);
+        if (before != null)
+        {
+            before(server.Player);
+        }
+        bool loaded = false;
+        DataManager.CommonEventDelegate onLoaded = () => loaded = true;
+        DataManager.Instance.EventLoadHomeFinished += onLoaded;
+        LogicalWorld.Instance.CurrentMapID = WorldMapStore.MAPID_HOME;
+        OnlineClient.Instance.OnlineRequest_Home_LoadHome();
+        Assert.True(OnlineSession.Pump(() => loaded));
+        DataManager.Instance.EventLoadHomeFinished -= onLoaded;
+        return server;
+    }
+
+    static int Count(EResourceType type)
+    {
+        return DataManager.Instance.resourceData.GetResourceCount((int)type);
+    }
+
+    /// <summary>The battle's end as the client's sync manager sends it: its end verifier.</summary>
+    static void EndBattle(GameServer.GameServerHost server, msg.EBattleResult result, params msg.Troop[] destroyed)
+    {
+        msg.LogicalEndBattleVerifier end = new msg.LogicalEndBattleVerifier { battle_result = (int)result };
+        end.attacker_destroyed_troops.AddRange(destroyed);
+        msg.CSBattleLogicalEventSyncReq sync = new msg.CSBattleLogicalEventSyncReq { battle_id = server.Player.BattleId, latest_sync_event_index = 1 };
+        sync.sync_events.Add(new msg.LogicalSyncEvent { logical_verifier = new msg.LogicalVerifier { end_battle_verifier = end } });
+        OnlineClient.Instance.TheNetworkManager.Request_Battle_LogicalEventSync(sync);
+        OnlineSession.PumpUntilAnswered();
+    }
+
+    [Fact]
+    public void AnAttackChargesGoldAndItsWonBattleBringsTheLootAndALootBox()
+    {
+        GameServer.GameServerHost server = LoadHome();
+        try
+        {
+            LogicalWorld.Instance.TheWorldMap.LoadWorldMapData(false);
+            OnlineSession.PumpUntilAnswered();
+            List<WorldMapObject> islands = new List<WorldMapObject>(LogicalWorld.Instance.TheWorldMap.AllWorldMapObjectDictionary.Values);
+            Assert.True(islands.FindAll(i => i.IsWorldTypePVP() && i.IsPlayerBase()).Count >= 2);
+            Assert.True(islands.FindAll(i => i.IsWorldTypePVE()).Count >= 2);
+
+            int gold = Count(EResourceType.Gold);
+            OnlineClient.Instance.OnlineRequest_World_AttackIsland(101, false, 0, null);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(gold - OperationUtil.GetAttakLevelCost(101), Count(EResourceType.Gold));
+
+            msg.Troop riflemen = server.Player.Troops.Find(t => t.data == (int)EUnitTypeID.Rifleman);
+            int aboard = riflemen.num;
+            EndBattle(server, msg.EBattleResult.BATTLE_RESULT_VICTORY, new msg.Troop { boat_index = riflemen.boat_index, data = riflemen.data, num = 3 });
+            Assert.Equal(gold - OperationUtil.GetAttakLevelCost(101) + 500, Count(EResourceType.Gold));
+            Assert.Equal(aboard - 3, riflemen.num);
+            Assert.Single(server.Player.BattleEvents);
+
+            msg.DropLotteryBox box = Assert.Single(server.Player.LotteryBoxes);
+            int wood = Count(EResourceType.Wood);
+            long stone = server.Player.Resources[(int)EResourceType.Stone];
+            OnlineClient.Instance.OnlineRequest_Battle_UseDropLotteryBox(101, WorldMapObject.TYPE_PLAYER_BASE, box.box_id, 3, new List<int>());
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(2, box.resource_list.Count);
+            Assert.True(Count(EResourceType.Wood) > wood || server.Player.Resources[(int)EResourceType.Stone] > stone || Count(EResourceType.Gold) > gold);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
+    public void AnAttackWithoutTroopsOrOnAnUnknownIslandIsRefusedAndChargesNothing()
+    {
+        GameServer.GameServerHost server = LoadHome(player => player.Troops.ForEach(t => t.num = 0));
+        try
+        {
+            int gold = Count(EResourceType.Gold);
+            OnlineClient.Instance.OnlineRequest_World_AttackIsland(101, false, 0, null);
+            OnlineSession.PumpUntilAnswered();
+            OnlineClient.Instance.OnlineRequest_World_AttackIsland(3000, false, 0, null);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(gold, Count(EResourceType.Gold));
+            Assert.Equal(gold, server.Player.Resources[(int)EResourceType.Gold]);
+            Assert.Equal(0, server.Player.BattleId);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
+    public void APVELevelCostsItsStaminaAndSweepsOnlyOnceWonWithAllItsStars()
+    {
+        GameServer.GameServerHost server = LoadHome(player => player.Stamina = 5);
+        try
+        {
+            int cost = LogicalData.GetPhysicalCostByIslandID(2001);
+            OnlineClient.Instance.OnlineRequest_World_PVESweep_Attack(2001, false, null, 0);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(5, server.Player.Stamina);
+            Assert.Equal(0, server.Player.BattleId);
+
+            server.Player.Stamina = 60;
+            OnlineClient.Instance.OnlineRequest_World_PVESweep_Mopup(2001);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(60, server.Player.Stamina);
+
+            OnlineClient.Instance.OnlineRequest_World_PVESweep_Attack(2001, false, null, 0);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(60 - cost, server.Player.Stamina);
+            EndBattle(server, msg.EBattleResult.BATTLE_RESULT_VICTORY);
+
+            long currency = server.Player.Resources[(int)EResourceType.Currency];
+            OnlineClient.Instance.OnlineRequest_World_PVESweep_Mopup(2001);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(60 - 2 * cost, server.Player.Stamina);
+            RegionData region = LogicalData.GetRegionDataByIslandID(2001);
+            Assert.InRange(server.Player.Resources[(int)EResourceType.Currency] - currency, region.dropCurrencyMin, region.dropCurrencyMax);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+}
