@@ -115,6 +115,7 @@ namespace GameServer
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.attack_info = StartBattle(island);
                     res.attack_info.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
+                    BattleLoot.Add(new Resource { res_type = (int)EResourceType.Currency, res_num = res.attack_info.pve_drop.drop_currency });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_PVE_ATTACK_RES, res);
             });
@@ -314,6 +315,10 @@ namespace GameServer
                 }
                 LotteryBoxes.AddRange(BattleBoxes);
                 BattleIsland.win_count++;
+                if (LogicalData.IsPVEIsland(BattleIsland.id))
+                {
+                    BattleIsland.state = WorldMapObject.STATE_ISLAND_FREE;
+                }
                 BattleIsland.star_rating = 3;
                 stats.attacker_star_rating = 3;
             }
