@@ -82,12 +82,12 @@ namespace UnityEngine
                 if (text != null && text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) value = Refer(root, text, type);
                 // A material written as { "shader": "name" }: a new one with that shader.
                 else if (v.Value.Type == JTokenType.Object && type == typeof(Material)) value = new Material(Shader.Find((string)v.Value["shader"]));
-                // A list of references, as ["@a", "@b"] (a List<T> or T[] of objects below the root).
+                // A list of references, as ["@a", "@b"] (a List<T> or T[] of objects below the root), or of assets by name.
                 else if (v.Value.Type == JTokenType.Array && (type.IsArray || type.IsGenericType) && typeof(Object).IsAssignableFrom(type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0]))
                 {
                     Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                     System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                    foreach (JToken item in (JArray)v.Value) list.Add(Refer(root, (string)item, element));
+                    foreach (JToken item in (JArray)v.Value) list.Add(((string)item).StartsWith("@") ? Refer(root, (string)item, element) : Resources.Load((string)item, element));
                     if (type.IsArray) { Array array = Array.CreateInstance(element, list.Count); list.CopyTo(array, 0); value = array; } else value = list;
                 }
                 // Any other name of an asset (a material, a sprite) loads it, blank when it has no file.
