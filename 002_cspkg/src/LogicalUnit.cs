@@ -1099,8 +1099,9 @@ public class LogicalUnit : LogicalAttackable, ILogicalVerifiable
         projectile.Owner = this;
         projectile.Target = targetUnit;
         projectile.damage = GetBulletDamage();
-        // A single-target shot hits what is within half a navigation cell of where it lands.
-        projectile.damageRadius = Math.Max(damageRadius, LogicalCore.DoubledGridScale);
+        // A single-target shot lands by the free cell next to its target (GetHitPos), which lies up to
+        // the target's blocking size beyond its blocked square: it reaches that far.
+        projectile.damageRadius = Math.Max(damageRadius, LogicalCore.DoubledGridScale * Math.Max(1, targetUnit.GetBlockingWidth()));
         projectile.damageRadiusAgainstTroops = projectile.damageRadius;
         projectile.skillType = ESkillType.None;
         projectile.Speed = projectileSpeed;

@@ -230,7 +230,8 @@ public class LogicTests
                 gui.DeploymentSoldier(1, 1, WICore.HundredfoldIntCoordToUnityCoord(new HundredfoldIntPosition(4000, 300)));
             LogicalWorld.Instance.Update();
         }
-        Assert.True(Building(game, EUnitTypeID.Housing).IsDamaged());
+        // The housing is hit (damaged, or already destroyed and gone from the list).
+        Assert.True(Building(game, EUnitTypeID.Housing) == null || Building(game, EUnitTypeID.Housing).IsDamaged());
         gui.RequireRetreat();
         UpdateUntilTheBattleEnds(game);
         int endFrame = LogicalWorld.Instance.FrameCount;
