@@ -127,8 +127,17 @@ namespace GameServer
                 RegionData region = LogicalData.GetRegionDataByIslandID(req.target_island_id);
                 res.result = island == null || region == null || island.star_rating < WorldMapObject.allowSweepStarRating ? (int)ECSErrCodes.kCSErr_IllegalCoord
                     : Stamina < region.physicalCost ? (int)ECSErrCodes.kCSErr_InsufficientResource : 0;
+                // A sweep takes a sweeping ticket from the bag, or the diamonds of one (DataManager.GetSweepTicketPrice).
+                BagItem ticket = Bag.Find(b => b.data == (int)EPropID.SweepingTicket && b.num > 0);
+                List<CSTxResUpdate> paid = new List<CSTxResUpdate>();
+                List<CSTxResDelta> price = new List<CSTxResDelta> { new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -DataManager.Instance.GetSweepTicketPrice() } };
                 if (res.result == 0)
                 {
+                    res.result = req.use_diamond_flag ? Pay(price, false, paid) : ticket == null ? (int)ECSErrCodes.kCSErr_InsufficientResource : 0;
+                }
+                if (res.result == 0)
+                {
+                    if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else ticket.num--;
                     Stamina -= region.physicalCost;
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };

@@ -148,9 +148,12 @@ public class WorldTests : System.IDisposable
             EndBattle(server, msg.EBattleResult.BATTLE_RESULT_VICTORY);
 
             long currency = server.Player.Resources[(int)EResourceType.Currency];
+            msg.BagItem ticket = server.Player.Bag.Find(b => b.data == (int)EPropID.SweepingTicket);
+            int tickets = ticket.num;
             OnlineClient.Instance.OnlineRequest_World_PVESweep_Mopup(2001);
             OnlineSession.PumpUntilAnswered();
             Assert.Equal(60 - 2 * cost, server.Player.Stamina);
+            Assert.Equal(tickets - 1, ticket.num);
             RegionData region = LogicalData.GetRegionDataByIslandID(2001);
             Assert.InRange(server.Player.Resources[(int)EResourceType.Currency] - currency, region.dropCurrencyMin, region.dropCurrencyMax);
         }
