@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine for running the game's scripts outside the engine: WWW and AssetBundle.
-// A local file (a path or file:// URL) is read; any other URL ends at once with an error, as with no network.
+// A local file (a path or file:// URL) is read, and an http URL on this machine (127.0.0.1) is downloaded;
+// any other URL ends at once with an error, as with no network.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,12 +31,28 @@ namespace UnityEngine
             responseHeaders = new Dictionary<string, string>();
             string path = url ?? "";
             if (path.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) path = path.Substring(7);
+            Uri uri;
+            if (Uri.TryCreate(path, UriKind.Absolute, out uri) && uri.Scheme == "http" && uri.IsLoopback && postData == null) { Download(uri); return; }
             if (path.Contains("://")) { m_Error = "Could not resolve host: no network in this build"; return; }
             // The art's asset bundles are not in this build: a missing bundle is a blank placeholder,
             // whose assets come from Resources (see AssetBundle).
             if (path.EndsWith(".unity3d", StringComparison.OrdinalIgnoreCase) && !File.Exists(path)) { m_Bytes = new byte[0]; return; }
             try { m_Bytes = File.ReadAllBytes(path); }
             catch (Exception e) { m_Error = "Couldn't open file " + path + ": " + e.Message; }
+        }
+
+        private void Download(Uri uri)
+        {
+            try
+            {
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+                using (System.Net.Http.HttpResponseMessage response = client.GetAsync(uri).Result)
+                {
+                    if (response.IsSuccessStatusCode) m_Bytes = response.Content.ReadAsByteArrayAsync().Result;
+                    else m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e) { m_Error = e.GetBaseException().Message; }
         }
 
         public string url { get; private set; }
