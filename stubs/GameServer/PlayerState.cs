@@ -344,8 +344,10 @@ namespace GameServer
                 res.exp = Exp;
                 res.ress.AddRange(ResourceList());
                 res.home_map_info = Home;
+                res.building_speedup = BuildingSpeedup;
                 res.troops.AddRange(Troops);
                 res.researchs.AddRange(Researchs);
+                AddSpeedUps(res);
                 res.next_build_index = NextBuildIndex;
                 res.daily_count_next_reset_time = Now() + 86400;
                 return new Answer(EMessageCmd.CSMSG_CMD_LOADHOME_RES, res);
@@ -466,6 +468,7 @@ namespace GameServer
                     {
                         building.x = unit.x;
                         building.y = unit.y;
+                        Console.WriteLine("Arranged building {0} ({1}) at {2},{3}", building.build_index, building.data, unit.x, unit.y);
                     }
                     res.move_units.Add(unit);
                 }
@@ -500,11 +503,6 @@ namespace GameServer
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_COLLECTMINE_RES, res);
             });
-            On<CSRemoveObstacleReq>(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_REQ, req =>
-            {
-                Home.obstacles.RemoveAll(o => o.data == req.data && o.x == req.x && o.y == req.y);
-                return new Answer(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_RES, new CSRemoveObstacleRes { result = 0, data = req.data, x = req.x, y = req.y, buy_missing_res = req.buy_missing_res });
-            });
             On<CSProduceTroopReq>(EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ, req =>
             {
                 // Gold and training time by the client's own rules: a change of troop type pays
@@ -515,10 +513,10 @@ namespace GameServer
                 foreach (CSProduceTroopReqItem item in req.prods)
                 {
                     Troop old = Troops.Find(t => t.boat_index == item.boat_index);
-                    int cost = item.is_hero ? 0 : OperationUtil.GetTrainGoldForSoldier((EUnitTypeID)item.data, item.prod_num);
+                    int cost = item.is_hero ? 0 : TrainGold(item.data, item.prod_num);
                     if (item.change && old != null)
                     {
-                        cost -= OperationUtil.GetTrainGoldForSoldier((EUnitTypeID)old.data, old.num);
+                        cost -= TrainGold(old.data, old.num);
                     }
                     gold += Math.Max(cost, 0);
                 }
@@ -544,7 +542,7 @@ namespace GameServer
                     {
                         troop.prod_start_time = now;
                     }
-                    troop.prod_time_len = (uint)OperationUtil.GetTrainTimeForSoldier((EUnitTypeID)troop.data, troop.prod_num);
+                    troop.prod_time_len = (uint)TrainTime(troop.data, troop.prod_num);
                     troop.prod_end_time = troop.prod_start_time + troop.prod_time_len;
                     res.troops.Add(troop);
                 }

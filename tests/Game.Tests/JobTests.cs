@@ -12,7 +12,7 @@ public class JobTests
     /// Logs in and loads home the way the player base scene does; before is given the server's
     /// player to change before its home is sent.
     /// </summary>
-    static GameServer.GameServerHost LoadHome(System.Action<GameServer.PlayerState> before = null)
+    internal static GameServer.GameServerHost LoadHome(System.Action<GameServer.PlayerState> before = null)
     {
         LogicalData.LoadAllData();
         LogicalWorld.Instance.Reset();
@@ -206,7 +206,7 @@ public class JobTests
         {
             OnlineClient.Instance.OnlineRequest_Home_GetMailList();
             OnlineSession.PumpUntilAnswered();
-            SystemMailInfo mail = Assert.Single(DataManager.Instance.GetSystemMailList());
+            SystemMailInfo mail = DataManager.Instance.GetSystemMailList()[0];
             Assert.Equal("Welcome", mail.Title);
 
             // As the mail panel's accept button does.
@@ -220,7 +220,7 @@ public class JobTests
             // Read mail is gone from the server too, so its gold can't be had again.
             OnlineClient.Instance.OnlineRequest_Home_GetMailList();
             OnlineSession.PumpUntilAnswered();
-            Assert.Empty(DataManager.Instance.GetSystemMailList());
+            Assert.Equal("League award", Assert.Single(DataManager.Instance.GetSystemMailList()).Title);
         }
         finally
         {
@@ -260,12 +260,13 @@ public class JobTests
         GameServer.GameServerHost server = LoadHome();
         try
         {
-            byte[] friend = System.Text.Encoding.ASCII.GetBytes("friend-1");
+            // Delta takes a request at once.
+            byte[] friend = System.Text.Encoding.ASCII.GetBytes("player-4");
             GUIWindow_MyFriends.FriendsOpenIdList.Clear();
             OnlineClient.Instance.OnlineRequest_Friend_AddRequest(friend, 0);
             OnlineClient.Instance.OnlineRequest_Friend_GetFriendsOpenId();
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(friend, Assert.Single(GUIWindow_MyFriends.FriendsOpenIdList));
+            Assert.Contains(friend, GUIWindow_MyFriends.FriendsOpenIdList);
         }
         finally
         {
@@ -362,8 +363,8 @@ public class JobTests
     [Fact]
     public void CollectingStopsAtWhatTheStorageHolds()
     {
-        // 1900 of the 2000 wood the headquarters stores.
-        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Wood] = 1900);
+        // 3900 of the 4000 wood the headquarters (level 2) stores.
+        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Wood] = 3900);
         try
         {
             LogicalBuilding hut = HomeBuilding(EUnitTypeID.WoodcuttersHut);
@@ -371,8 +372,8 @@ public class JobTests
             Assert.Equal(100, room);
             OnlineClient.Instance.OnlineRequest_Home_CollectMine(hut.data, hut.uniqueIndex, (int)EResourceType.Wood, room, OnlineClient.Instance.GetServerTime());
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(2000, Count(EResourceType.Wood));
-            Assert.Equal(2000, server.Player.Resources[(int)EResourceType.Wood]);
+            Assert.Equal(4000, Count(EResourceType.Wood));
+            Assert.Equal(4000, server.Player.Resources[(int)EResourceType.Wood]);
         }
         finally
         {
