@@ -68,12 +68,13 @@ public class BattleLogTests : IDisposable
         Assert.Equal(EBattleResult.BattleResult_Win, BattleLog.logList[0].battleResult);
         Tap(Log + "listitem(0)");
         Assert.Equal("Raider 102", Program.Find(Tip + "labelPlayerName").GetComponent<UILabel>().text);
+        long diamonds = Diamonds();
         Tap(Tip + "btnClaimReward");
-        Assert.True(StartTests.FramesUntil(() => Diamonds() == 510, 300));
+        Assert.True(StartTests.FramesUntil(() => Diamonds() == diamonds + 10, 300));
         Assert.True(BattleLog.logList[0].hasGotRewards);
         Assert.Null(Program.Find(Tip + "btnClaimReward"));
         // The diamonds fly to the HUD's count before the replay leaves the scene.
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root CommonGUI/TopRight/UIProfileDiamond/infoItem/text").GetComponent<UILabel>().text == "510", 300));
+        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root CommonGUI/TopRight/UIProfileDiamond/infoItem/text").GetComponent<UILabel>().text.Replace(",", "") == (diamonds + 10).ToString(), 300));
 
         Tap(Tip + "btnReplay");
         Assert.True(StartTests.FramesUntil(() => LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Replay
@@ -102,12 +103,13 @@ public class BattleLogTests : IDisposable
         Assert.Null(LogicalSyncManager.DownloadedReplayData);
 
         // The award is given once: asked again, the server refuses it.
+        long diamonds = Diamonds();
         Tap(Tip + "btnClaimReward");
-        Assert.True(StartTests.FramesUntil(() => Diamonds() == 510, 300));
+        Assert.True(StartTests.FramesUntil(() => Diamonds() == diamonds + 10, 300));
         NetworkManager network = OnlineClient.Instance.TheNetworkManager;
         OnlineClient.Instance.OnlineRequest_BattleLog_GetReward(2);
         Assert.True(StartTests.FramesUntil(() => network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID, 300));
-        Assert.Equal(510, Diamonds());
+        Assert.Equal(diamonds + 10, Diamonds());
     }
 
 }
