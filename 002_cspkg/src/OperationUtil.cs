@@ -785,9 +785,8 @@ public static class OperationUtil
             if (values != null && values.Length >= 2)
             {
                 deltas.Add(NewResDelta((EResourceType)values[0], -values[1]));
-                return deltas;
             }
-            if (values != null && values.Length == 1)
+            else if (values != null && values.Length == 1)
             {
                 cost = values[0];
             }
@@ -799,6 +798,16 @@ public static class OperationUtil
         if (cost > 0)
         {
             deltas.Add(NewResDelta(EResourceType.Gold, -cost));
+        }
+        // The obstacle's loot comes with its removal (the spade window checks the storage's room).
+        int lootCount = 0;
+        string lootResource = null;
+        obstacleData.GetIntValue(LogicalObstaclesData.LootCountKey, ref lootCount);
+        obstacleData.GetStringValue(LogicalObstaclesData.LootResourceKey, ref lootResource);
+        int lootType = LogicalTypes.ResourceNameToID(lootResource);
+        if (lootType >= 0 && lootCount > 0)
+        {
+            deltas.Add(NewResDelta((EResourceType)lootType, lootCount));
         }
         return deltas;
     }

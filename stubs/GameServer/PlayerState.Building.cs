@@ -78,8 +78,8 @@ namespace GameServer
             });
             On<CSRemoveObstacleReq>(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_REQ, req =>
             {
-                // The clear cost by the client's rule (a shortage bought with diamonds when asked),
-                // then the obstacle's loot, no more than the storage holds.
+                // The clear cost and the obstacle's loot by the client's rule (a shortage bought
+                // with diamonds when asked).
                 CSRemoveObstacleRes res = new CSRemoveObstacleRes { data = req.data, x = req.x, y = req.y, buy_missing_res = req.buy_missing_res };
                 Obstacle obstacle = Home.obstacles.Find(o => o.data == req.data && o.x == req.x && o.y == req.y);
                 LogicalObstaclesData data = LogicalData.GetObstacleData(req.data);
@@ -92,17 +92,6 @@ namespace GameServer
                 if (res.result == 0)
                 {
                     Home.obstacles.Remove(obstacle);
-                    int lootCount = 0;
-                    string lootResource = null;
-                    data.GetIntValue(LogicalObstaclesData.LootCountKey, ref lootCount);
-                    data.GetStringValue(LogicalObstaclesData.LootResourceKey, ref lootResource);
-                    int lootType = LogicalTypes.ResourceNameToID(lootResource);
-                    long balance;
-                    Resources.TryGetValue(lootType, out balance);
-                    if (lootType >= 0 && lootCount > 0)
-                    {
-                        res.res_updates.Add(Change(lootType, Math.Min(lootCount, Math.Max(Capacity(lootType) - (int)balance, 0))));
-                    }
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_REMOVEOBSTACLE_RES, res);
             });
