@@ -714,20 +714,30 @@ public static class OperationUtil
     }
 
     /// <summary>
-    /// Creating or upgrading a building to the level pays its cost; an instant finish pays its time
-    /// in diamonds as well.
+    /// Creating or upgrading a building to the level pays its cost; an instant finish pays the cost
+    /// and the time in diamonds.
     /// </summary>
     public static List<CSTxResDelta> GetResDeltaForBuildingOperation(int typeID, int level, bool instantFinish)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
+        // An instant finish pays every resource of the cost in diamonds as well as the time, as the
+        // upgrade window prices it (NormalBuildingUpgradeWindow).
+        List<ShortageOfResource> allInDiamonds = new List<ShortageOfResource>();
         foreach (KeyValuePair<EResourceType, int> cost in GetBuildingCost(typeID, level))
         {
-            deltas.Add(NewResDelta(cost.Key, -cost.Value));
+            if (instantFinish)
+            {
+                allInDiamonds.Add(new ShortageOfResource(cost.Key, cost.Value, cost.Value));
+            }
+            else
+            {
+                deltas.Add(NewResDelta(cost.Key, -cost.Value));
+            }
         }
         if (instantFinish)
         {
             int seconds = GetBuildTimeInSeconds(typeID, level);
-            int diamonds = GetDiamondNumForTime(seconds, seconds);
+            int diamonds = GetDiamondNumForTime(seconds, seconds) + GetDiamondNumForShortageOfResource(allInDiamonds);
             if (diamonds > 0)
             {
                 deltas.Add(NewResDelta(EResourceType.Diamond, -diamonds));

@@ -43,12 +43,13 @@ public class RulesTests
     public void InstantBuildingOperationPaysTheCostAndTheTimeInDiamonds()
     {
         // Housing level 2: "300,0,0,0" (wood first) and 10 minutes.
+        // An instant finish takes no wood: the 300 wood and the 10 minutes (10 diamonds) in diamonds.
         List<CSTxResDelta> deltas = OperationUtil.GetResDeltaForBuildingOperation((int)EUnitTypeID.Housing, 2, true);
-        Assert.Equal(2, deltas.Count);
-        Assert.Equal((int)EResourceType.Wood, deltas[0].res_type);
-        Assert.Equal(-300, deltas[0].res_delta);
-        Assert.Equal((int)EResourceType.Diamond, deltas[1].res_type);
-        Assert.Equal(-10, deltas[1].res_delta);
+        int woodInDiamonds = OperationUtil.GetDiamondNumForShortageOfResource(new List<ShortageOfResource> { new ShortageOfResource(EResourceType.Wood, 300, 300) });
+        Assert.True(woodInDiamonds > 0);
+        CSTxResDelta delta = Assert.Single(deltas);
+        Assert.Equal((int)EResourceType.Diamond, delta.res_type);
+        Assert.Equal(-10 - woodInDiamonds, delta.res_delta);
 
         Assert.Single(OperationUtil.GetResDeltaForBuildingOperation((int)EUnitTypeID.Housing, 2, false));
         Assert.Equal(600, OperationUtil.GetBuildTimeInSeconds((int)EUnitTypeID.Housing, 2));
