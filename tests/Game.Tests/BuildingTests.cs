@@ -19,31 +19,6 @@ public class BuildingTests : IDisposable
         StartTests.Unload();
     }
 
-    // Logs in and loads home as JobTests does; before changes the server's player first.
-    static GameServer.GameServerHost LoadHome(Action<GameServer.PlayerState> before = null)
-    {
-        LogicalData.LoadAllData();
-        LogicalWorld.Instance.Reset();
-        LogicalWorld.Instance.Init();
-        DataManager.Instance.Init();
-        GUIManager.Instance.GUIPlayerBaseController = new GUIPlayerBaseController();
-        int loginResult;
-        GameServer.GameServerHost server = OnlineSession.Login(out loginResult);
-        Assert.Equal(OnlineClient.RESULT_OK, loginResult);
-        if (before != null)
-        {
-            before(server.Player);
-        }
-        bool loaded = false;
-        DataManager.CommonEventDelegate onLoaded = () => loaded = true;
-        DataManager.Instance.EventLoadHomeFinished += onLoaded;
-        LogicalWorld.Instance.CurrentMapID = WorldMapStore.MAPID_HOME;
-        OnlineClient.Instance.OnlineRequest_Home_LoadHome();
-        Assert.True(OnlineSession.Pump(() => loaded));
-        DataManager.Instance.EventLoadHomeFinished -= onLoaded;
-        return server;
-    }
-
     static int Count(EResourceType type)
     {
         return DataManager.Instance.resourceData.GetResourceCount((int)type);
@@ -105,7 +80,7 @@ public class BuildingTests : IDisposable
     [Fact]
     public void AFreeSpeedUpSpendsNoMoreThanTheFreeTimeLeftToday()
     {
-        GameServer.GameServerHost server = LoadHome();
+        GameServer.GameServerHost server = JobTests.LoadHome();
         try
         {
             LogicalBuilding housing = LogicalWorld.Instance.Game.BuildingList.Find(b => b.data == (int)EUnitTypeID.Housing);
@@ -139,7 +114,7 @@ public class BuildingTests : IDisposable
     [Fact]
     public void RemovingAnObstaclePaysItsClearCostAndGivesItsLootOrIsRefusedWithoutTheGold()
     {
-        GameServer.GameServerHost server = LoadHome(player => player.Resources[(int)EResourceType.Gold] = 100);
+        GameServer.GameServerHost server = JobTests.LoadHome(player => player.Resources[(int)EResourceType.Gold] = 100);
         try
         {
             msg.Obstacle trees = server.Player.Home.obstacles.Find(o => o.data == (int)EUnitTypeID.Trees1);
@@ -166,7 +141,7 @@ public class BuildingTests : IDisposable
     public void AnUpgradeRunningAtSignInCountsWhileTheHomeIsAboutToBeOperated()
     {
         uint now = GameServer.PlayerState.Now();
-        GameServer.GameServerHost server = LoadHome(player =>
+        GameServer.GameServerHost server = JobTests.LoadHome(player =>
         {
             msg.Building housing = player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.Housing);
             housing.upgrade_start_time = now - 60;

@@ -22,32 +22,19 @@ public class WorldTests : System.IDisposable
 
     static GameServer.GameServerHost LoadHome(System.Action<GameServer.PlayerState> before = null)
     {
-        LogicalData.LoadAllData();
-        LogicalWorld.Instance.Reset();
-        LogicalWorld.Instance.Init();
-        DataManager.Instance.Init();
-        GUIManager.Instance.GUIPlayerBaseController = new GUIPlayerBaseController();
         // The battle screen and the modules that the answers go to (GUIManager.Init makes them).
         GUIManager.Instance.MatchBattleController = new MatchBattleController();
         GUIManager.Instance.GUIModulesController = new GUIModulesController();
-        int loginResult;
-        GameServer.GameServerHost server = OnlineSession.Login(out loginResult);
-        Assert.Equal(OnlineClient.RESULT_OK, loginResult);
-        // The boats hold the troops the player trained: riflemen and heavies.
-        server.Player.Troops.Add(new msg.Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = 10 });
-        server.Player.Troops.Add(new msg.Troop { boat_index = 1, data = (int)EUnitTypeID.Heavy, num = 5 });
-        if (before != null)
+        return JobTests.LoadHome(player =>
         {
-            before(server.Player);
-        }
-        bool loaded = false;
-        DataManager.CommonEventDelegate onLoaded = () => loaded = true;
-        DataManager.Instance.EventLoadHomeFinished += onLoaded;
-        LogicalWorld.Instance.CurrentMapID = WorldMapStore.MAPID_HOME;
-        OnlineClient.Instance.OnlineRequest_Home_LoadHome();
-        Assert.True(OnlineSession.Pump(() => loaded));
-        DataManager.Instance.EventLoadHomeFinished -= onLoaded;
-        return server;
+            // The boats hold the troops the player trained: riflemen and heavies.
+            player.Troops.Add(new msg.Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = 10 });
+            player.Troops.Add(new msg.Troop { boat_index = 1, data = (int)EUnitTypeID.Heavy, num = 5 });
+            if (before != null)
+            {
+                before(player);
+            }
+        });
     }
 
     static int Count(EResourceType type)
