@@ -23,9 +23,7 @@ public class BattleLogTests : IDisposable
         // The server's world is made of the region data.
         LogicalData.LoadAllData();
         server = StartTests.StartSplash();
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        StartTests.SignIn();
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+        StartTests.SignInHome();
         // On the world map, once the server's logs are in, its BattleLog button opens their window.
         Assert.True(UICamera.Tap(GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.WorldMap).ThisButton.gameObject));
         Assert.True(StartTests.FramesUntil(() => BattleLog.logList.Count == 2 && GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog) != null, 600));

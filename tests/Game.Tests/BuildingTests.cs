@@ -38,9 +38,7 @@ public class BuildingTests : IDisposable
         GameServer.GameServerHost server = StartTests.StartSplash();
         try
         {
-            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-            StartTests.SignIn();
-            Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+            StartTests.SignInHome();
 
             Program.Run("tap UI Root CommonGUI/BottomLeft/UIBtnNavButtonLarge/ThisButton", Console.Out);
             // The quarry's item among those the headquarters' level allows.

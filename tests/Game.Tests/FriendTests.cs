@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// Friends, the rankings and the league: the rank window from the home's slide menu, and the
@@ -19,20 +20,13 @@ public class FriendTests : IDisposable
     {
         Program.RealTime = false;
         server = StartTests.StartSplash();
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        StartTests.SignIn();
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+        StartTests.SignInHome();
     }
 
     public void Dispose()
     {
         StartTests.Unload();
         server.Stop();
-    }
-
-    private static string Label(string path)
-    {
-        return Program.Find(path).GetComponent<UILabel>().text;
     }
 
     [Fact]

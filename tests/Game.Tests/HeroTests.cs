@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// Heroes as the player raises them from home: the training ground's Recruit item opens the
@@ -24,9 +25,7 @@ public class HeroTests : IDisposable
         server = StartTests.StartSplash();
         // The rules below meet a headquarters at level 1 (the starting player's is at level 2).
         server.Player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ).lvl = 1;
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        StartTests.SignIn();
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+        StartTests.SignInHome();
         Assert.True(StartTests.FramesUntil(() => DataManager.Instance.GetHeroInfoByID(GuanYu) != null, 300));
     }
 
@@ -34,17 +33,6 @@ public class HeroTests : IDisposable
     {
         StartTests.Unload();
         server.Stop();
-    }
-
-    private static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(Program.Find(path)), path);
-        StartTests.FramesUntil(() => false, 10);
-    }
-
-    private static string Label(string path)
-    {
-        return Program.Find(path).GetComponent<UILabel>().text;
     }
 
     private msg.HeroGrowthInfo Grown(int heroID)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// The setup window as the player uses it from home (the slide menu's Setup): the music switch,
@@ -20,9 +21,7 @@ public class SettingsTests : IDisposable
     {
         Program.RealTime = false;
         server = StartTests.StartSplash();
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        StartTests.SignIn();
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+        StartTests.SignInHome();
     }
 
     public void Dispose()
@@ -32,12 +31,6 @@ public class SettingsTests : IDisposable
         SystemSettings.Instance.SetUserSettingLevel(SystemSettings.UserSettingLevel.Auto);
         StartTests.Unload();
         server.Stop();
-    }
-
-    private static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(Program.Find(path)), path);
-        StartTests.FramesUntil(() => false, 10);
     }
 
     private static void OpenSetup()

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// The bag, the lottery, the mall's refresh, bag currency and stamina from home, as the player uses
@@ -17,9 +18,7 @@ public class ShopTests : IDisposable
     {
         Program.RealTime = false;
         server = StartTests.StartSplash();
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        StartTests.SignIn();
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+        StartTests.SignInHome();
         // The home asks for the bag and the stamina after it loads.
         Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.GetPropCount((int)EPropID.CurrencyFirework) == 3 && DataManager.Instance.GetPlayerStamina() == 30, 300));
         StartTests.FramesUntil(() => false, 90);
@@ -29,23 +28,6 @@ public class ShopTests : IDisposable
     {
         StartTests.Unload();
         server.Stop();
-    }
-
-    private static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(Program.Find(path)), path);
-        StartTests.FramesUntil(() => false, 10);
-    }
-
-    private static void TapModule(ModuleIconButton.ModuleType module)
-    {
-        Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(module).gameObject));
-        StartTests.FramesUntil(() => false, 10);
-    }
-
-    private static string Label(string path)
-    {
-        return Program.Find(path).GetComponent<UILabel>().text;
     }
 
     private static int Diamonds()

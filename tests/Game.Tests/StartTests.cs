@@ -71,6 +71,33 @@ public class StartTests : IDisposable
         Program.Run("tap " + LoginPanel + "/common_button_SignIn", Console.Out);
     }
 
+    // The player waits for the login screen, signs in and waits for home.
+    internal static void SignInHome()
+    {
+        Assert.True(FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
+        SignIn();
+        Assert.True(FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+    }
+
+    // A tap on the GameObject at a path, then the frames the window takes to answer.
+    internal static void Tap(string path)
+    {
+        Assert.True(UICamera.Tap(Program.Find(path)), path);
+        FramesUntil(() => false, 10);
+    }
+
+    // A tap on a module of the slide menu.
+    internal static void TapModule(ModuleIconButton.ModuleType module)
+    {
+        Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(module).gameObject));
+        FramesUntil(() => false, 10);
+    }
+
+    internal static string Label(string path)
+    {
+        return Program.Find(path).GetComponent<UILabel>().text;
+    }
+
     [Fact]
     public void SplashSceneShowsTheLoginScreenAndSigningInLoadsHome()
     {

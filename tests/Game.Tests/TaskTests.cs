@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// Tasks, the daily sign-in and the activities as the player meets them from home: the windows
@@ -36,17 +37,6 @@ public class TaskTests : IDisposable
         Program.Run("type " + LoginPanel + "/Password/1 secret", Console.Out);
         Program.Run("tap " + LoginPanel + "/common_button_SignIn", Console.Out);
         Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
-    }
-
-    private static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(Program.Find(path)), path);
-        StartTests.FramesUntil(() => false, 10);
-    }
-
-    private static string Label(string path)
-    {
-        return Program.Find(path).GetComponent<UILabel>().text;
     }
 
     private static int Count(EResourceType type)

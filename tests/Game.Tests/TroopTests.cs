@@ -44,9 +44,7 @@ public class TroopTests : IDisposable
         GameServer.GameServerHost server = StartTests.StartSplash();
         try
         {
-            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-            StartTests.SignIn();
-            Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+            StartTests.SignInHome();
             Transporter boat = (Transporter)UnitManager.buildingList.Find(u => u is Transporter && ((Transporter)u).TransporterIndex == 0);
             Unit hq = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.HQ);
             // The player waits for the camera to come to rest after arriving.

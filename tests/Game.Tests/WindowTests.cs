@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// The module windows as the player uses them from home: a tap on the slide menu opens the window
@@ -18,32 +19,13 @@ public class WindowTests : IDisposable
     {
         Program.RealTime = false;
         server = StartTests.StartSplash();
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        StartTests.SignIn();
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
+        StartTests.SignInHome();
     }
 
     public void Dispose()
     {
         StartTests.Unload();
         server.Stop();
-    }
-
-    private static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(Program.Find(path)), path);
-        StartTests.FramesUntil(() => false, 10);
-    }
-
-    private static void TapModule(ModuleIconButton.ModuleType module)
-    {
-        Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(module).gameObject));
-        StartTests.FramesUntil(() => false, 10);
-    }
-
-    private static string Label(string path)
-    {
-        return Program.Find(path).GetComponent<UILabel>().text;
     }
 
     private static int Count(EResourceType type)
