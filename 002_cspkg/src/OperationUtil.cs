@@ -1663,7 +1663,12 @@ public static class OperationUtil
     /// </summary>
     public static int GetAttakLevelCost(int mapID)
     {
-        int level = DataManager.Instance.GetPlayerLevel();
+        return GetAttakLevelCost(mapID, DataManager.Instance.GetPlayerLevel());
+    }
+
+    public static int GetAttakLevelCost(int mapID, int playerLevel)
+    {
+        int level = playerLevel;
         LogicalNPCData npc;
         if (LogicalData.NPCDatabase != null && LogicalData.NPCDatabase.TryGetValue(mapID, out npc) && npc.level > 0)
         {

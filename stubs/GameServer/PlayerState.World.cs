@@ -214,19 +214,7 @@ namespace GameServer
         /// <summary>The gold of an attack as OperationUtil.GetAttakLevelCost gives it, at this player's level.</summary>
         private int AttackCost(int islandId)
         {
-            int level = OperationUtil.GetPlayerLevelByExperience(Exp);
-            LogicalNPCData npc;
-            if (LogicalData.NPCDatabase != null && LogicalData.NPCDatabase.TryGetValue(islandId, out npc) && npc.level > 0)
-            {
-                level = npc.level;
-            }
-            int cost = 0;
-            LogicalExperienceLevelsData data = LogicalData.GetExperienceLevelsData(level);
-            if (data != null)
-            {
-                data.GetIntValue(LogicalExperienceLevelsData.AttackCostKey, ref cost);
-            }
-            return cost;
+            return OperationUtil.GetAttakLevelCost(islandId, OperationUtil.GetPlayerLevelByExperience(Exp));
         }
 
         private int TroopsAboard()
