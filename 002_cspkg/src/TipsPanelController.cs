@@ -112,7 +112,7 @@ public class TipsPanelController : GUIWindow
     public void ShowConfirmBuying(YesButtonClickHandler yesClickHandler = null, int price = 0, string confirmTile = "", string confirmContent="")
     {
 
-        this.Show(null);
+        this.Show(null, EGUIWindowPriority.Normal, EGUIWindowShowMode.Float);
         tipsPanelType = ETipsPanelType.ConfirmBuying;
         SwitchPanelStatus();
 

@@ -298,5 +298,6 @@ public class WorldMapSceneGUILoader : MonoBehaviour, IGUISubsystem
     private void OnDestroy()
     {
         isInWorldMap = false;
+        LogicalWorld.Instance.TheWorldMap.WorldMapClientUIReady = false;
     }
 }// End of class

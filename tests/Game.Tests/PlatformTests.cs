@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 
+[Collection("Network")]
 public class PlatformTests
 {
     [Fact]
@@ -12,8 +13,9 @@ public class PlatformTests
         LogicalMapLoader.OnMapLoaded += onLoaded;
         try
         {
-            Assert.True(LogicalIslandDataReader.Reader.ReadIslandData(islandKey));
-            LogicalIslandData island = LogicalIslandDataReader.Reader.GetIsLandData(islandKey);
+            // The original copies' cache, which no battle of another test fills (they read the other).
+            Assert.True(LogicalIslandDataReader.Reader.ReadIslandData(islandKey, true));
+            LogicalIslandData island = LogicalIslandDataReader.Reader.GetIsLandData(islandKey, true);
 
             // Values of LevelConfig/mountain/mountain_small_a.json; the file has no soldier groups.
             Assert.Equal(10, island.BaseInfo.skill_point_init);
@@ -26,11 +28,11 @@ public class PlatformTests
 
             // A second read is served from the cache and raises no second notice.
             notified = null;
-            Assert.True(LogicalIslandDataReader.Reader.ReadIslandData(islandKey));
-            Assert.Same(island, LogicalIslandDataReader.Reader.GetIsLandData(islandKey));
+            Assert.True(LogicalIslandDataReader.Reader.ReadIslandData(islandKey, true));
+            Assert.Same(island, LogicalIslandDataReader.Reader.GetIsLandData(islandKey, true));
             Assert.Null(notified);
 
-            Assert.False(LogicalIslandDataReader.Reader.ReadIslandData("LevelConfig/mountain/no_such_island"));
+            Assert.False(LogicalIslandDataReader.Reader.ReadIslandData("LevelConfig/mountain/no_such_island", true));
         }
         finally
         {

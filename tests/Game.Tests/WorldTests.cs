@@ -150,3 +150,115 @@ public class WorldTests : System.IDisposable
         }
     }
 }
+
+/// <summary>
+/// The world's battles as the player plays them from the windows: a PVE level won and swept, and
+/// another player's island won, its loot box bought whole, then the world map again.
+/// </summary>
+[Collection("Network")]
+public class WorldWindowTests : System.IDisposable
+{
+    public void Dispose()
+    {
+        StartTests.Unload();
+    }
+
+    // The boats carry what train.txt trains: riflemen and zookas.
+    static GameServer.GameServerHost StartWithTroops()
+    {
+        Program.RealTime = false;
+        GameServer.GameServerHost server = StartTests.StartSplash();
+        server.Player.Troops.Add(new msg.Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = 10 });
+        server.Player.Troops.Add(new msg.Troop { boat_index = 1, data = (int)EUnitTypeID.Zooka, num = 5 });
+        StartTests.SignInHome();
+        return server;
+    }
+
+    // As the scripts do: the camera comes to the island, then both kinds land and the artillery fires on the HQ.
+    static void Deploy()
+    {
+        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/BottomLeft/UIGrid/AttackSoldierItem(Clone)") != null, 300));
+        Program.Frames(300);
+        Program.Run("tap UI Root GUI/BottomLeft/UIGrid/AttackSoldierItem(Clone)[0]", System.Console.Out);
+        Program.Run("touch 906 784", System.Console.Out);
+        Program.Run("tap UI Root GUI/BottomLeft/UIGrid/AttackSoldierItem(Clone)[1]", System.Console.Out);
+        Program.Run("touch 804 843", System.Console.Out);
+        Program.Frames(30);
+        Program.Run("tap UI Root GUI/BottomRight/UIGrid/AttackSoldierItem(Clone)[0]", System.Console.Out);
+        Program.Run("touch HQ(Clone)", System.Console.Out);
+    }
+
+    [Fact]
+    public void APVELevelWonFromItsWindowShowsItsThreeStarsAndThenSweepsForItsStamina()
+    {
+        GameServer.GameServerHost server = StartWithTroops();
+        try
+        {
+            int cost = LogicalData.GetPhysicalCostByIslandID(2001);
+            int stamina = server.Player.Stamina;
+            const string Level = "UI Root CommonGUI/Center/UIWinPVELevelsPanel/ContentPageScrollView/LevelsPanelContent_0/Widget/Buildings/building_2001";
+            StartTests.Tap("UI Root CommonGUI/BottomRight/UIBtnNavButtonRound/ThisButton");
+            StartTests.Tap(Level);
+            StartTests.Tap("UI Root GUI/Center/UICtlWorldTooltip/popupButtonPrefab(Clone)[1]");
+            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root CommonGUI/Center/UIWinFriendsHelp/StartBattleButton") != null, 300));
+            StartTests.Tap("UI Root CommonGUI/Center/UIWinFriendsHelp/StartBattleButton");
+            Deploy();
+            Assert.Equal(stamina - cost, server.Player.Stamina);
+
+            // The level's base falls: three stars in the result window, and the level won with them.
+            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/MatchResultPanel/pveVictoryPanel/Stars/Star3") != null, 3000));
+            Assert.NotNull(Program.Find("UI Root GUI/Center/MatchResultPanel/pveVictoryPanel/Stars/Star1"));
+            Assert.Equal(3, server.Player.Islands.Find(i => i.id == 2001).star_rating);
+
+            // Back home the levels window opens again; the won level's tooltip offers its sweep.
+            StartTests.Tap("UI Root GUI/Center/MatchResultPanel/resultReturnButton");
+            Assert.True(StartTests.FramesUntil(() => Program.Find(Level) != null, 600));
+            long currency = server.Player.Resources[(int)EResourceType.Currency];
+            StartTests.Tap(Level);
+            StartTests.Tap("UI Root GUI/Center/UICtlWorldTooltip/popupButtonPrefab(Clone)[2]");
+            Assert.True(StartTests.FramesUntil(() => server.Player.Stamina == stamina - 2 * cost, 300));
+            StartTests.Tap("UI Root CommonGUI/Center/UIWinPVELevelsPanel/btnClose");
+            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root CommonGUI/Center/UIWinOnceSweep") != null, 60));
+            Assert.Equal((server.Player.Resources[(int)EResourceType.Currency] - currency).ToString(), StartTests.Label("UI Root CommonGUI/Center/UIWinOnceSweep/dropCurrencyLable"));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void AnIslandWonFromTheWorldMapSellsItsWholeLootBoxAndTheMapComesBackWithItsIslands()
+    {
+        GameServer.GameServerHost server = StartWithTroops();
+        try
+        {
+            const string Island = "UI Root/WorldMapInGameGUIController/buildingRootTransform/WBuildContainer(Clone)(102)";
+            StartTests.Tap("UI Root CommonGUI/BottomRight/UIBtnNavButtonLarge/ThisButton");
+            Assert.True(StartTests.FramesUntil(() => Program.Find(Island) != null, 300));
+            StartTests.Tap(Island);
+            StartTests.Tap("UI Root GUI/Center/UICtlWorldTooltip/popupButtonWithTipsPrefab(Clone)");
+            Deploy();
+            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/TreasureBoxPanel/buyAllBtn") != null, 3000));
+
+            // Buy All asks to confirm its diamonds over the box, and confirmed takes every resource of the box.
+            msg.DropLotteryBox box = Assert.Single(server.Player.LotteryBoxes);
+            long diamonds = server.Player.Resources[(int)EResourceType.Diamond];
+            long wood = server.Player.Resources[(int)EResourceType.Wood];
+            StartTests.Tap("UI Root GUI/Center/TreasureBoxPanel/buyAllBtn");
+            StartTests.Tap("UI Root CommonGUI/Center/UITipsPanel/yesButton");
+            Assert.True(StartTests.FramesUntil(() => server.Player.LotteryBoxes.Count == 0, 300));
+            Assert.Equal(diamonds - LogicalData.GetTreasureBoxBuyAllPrizeDataByTownHallLevel(3).BuyAllPrize, server.Player.Resources[(int)EResourceType.Diamond]);
+            Assert.Equal(wood + box.resource_list.Find(r => r.resource.res_type == (int)EResourceType.Wood).resource.res_num, server.Player.Resources[(int)EResourceType.Wood]);
+
+            // The result window's return brings the world map back with its islands.
+            Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/MatchResultPanel/resultReturnButton") != null, 300));
+            StartTests.Tap("UI Root GUI/Center/MatchResultPanel/resultReturnButton");
+            Assert.True(StartTests.FramesUntil(() => Program.Find(Island) != null, 300));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+}
