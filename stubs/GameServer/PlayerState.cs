@@ -658,25 +658,6 @@ namespace GameServer
                 res.lvl = research.lvl;
                 return new Answer(EMessageCmd.CSMSG_CMD_ENDRESEARCH_RES, res);
             });
-            On<CSLoadWorldReq>(EMessageCmd.CSMSG_CMD_WORLD_LOAD_REQ, req =>
-            {
-                // The world holds the islands of the client's region data, each held by its NPCs.
-                CSLoadWorldRes res = new CSLoadWorldRes { result = 0, Islands = new IslandsInfo() };
-                if (LogicalData.RegionDatabase != null)
-                {
-                    foreach (RegionData region in LogicalData.RegionDatabase.Values)
-                    {
-                        res.Islands.island_array.Add(new IslandsAttrib { id = region.Id, type = region.IslandType, state = WorldMapObject.STATE_OCCUPY, update_time = Now() });
-                    }
-                }
-                return new Answer(EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES, res);
-            });
-            On<CSBagInfoReq>(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_REQ, req =>
-            {
-                CSBagInfoRes res = new CSBagInfoRes { currency = (int)Resources[(int)EResourceType.Currency] };
-                res.items.AddRange(Bag);
-                return new Answer(EMessageCmd.CSMSG_CMD_GET_BAG_INFO_RES, res);
-            });
             On<CSLoadVictoryPointReq>(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_RES, new CSLoadVictoryPointRes { result = 0 }));
             On<CSGetMailListReq>(EMessageCmd.CSMSG_CMD_MAIL_GET_MAIL_LIST_REQ, req =>
             {
@@ -719,17 +700,6 @@ namespace GameServer
             });
             On<SendMailsReq>(EMessageCmd.CSMSG_CMD_MAIL_SEND_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_MAIL_SEND_RES, new SendMailsRes { result = 0 }));
             On<CSMallGetReq>(EMessageCmd.CSMSG_CMD_MALL_GET_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_MALL_GET_RES, MallAnswer<CSMallGetRes>()));
-            On<CSMallRefreshReq>(EMessageCmd.CSMSG_CMD_MALL_REFRESH_REQ, req =>
-            {
-                MallRefreshTimes++;
-                foreach (Commodity commodity in Commodities)
-                {
-                    commodity.has_sold_out = false;
-                }
-                CSMallRefreshRes res = MallAnswer<CSMallRefreshRes>();
-                res.res_update_list.Add(Change((int)EResourceType.Diamond, -10));
-                return new Answer(EMessageCmd.CSMSG_CMD_MALL_REFRESH_RES, res);
-            });
             On<CSMallBuyReq>(EMessageCmd.CSMSG_CMD_MALL_BUY_REQ, req =>
             {
                 Commodity commodity = Commodities.Find(c => c.index == req.commodity_index);
@@ -771,15 +741,6 @@ namespace GameServer
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIENDS_RES, res);
             });
-            On<GameFriendAddReq>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_REQ, req =>
-            {
-                if (Friends.Exists(f => System.Linq.Enumerable.SequenceEqual(f, req.openid)))
-                {
-                    return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_RES, new GameFriendAddRes { result = (int)GameFriendErrCode.GAME_FRIEND_ERR_ALREADY_FRIEND_FAIL });
-                }
-                Friends.Add(req.openid);
-                return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_RES, new GameFriendAddRes { result = 0 });
-            });
             On<GameFriendDelReq>(EMessageCmd.CSMSG_CMD_FRIEND_DEL_REQ, req =>
             {
                 Friends.RemoveAll(f => System.Linq.Enumerable.SequenceEqual(f, req.openid));
@@ -788,21 +749,12 @@ namespace GameServer
             On<IsFriendReq>(EMessageCmd.CSMSG_CMD_FRIEND_IS_FRIEND_REQ, req =>
                 new Answer(EMessageCmd.CSMSG_CMD_FRIEND_IS_FRIEND_RES, new IsFriendRes { result = 0, is_friend = Friends.Exists(f => System.Linq.Enumerable.SequenceEqual(f, req.openid)) }));
             On<GameFriendGetNewMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_NUM_RES, new GameFriendGetNewMessageNumRes { result = 0 }));
-            On<GetNewFriendMessageNumReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_NEW_MESSAGE_NUM_RES, new GetNewFriendMessageNumRes { result = 0 }));
             On<GameFriendGetMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_REQ, req =>
             {
                 GameFriendGetMessageRes res = new GameFriendGetMessageRes { result = 0 };
                 res.message_list.AddRange(FriendRequests);
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_RES, res);
             });
-            On<GetFriendMessageReq>(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_FRIEND_MESSAGE_RES, new GetFriendMessageRes { result = 0 }));
-            On<CSFriendRecommendGetReq>(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_RES, new CSFriendRecommendGetRes { result = 0 }));
-            On<CSGetNewLogNumReq>(EMessageCmd.CSMSG_CMD_GET_NEW_LOG_NUM_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_NEW_LOG_NUM_RES, new CSGetNewLogNumRes { result = 0 }));
-            On<CSGetLogListReq>(EMessageCmd.CSMSG_CMD_GET_LOG_LIST_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_LOG_LIST_NTF, new CSGetLogListRes { result = 0, log_type = req.log_type }));
-            On<CSGetAnnouncementReq>(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_RES, new CSGetAnnouncementRes { result = 0 }));
-            On<CSAchievemnetInfoReq>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_RES, new CSAchievementInfoRes { result = 0 }));
-            On<ActivityInfoReq>(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_RES, new ActivityInfoRes { result = 0 }));
-            On<CSFeedbackLoadReq>(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_FEEDBACK_LOAD_RES, new CSFeedbackLoadRes { result = 0 }));
             On<CSCrashReportReq>(EMessageCmd.CSMSG_CMD_CRASH_REPORT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_CRASH_REPORT_RES, new CSCrashReportRes { result = 0 }));
 
             // The other requests the client sends are answered with success and their own fields
@@ -813,44 +765,11 @@ namespace GameServer
             Echo<CSReclaimStatueReq, CSReclaimStatueRes>(EMessageCmd.CSMSG_CMD_RECLAIMSTATUE_REQ, EMessageCmd.CSMSG_CMD_RECLAIMSTATUE_RES);
             Echo<CSResBaseArrangeReq, CSResBaseArrangeRes>(EMessageCmd.CSMSG_CMD_RESBASE_ARRANGE_REQ, EMessageCmd.CSMSG_CMD_RESBASE_ARRANGE_RES);
             Echo<CSResBaseRemoveObstacleReq, CSResBaseRemoveObstacleRes>(EMessageCmd.CSMSG_CMD_RESBASE_REMOVEOBSTACLE_REQ, EMessageCmd.CSMSG_CMD_RESBASE_REMOVEOBSTACLE_RES);
-            Echo<CSFeedbackSubmitReq, CSFeedbackSubmitRes>(EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_REQ, EMessageCmd.CSMSG_CMD_FEEDBACK_SUBMIT_RES);
             Echo<CSDiamondRechargeReportReq, CSDiamondRechargeReportRes>(EMessageCmd.CSMSG_CMD_DIAMOND_RECHARGE_REPORT_REQ, EMessageCmd.CSMSG_CMD_DIAMOND_RECHARGE_REPORT_RES);
-            Echo<CSBattleLogicalEventSyncReq, CSBattleLogicalEventSyncRes>(EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_REQ, EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_RES);
             Echo<CSFriendBattleGetFriendsReq, CSFriendBattleGetFriendsRes>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_GET_FRIENDS_REQ, EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_GET_FRIENDS_RES);
-            Echo<CSFriendBattleScoutReq, CSFriendBattleScoutRes>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_REQ, EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_SCOUT_RES);
-            Echo<CSFriendBattleAttackReq, CSFriendBattleAttackRes>(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES);
             Echo<CSGetFRankListReq, CSGetFRankListRes>(EMessageCmd.CSMSG_CMD_FRIEND_RANK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_RANK_RES);
-            Echo<CSGetLogAwardReq, CSGetLogAwardRes>(EMessageCmd.CSMSG_CMD_GET_LOG_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_LOG_AWARD_RES);
-            Echo<CSWorldScoutIslandReq, CSWorldScoutIslandRes>(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_REQ, EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_RES);
-            Echo<CSWorldAttackIslandReq, CSWorldAttackIslandRes>(EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_REQ, EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_RES);
             Echo<CSWorldLoadIslandReq, CSWorldLoadIslandRes>(EMessageCmd.CSMSG_CMD_WORLD_LOAD_ISLAND_REQ, EMessageCmd.CSMSG_CMD_WORLD_LOAD_ISLAND_RES);
             Echo<CSBuyRefreshWorldReq, CSBuyRefreshWorldRes>(EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_REQ, EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_RES);
-            Echo<CSBuyRevengeTicketReq, CSBuyRevengeTicketRes>(EMessageCmd.CSMSG_CMD_BUY_REVENGE_TICKET_REQ, EMessageCmd.CSMSG_CMD_BUY_REVENGE_TICKET_RES);
-            Echo<CSMissionFinishMissionReq, CSMissionFinishMissionRes>(EMessageCmd.CSMSG_CMD_FINISH_MISSION_REQ, EMessageCmd.CSMSG_CMD_FINISH_MISSION_RES);
-            Echo<CSMissionReceiveAwardReq, CSMissionReceiveAwardRes>(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_REQ, EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_RES);
-            Echo<CSAchievementGetAwardReq, CSAchievementGetAwardRes>(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_REQ, EMessageCmd.CSMSG_CMD_ACHIEVEMENT_GET_AWARD_RES);
-            Echo<CSLeagueGetAwardInfoReq, CSLeagueGetAwardInfoRes>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_AWARD_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_LEAGUE_AWARD_INFO_RES);
-            Echo<CSLeagueVisitReq, CSLeagueVisitRes>(EMessageCmd.CSMSG_CMD_LEAGUE_VISIT_REQ, EMessageCmd.CSMSG_CMD_LEAGUE_VISIT_RES);
-            Echo<CSLeagueGetGroupInfoReq, CSLeagueGetGroupInfoRes>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_RES);
-            Echo<CSGetTopRankReq, CSGetTopRankRes>(EMessageCmd.CSMSG_CMD_GET_TOP_RANK_REQ, EMessageCmd.CSMSG_CMD_GET_TOP_RANK_RES);
-            Echo<CSGetRewardNoteReq, CSGetRewardNoteRes>(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_REQ, EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_RES);
-            Echo<CSBagCurrencyBuyReq, CSBagCurrencyBuyRes>(EMessageCmd.CSMSG_CMD_BUY_CURRENCY_REQ, EMessageCmd.CSMSG_CMD_BUY_CURRENCY_RES);
-            Echo<CSSalePropReq, CSSalePropRes>(EMessageCmd.CSMSG_CMD_SALE_PROP_REQ, EMessageCmd.CSMSG_CMD_SALE_PROP_RES);
-            On<CSGetFriendRankReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, req =>
-            {
-                // One page holding every friend, in the order they were added.
-                CSGetFriendRankRes res = EchoOf<CSGetFriendRankRes>(req);
-                for (int i = 0; i < Friends.Count; i++)
-                {
-                    string openid = System.Text.Encoding.UTF8.GetString(Friends[i]);
-                    string nickname;
-                    res.friend_info.Add(new FriendRankInfo { openid = Friends[i], nickname = FriendNicknames.TryGetValue(openid, out nickname) ? nickname : openid, locate = i + 1 });
-                }
-                return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES, res);
-            });
-            Echo<GetStaminaReq, GetStaminaRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_RES);
-            Echo<BuyStaminaReq, BuyStaminaRes>(EMessageCmd.CSMSG_CMD_BUY_STAMINA_REQ, EMessageCmd.CSMSG_CMD_BUY_STAMINA_RES);
-            Echo<CSDeductPropReq, CSDeductPropRes>(EMessageCmd.CSMSG_CMD_USE_PROP_REQ, EMessageCmd.CSMSG_CMD_USE_PROP_RES);
             On<GameFriendAddAnswerReq>(EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_REQ, req =>
             {
                 // An accepted request (flag 1) makes the asker a friend; either answer ends the request.
@@ -863,31 +782,9 @@ namespace GameServer
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_ADD_ANSWER_RES, EchoOf<GameFriendAddAnswerRes>(req));
             });
-            Echo<SendFriendMessageReq, SendFriendMessageRes>(EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_REQ, EMessageCmd.CSMSG_CMD_FRIEND_SEND_FRIEND_MESSAGE_RES);
-            Echo<CSGetLeagueRankReq, CSGetLeagueRankRes>(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_REQ, EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_RES);
-            Echo<CSGetFriendHelpListReq, CSGetFriendHelpListRes>(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_REQ, EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_RES);
             Echo<CSAwakeFriendNtf, CSAwakeFriendRes>(EMessageCmd.CSMSG_CMD_AWAKE_FRIEND_NTF, EMessageCmd.CSMSG_CMD_AWAKE_FRIEND_RES);
             Echo<CSQuitFriendHelpNtf, CSQuitFriendHelpRes>(EMessageCmd.CSMSG_CMD_QUIT_FRIEND_HELP_NTF, EMessageCmd.CSMSG_CMD_QUIT_FRIEND_HELP_RES);
-            Echo<CSPVEAttackReq, CSPVEAttackRes>(EMessageCmd.CSMSG_CMD_PVE_ATTACK_REQ, EMessageCmd.CSMSG_CMD_PVE_ATTACK_RES);
-            Echo<RegistrationInfoReq, RegistrationInfoRes>(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_REQ, EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES);
-            Echo<CSPVEMopUpReq, CSPVEMopUpRes>(EMessageCmd.CSMSG_CMD_PVE_SWEEP_REQ, EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES);
             Echo<CSPVEEliteResetReq, CSPVEEliteResetRes>(EMessageCmd.CSMSG_CMD_PVE_ELITERESET_REQ, EMessageCmd.CSMSG_CMD_PVE_ELITERESET_RES);
-            Echo<GetStaminaAwardReq, GetStaminaAwardRes>(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES);
-            Echo<GetAwardReq, GetAwardRes>(EMessageCmd.CSMSG_CMD_GET_AWARD_REQ, EMessageCmd.CSMSG_CMD_GET_AWARD_RES);
-            Echo<DropLotteryBoxUseReq, DropLotteryBoxUseRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_RES);
-            Echo<CSSpeedUpCreateBuildingReq, CSSpeedUpCreateBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_RES);
-            Echo<CSSpeedUpUpgradeBuildingReq, CSSpeedUpUpgradeBuildingRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_UPGRADEBUILDING_RES);
-            Echo<CSSpeedUpResearchReq, CSSpeedUpResearchRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_RESEARCH_RES);
-            Echo<CSSpeedUpProduceTroopReq, CSSpeedUpProduceTroopRes>(EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_REQ, EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_RES);
-            Echo<CSHeroInfoReq, CSHeroInfoRes>(EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_RES);
-            Echo<CSRecruitHeroReq, CSRecruitHeroRes>(EMessageCmd.CSMSG_CMD_GET_ONE_OFFICER_INFO_REQ, EMessageCmd.CSMSG_CMD_GET_ONE_OFFICER_INFO_RES);
-            Echo<CSHeroUpgradeLvlReq, CSHeroUpgradeLvlRes>(EMessageCmd.CSMSG_CMD_HERO_UPGRADE_LVL_REQ, EMessageCmd.CSMSG_CMD_HERO_UPGRADE_LVL_RES);
-            Echo<CSHeroUpgradeStarReq, CSHeroUpgradeStarRes>(EMessageCmd.CSMSG_CMD_HERO_UPGRADE_STAR_REQ, EMessageCmd.CSMSG_CMD_HERO_UPGRADE_STAR_RES);
-            Echo<CSBookAssembleReq, CSBookAssembleRes>(EMessageCmd.CSMSG_CMD_BOOK_ASSEMBLE_REQ, EMessageCmd.CSMSG_CMD_BOOK_ASSEMBLE_RES);
-            Echo<CSBookLearnReq, CSBookLearnRes>(EMessageCmd.CSMSG_CMD_BOOK_LEARN_REQ, EMessageCmd.CSMSG_CMD_BOOK_LEARN_RES);
-            Echo<CSLotteryInfoReq, CSLotteryInfoRes>(EMessageCmd.CSMSG_CMD_LOTTERY_INFO_REQ, EMessageCmd.CSMSG_CMD_LOTTERY_INFO_RES);
-            Echo<CSLotteryReq, CSLotteryRes>(EMessageCmd.CSMSG_CMD_LOTTERY_REQ, EMessageCmd.CSMSG_CMD_LOTTERY_RES);
-            Echo<DropLotteryBoxBuyAllReq, DropLotteryBoxBuyAllRes>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_REQ, EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_BUY_ALL_RES);
 
             // Each part of the game answers its own requests (and sets up its part of the
             // starting player) in a file of its own, PlayerState.<Part>.cs; a handler registered
