@@ -63,19 +63,19 @@ public class StartTests : IDisposable
         return server;
     }
 
-    // The player types an account on the login panel and signs in.
-    internal static void SignIn()
+    // The player types an account (the played one unless another is given) on the login panel and signs in.
+    internal static void SignIn(string account = "10001")
     {
-        Program.Run("type " + LoginPanel + "/Username/1 10001", Console.Out);
+        Program.Run("type " + LoginPanel + "/Username/1 " + account, Console.Out);
         Program.Run("type " + LoginPanel + "/Password/1 secret", Console.Out);
         Program.Run("tap " + LoginPanel + "/common_button_SignIn", Console.Out);
     }
 
     // The player waits for the login screen, signs in and waits for home.
-    internal static void SignInHome()
+    internal static void SignInHome(string account = "10001")
     {
         Assert.True(FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        SignIn();
+        SignIn(account);
         Assert.True(FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
     }
 

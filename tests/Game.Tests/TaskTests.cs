@@ -31,14 +31,6 @@ public class TaskTests : IDisposable
         server.Stop();
     }
 
-    private static void SignIn(string account)
-    {
-        Program.Run("type " + LoginPanel + "/Username/1 " + account, Console.Out);
-        Program.Run("type " + LoginPanel + "/Password/1 secret", Console.Out);
-        Program.Run("tap " + LoginPanel + "/common_button_SignIn", Console.Out);
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
-    }
-
     private static int Count(EResourceType type)
     {
         return DataManager.Instance.resourceData.GetResourceCount((int)type);
@@ -47,7 +39,7 @@ public class TaskTests : IDisposable
     [Fact]
     public void UpgradingABuildingFinishesItsTaskAndTheTaskWindowGivesItsDiamonds()
     {
-        SignIn("10001");
+        StartTests.SignInHome();
         Assert.True(UICamera.Tap(GUIManager.Instance.GUIModulesController.GetButton(ModuleIconButton.ModuleType.Task).gameObject));
         const string rows = Windows + "UIWinTaskPanel/DailyTaskPanel/ScrollView/Grid/TaskItemPrefab(Clone)";
         Assert.True(StartTests.FramesUntil(() => Program.Find(rows + "[1]/Title") != null, 60));
@@ -99,7 +91,7 @@ public class TaskTests : IDisposable
     [Fact]
     public void ANewcomerOfTheDayReadsTheNewsAndSignsInOnceForTheDaysReward()
     {
-        SignIn("20020");
+        StartTests.SignInHome("20020");
         Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinAnnouncement/Title") != null, 120));
         Assert.Equal("Spring event", Label(Windows + "UIWinAnnouncement/Title"));
         Assert.Equal("The server is down for maintenance tomorrow 02:00-04:00 UTC.", Label("UI Root CommonGUI/Top/MessageList/TextList/TextListLabel"));
@@ -125,7 +117,7 @@ public class TaskTests : IDisposable
     [Fact]
     public void TheDaysStaminaIsTakenOnceAndASecondClaimInFlightIsRefused()
     {
-        SignIn("10001");
+        StartTests.SignInHome();
         Tap("UI Root CommonGUI/BottomLeft/UIActivityNavButton/ThisButton");
         const string claim = Windows + "UIActivityWinActivity/MainContent/UIActivityContentStamina/ClaimRewardButton";
         Assert.True(StartTests.FramesUntil(() => Program.Find(claim) != null, 60));

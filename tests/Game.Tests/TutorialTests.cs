@@ -27,16 +27,6 @@ public class TutorialTests : IDisposable
         server.Stop();
     }
 
-    // A new player types an account of their own and signs in; home loads.
-    private static void SignIn(string account)
-    {
-        Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
-        Program.Run("type UI Root GUI/Center/LoginInputPanel/Username/1 " + account, Console.Out);
-        Program.Run("type UI Root GUI/Center/LoginInputPanel/Password/1 secret", Console.Out);
-        Program.Run("tap UI Root GUI/Center/LoginInputPanel/common_button_SignIn", Console.Out);
-        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
-    }
-
     // The dialogue shows the text, written out; a tap on it goes on.
     private static void TapDialogue(string tid)
     {
@@ -54,7 +44,7 @@ public class TutorialTests : IDisposable
     [Fact]
     public void ANewPlayerIsGuidedThroughTheMainlineAndItsButtonsShowAtTheEnd()
     {
-        SignIn("20001");
+        StartTests.SignInHome("20001");
         Assert.Equal(0ul, server.Player.RequiredStep);
         TapDialogue("TID_TUTORIAL_WELCOME");
         Assert.Null(Program.Find(SlideMenu));
@@ -85,13 +75,13 @@ public class TutorialTests : IDisposable
     [Fact]
     public void ASecondSignInResumesAfterTheLastSavedStep()
     {
-        SignIn("20002");
+        StartTests.SignInHome("20002");
         TapDialogue("TID_TUTORIAL_WELCOME");
         Assert.True(Saved(ETutorialStep.Step00));
 
         StartTests.Unload();
         Program.Start("Splash");
-        SignIn("20002");
+        StartTests.SignInHome("20002");
         Assert.True(StartTests.FramesUntil(() => Program.Find(Speech) != null && Program.Find(Speech).GetComponent<UILabel>().text == L10NUtil.GetText("TID_TUTORIAL_UPGRADE"), 300));
         Assert.True(TutorialManager.Instance.InMainlineTutorial());
         Assert.Null(Program.Find(SlideMenu));
