@@ -179,8 +179,8 @@ public class StartTests : IDisposable
             msg.Building onServer = server.Player.Home.buildings.Find(b => b.build_index == house.logicalUnit.uniqueIndex);
             Assert.True(FramesUntil(() => house.logicalUnit.GetBuildingUpgradeEndTime() == onServer.upgrade_end_time && onServer.upgrade_end_time != 0, 300));
             Assert.Equal(600u, onServer.upgrade_time_len);
-            // The client's clock and the server's count whole seconds, so they may be one apart.
-            Assert.Matches("^(10m( 1s)?|9m 5[0-9]s)$", house.transform.Find("ProgressBar(Clone)/TimeText").GetComponent<TextMesh>().text);
+            // The client's clock runs on its frames and the server's on the wall, so they may be seconds apart.
+            Assert.Matches("^(10m( [0-9]s)?|9m 5[0-9]s)$", house.transform.Find("ProgressBar(Clone)/TimeText").GetComponent<TextMesh>().text);
         }
         finally
         {
