@@ -78,6 +78,10 @@ public class WindowTests : IDisposable
         const string request = window + "FriendsChannelContent/FriendsChannelGrid/listitem(0)/FriendsChannelInfoItem(Clone)/friendsAdd/";
         Assert.True(StartTests.FramesUntil(() => Program.Find(request + "friendsAddNicknameLabel") != null, 300));
         Assert.Equal("Ally", Label(request + "friendsAddNicknameLabel"));
+        // The window's other answers may still rebuild the list: the player taps the row once it is quiet.
+        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
+        Assert.True(StartTests.FramesUntil(() => network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID, 300));
+        StartTests.FramesUntil(() => false, 10);
 
         Tap(request + "friendsAddAcceptButton");
         Assert.True(StartTests.FramesUntil(() => server.Player.Friends.Count == 2, 300));
