@@ -1,7 +1,8 @@
 // Game server stand-in (not the real server): the shop part of the player's state. The bag and its
-// currency, selling and using props, the mall's refresh, buying bag currency, stamina and its refill,
-// and the lottery, each by the client's own rules and tables (LogicalData, LotteryDataStorage,
-// CostDiamondBuyStaminaData). Payment is not here: the platform stand-in answers unpaid.
+// currency, selling and using props, the mall's refreshes (paid, and hourly by itself), buying bag
+// currency, stamina and its refill, and the lottery, each by the client's own rules and tables
+// (LogicalData, LotteryDataStorage, CostDiamondBuyStaminaData). Payment is not here: the platform
+// stand-in answers unpaid.
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +27,9 @@ namespace GameServer
         public int LotteryCount;
         public uint CurrencyLotteryEndTime;
         public uint DiamondLotteryEndTime;
+        /// <summary>When the mall renews its goods by itself: hourly, on the hour (its window shows the hour alone).</summary>
+        public uint MallAutoRefreshTime = (Now() / MallAutoRefreshInterval + 1) * MallAutoRefreshInterval;
+        public const uint MallAutoRefreshInterval = 3600;
         private readonly Random lotteryRandom = new Random();
 
         partial void RegisterShop()
@@ -94,11 +98,7 @@ namespace GameServer
                     return new Answer(EMessageCmd.CSMSG_CMD_MALL_REFRESH_RES, res);
                 }
                 MallRefreshTimes++;
-                foreach (Commodity commodity in Commodities)
-                {
-                    commodity.id = (commodity.id + 1) % 4;
-                    commodity.has_sold_out = false;
-                }
+                RenewCommodities();
                 CSMallRefreshRes refreshed = MallAnswer<CSMallRefreshRes>();
                 refreshed.res_update_list.AddRange(res.res_update_list);
                 return new Answer(EMessageCmd.CSMSG_CMD_MALL_REFRESH_RES, refreshed);
@@ -158,6 +158,28 @@ namespace GameServer
                 return new Answer(EMessageCmd.CSMSG_CMD_LOTTERY_INFO_RES, res);
             });
             On<CSLotteryReq>(EMessageCmd.CSMSG_CMD_LOTTERY_REQ, Draw);
+        }
+
+        /// <summary>Each commodity offers the next basic resource, for sale again.</summary>
+        private void RenewCommodities()
+        {
+            foreach (Commodity commodity in Commodities)
+            {
+                commodity.id = (commodity.id + 1) % 4;
+                commodity.has_sold_out = false;
+            }
+        }
+
+        /// <summary>The mall's goods renewed once their time has passed, and the next time after now.</summary>
+        private uint AutoRefreshMall()
+        {
+            uint now = Now();
+            if (now >= MallAutoRefreshTime)
+            {
+                RenewCommodities();
+                MallAutoRefreshTime = (now / MallAutoRefreshInterval + 1) * MallAutoRefreshInterval;
+            }
+            return MallAutoRefreshTime;
         }
 
         private int PropCount(int propID)

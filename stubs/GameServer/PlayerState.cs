@@ -844,7 +844,7 @@ namespace GameServer
             T res = new T();
             dynamic mall = res;
             mall.result = 0;
-            mall.next_auto_refresh_time = (int)Now() + 3600;
+            mall.next_auto_refresh_time = (int)AutoRefreshMall();
             mall.refresh_times_cur_day = MallRefreshTimes;
             foreach (Commodity commodity in Commodities)
             {

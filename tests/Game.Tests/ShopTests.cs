@@ -52,14 +52,16 @@ public class ShopTests : IDisposable
         Tap(bag + "itemGrid/UIBagItem(Clone)[1]/infoBtn");
         Assert.Equal("Coin Fireworks", Label(bag + "PropInfoPanel/nameLabel"));
         Assert.Equal("1/3", Label(bag + "PropInfoPanel/saleCountLabel"));
+        Tap(bag + "PropInfoPanel/addBtn");
+        Assert.Equal("2/3", Label(bag + "PropInfoPanel/saleCountLabel"));
 
         Tap(bag + "PropInfoPanel/sellBtn");
         const int firework = (int)EPropID.CurrencyFirework;
-        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 100 + 20, 300));
-        Assert.Equal(2, DataManager.Instance.PlayerBagData.GetPropCount(firework));
-        Assert.Equal(120, server.Player.Resources[(int)EResourceType.Currency]);
-        Assert.Equal(2, server.Player.Bag.Find(item => item.data == firework).num);
-        Assert.Equal("2", Label(bag + "itemGrid/UIBagItem(Clone)[1]/countLabel"));
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 100 + 40, 300));
+        Assert.Equal(1, DataManager.Instance.PlayerBagData.GetPropCount(firework));
+        Assert.Equal(140, server.Player.Resources[(int)EResourceType.Currency]);
+        Assert.Equal(1, server.Player.Bag.Find(item => item.data == firework).num);
+        Assert.Equal("1", Label(bag + "itemGrid/UIBagItem(Clone)[1]/countLabel"));
 
         // A victory uses a firework as MatchResultController does: the bag's, then the server's.
         const int diamondFirework = (int)EPropID.DiamondFirework;
@@ -76,6 +78,7 @@ public class ShopTests : IDisposable
         Tap(Windows + "UIWinMall/buyDiamondBtn");
         const string item = Windows + "UIPayPanel/PayItemGrid/UIPayItem(Clone)";
         Assert.Equal(LogicalData.GetPaymentList()[0].DiamondNum.ToString(), Label(item + "[0]/gainDiamondNumLabel"));
+        Assert.Equal("First purchase gift", Label(item + "[0]/descLabel"));
         int diamonds = Diamonds();
         Tap(item + "[0]/button");
         StartTests.FramesUntil(() => false, 30);
@@ -156,6 +159,24 @@ public class ShopTests : IDisposable
         StartTests.FramesUntil(() => false, 30);
         Assert.Equal(3, server.Player.MallRefreshTimes);
         Assert.Equal(Diamonds(), server.Player.Resources[(int)EResourceType.Diamond]);
+    }
+
+    [Fact]
+    public void TheMallRenewsItsGoodsByItselfOnceItsTimeHasPassed()
+    {
+        server.Player.MallAutoRefreshTime = GameServer.PlayerState.Now();
+        TapModule(ModuleIconButton.ModuleType.Mall);
+        // Gold first before, wood after.
+        Assert.True(StartTests.FramesUntil(() => DataManager.Instance.mallData.GetCommodity(0)?.id == (int)EResourceType.Wood, 300));
+        // The next one is on the next hour, and until then the goods stay.
+        uint next = server.Player.MallAutoRefreshTime;
+        Assert.Equal(0u, next % 3600);
+        Assert.InRange(next - GameServer.PlayerState.Now(), 1u, 3600u);
+        Assert.Equal((int)next, DataManager.Instance.GetMallNextRefreshTime());
+        Assert.EndsWith(DateTimeUtil.GetDateTime(next).Hour + ":00", Label(Windows + "UIWinMall/refreshTimeLab"));
+        OnlineClient.Instance.OnlineRequest_Home_GetMall();
+        StartTests.FramesUntil(() => false, 30);
+        Assert.Equal((int)EResourceType.Wood, server.Player.Commodities[0].id);
     }
 
     [Fact]
