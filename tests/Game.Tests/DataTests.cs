@@ -1,3 +1,7 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // LogicalData is static: every test class that loads it shares this collection, so none runs at the same time.
@@ -25,4 +29,18 @@ public class DataTests
         Assert.Equal(2, maxCount);
         Assert.Equal(2, farmers);
     }
+
+    // Every TID_ key that the code (002_cspkg/src) or a shipped table (Resources/Data) names whole has its
+    // text in Localization/en.json; keys built from a prefix ("TID_DAY_" + day) are left to the tables' ids.
+    [Fact]
+    public void EveryTextKeyTheCodeAndTablesNameHasItsEnglishText()
+    {
+        string root = Path.Combine(Here(), "../../002_cspkg");
+        var missing = Directory.GetFiles(root + "/src", "*.cs", SearchOption.AllDirectories).Concat(Directory.GetFiles(root + "/Resources/Data"))
+            .SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"(TID_\\w*[^_\\W])\"").Select(m => m.Groups[1].Value))
+            .Distinct().Where(key => WILocalizationResources.Wording.GetText(key) == key).ToList();
+        Assert.Empty(missing);
+    }
+
+    static string Here([CallerFilePath] string file = "") => Path.GetDirectoryName(file);
 }
