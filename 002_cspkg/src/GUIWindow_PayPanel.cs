@@ -52,7 +52,7 @@ public class GUIWindow_PayPanel : GUIWindow
 					
 					bool showPoint = !string.IsNullOrEmpty(extraInfo);
 					
-					payItem.ShowPayItem(i, paymentDataList[i].DiamondNum, GUISpriteUtil.GetDiamondSpriteForPayment(i), paymentDataList[i].Price, L10NUtil.GetText(extraInfo), showPoint, OnPayItemClick);
+					payItem.ShowPayItem(i, paymentDataList[i].DiamondNum, GUISpriteUtil.GetDiamondSpriteForPayment(i), paymentDataList[i].Price, extraInfo, showPoint, OnPayItemClick);
 				}
 				
 				childGO.SetActive(true);
