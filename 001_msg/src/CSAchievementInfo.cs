@@ -4,7 +4,7 @@ using ProtoBuf;
 namespace msg
 {
   /// <summary>
-  /// One achievement and the level the player reached in it.
+  /// One achievement, the level the player reached in it and the awards of its levels taken so far.
   /// </summary>
   [Serializable, ProtoContract(Name=@"CSAchievementInfo")]
   public class CSAchievementInfo : IExtensible
@@ -24,6 +24,13 @@ namespace msg
     {
       get { return _level; }
       set { _level = value; }
+    }
+    private int _award_times;
+    [ProtoMember(3, IsRequired = false, Name=@"award_times", DataFormat = DataFormat.TwosComplement)]
+    public int award_times
+    {
+      get { return _award_times; }
+      set { _award_times = value; }
     }
     private IExtension extensionObject;
     IExtension IExtensible.GetExtensionObject(bool createIfMissing)

@@ -740,6 +740,7 @@ public class GUIModulesController : IGUISubsystem
             if (achievement != null)
             {
                 achievement.currentLevel = data.achievement[i].level;
+                achievement.reclaimedRewardTimes = data.achievement[i].award_times;
             }
         }
         if (windowTask != null)

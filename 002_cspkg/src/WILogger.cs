@@ -6,7 +6,9 @@ using UnityEngine;
 /// <summary>
 /// Keeps the client's log file (Logs/client.log in the user data folder). Lines written through
 /// WICore are buffered and appended to the file on Update and Flush; the file is started anew by
-/// Init at each launch. UploadLogFile hands the end of the file to FileUploader.
+/// Init at each launch. UploadLogFile hands the end of the file to FileUploader. It takes the
+/// engine's log messages too: an exception is written to the file and told to WICrashMonitor, so that
+/// the next start reports it.
 /// </summary>
 public class WILogger
 {
@@ -17,6 +19,20 @@ public class WILogger
     private readonly object bufferLock = new object();
     private StringBuilder buffer = new StringBuilder();
     private FileStream logFile;
+
+    private WILogger()
+    {
+        Application.RegisterLogCallback(OnLogMessage);
+    }
+
+    private void OnLogMessage(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception)
+        {
+            Write("EXCEPTION", condition + "\n" + stackTrace);
+            WICrashMonitor.Instance.NotifyCSharpExceptionDetected();
+        }
+    }
 
     public static WILogger Instance
     {

@@ -25,14 +25,16 @@ namespace GameServer
         /// today and its news not read, where the played account has done both.
         /// </summary>
         public const string NewDayAccount = "020020";
-        public int RegistrationProgress;
-        /// <summary>The day each account last signed in on, and the accounts that read the news.</summary>
+        /// <summary>The days each account has signed in on, the day it last did, and the accounts that read the news.</summary>
+        public readonly Dictionary<string, int> RegistrationProgress = new Dictionary<string, int>();
         public readonly Dictionary<string, int> RegistrationDays = new Dictionary<string, int>();
         public readonly List<string> NewsRead = new List<string>();
         public readonly List<ActivityInfo> Activities = new List<ActivityInfo>();
         public readonly List<Announcement> Announcements = new List<Announcement>();
         public int SurveyId;
         public readonly List<string> SurveyAnswers = new List<string>();
+        // The day the daily missions count for.
+        private int missionsDay;
 
         private static int Today()
         {
@@ -51,11 +53,13 @@ namespace GameServer
                     Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
                 }
             }
-            // A player of some days: signed in on three days, the last one today on the played
-            // account, where the news were read. A new account is a new player (its tutorial
-            // first, see PlayerState.Tutorial.cs), its sign-in and news still to come; so are
-            // those of the second account, which is done with its tutorial.
-            RegistrationProgress = 3;
+            missionsDay = Today();
+            // A player of some days: signed in on three days with each of its two accounts, the
+            // last one today on the played account, where the news were read. A new account is a
+            // new player (its tutorial first, see PlayerState.Tutorial.cs), its sign-in and news
+            // still to come; so are those of the second account, which is done with its tutorial.
+            RegistrationProgress["0" + PlayedAccount] = 3;
+            RegistrationProgress[NewDayAccount] = 3;
             RegistrationDays["0" + PlayedAccount] = Today();
             NewsRead.Add("0" + PlayedAccount);
             guideSteps[NewDayAccount] = new ulong[] { ulong.MaxValue, 0 };
@@ -75,6 +79,7 @@ namespace GameServer
 
             On<CSMissionFinishMissionReq>(EMessageCmd.CSMSG_CMD_FINISH_MISSION_REQ, req =>
             {
+                StartDailyMissions();
                 CSMissionFinishMissionRes res = new CSMissionFinishMissionRes { result = 0 };
                 res.mission.AddRange(Missions.Values);
                 return new Answer(EMessageCmd.CSMSG_CMD_FINISH_MISSION_RES, res);
@@ -82,6 +87,7 @@ namespace GameServer
             On<CSMissionReceiveAwardReq>(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_REQ, req =>
             {
                 // The diamonds of the task's row, once, for a finished mission.
+                StartDailyMissions();
                 MissionAttrib mission;
                 CSMissionReceiveAwardRes res = new CSMissionReceiveAwardRes { Id = req.Id };
                 if (!Missions.TryGetValue(req.Id, out mission) || mission.Finish == 0 || mission.IsAward != 0)
@@ -99,7 +105,9 @@ namespace GameServer
                 CSAchievementInfoRes res = new CSAchievementInfoRes { result = 0 };
                 foreach (LogicalAchievementData achievement in LogicalData.AchievementDatabase.Values)
                 {
-                    res.achievement.Add(new CSAchievementInfo { achievement_id = achievement.ID, level = AchievementLevel(achievement) });
+                    int awards;
+                    AchievementAwards.TryGetValue(achievement.ID, out awards);
+                    res.achievement.Add(new CSAchievementInfo { achievement_id = achievement.ID, level = AchievementLevel(achievement), award_times = awards });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_INFO_RES, res);
             });
@@ -131,20 +139,21 @@ namespace GameServer
                 // One sign-in a day: the day's row of the client's Registration table is given;
                 // a second one the same day is refused with the days signed so far.
                 RegistrationInfoRes res = new RegistrationInfoRes();
-                int lastDay;
+                int lastDay, progress;
+                RegistrationProgress.TryGetValue(Account, out progress);
                 if (RegistrationDays.TryGetValue(Account, out lastDay) && lastDay == Today())
                 {
                     res.result = (int)MissionMessageErrCode.MISSION_TODAY_HAS_REGIST_ALREADY_FAIL;
                     Console.WriteLine("Sign-in of {0} refused: signed in today already", Account);
-                    res.registration_progress = RegistrationProgress;
+                    res.registration_progress = progress;
                     return new Answer(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES, res);
                 }
                 RegistrationDays[Account] = Today();
-                RegistrationProgress++;
+                RegistrationProgress[Account] = ++progress;
                 List<RegistrationData> days = LogicalData.GetRegistrationList();
-                if (days != null && RegistrationProgress <= days.Count)
+                if (days != null && progress <= days.Count)
                 {
-                    RegistrationData day = days[RegistrationProgress - 1];
+                    RegistrationData day = days[progress - 1];
                     EResourceType type = EResourceType.None;
                     int num = 0;
                     string propId = null;
@@ -152,15 +161,18 @@ namespace GameServer
                     if (type != EResourceType.None && num > 0)
                     {
                         res.resource_update.Add(Change((int)type, num));
-                        Console.WriteLine("Sign-in day {0} of {1}: {2} {3}, balance {4}", RegistrationProgress, Account, num, type, Resources[(int)type]);
+                        Console.WriteLine("Sign-in day {0} of {1}: {2} {3}, balance {4}", progress, Account, num, type, Resources[(int)type]);
                     }
                 }
-                res.registration_progress = RegistrationProgress;
+                res.registration_progress = progress;
                 return new Answer(EMessageCmd.CSMSG_CMD_DO_REGISTRATION_RES, res);
             });
             On<ActivityInfoReq>(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_REQ, req =>
             {
-                ActivityInfoRes res = new ActivityInfoRes { result = 0, login_num = 1 };
+                // The days the account has signed in on.
+                int progress;
+                RegistrationProgress.TryGetValue(Account, out progress);
+                ActivityInfoRes res = new ActivityInfoRes { result = 0, login_num = progress };
                 res.activitys.AddRange(Activities);
                 return new Answer(EMessageCmd.CSMSG_CMD_GET_ACTIVITY_INFO_RES, res);
             });
@@ -194,19 +206,24 @@ namespace GameServer
             {
                 ActivityInfo activity = ClaimableActivity(req.ActivityId, req.Level);
                 GetStaminaAwardRes res = new GetStaminaAwardRes { ActivityId = req.ActivityId };
+                Answer answer = new Answer(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES, res);
                 if (activity == null)
                 {
                     res.result = (int)MissionMessageErrCode.MISSION_HASNOT_FINISH_OR_HAS_RECEIVED_AWARD;
                 }
                 else
                 {
+                    RefillStamina();
                     Stamina += activity.StaminaNum;
                     Console.WriteLine("Activity {0} award: {1} stamina, stamina {2}", activity.ActivityId, activity.StaminaNum, Stamina);
                     activity.AwardNum = req.Level;
+                    // The new stamina is told to the client by its notice.
+                    answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_STAMINA_LEVEL_UP_NOTIFY_RES,
+                        new StaminaLevelUpNotifyReq { stamina = Stamina, last_count_time = (int)StaminaCountTime, buy_times_cur_day = StaminaBuyTimes }));
                 }
                 res.NowLevel = activity != null ? activity.Nowlevel : 0;
                 res.AwardNum = activity != null ? activity.AwardNum : 0;
-                return new Answer(EMessageCmd.CSMSG_CMD_GET_STAMINA_AWARD_RES, res);
+                return answer;
             });
 
             On<CSGetAnnouncementReq>(EMessageCmd.CSMSG_CMD_GET_ANNOUNCEMENT_REQ, req =>
@@ -269,6 +286,7 @@ namespace GameServer
         /// </summary>
         private void Count(string deed, Answer answer)
         {
+            StartDailyMissions();
             CSMissionAccomplishNtf finished = new CSMissionAccomplishNtf();
             foreach (MissionAttrib mission in Missions.Values)
             {
@@ -306,6 +324,26 @@ namespace GameServer
             if (reached.achievement.Count > 0)
             {
                 answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_ACHIEVEMENT_ACCOMPLISH, reached));
+            }
+        }
+
+        /// <summary>On a new day the daily missions start again, none of them done or awarded.</summary>
+        private void StartDailyMissions()
+        {
+            if (missionsDay == Today())
+            {
+                return;
+            }
+            missionsDay = Today();
+            foreach (MissionAttrib mission in Missions.Values)
+            {
+                if (mission.MissionType == (int)ETaskType.ETTDaily)
+                {
+                    mission.Progress = 0;
+                    mission.Finish = 0;
+                    mission.IsAward = 0;
+                    mission.CompletionTime = 0;
+                }
             }
         }
 

@@ -755,7 +755,6 @@ namespace GameServer
                 res.message_list.AddRange(FriendRequests);
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_GET_MESSAGE_RES, res);
             });
-            On<CSCrashReportReq>(EMessageCmd.CSMSG_CMD_CRASH_REPORT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_CRASH_REPORT_RES, new CSCrashReportRes { result = 0 }));
 
             // The other requests the client sends are answered with success and their own fields
             // echoed, so the client applies the change it asked for.

@@ -1,6 +1,9 @@
-// Stand-in of the Unity engine for running the game's scripts outside the engine: the Java bridge, which
-// finds no class (there is no Java side here): every call finds nothing and returns the default.
+// Stand-in of the Unity engine for running the game's scripts outside the engine: the Java bridge. There is
+// no Java side here: of the game's platform plug-in class it finds only the calls that this machine and the
+// sign-in service answer (the free storage, the last sign-in, signing in from it and signing out); every
+// other class and call finds nothing and returns the default.
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine
@@ -21,9 +24,22 @@ namespace UnityEngine
 
     public static class AndroidJNI
     {
-        public static IntPtr FindClass(string name) { return IntPtr.Zero; }
+        private const string PluginClass = "com/tencent/RalteRia/SSGamePluginManager";
+        private static readonly IntPtr PluginHandle = new IntPtr(1);
+        // The plug-in's calls answered here; a call's method ID is its place in this list, from 1.
+        private static readonly string[] PluginMethods = { "GetStorageSize", "GetWGLoginRecord", "WGLogin", "Logout" };
+
+        private static bool Is(IntPtr clazz, IntPtr methodID, string name)
+        {
+            return clazz == PluginHandle && methodID == new IntPtr(Array.IndexOf(PluginMethods, name) + 1);
+        }
+
+        public static IntPtr FindClass(string name) { return name == PluginClass ? PluginHandle : IntPtr.Zero; }
         public static IntPtr GetMethodID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
-        public static IntPtr GetStaticMethodID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
+        public static IntPtr GetStaticMethodID(IntPtr clazz, string name, string sig)
+        {
+            return clazz == PluginHandle ? new IntPtr(Array.IndexOf(PluginMethods, name) + 1) : IntPtr.Zero;
+        }
         public static IntPtr GetFieldID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
         public static IntPtr GetStaticFieldID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
         public static IntPtr NewStringUTF(string bytes) { return IntPtr.Zero; }
@@ -33,10 +49,23 @@ namespace UnityEngine
         public static IntPtr NewGlobalRef(IntPtr obj) { return IntPtr.Zero; }
         public static IntPtr ExceptionOccurred() { return IntPtr.Zero; }
         public static void ExceptionClear() { }
-        public static void CallStaticVoidMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { }
+        // Signing in from the last sign-in (the platform asked for), and signing out.
+        public static void CallStaticVoidMethod(IntPtr clazz, IntPtr methodID, jvalue[] args)
+        {
+            if (Is(clazz, methodID, "WGLogin")) SignInService.LoginFromRecord(args[0].i);
+            if (Is(clazz, methodID, "Logout")) SignInService.Logout();
+        }
         public static bool CallStaticBooleanMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return false; }
-        public static int CallStaticIntMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0; }
-        public static long CallStaticLongMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0L; }
+        // The platform of the last sign-in, 0 for none.
+        public static int CallStaticIntMethod(IntPtr clazz, IntPtr methodID, jvalue[] args)
+        {
+            return Is(clazz, methodID, "GetWGLoginRecord") ? SignInService.LoginRecord() : 0;
+        }
+        // The free storage of the data folder's drive, in megabytes.
+        public static long CallStaticLongMethod(IntPtr clazz, IntPtr methodID, jvalue[] args)
+        {
+            return Is(clazz, methodID, "GetStorageSize") ? new DriveInfo(Application.DataFolder).AvailableFreeSpace / (1024 * 1024) : 0L;
+        }
         public static float CallStaticFloatMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0f; }
         public static double CallStaticDoubleMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return 0.0; }
         public static string CallStaticStringMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) { return null; }

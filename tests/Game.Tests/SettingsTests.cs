@@ -93,13 +93,21 @@ public class SettingsTests : IDisposable
         Assert.Equal(SystemSettings.UserSettingLevel.Auto, SystemSettings.Instance.GetUserSettingLevel());
     }
 
+    // The next start signs the last account in by itself; after signing out it stays on the login screen.
     [Fact]
     public void SigningOutShowsTheLoginScreenAndDropsTheStoredAccount()
     {
+        StartTests.Unload();
+        Program.Start("Splash");
+        Assert.True(StartTests.FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
         Assert.Equal("010001", PersistanceDataManager.Instance.ProfileOpenIdGet());
         OpenSetup();
         Tap(Setup + "buttonExit");
         Assert.True(StartTests.FramesUntil(() => Program.Find("UI Root GUI/Center/LoginInputPanel") != null, 300));
         Assert.True(string.IsNullOrEmpty(PersistanceDataManager.Instance.ProfileOpenIdGet()));
+        StartTests.Unload();
+        Program.Start("Splash");
+        StartTests.FramesUntil(() => false, 300);
+        Assert.Equal("Splash", Application.loadedLevelName);
     }
 }

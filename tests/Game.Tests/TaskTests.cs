@@ -86,6 +86,15 @@ public class TaskTests : IDisposable
         OnlineClient.Instance.OnlineRequest_GetAchievementReward(1, 1);
         StartTests.FramesUntil(() => false, 30);
         Assert.Equal(onServer + 15, server.Player.Resources[(int)EResourceType.Diamond]);
+
+        // Signed in again, the award taken is not offered again.
+        StartTests.Unload();
+        Program.Start("Splash");
+        StartTests.SignInHome();
+        TapModule(ModuleIconButton.ModuleType.Task);
+        Tap(Windows + "UIWinTaskPanel/Tabs/AchievementBtn");
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinTaskPanel/AchievementPanel/ScrollView/Grid/AchievementItemPrefab(Clone)/Name") != null, 60));
+        Assert.Null(Program.Find(receive));
     }
 
     [Fact]
@@ -128,6 +137,7 @@ public class TaskTests : IDisposable
         Assert.StartsWith("Your reward is on its way", Label("UI Root CommonGUI/Top/MessageList/TextList/TextListLabel"));
         Assert.True(StartTests.FramesUntil(() => !Program.Find(claim).GetComponent<UIButton>().enabled, 120));
         Assert.Equal(stamina + 20, server.Player.Stamina);
+        Assert.Equal(stamina + 20, DataManager.Instance.GetPlayerStamina());
 
         // Asked again past the game's own check, the stand-in gives nothing more.
         LogicalActivityData.ClaimRewardStamina(201, 1);
