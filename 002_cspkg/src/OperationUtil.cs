@@ -747,28 +747,37 @@ public static class OperationUtil
     }
 
     /// <summary>
-    /// Ending a building's creating: an instant finish pays the time left in diamonds; a stop or a
-    /// natural end changes nothing here (the server settles a stop).
+    /// Ending a building's creating: an instant finish pays the time left in diamonds; a stop gives
+    /// back the share of the level's cost that the cancel window tells (StopCreatingUpdatingWindow);
+    /// a natural end changes nothing.
     /// </summary>
     public static List<CSTxResDelta> GetResDeltaListForEndCreatingBuilding(int uniqueIndex, int endMethod)
     {
-        return GetResDeltaForEndBuildingOperation(uniqueIndex, endMethod);
+        return GetResDeltaForEndBuildingOperation(uniqueIndex, 1, endMethod);
     }
 
     public static List<CSTxResDelta> GetResDeltaListForEndUpgradingBuilding(int uniqueIndex, int targetLevel, int endMethod)
     {
-        return GetResDeltaForEndBuildingOperation(uniqueIndex, endMethod);
+        return GetResDeltaForEndBuildingOperation(uniqueIndex, targetLevel, endMethod);
     }
 
-    private static List<CSTxResDelta> GetResDeltaForEndBuildingOperation(int uniqueIndex, int endMethod)
+    private static List<CSTxResDelta> GetResDeltaForEndBuildingOperation(int uniqueIndex, int level, int endMethod)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
+        LogicalBuilding building = GetBuildingByIndex(uniqueIndex);
         if (endMethod == (int)EndOperateBuildingType.ECBT_InstantFinish)
         {
-            int diamonds = GetDiamondNumForTime(GetBuildingByIndex(uniqueIndex), false);
+            int diamonds = GetDiamondNumForTime(building, false);
             if (diamonds > 0)
             {
                 deltas.Add(NewResDelta(EResourceType.Diamond, -diamonds));
+            }
+        }
+        else if (endMethod == (int)EndOperateBuildingType.ECBT_Stop && building != null)
+        {
+            foreach (KeyValuePair<EResourceType, int> cost in GetBuildingCost(building.data, level))
+            {
+                deltas.Add(NewResDelta(cost.Key, cost.Value * StopCreatingUpdatingWindow.ReturnResPercent / 100));
             }
         }
         return deltas;

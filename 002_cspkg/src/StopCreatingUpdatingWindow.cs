@@ -128,8 +128,8 @@ public class StopCreatingUpdatingWindow : GUIWindow
     #endregion
 
     /// <summary>
-    /// Percent of spent resources shown as returned in both prompts; shown text only, the refund
-    /// itself is not computed here.
+    /// Percent of spent resources returned on a stop, as both prompts tell; the server gives it
+    /// back.
     /// </summary>
-    private const int ReturnResPercent = 50;
+    public const int ReturnResPercent = 50;
 }

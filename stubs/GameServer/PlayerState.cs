@@ -276,8 +276,8 @@ namespace GameServer
 
         /// <summary>
         /// Ends a building timer: finishing now pays the time left in diamonds (the client's
-        /// rule), a stop gives the cost back, and an end without a method needs the time to have
-        /// run out.
+        /// rule), a stop gives back the share of the cost that the cancel window tells, and an
+        /// end without a method needs the time to have run out.
         /// </summary>
         private int EndTimer(int endMethod, uint endTime, uint length, List<CSTxResDelta> cost, List<CSTxResUpdate> updates)
         {
@@ -293,7 +293,7 @@ namespace GameServer
             {
                 foreach (CSTxResDelta delta in cost)
                 {
-                    updates.Add(Change(delta.res_type, -delta.res_delta));
+                    updates.Add(Change(delta.res_type, -delta.res_delta * StopCreatingUpdatingWindow.ReturnResPercent / 100));
                 }
                 return 0;
             }

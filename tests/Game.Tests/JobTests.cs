@@ -329,7 +329,7 @@ public class JobTests
     }
 
     [Fact]
-    public void StoppingABuildGivesItsCostBackAndFinishingItNowPaysTheTimeLeftInDiamonds()
+    public void StoppingABuildGivesHalfItsCostBackAndFinishingItNowPaysTheTimeLeftInDiamonds()
     {
         GameServer.GameServerHost server = LoadHome();
         try
@@ -340,7 +340,9 @@ public class JobTests
             OnlineSession.PumpUntilAnswered();
             OnlineClient.Instance.OnlineRequest_Home_EndCreateBuilding((int)EUnitTypeID.WoodcuttersHut, index, EndOperateBuildingType.ECBT_Stop, new List<msg.CSTxResDelta>());
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(wood, Count(EResourceType.Wood));
+            // The hut's 150 wood, half of it given back as the cancel window tells.
+            Assert.Equal(wood - 75, Count(EResourceType.Wood));
+            Assert.Equal(wood - 75, server.Player.Resources[(int)EResourceType.Wood]);
             Assert.Null(server.Player.Home.buildings.Find(b => b.build_index == index));
 
             int diamonds = Count(EResourceType.Diamond);
