@@ -37,6 +37,12 @@ namespace GameServer
         {
             Home.obstacles.Add(new Obstacle { data = (int)EUnitTypeID.Trees1, x = 38, y = 26 });
             Home.obstacles.Add(new Obstacle { data = (int)EUnitTypeID.Stones1, x = 18, y = 36 });
+            // The starting home's mines start counting now, as the client starts a mine never
+            // collected (Building.InitializeResourceInfo).
+            foreach (Building building in Home.buildings)
+            {
+                building.mine_collect_time = building.mine_display_time = Now();
+            }
 
             On<CSSpeedUpCreateBuildingReq>(EMessageCmd.CSMSG_CMD_SPEEDUP_CREATEBUILDING_REQ, req =>
             {

@@ -146,11 +146,13 @@ namespace GameServer
                 if (building.build_end_time != 0 && building.build_end_time <= now)
                 {
                     building.lvl = 1;
+                    building.mine_collect_time = building.mine_display_time = building.build_end_time;
                     building.build_start_time = building.build_end_time = building.build_time_len = 0;
                 }
                 if (building.upgrade_end_time != 0 && building.upgrade_end_time <= now)
                 {
                     building.lvl++;
+                    building.mine_collect_time = building.mine_display_time = building.upgrade_end_time;
                     building.upgrade_start_time = building.upgrade_end_time = building.upgrade_time_len = 0;
                 }
             }
@@ -386,7 +388,7 @@ namespace GameServer
                 {
                     return new Answer(EMessageCmd.CSMSG_CMD_ENDCREATEBUILDING_RES, new CSEndCreateBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, data = req.data, build_index = req.build_index });
                 }
-                CSEndCreateBuildingRes res = new CSEndCreateBuildingRes { data = building.data, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
+                CSEndCreateBuildingRes res = new CSEndCreateBuildingRes { data = building.data, build_index = building.build_index, end_method = req.end_method, mine_collect_time = building.mine_collect_time = Now() };
                 res.result = EndTimer(req.end_method, building.build_end_time, building.build_time_len, OperationUtil.GetResDeltaForBuildingOperation(building.data, 1, false), res.res_updates);
                 if (res.result == 0)
                 {
@@ -433,7 +435,7 @@ namespace GameServer
                 res.upgrade_start_time = building.upgrade_start_time;
                 res.upgrade_end_time = building.upgrade_end_time;
                 res.upgrade_time_len = length;
-                res.mine_collect_time = now;
+                res.mine_collect_time = building.mine_collect_time = building.mine_display_time = length == 0 ? now : building.upgrade_end_time;
                 return new Answer(EMessageCmd.CSMSG_CMD_UPGRADEBUILDING_RES, res);
             });
             On<CSEndUpgradeBuildingReq>(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_REQ, req =>
@@ -443,7 +445,7 @@ namespace GameServer
                 {
                     return new Answer(EMessageCmd.CSMSG_CMD_ENDUPGRADEBUILDING_RES, new CSEndUpgradeBuildingRes { result = (int)ECSErrCodes.kCSErr_IllegalCoord, data = req.data, build_index = req.build_index });
                 }
-                CSEndUpgradeBuildingRes res = new CSEndUpgradeBuildingRes { data = building.data, build_index = building.build_index, end_method = req.end_method, mine_collect_time = Now() };
+                CSEndUpgradeBuildingRes res = new CSEndUpgradeBuildingRes { data = building.data, build_index = building.build_index, end_method = req.end_method, mine_collect_time = building.mine_collect_time = Now() };
                 res.result = EndTimer(req.end_method, building.upgrade_end_time, building.upgrade_time_len, OperationUtil.GetResDeltaForBuildingOperation(building.data, building.lvl + 1, false), res.res_updates);
                 if (res.result == 0)
                 {
@@ -477,8 +479,9 @@ namespace GameServer
             On<CSCollectMineReq>(EMessageCmd.CSMSG_CMD_COLLECTMINE_REQ, req =>
             {
                 // The mines give what they made since their last collect by the client's own
-                // rule, no more than the client counted and the storage holds.
-                uint now = Now();
+                // rule up to the time the client counted to, no more than it counted and the
+                // storage holds.
+                uint now = req.mine_collect_time;
                 CSCollectMineRes res = new CSCollectMineRes { result = 0, mine_collect_time = now, mine_display_time = now };
                 int made = 0;
                 foreach (CSCollectMineItem item in req.collect_mines)

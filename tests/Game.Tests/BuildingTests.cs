@@ -136,6 +136,37 @@ public class BuildingTests : IDisposable
     }
 
     [Fact]
+    public void ACollectAfterAFinishGivesWhatWasMadeSinceTheFinish()
+    {
+        // The residence's upgrade ended an hour ago: at level 2 it made 300 gold since.
+        uint now = GameServer.PlayerState.Now();
+        GameServer.GameServerHost server = JobTests.LoadHome(player =>
+        {
+            msg.Building onServer = player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.Housing);
+            onServer.upgrade_start_time = now - 4200;
+            onServer.upgrade_end_time = now - 3600;
+            onServer.upgrade_time_len = 600;
+        });
+        try
+        {
+            LogicalBuilding housing = LogicalWorld.Instance.Game.BuildingList.Find(b => b.data == (int)EUnitTypeID.Housing);
+            OperationUtil.GetBuildingResourceProductionInfo(housing.data, housing.lvl, ref housing.resourceType, ref housing.resourcePerHour, ref housing.resourceMax);
+            uint time = OnlineClient.Instance.GetServerTime();
+            int made = OperationUtil.CalcCollectResourceCountFromHome(time - housing.mineCollectTime, (int)housing.unCollectNum, housing.resourcePerHour, housing.resourceMax, housing.resourceType);
+            Assert.InRange(made, 300, 301);
+            long gold = server.Player.Resources[(int)EResourceType.Gold];
+            OnlineClient.Instance.OnlineRequest_Home_CollectMine(housing.data, housing.uniqueIndex, housing.resourceType, made, time);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(gold + made, server.Player.Resources[(int)EResourceType.Gold]);
+            Assert.Equal(gold + made, Count(EResourceType.Gold));
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
     public void AnUpgradeRunningAtSignInCountsWhileTheHomeIsAboutToBeOperated()
     {
         uint now = GameServer.PlayerState.Now();

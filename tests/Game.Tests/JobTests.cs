@@ -118,12 +118,12 @@ public class JobTests
     [Fact]
     public void CollectingAMineAddsWhatItMadeAndRestartsItsClock()
     {
-        GameServer.GameServerHost server = LoadHome();
+        GameServer.GameServerHost server = LoadHome(player => player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.WoodcuttersHut).mine_collect_time -= 36000);
         try
         {
             int wood = Count(EResourceType.Wood);
-            // The hut was never collected: it holds its most, 800 wood. Its production info and
-            // the count are set and counted as its drawable does (Building).
+            // The hut was last collected ten hours ago: it holds its most, 800 wood. Its production
+            // info and the count are set and counted as its drawable does (Building).
             LogicalBuilding hut = HomeBuilding(EUnitTypeID.WoodcuttersHut);
             OperationUtil.GetBuildingResourceProductionInfo(hut.data, hut.lvl, ref hut.resourceType, ref hut.resourcePerHour, ref hut.resourceMax);
             uint now = OnlineClient.Instance.GetServerTime();
@@ -365,7 +365,7 @@ public class JobTests
     [Fact]
     public void CollectingStopsAtWhatTheStorageHolds()
     {
-        // 100 below the wood the home's buildings store.
+        // 100 below the wood the home's buildings store; the hut full (last collected ten hours ago).
         int storage = 0;
         GameServer.GameServerHost server = LoadHome(player =>
         {
@@ -376,6 +376,7 @@ public class JobTests
                 storage += stored;
             }
             player.Resources[(int)EResourceType.Wood] = storage - 100;
+            player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.WoodcuttersHut).mine_collect_time -= 36000;
         });
         try
         {
