@@ -3420,7 +3420,7 @@ public class OnlineClient : WISubsystem
 	private void OnlineClient_LocalResponse_UpgradeBuilding(CSUpgradeBuildingReq req)
 	{
 		// The cost is looked up for the target level, current level + 1.
-		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaForBuildingOperation(req.data, OperationUtil.GetBuildingLevel(req.build_index) + 1, req.instant_finish);
+		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaForBuildingOperation(req.data, OperationUtil.GetBuildingLevel(req.build_index) + 1, req.instant_finish, req.buy_missing_res);
 		ClientUpdateResource(resDeltaList);
 		BuildingOperationInfo temp = new BuildingOperationInfo();
 		temp.data = req.data;

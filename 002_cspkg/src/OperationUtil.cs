@@ -715,13 +715,14 @@ public static class OperationUtil
 
     /// <summary>
     /// Creating or upgrading a building to the level pays its cost; an instant finish pays the cost
-    /// and the time in diamonds.
+    /// and the time in diamonds; buying the missing resources pays what the player lacks in diamonds.
     /// </summary>
-    public static List<CSTxResDelta> GetResDeltaForBuildingOperation(int typeID, int level, bool instantFinish)
+    public static List<CSTxResDelta> GetResDeltaForBuildingOperation(int typeID, int level, bool instantFinish, bool buyMissingRes = false)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
         // An instant finish pays every resource of the cost in diamonds as well as the time, as the
-        // upgrade window prices it (NormalBuildingUpgradeWindow).
+        // upgrade window prices it (NormalBuildingUpgradeWindow); bought, the missing resources are
+        // paid in diamonds as the diamond window prices them, and the rest of the cost as it is.
         List<ShortageOfResource> allInDiamonds = new List<ShortageOfResource>();
         foreach (KeyValuePair<EResourceType, int> cost in GetBuildingCost(typeID, level))
         {
@@ -729,14 +730,20 @@ public static class OperationUtil
             {
                 allInDiamonds.Add(new ShortageOfResource(cost.Key, cost.Value, cost.Value));
             }
+            else if (buyMissingRes && GetPlayerResourceCount(cost.Key) < cost.Value)
+            {
+                int held = GetPlayerResourceCount(cost.Key);
+                allInDiamonds.Add(new ShortageOfResource(cost.Key, cost.Value, cost.Value - held));
+                deltas.Add(NewResDelta(cost.Key, -held));
+            }
             else
             {
                 deltas.Add(NewResDelta(cost.Key, -cost.Value));
             }
         }
-        if (instantFinish)
+        if (instantFinish || allInDiamonds.Count > 0)
         {
-            int seconds = GetBuildTimeInSeconds(typeID, level);
+            int seconds = instantFinish ? GetBuildTimeInSeconds(typeID, level) : 0;
             int diamonds = GetDiamondNumForTime(seconds, seconds) + GetDiamondNumForShortageOfResource(allInDiamonds);
             if (diamonds > 0)
             {
