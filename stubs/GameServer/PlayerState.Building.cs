@@ -36,7 +36,7 @@ namespace GameServer
         partial void RegisterBuilding()
         {
             Home.obstacles.Add(new Obstacle { data = (int)EUnitTypeID.Trees1, x = 38, y = 26 });
-            Home.obstacles.Add(new Obstacle { data = (int)EUnitTypeID.Stones1, x = 18, y = 36 });
+            Home.obstacles.Add(new Obstacle { data = (int)EUnitTypeID.Stones1, x = 38, y = 32 });
             // The starting home's mines start counting now, as the client starts a mine never
             // collected (Building.InitializeResourceInfo).
             foreach (Building building in Home.buildings)
