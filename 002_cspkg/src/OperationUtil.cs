@@ -715,13 +715,14 @@ public static class OperationUtil
 
     /// <summary>
     /// Creating or upgrading a building to the level pays its cost; an instant finish pays the cost
-    /// and the time in diamonds.
+    /// and the time in diamonds; buying the missing resources pays what the player lacks in diamonds.
     /// </summary>
-    public static List<CSTxResDelta> GetResDeltaForBuildingOperation(int typeID, int level, bool instantFinish)
+    public static List<CSTxResDelta> GetResDeltaForBuildingOperation(int typeID, int level, bool instantFinish, bool buyMissingRes = false)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
         // An instant finish pays every resource of the cost in diamonds as well as the time, as the
-        // upgrade window prices it (NormalBuildingUpgradeWindow).
+        // upgrade window prices it (NormalBuildingUpgradeWindow); bought, the missing resources are
+        // paid in diamonds as the diamond window prices them, and the rest of the cost as it is.
         List<ShortageOfResource> allInDiamonds = new List<ShortageOfResource>();
         foreach (KeyValuePair<EResourceType, int> cost in GetBuildingCost(typeID, level))
         {
@@ -729,14 +730,20 @@ public static class OperationUtil
             {
                 allInDiamonds.Add(new ShortageOfResource(cost.Key, cost.Value, cost.Value));
             }
+            else if (buyMissingRes && GetPlayerResourceCount(cost.Key) < cost.Value)
+            {
+                int held = GetPlayerResourceCount(cost.Key);
+                allInDiamonds.Add(new ShortageOfResource(cost.Key, cost.Value, cost.Value - held));
+                deltas.Add(NewResDelta(cost.Key, -held));
+            }
             else
             {
                 deltas.Add(NewResDelta(cost.Key, -cost.Value));
             }
         }
-        if (instantFinish)
+        if (instantFinish || allInDiamonds.Count > 0)
         {
-            int seconds = GetBuildTimeInSeconds(typeID, level);
+            int seconds = instantFinish ? GetBuildTimeInSeconds(typeID, level) : 0;
             int diamonds = GetDiamondNumForTime(seconds, seconds) + GetDiamondNumForShortageOfResource(allInDiamonds);
             if (diamonds > 0)
             {
@@ -747,28 +754,37 @@ public static class OperationUtil
     }
 
     /// <summary>
-    /// Ending a building's creating: an instant finish pays the time left in diamonds; a stop or a
-    /// natural end changes nothing here (the server settles a stop).
+    /// Ending a building's creating: an instant finish pays the time left in diamonds; a stop gives
+    /// back the share of the level's cost that the cancel window tells (StopCreatingUpdatingWindow);
+    /// a natural end changes nothing.
     /// </summary>
     public static List<CSTxResDelta> GetResDeltaListForEndCreatingBuilding(int uniqueIndex, int endMethod)
     {
-        return GetResDeltaForEndBuildingOperation(uniqueIndex, endMethod);
+        return GetResDeltaForEndBuildingOperation(uniqueIndex, 1, endMethod);
     }
 
     public static List<CSTxResDelta> GetResDeltaListForEndUpgradingBuilding(int uniqueIndex, int targetLevel, int endMethod)
     {
-        return GetResDeltaForEndBuildingOperation(uniqueIndex, endMethod);
+        return GetResDeltaForEndBuildingOperation(uniqueIndex, targetLevel, endMethod);
     }
 
-    private static List<CSTxResDelta> GetResDeltaForEndBuildingOperation(int uniqueIndex, int endMethod)
+    private static List<CSTxResDelta> GetResDeltaForEndBuildingOperation(int uniqueIndex, int level, int endMethod)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
+        LogicalBuilding building = GetBuildingByIndex(uniqueIndex);
         if (endMethod == (int)EndOperateBuildingType.ECBT_InstantFinish)
         {
-            int diamonds = GetDiamondNumForTime(GetBuildingByIndex(uniqueIndex), false);
+            int diamonds = GetDiamondNumForTime(building, false);
             if (diamonds > 0)
             {
                 deltas.Add(NewResDelta(EResourceType.Diamond, -diamonds));
+            }
+        }
+        else if (endMethod == (int)EndOperateBuildingType.ECBT_Stop && building != null)
+        {
+            foreach (KeyValuePair<EResourceType, int> cost in GetBuildingCost(building.data, level))
+            {
+                deltas.Add(NewResDelta(cost.Key, cost.Value * StopCreatingUpdatingWindow.ReturnResPercent / 100));
             }
         }
         return deltas;
