@@ -599,7 +599,7 @@ namespace GameServer
                     research = new Research { data = req.data, lvl = req.lvl };
                     Researchs.Add(research);
                 }
-                SoldierUpgradeInfo info = new SoldierUpgradeInfo((EUnitTypeID)req.data, LogicalData.GetSoldierData(req.data), new ResearchInfo(req.data, research.lvl, 0, 0, 0));
+                ResearchUpgradeInfo info = LogicalData.GetSkillData(req.data) != null ? new SkillUpgradeInfo((EUnitTypeID)req.data, LogicalData.GetSkillData(req.data), new ResearchInfo(req.data, research.lvl, 0, 0, 0)) : new SoldierUpgradeInfo((EUnitTypeID)req.data, LogicalData.GetSoldierData(req.data), new ResearchInfo(req.data, research.lvl, 0, 0, 0));
                 List<CSTxResDelta> price = new List<CSTxResDelta>();
                 if (req.instant_finish)
                 {

@@ -104,6 +104,25 @@ public class TroopTests : IDisposable
     }
 
     [Fact]
+    public void TheGunboatsArtilleryIsResearchedAtItsSkillPrice()
+    {
+        // Artillery (Skills.json) level 1 to 2: 4,000 gold and 6 hours, as the client counts them.
+        GameServer.GameServerHost server = JobTests.LoadHome();
+        try
+        {
+            OnlineClient.Instance.OnlineRequest_Home_Research(3000000, 1, false);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(5000 - 4000, server.Player.Resources[(int)EResourceType.Gold]);
+            Assert.Equal(5000 - 4000, DataManager.Instance.resourceData.GetResourceCount((int)EResourceType.Gold));
+            Assert.Equal(6 * 3600u, server.Player.Researchs.Find(r => r.data == 3000000).upgrade_time_len);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
     public void FreeSpeedUpTimeFinishesWhatItCoversShortensTheRestAndIsKeptForTheNextSignIn()
     {
         GameServer.GameServerHost server = JobTests.LoadHome();
