@@ -164,11 +164,16 @@ namespace GameServer
             }
             foreach (Troop troop in Troops)
             {
-                if (troop.prod_end_time != 0 && troop.prod_end_time <= now)
+                if (troop.prod_end_time != 0)
                 {
-                    troop.num += troop.prod_num;
-                    troop.prod_num = 0;
-                    troop.prod_start_time = troop.prod_end_time = troop.prod_time_len = 0;
+                    // The soldiers are trained one after another up to the end time: those whose time has run out are aboard.
+                    int each = TrainTime(troop.data, 1), left = troop.prod_end_time <= now ? 0 : each > 0 ? Math.Min(troop.prod_num, (int)((troop.prod_end_time - now + each - 1) / each)) : troop.prod_num;
+                    troop.num += troop.prod_num - left;
+                    troop.prod_num = left;
+                    if (left == 0)
+                    {
+                        troop.prod_start_time = troop.prod_end_time = troop.prod_time_len = 0;
+                    }
                 }
             }
         }
