@@ -255,6 +255,7 @@ public class GUIWindow_TrainingLevelInfo : GUIWindow
 		}
 		
 		InitEliteDropItemGrid();
+		gameObject.SetActive(true);
 	}
 	
 	

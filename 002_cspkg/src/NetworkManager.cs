@@ -116,6 +116,10 @@ public sealed class NetworkManager : WISubsystem
         SetResponseHandler((int)EMessageCmd.CSMSG_CMD_BUY_STAMINA_RES, Response_BuyStamina);
         SetResponseHandler((int)EMessageCmd.CSMSG_CMD_STAMINA_LEVEL_UP_NOTIFY_RES, Response_StaminaLevelUpNotify);
 
+        //小世界(训练)
+        SetResponseHandler((int)CSMiniWorldCmd.CS_MINIWORLD_LOAD_RES, Response_MiniWorld_Load);
+        SetResponseHandler((int)CSMiniWorldCmd.CS_MINIWORLD_ATTACK_RES, Response_MiniWorld_Attack);
+
         //招募将领
         SetResponseHandler((int)EMessageCmd.CSMSG_CMD_GET_ALL_OFFICERS_INFO_RES, Response_Recruit_GetAllOfficersInfo);
         SetResponseHandler((int)EMessageCmd.CSMSG_CMD_GET_ONE_OFFICER_INFO_RES, Response_Recruit_GetOneOfficerInfo);
@@ -1634,6 +1638,24 @@ public sealed class NetworkManager : WISubsystem
         if (res != null)
         {
             OnlineClient.Instance.OnlineResponse_Home_StaminaLevelUpNotify(res);
+        }
+    }
+
+    private void Response_MiniWorld_Load(byte[] protoBuffer, int length)
+    {
+        CSMiniWorldLoadRes res = DeserializeResponse<CSMiniWorldLoadRes>(protoBuffer, length);
+        if (res != null)
+        {
+            OnlineClient.Instance.OnlineResponse_Home_MiniWorldLoadInfo(res);
+        }
+    }
+
+    private void Response_MiniWorld_Attack(byte[] protoBuffer, int length)
+    {
+        CSMiniWorldAttackRes res = DeserializeResponse<CSMiniWorldAttackRes>(protoBuffer, length);
+        if (res != null)
+        {
+            OnlineClient.Instance.OnlineResponse_Home_MiniWorldAttack(res);
         }
     }
 
