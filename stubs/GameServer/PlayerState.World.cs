@@ -26,13 +26,15 @@ namespace GameServer
         public readonly List<DropLotteryBox> LotteryBoxes = new List<DropLotteryBox>();
         private readonly List<DropLotteryBox> BattleBoxes = new List<DropLotteryBox>();
         private readonly Random worldRandom = new Random(16);
+        // The refresh timers of the world's NPC islands and players' bases, by island type.
+        private readonly Dictionary<int, WorldOccupiedTimer> occupiedTimers = new Dictionary<int, WorldOccupiedTimer>();
         // The gunboat's first skill (Skills.json), a research like the soldiers.
         private const int ArtilleryId = 3000000;
 
         partial void RegisterWorld()
         {
             // A player who has played a while: the town hall level 3 that opens PVP (TutorialManager), the gunboat's
-            // artillery and stamina to spend; the troops aboard are trained (issue 14's boats).
+            // artillery and stamina to spend.
             Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
             if (hq != null && hq.lvl < 3)
             {
@@ -65,7 +67,34 @@ namespace GameServer
             {
                 CSLoadWorldRes res = new CSLoadWorldRes { result = 0, Islands = new IslandsInfo() };
                 res.Islands.island_array.AddRange(Islands);
+                res.npc_occupied_timer = OccupiedTimer(WorldMapObject.TYPE_NPC_BASE);
+                res.player_occupied_timer = OccupiedTimer(WorldMapObject.TYPE_PLAYER_BASE);
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES, res);
+            });
+            On<CSBuyRefreshWorldReq>(EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_REQ, req =>
+            {
+                // A refresh now, for the diamonds of the time left by the client's rule
+                // (LogicalWorldMap.GetBuyRefreshWorldFinishCost); none while the pool is full.
+                CSBuyRefreshWorldRes res = new CSBuyRefreshWorldRes { island_type = req.island_type };
+                WorldOccupiedTimer timer = req.island_type == WorldMapObject.TYPE_NPC_BASE || req.island_type == WorldMapObject.TYPE_PLAYER_BASE ? OccupiedTimer(req.island_type) : null;
+                res.result = timer == null || timer.paused ? (int)ECSErrCodes.kCSErr_IllegalCoord : 0;
+                if (res.result == 0)
+                {
+                    int ratio;
+                    if (!LogicalData.GlobalDiamondBuyRefreshWorldMapData.TryGetValue(timer.buy_refresh_count_today + 1, out ratio)) ratio = 100;
+                    double cost = LogicalData.GetDiamondForResource((int)timer.refresh_interval, 128) * (double)timer.countdown_sec_to_next_refresh / timer.refresh_interval * ratio / 100d;
+                    List<CSTxResDelta> price = new List<CSTxResDelta> { new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -(int)Math.Ceiling(cost) } };
+                    res.result = Pay(price, false, res.res_updates);
+                }
+                if (res.result == 0)
+                {
+                    timer.buy_refresh_count_today++;
+                    timer.last_buy_refresh_count_time = Now();
+                    timer.last_refresh_time = Now() - timer.refresh_interval;
+                    IslandsAttrib island = RefreshIslands(req.island_type, timer);
+                    res.island = island == null ? null : new CSRefreshIsland { id = island.id };
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_RES, res);
             });
             On<CSWorldScoutIslandReq>(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_REQ, req =>
             {
@@ -123,6 +152,7 @@ namespace GameServer
             {
                 // A level won with all its stars sweeps for its stamina and drops its currency.
                 CSPVEMopUpRes res = new CSPVEMopUpRes { island_id = req.target_island_id, use_diamond_flag = req.use_diamond_flag };
+                Answer answer = new Answer(EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES, res);
                 IslandsAttrib island = Islands.Find(i => i.id == req.target_island_id);
                 RegionData region = LogicalData.GetRegionDataByIslandID(req.target_island_id);
                 res.result = island == null || region == null || island.star_rating < WorldMapObject.allowSweepStarRating ? (int)ECSErrCodes.kCSErr_IllegalCoord
@@ -137,13 +167,17 @@ namespace GameServer
                 }
                 if (res.result == 0)
                 {
-                    if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else ticket.num--;
+                    // The bag's currency and the ticket's count change by the bag's own notification.
+                    CSBagUpdate change = new CSBagUpdate();
+                    if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else change.item_deltas.Add(ChangeProp(ticket.data, -1));
                     Stamina -= region.physicalCost;
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
-                    Change((int)EResourceType.Currency, res.pve_drop.drop_currency);
+                    change.currency_delta = res.pve_drop.drop_currency;
+                    change.currency = Change((int)EResourceType.Currency, res.pve_drop.drop_currency).res_balance;
+                    answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BAG_UPDATE_NTF, new CSUpdateBagNtf { bagchange = change }));
                 }
-                return new Answer(EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES, res);
+                return answer;
             });
             On<DropLotteryBoxUseReq>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, req =>
             {
@@ -209,6 +243,57 @@ namespace GameServer
                 }
                 return answer;
             });
+        }
+
+        /// <summary>
+        /// The refresh timer of an island type by the client's table (IslandMatch at the map room's level): each
+        /// refresh time an island of the type that lies free is occupied again, up to the table's number; the timer
+        /// pauses while that many are occupied.
+        /// </summary>
+        private WorldOccupiedTimer OccupiedTimer(int islandType)
+        {
+            WorldOccupiedTimer timer;
+            if (!occupiedTimers.TryGetValue(islandType, out timer))
+            {
+                timer = new WorldOccupiedTimer { last_refresh_time = Now() };
+                occupiedTimers[islandType] = timer;
+            }
+            LogicalIslandMatchData match = LogicalData.GetIslandMatchData(islandType == WorldMapObject.TYPE_NPC_BASE ? LogicalIslandMatchData.NAME_NPC_BASE : LogicalIslandMatchData.NAME_PLAYER_BASE);
+            Building mapRoom = Home.buildings.Find(b => b.data == (int)EUnitTypeID.MapRoom);
+            int level = mapRoom == null ? 1 : Math.Max(mapRoom.lvl, 1);
+            timer.max_occupied_num = match == null ? 0 : match.GetMatchIslandNum(level);
+            timer.refresh_interval = (uint)Math.Max(match == null ? 0 : match.GetRefreshTime(level), 1);
+            RefreshIslands(islandType, timer);
+            timer.paused = timer.occupied_num >= timer.max_occupied_num;
+            if (timer.paused)
+            {
+                timer.last_refresh_time = Now();
+            }
+            timer.countdown_sec_to_next_refresh = timer.paused ? 0 : timer.refresh_interval;
+            timer.countdown_sec_to_maxt_refresh = (uint)Math.Max(timer.max_occupied_num - timer.occupied_num, 0) * timer.refresh_interval;
+            return timer;
+        }
+
+        /// <summary>Occupies a free island of the type again for each refresh time passed; returns the last one.</summary>
+        private IslandsAttrib RefreshIslands(int islandType, WorldOccupiedTimer timer)
+        {
+            IslandsAttrib refreshed = null;
+            // The PVE levels are not the world's to refresh.
+            List<IslandsAttrib> ofType = Islands.FindAll(i => i.type == islandType && !LogicalData.IsPVEIsland(i.id));
+            timer.occupied_num = Math.Min(ofType.FindAll(i => i.state == WorldMapObject.STATE_OCCUPY).Count, timer.max_occupied_num);
+            while (timer.last_refresh_time + timer.refresh_interval <= Now())
+            {
+                timer.last_refresh_time += timer.refresh_interval;
+                IslandsAttrib free = ofType.Find(i => i.state != WorldMapObject.STATE_OCCUPY);
+                if (free != null && timer.occupied_num < timer.max_occupied_num)
+                {
+                    free.state = WorldMapObject.STATE_OCCUPY;
+                    free.update_time = Now();
+                    timer.occupied_num++;
+                    refreshed = free;
+                }
+            }
+            return refreshed;
         }
 
         /// <summary>The gold of an attack as OperationUtil.GetAttakLevelCost gives it, at this player's level.</summary>
