@@ -104,7 +104,7 @@ public class LogicalGame : WISubsystem
     /// 只在ImmediatePath的时候用
     /// 只在函数调用过程有作用，没有逻辑意义
     /// </summary>
-    public static List<HundredfoldIntPosition> TempImmediatePathFindingResult = null;
+    public static List<HundredfoldIntPosition> TempImmediatePathFindingResult = new List<HundredfoldIntPosition>();
 
     protected LogicalUnit displayDebugUnit;
 

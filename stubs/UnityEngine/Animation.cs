@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine for running the game's scripts outside the engine: Animator and Animation,
-// which hold their parameters and state names; no clip is sampled.
+// which hold their parameters and state names; no clip is sampled. The animation events of the clip that a
+// trigger plays, as a view lists them (Animator.triggerEvents), are sent to the object's scripts at their time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -66,8 +67,18 @@ namespace UnityEngine
         public AnimatorControllerParameterType type { get; set; }
     }
 
+    /// <summary>An animation event of the clip that a trigger plays: the function sent at its time into the clip.</summary>
+    [Serializable]
+    public class AnimatorTriggerEvent
+    {
+        public string trigger;
+        public string functionName;
+        public float time;
+    }
+
     public sealed class Animator : Behaviour
     {
+        public AnimatorTriggerEvent[] triggerEvents { get; set; }
         private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
         private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
@@ -106,8 +117,23 @@ namespace UnityEngine
         public void SetBool(int id, bool value) { m_Bools[id] = value; }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
-        public void SetTrigger(string name) { m_Triggers.Add(StringToHash(name)); }
-        public void SetTrigger(int id) { m_Triggers.Add(id); }
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void SetTrigger(int id)
+        {
+            m_Triggers.Add(id);
+            MonoBehaviour receiver = gameObject.GetComponent<MonoBehaviour>();
+            if (triggerEvents == null || receiver == null || !gameObject.activeInHierarchy) return;
+            foreach (AnimatorTriggerEvent e in triggerEvents)
+                if (StringToHash(e.trigger) == id) EngineLoop.StartCoroutine(receiver, SendEvent(e), null);
+        }
+
+        // The clip plays from the next frame; its event is sent to the object's scripts once its time has passed.
+        private IEnumerator SendEvent(AnimatorTriggerEvent e)
+        {
+            float due = Time.time + e.time;
+            do { yield return null; } while (Time.time < due);
+            gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+        }
         public void ResetTrigger(string name) { m_Triggers.Remove(StringToHash(name)); }
         public void ResetTrigger(int id) { m_Triggers.Remove(id); }
 

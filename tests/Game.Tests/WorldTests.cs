@@ -212,7 +212,7 @@ public class WorldWindowTests : System.IDisposable
 
             // Back home the levels window opens again; the won level's tooltip offers its sweep.
             StartTests.Tap("UI Root GUI/Center/MatchResultPanel/resultReturnButton");
-            Assert.True(StartTests.FramesUntil(() => Program.Find(Level) != null, 600));
+            Assert.True(StartTests.FramesUntil(() => Program.Find(Level) != null && !NewLoadingCloud.Instance.gameObject.activeSelf, 600));
             long currency = server.Player.Resources[(int)EResourceType.Currency];
             StartTests.Tap(Level);
             StartTests.Tap("UI Root GUI/Center/UICtlWorldTooltip/popupButtonPrefab(Clone)[2]");
