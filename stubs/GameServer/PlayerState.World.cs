@@ -26,6 +26,8 @@ namespace GameServer
         public readonly List<DropLotteryBox> LotteryBoxes = new List<DropLotteryBox>();
         private readonly List<DropLotteryBox> BattleBoxes = new List<DropLotteryBox>();
         private readonly Random worldRandom = new Random(16);
+        // Each raider's stores by island, a new player's at first (PlayerState's); a won raid loots a tenth of them.
+        public readonly Dictionary<int, Dictionary<int, long>> RaiderStores = new Dictionary<int, Dictionary<int, long>>();
         // The refresh timers of the world's NPC islands and players' bases, by island type.
         private readonly Dictionary<int, WorldOccupiedTimer> occupiedTimers = new Dictionary<int, WorldOccupiedTimer>();
         // The gunboat's first skill (Skills.json), a research like the soldiers.
@@ -58,6 +60,8 @@ namespace GameServer
                         island.player_openid = System.Text.Encoding.UTF8.GetBytes("raider-" + region.Id);
                         island.player_name = "Raider " + region.Id;
                         island.player_exp = 30;
+                        RaiderStores[region.Id] = new Dictionary<int, long> { { (int)EResourceType.Gold, 5000 }, { (int)EResourceType.Wood, 1000 },
+                            { (int)EResourceType.Stone, 2000 }, { (int)EResourceType.Metal, 1000 } };
                     }
                     Islands.Add(island);
                 }
@@ -107,6 +111,7 @@ namespace GameServer
                 }
                 res.scout_info = new ScoutInfo { defender_map_info = IslandBase(island), island_level = 1, defender_detail = Defender(island) };
                 res.scout_info.reward_resources.AddRange(Loot(island));
+                res.scout_info.star_rating_desc_infos.AddRange(StarConditions(island));
                 res.scout_info.attacker_troops.AddRange(Troops);
                 res.scout_info.attacker_researches.AddRange(Researchs);
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_RES, res);
@@ -238,7 +243,7 @@ namespace GameServer
                     }
                     if (e.logical_verifier != null && e.logical_verifier.end_battle_verifier != null)
                     {
-                        answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BATTLE_STATISTICS_NTF, EndBattle(e.logical_verifier.end_battle_verifier)));
+                        answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BATTLE_STATISTICS_NTF, EndBattle(e.logical_verifier.end_battle_verifier, e.logical_verifier.frame_index)));
                     }
                 }
                 return answer;
@@ -325,16 +330,70 @@ namespace GameServer
             return new BattlePlayerInfo { player_openid = island.player_openid ?? new byte[0], nickname = island.player_name ?? "", exp = island.player_exp };
         }
 
-        /// <summary>What a victory on the island loots: a tenth of another player's stores, the region's currency on a PVE level.</summary>
-        private List<Resource> Loot(IslandsAttrib island)
+        /// <summary>What a victory on the island loots: a share of another player's stores (a tenth, or
+        /// a twentieth for its loot box); a PVE level's currency comes with its attack.</summary>
+        private List<Resource> Loot(IslandsAttrib island, int share = 10)
         {
             List<Resource> loot = new List<Resource>();
-            if (island.type == WorldMapObject.TYPE_PLAYER_BASE)
+            Dictionary<int, long> stores;
+            if (RaiderStores.TryGetValue(island.id, out stores))
             {
-                loot.Add(new Resource { res_type = (int)EResourceType.Gold, res_num = 500 });
-                loot.Add(new Resource { res_type = (int)EResourceType.Wood, res_num = 100 });
+                foreach (KeyValuePair<int, long> store in stores)
+                {
+                    loot.Add(new Resource { res_type = store.Key, res_num = store.Value / share });
+                }
             }
             return loot;
+        }
+
+        private class StarCondition
+        {
+            public int StarQuestID;
+            public Dictionary<int, int> CompareValues;
+        }
+
+        private static List<StarCondition> starConditions;
+
+        /// <summary>The star quests of a PVE level: the conditions of the client's table (StarConditions.json) that give the level a value.</summary>
+        private static List<StarRatingDesc> StarConditions(IslandsAttrib island)
+        {
+            if (starConditions == null)
+            {
+                string path = Path.Combine(AppContext.BaseDirectory, "Resources/Data/StarConditions.json");
+                starConditions = File.Exists(path) ? JsonConvert.DeserializeObject<List<StarCondition>>(File.ReadAllText(path)) : new List<StarCondition>();
+            }
+            List<StarRatingDesc> quests = new List<StarRatingDesc>();
+            foreach (StarCondition condition in starConditions)
+            {
+                int value;
+                if (condition.CompareValues != null && condition.CompareValues.TryGetValue(island.id, out value))
+                {
+                    StarRatingDesc quest = new StarRatingDesc { star_rating_id = condition.StarQuestID };
+                    quest.compare_values.Add(value);
+                    quests.Add(quest);
+                }
+            }
+            return quests;
+        }
+
+        /// <summary>
+        /// Whether a won battle reached a star quest, by the end verifier: 1 the base destroyed, 2 no more
+        /// troops lost than its value, 3 won within its value in seconds (the verifier's logical frame).
+        /// </summary>
+        private static bool Reached(StarRatingDesc quest, LogicalEndBattleVerifier end, int frame)
+        {
+            int value = quest.compare_values.Count > 0 ? quest.compare_values[0] : 0;
+            int lost = 0;
+            foreach (Troop troop in end.attacker_destroyed_troops)
+            {
+                lost += troop.num;
+            }
+            switch (quest.star_rating_id)
+            {
+                case 2: return lost <= value;
+                case 3: return frame <= value * LogicalCore.LogicalFrameRate;
+                default: return true;
+            }
         }
 
         private AttackInfo StartBattle(IslandsAttrib island)
@@ -348,6 +407,7 @@ namespace GameServer
             BattleBoxes.Clear();
             AttackInfo info = new AttackInfo { battle_id = BattleId, rand_seed = worldRandom.Next(1, int.MaxValue), island_level = 1, defender_map_info = IslandBase(island), defender_detail = Defender(island) };
             info.reward_resources.AddRange(BattleLoot);
+            info.star_rating_desc_infos.AddRange(StarConditions(island));
             info.attacker_troops.AddRange(Troops);
             info.attacker_researches.AddRange(Researchs);
             info.attacker_hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
@@ -355,11 +415,11 @@ namespace GameServer
             info.attacker_gunboat = new Building { data = (int)EUnitTypeID.Gunboat, lvl = 1 };
             if (island.type == WorldMapObject.TYPE_PLAYER_BASE)
             {
-                // A won battle against a player drops a loot box.
+                // A won battle against a player drops a loot box, filled from that player's stores.
                 DropLotteryBox box = new DropLotteryBox { box_id = BattleId };
-                for (int i = 0; i < 3; i++)
+                foreach (Resource resource in Loot(island, 20))
                 {
-                    box.resource_list.Add(new DropLotteryResource { id = i + 1, resource = new Resource { res_type = i, res_num = 100 * (i + 1) } });
+                    box.resource_list.Add(new DropLotteryResource { id = box.resource_list.Count + 1, resource = resource });
                 }
                 info.drop_lottery_boxs.Add(box);
                 BattleBoxes.Add(box);
@@ -368,10 +428,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Ends the battle by the client's end verifier: the troops it destroyed are lost, and a
-        /// victory takes the loot (and on a PVE level marks it won with its stars).
+        /// Ends the battle by the client's end verifier at its frame: the troops it destroyed are lost, and
+        /// a victory takes the loot from the raider's stores and gets a star less for each quest it missed
+        /// (as MatchResultController counts them; on a PVE level it marks the level won).
         /// </summary>
-        private CSBattleStatisticsNtf EndBattle(LogicalEndBattleVerifier end)
+        private CSBattleStatisticsNtf EndBattle(LogicalEndBattleVerifier end, int frame)
         {
             BattleStatistics stats = new BattleStatistics { result = end.battle_result, battle_id = BattleId, island_info = BattleIsland, frame_count = 0, start_time = Now() };
             foreach (Troop destroyed in end.attacker_destroyed_troops)
@@ -386,9 +447,15 @@ namespace GameServer
             stats.attacker_deployed_troops.AddRange(end.attacker_deployed_troops);
             if (end.battle_result == (int)msg.EBattleResult.BATTLE_RESULT_VICTORY)
             {
+                Dictionary<int, long> stores;
+                RaiderStores.TryGetValue(BattleIsland.id, out stores);
                 foreach (Resource loot in BattleLoot)
                 {
                     Change(loot.res_type, (int)loot.res_num);
+                    if (stores != null && stores.ContainsKey(loot.res_type))
+                    {
+                        stores[loot.res_type] -= loot.res_num;
+                    }
                 }
                 stats.attacker_reward_resources.AddRange(BattleLoot);
                 foreach (Resource balance in ResourceList())
@@ -401,8 +468,16 @@ namespace GameServer
                 {
                     BattleIsland.state = WorldMapObject.STATE_ISLAND_FREE;
                 }
-                BattleIsland.star_rating = 3;
-                stats.attacker_star_rating = 3;
+                foreach (StarRatingDesc quest in StarConditions(BattleIsland))
+                {
+                    stats.attacker_all_star_rating_ids.Add(quest.star_rating_id);
+                    if (Reached(quest, end, frame))
+                    {
+                        stats.attacker_reach_star_rating_ids.Add(quest.star_rating_id);
+                    }
+                }
+                stats.attacker_star_rating = 3 - (stats.attacker_all_star_rating_ids.Count - stats.attacker_reach_star_rating_ids.Count);
+                BattleIsland.star_rating = Math.Max(BattleIsland.star_rating, stats.attacker_star_rating);
             }
             BattleIsland = null;
             return new CSBattleStatisticsNtf { battle_id = BattleId, statistics = stats };

@@ -42,13 +42,13 @@ public class WorldTests : System.IDisposable
         return DataManager.Instance.resourceData.GetResourceCount((int)type);
     }
 
-    /// <summary>The battle's end as the client's sync manager sends it: its end verifier.</summary>
-    static void EndBattle(GameServer.GameServerHost server, msg.EBattleResult result, params msg.Troop[] destroyed)
+    /// <summary>The battle's end as the client's sync manager sends it: its end verifier at its frame.</summary>
+    static void EndBattle(GameServer.GameServerHost server, msg.EBattleResult result, int frame = 0, params msg.Troop[] destroyed)
     {
         msg.LogicalEndBattleVerifier end = new msg.LogicalEndBattleVerifier { battle_result = (int)result };
         end.attacker_destroyed_troops.AddRange(destroyed);
         msg.CSBattleLogicalEventSyncReq sync = new msg.CSBattleLogicalEventSyncReq { battle_id = server.Player.BattleId, latest_sync_event_index = 1 };
-        sync.sync_events.Add(new msg.LogicalSyncEvent { logical_verifier = new msg.LogicalVerifier { end_battle_verifier = end } });
+        sync.sync_events.Add(new msg.LogicalSyncEvent { logical_verifier = new msg.LogicalVerifier { frame_index = frame, end_battle_verifier = end } });
         OnlineClient.Instance.TheNetworkManager.Request_Battle_LogicalEventSync(sync);
         OnlineSession.PumpUntilAnswered();
     }
@@ -72,7 +72,7 @@ public class WorldTests : System.IDisposable
 
             msg.Troop riflemen = server.Player.Troops.Find(t => t.data == (int)EUnitTypeID.Rifleman);
             int aboard = riflemen.num;
-            EndBattle(server, msg.EBattleResult.BATTLE_RESULT_VICTORY, new msg.Troop { boat_index = riflemen.boat_index, data = riflemen.data, num = 3 });
+            EndBattle(server, msg.EBattleResult.BATTLE_RESULT_VICTORY, 0, new msg.Troop { boat_index = riflemen.boat_index, data = riflemen.data, num = 3 });
             Assert.Equal(gold - OperationUtil.GetAttakLevelCost(101) + 500, Count(EResourceType.Gold));
             Assert.Equal(aboard - 3, riflemen.num);
             Assert.Single(server.Player.BattleEvents);
@@ -82,8 +82,27 @@ public class WorldTests : System.IDisposable
             long stone = server.Player.Resources[(int)EResourceType.Stone];
             OnlineClient.Instance.OnlineRequest_Battle_UseDropLotteryBox(101, WorldMapObject.TYPE_PLAYER_BASE, box.box_id, 3, new List<int>());
             OnlineSession.PumpUntilAnswered();
-            Assert.Equal(2, box.resource_list.Count);
+            Assert.Equal(3, box.resource_list.Count);
             Assert.True(Count(EResourceType.Wood) > wood || server.Player.Resources[(int)EResourceType.Stone] > stone || Count(EResourceType.Gold) > gold);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
+    public void APVELevelGetsAStarLessForEachOfItsQuestsTheBattleMissed()
+    {
+        GameServer.GameServerHost server = LoadHome();
+        try
+        {
+            // Level 2002's quests: the base destroyed, no more than 15 troops lost, won within 20 seconds.
+            OnlineClient.Instance.OnlineRequest_World_PVESweep_Attack(2002, false, null, 0);
+            OnlineSession.PumpUntilAnswered();
+            EndBattle(server, msg.EBattleResult.BATTLE_RESULT_VICTORY, 21 * LogicalCore.LogicalFrameRate);
+            Assert.Equal(new List<int> { 3 }, DataManager.Instance.GetMatchResultUnReachStarQuest());
+            Assert.Equal(2, server.Player.Islands.Find(i => i.id == 2002).star_rating);
         }
         finally
         {
