@@ -26,13 +26,17 @@ namespace GameServer
         public readonly List<DropLotteryBox> LotteryBoxes = new List<DropLotteryBox>();
         private readonly List<DropLotteryBox> BattleBoxes = new List<DropLotteryBox>();
         private readonly Random worldRandom = new Random(16);
+        // Each raider's stores by island, a new player's at first (PlayerState's); a won raid loots a tenth of them.
+        public readonly Dictionary<int, Dictionary<int, long>> RaiderStores = new Dictionary<int, Dictionary<int, long>>();
+        // The refresh timers of the world's NPC islands and players' bases, by island type.
+        private readonly Dictionary<int, WorldOccupiedTimer> occupiedTimers = new Dictionary<int, WorldOccupiedTimer>();
         // The gunboat's first skill (Skills.json), a research like the soldiers.
         private const int ArtilleryId = 3000000;
 
         partial void RegisterWorld()
         {
             // A player who has played a while: the town hall level 3 that opens PVP (TutorialManager), the gunboat's
-            // artillery and stamina to spend; the troops aboard are trained (issue 14's boats).
+            // artillery and stamina to spend.
             Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
             if (hq != null && hq.lvl < 3)
             {
@@ -56,6 +60,8 @@ namespace GameServer
                         island.player_openid = System.Text.Encoding.UTF8.GetBytes("raider-" + region.Id);
                         island.player_name = "Raider " + region.Id;
                         island.player_exp = 30;
+                        RaiderStores[region.Id] = new Dictionary<int, long> { { (int)EResourceType.Gold, 5000 }, { (int)EResourceType.Wood, 1000 },
+                            { (int)EResourceType.Stone, 2000 }, { (int)EResourceType.Metal, 1000 } };
                     }
                     Islands.Add(island);
                 }
@@ -65,7 +71,34 @@ namespace GameServer
             {
                 CSLoadWorldRes res = new CSLoadWorldRes { result = 0, Islands = new IslandsInfo() };
                 res.Islands.island_array.AddRange(Islands);
+                res.npc_occupied_timer = OccupiedTimer(WorldMapObject.TYPE_NPC_BASE);
+                res.player_occupied_timer = OccupiedTimer(WorldMapObject.TYPE_PLAYER_BASE);
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_LOAD_RES, res);
+            });
+            On<CSBuyRefreshWorldReq>(EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_REQ, req =>
+            {
+                // A refresh now, for the diamonds of the time left by the client's rule
+                // (LogicalWorldMap.GetBuyRefreshWorldFinishCost); none while the pool is full.
+                CSBuyRefreshWorldRes res = new CSBuyRefreshWorldRes { island_type = req.island_type };
+                WorldOccupiedTimer timer = req.island_type == WorldMapObject.TYPE_NPC_BASE || req.island_type == WorldMapObject.TYPE_PLAYER_BASE ? OccupiedTimer(req.island_type) : null;
+                res.result = timer == null || timer.paused ? (int)ECSErrCodes.kCSErr_IllegalCoord : 0;
+                if (res.result == 0)
+                {
+                    int ratio;
+                    if (!LogicalData.GlobalDiamondBuyRefreshWorldMapData.TryGetValue(timer.buy_refresh_count_today + 1, out ratio)) ratio = 100;
+                    double cost = LogicalData.GetDiamondForResource((int)timer.refresh_interval, 128) * (double)timer.countdown_sec_to_next_refresh / timer.refresh_interval * ratio / 100d;
+                    List<CSTxResDelta> price = new List<CSTxResDelta> { new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -(int)Math.Ceiling(cost) } };
+                    res.result = Pay(price, false, res.res_updates);
+                }
+                if (res.result == 0)
+                {
+                    timer.buy_refresh_count_today++;
+                    timer.last_buy_refresh_count_time = Now();
+                    timer.last_refresh_time = Now() - timer.refresh_interval;
+                    IslandsAttrib island = RefreshIslands(req.island_type, timer);
+                    res.island = island == null ? null : new CSRefreshIsland { id = island.id };
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_BUY_REFRESH_WORLD_RES, res);
             });
             On<CSWorldScoutIslandReq>(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_REQ, req =>
             {
@@ -78,6 +111,7 @@ namespace GameServer
                 }
                 res.scout_info = new ScoutInfo { defender_map_info = IslandBase(island), island_level = 1, defender_detail = Defender(island) };
                 res.scout_info.reward_resources.AddRange(Loot(island));
+                res.scout_info.star_rating_desc_infos.AddRange(StarConditions(island));
                 res.scout_info.attacker_troops.AddRange(Troops);
                 res.scout_info.attacker_researches.AddRange(Researchs);
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_RES, res);
@@ -123,6 +157,7 @@ namespace GameServer
             {
                 // A level won with all its stars sweeps for its stamina and drops its currency.
                 CSPVEMopUpRes res = new CSPVEMopUpRes { island_id = req.target_island_id, use_diamond_flag = req.use_diamond_flag };
+                Answer answer = new Answer(EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES, res);
                 IslandsAttrib island = Islands.Find(i => i.id == req.target_island_id);
                 RegionData region = LogicalData.GetRegionDataByIslandID(req.target_island_id);
                 res.result = island == null || region == null || island.star_rating < WorldMapObject.allowSweepStarRating ? (int)ECSErrCodes.kCSErr_IllegalCoord
@@ -137,13 +172,17 @@ namespace GameServer
                 }
                 if (res.result == 0)
                 {
-                    if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else ticket.num--;
+                    // The bag's currency and the ticket's count change by the bag's own notification.
+                    CSBagUpdate change = new CSBagUpdate();
+                    if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else change.item_deltas.Add(ChangeProp(ticket.data, -1));
                     Stamina -= region.physicalCost;
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
-                    Change((int)EResourceType.Currency, res.pve_drop.drop_currency);
+                    change.currency_delta = res.pve_drop.drop_currency;
+                    change.currency = Change((int)EResourceType.Currency, res.pve_drop.drop_currency).res_balance;
+                    answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BAG_UPDATE_NTF, new CSUpdateBagNtf { bagchange = change }));
                 }
-                return new Answer(EMessageCmd.CSMSG_CMD_PVE_SWEEP_RES, res);
+                return answer;
             });
             On<DropLotteryBoxUseReq>(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_REQ, req =>
             {
@@ -204,11 +243,62 @@ namespace GameServer
                     }
                     if (e.logical_verifier != null && e.logical_verifier.end_battle_verifier != null)
                     {
-                        answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BATTLE_STATISTICS_NTF, EndBattle(e.logical_verifier.end_battle_verifier)));
+                        answer.notices.Add(new Answer(EMessageCmd.CSMSG_CMD_BATTLE_STATISTICS_NTF, EndBattle(e.logical_verifier.end_battle_verifier, e.logical_verifier.frame_index)));
                     }
                 }
                 return answer;
             });
+        }
+
+        /// <summary>
+        /// The refresh timer of an island type by the client's table (IslandMatch at the map room's level): each
+        /// refresh time an island of the type that lies free is occupied again, up to the table's number; the timer
+        /// pauses while that many are occupied.
+        /// </summary>
+        private WorldOccupiedTimer OccupiedTimer(int islandType)
+        {
+            WorldOccupiedTimer timer;
+            if (!occupiedTimers.TryGetValue(islandType, out timer))
+            {
+                timer = new WorldOccupiedTimer { last_refresh_time = Now() };
+                occupiedTimers[islandType] = timer;
+            }
+            LogicalIslandMatchData match = LogicalData.GetIslandMatchData(islandType == WorldMapObject.TYPE_NPC_BASE ? LogicalIslandMatchData.NAME_NPC_BASE : LogicalIslandMatchData.NAME_PLAYER_BASE);
+            Building mapRoom = Home.buildings.Find(b => b.data == (int)EUnitTypeID.MapRoom);
+            int level = mapRoom == null ? 1 : Math.Max(mapRoom.lvl, 1);
+            timer.max_occupied_num = match == null ? 0 : match.GetMatchIslandNum(level);
+            timer.refresh_interval = (uint)Math.Max(match == null ? 0 : match.GetRefreshTime(level), 1);
+            RefreshIslands(islandType, timer);
+            timer.paused = timer.occupied_num >= timer.max_occupied_num;
+            if (timer.paused)
+            {
+                timer.last_refresh_time = Now();
+            }
+            timer.countdown_sec_to_next_refresh = timer.paused ? 0 : timer.refresh_interval;
+            timer.countdown_sec_to_maxt_refresh = (uint)Math.Max(timer.max_occupied_num - timer.occupied_num, 0) * timer.refresh_interval;
+            return timer;
+        }
+
+        /// <summary>Occupies a free island of the type again for each refresh time passed; returns the last one.</summary>
+        private IslandsAttrib RefreshIslands(int islandType, WorldOccupiedTimer timer)
+        {
+            IslandsAttrib refreshed = null;
+            // The PVE levels are not the world's to refresh.
+            List<IslandsAttrib> ofType = Islands.FindAll(i => i.type == islandType && !LogicalData.IsPVEIsland(i.id));
+            timer.occupied_num = Math.Min(ofType.FindAll(i => i.state == WorldMapObject.STATE_OCCUPY).Count, timer.max_occupied_num);
+            while (timer.last_refresh_time + timer.refresh_interval <= Now())
+            {
+                timer.last_refresh_time += timer.refresh_interval;
+                IslandsAttrib free = ofType.Find(i => i.state != WorldMapObject.STATE_OCCUPY);
+                if (free != null && timer.occupied_num < timer.max_occupied_num)
+                {
+                    free.state = WorldMapObject.STATE_OCCUPY;
+                    free.update_time = Now();
+                    timer.occupied_num++;
+                    refreshed = free;
+                }
+            }
+            return refreshed;
         }
 
         /// <summary>The gold of an attack as OperationUtil.GetAttakLevelCost gives it, at this player's level.</summary>
@@ -240,16 +330,70 @@ namespace GameServer
             return new BattlePlayerInfo { player_openid = island.player_openid ?? new byte[0], nickname = island.player_name ?? "", exp = island.player_exp };
         }
 
-        /// <summary>What a victory on the island loots: a tenth of another player's stores, the region's currency on a PVE level.</summary>
-        private List<Resource> Loot(IslandsAttrib island)
+        /// <summary>What a victory on the island loots: a share of another player's stores (a tenth, or
+        /// a twentieth for its loot box); a PVE level's currency comes with its attack.</summary>
+        private List<Resource> Loot(IslandsAttrib island, int share = 10)
         {
             List<Resource> loot = new List<Resource>();
-            if (island.type == WorldMapObject.TYPE_PLAYER_BASE)
+            Dictionary<int, long> stores;
+            if (RaiderStores.TryGetValue(island.id, out stores))
             {
-                loot.Add(new Resource { res_type = (int)EResourceType.Gold, res_num = 500 });
-                loot.Add(new Resource { res_type = (int)EResourceType.Wood, res_num = 100 });
+                foreach (KeyValuePair<int, long> store in stores)
+                {
+                    loot.Add(new Resource { res_type = store.Key, res_num = store.Value / share });
+                }
             }
             return loot;
+        }
+
+        private class StarCondition
+        {
+            public int StarQuestID;
+            public Dictionary<int, int> CompareValues;
+        }
+
+        private static List<StarCondition> starConditions;
+
+        /// <summary>The star quests of a PVE level: the conditions of the client's table (StarConditions.json) that give the level a value.</summary>
+        private static List<StarRatingDesc> StarConditions(IslandsAttrib island)
+        {
+            if (starConditions == null)
+            {
+                string path = Path.Combine(AppContext.BaseDirectory, "Resources/Data/StarConditions.json");
+                starConditions = File.Exists(path) ? JsonConvert.DeserializeObject<List<StarCondition>>(File.ReadAllText(path)) : new List<StarCondition>();
+            }
+            List<StarRatingDesc> quests = new List<StarRatingDesc>();
+            foreach (StarCondition condition in starConditions)
+            {
+                int value;
+                if (condition.CompareValues != null && condition.CompareValues.TryGetValue(island.id, out value))
+                {
+                    StarRatingDesc quest = new StarRatingDesc { star_rating_id = condition.StarQuestID };
+                    quest.compare_values.Add(value);
+                    quests.Add(quest);
+                }
+            }
+            return quests;
+        }
+
+        /// <summary>
+        /// Whether a won battle reached a star quest, by the end verifier: 1 the base destroyed, 2 no more
+        /// troops lost than its value, 3 won within its value in seconds (the verifier's logical frame).
+        /// </summary>
+        private static bool Reached(StarRatingDesc quest, LogicalEndBattleVerifier end, int frame)
+        {
+            int value = quest.compare_values.Count > 0 ? quest.compare_values[0] : 0;
+            int lost = 0;
+            foreach (Troop troop in end.attacker_destroyed_troops)
+            {
+                lost += troop.num;
+            }
+            switch (quest.star_rating_id)
+            {
+                case 2: return lost <= value;
+                case 3: return frame <= value * LogicalCore.LogicalFrameRate;
+                default: return true;
+            }
         }
 
         private AttackInfo StartBattle(IslandsAttrib island)
@@ -263,6 +407,7 @@ namespace GameServer
             BattleBoxes.Clear();
             AttackInfo info = new AttackInfo { battle_id = BattleId, rand_seed = worldRandom.Next(1, int.MaxValue), island_level = 1, defender_map_info = IslandBase(island), defender_detail = Defender(island) };
             info.reward_resources.AddRange(BattleLoot);
+            info.star_rating_desc_infos.AddRange(StarConditions(island));
             info.attacker_troops.AddRange(Troops);
             info.attacker_researches.AddRange(Researchs);
             info.attacker_hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
@@ -270,11 +415,11 @@ namespace GameServer
             info.attacker_gunboat = new Building { data = (int)EUnitTypeID.Gunboat, lvl = 1 };
             if (island.type == WorldMapObject.TYPE_PLAYER_BASE)
             {
-                // A won battle against a player drops a loot box.
+                // A won battle against a player drops a loot box, filled from that player's stores.
                 DropLotteryBox box = new DropLotteryBox { box_id = BattleId };
-                for (int i = 0; i < 3; i++)
+                foreach (Resource resource in Loot(island, 20))
                 {
-                    box.resource_list.Add(new DropLotteryResource { id = i + 1, resource = new Resource { res_type = i, res_num = 100 * (i + 1) } });
+                    box.resource_list.Add(new DropLotteryResource { id = box.resource_list.Count + 1, resource = resource });
                 }
                 info.drop_lottery_boxs.Add(box);
                 BattleBoxes.Add(box);
@@ -283,10 +428,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Ends the battle by the client's end verifier: the troops it destroyed are lost, and a
-        /// victory takes the loot (and on a PVE level marks it won with its stars).
+        /// Ends the battle by the client's end verifier at its frame: the troops it destroyed are lost, and
+        /// a victory takes the loot from the raider's stores and gets a star less for each quest it missed
+        /// (as MatchResultController counts them; on a PVE level it marks the level won).
         /// </summary>
-        private CSBattleStatisticsNtf EndBattle(LogicalEndBattleVerifier end)
+        private CSBattleStatisticsNtf EndBattle(LogicalEndBattleVerifier end, int frame)
         {
             BattleStatistics stats = new BattleStatistics { result = end.battle_result, battle_id = BattleId, island_info = BattleIsland, frame_count = 0, start_time = Now() };
             foreach (Troop destroyed in end.attacker_destroyed_troops)
@@ -301,9 +447,15 @@ namespace GameServer
             stats.attacker_deployed_troops.AddRange(end.attacker_deployed_troops);
             if (end.battle_result == (int)msg.EBattleResult.BATTLE_RESULT_VICTORY)
             {
+                Dictionary<int, long> stores;
+                RaiderStores.TryGetValue(BattleIsland.id, out stores);
                 foreach (Resource loot in BattleLoot)
                 {
                     Change(loot.res_type, (int)loot.res_num);
+                    if (stores != null && stores.ContainsKey(loot.res_type))
+                    {
+                        stores[loot.res_type] -= loot.res_num;
+                    }
                 }
                 stats.attacker_reward_resources.AddRange(BattleLoot);
                 foreach (Resource balance in ResourceList())
@@ -316,8 +468,16 @@ namespace GameServer
                 {
                     BattleIsland.state = WorldMapObject.STATE_ISLAND_FREE;
                 }
-                BattleIsland.star_rating = 3;
-                stats.attacker_star_rating = 3;
+                foreach (StarRatingDesc quest in StarConditions(BattleIsland))
+                {
+                    stats.attacker_all_star_rating_ids.Add(quest.star_rating_id);
+                    if (Reached(quest, end, frame))
+                    {
+                        stats.attacker_reach_star_rating_ids.Add(quest.star_rating_id);
+                    }
+                }
+                stats.attacker_star_rating = 3 - (stats.attacker_all_star_rating_ids.Count - stats.attacker_reach_star_rating_ids.Count);
+                BattleIsland.star_rating = Math.Max(BattleIsland.star_rating, stats.attacker_star_rating);
             }
             BattleIsland = null;
             return new CSBattleStatisticsNtf { battle_id = BattleId, statistics = stats };
