@@ -197,7 +197,17 @@ public class GUIWindow_MyFriends : GUIWindow, IUIListBetterAdapter
         }
         if (isLastPage)
         {
-            leagueRankingItemList.Sort((a, b) => b.currentOrdinal.CompareTo(a.currentOrdinal));
+            // Numbered 1, 2, 3 ... by the cups of this season and of the last.
+            leagueRankingItemList.Sort((a, b) => b.lastVictoryPoint.CompareTo(a.lastVictoryPoint));
+            for (int i = 0; i < leagueRankingItemList.Count; i++)
+            {
+                leagueRankingItemList[i].lastOrdinal = i + 1;
+            }
+            leagueRankingItemList.Sort((a, b) => b.currentVictoryPoint.CompareTo(a.currentVictoryPoint));
+            for (int i = 0; i < leagueRankingItemList.Count; i++)
+            {
+                leagueRankingItemList[i].currentOrdinal = i + 1;
+            }
             leagueRankingReady = true;
         }
     }

@@ -424,9 +424,6 @@ public class FriendsLeagueRankingData : IListBetterData
         isLeagueRankingValid = (data.is_league_rank_vaild == 0) ? false : true;
         attackWinTimes = (int)data.attack_wins_this_season;
         defenceWinTimes = (int)data.defend_wins_this_season;
-        // The current ordinal is seeded with victory points rather than a position, and
-        // lastOrdinal starts at zero.
-        currentOrdinal = currentVictoryPoint;
-        lastOrdinal = 0;
+        // The ordinals are the places in the sorted list (GUIWindow_MyFriends numbers them).
     }
 }
