@@ -658,7 +658,7 @@ namespace GameServer
                 res.lvl = research.lvl;
                 return new Answer(EMessageCmd.CSMSG_CMD_ENDRESEARCH_RES, res);
             });
-            On<CSLoadVictoryPointReq>(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_RES, new CSLoadVictoryPointRes { result = 0 }));
+            On<CSLoadVictoryPointReq>(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_REQ, req => new Answer(EMessageCmd.CSMSG_CMD_LOAD_VICTORY_POINT_RES, new CSLoadVictoryPointRes { result = 0, victory_point = Cup }));
             On<CSGetMailListReq>(EMessageCmd.CSMSG_CMD_MAIL_GET_MAIL_LIST_REQ, req =>
             {
                 CSGetMailListRes res = new CSGetMailListRes { result = 0 };
