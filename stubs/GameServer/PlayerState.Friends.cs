@@ -35,7 +35,12 @@ namespace GameServer
         /// <summary>Seconds after midnight (UTC) when the league's daily award is given.</summary>
         public const int LeagueAwardTime = 21 * 3600;
 
+        /// <summary>The diamonds of a friend's help beyond the day's free one, before FriendsHelpCostCoefficient.</summary>
+        public const int FriendHelpCost = 10;
+
         public int Cup = 450;
+        /// <summary>The friends who helped a PVE attack today, with how often (the first time free).</summary>
+        public readonly Dictionary<string, int> FriendHelpsToday = new Dictionary<string, int>();
         public int FriendBattleTimes = FriendBattleTimesPerDay;
         public readonly List<OtherPlayer> OtherPlayers = new List<OtherPlayer>();
         public readonly List<CSFriendMessage> FriendMessages = new List<CSFriendMessage>();
@@ -102,6 +107,38 @@ namespace GameServer
             return info;
         }
 
+        /// <summary>
+        /// The friend's help that a PVE attack asks for (help_friend_openid): free the first time
+        /// today, after that only bought (buy_friend_help_time) for FriendHelpCost times the
+        /// FriendsHelpCostCoefficient of the day's next purchase, as the client prices it. 0 when
+        /// the help is given or none is asked.
+        /// </summary>
+        private int UseFriendHelp(CSPVEAttackReq req, CSPVEAttackRes res)
+        {
+            OtherPlayer friend = FindPlayer(req.help_friend_openid);
+            if (friend == null || !IsFriend(friend.OpenId))
+            {
+                return 0;
+            }
+            int helps;
+            FriendHelpsToday.TryGetValue(friend.OpenId, out helps);
+            if (helps > 0)
+            {
+                List<CSTxResUpdate> paid = new List<CSTxResUpdate>();
+                List<CSTxResDelta> price = new List<CSTxResDelta> { new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -FriendHelpCost * LogicalData.GetFriendsHelpCostCoefficient(helps) } };
+                int result = req.buy_friend_help_time ? Pay(price, false, paid) : (int)ECSErrCodes.kCSErr_InsufficientResource;
+                if (result != 0)
+                {
+                    return result;
+                }
+                res.use_diamond_flag = true;
+                res.diamond_balance = paid[0].res_balance;
+            }
+            FriendHelpsToday[friend.OpenId] = helps + 1;
+            Console.WriteLine("{0} helps the attack on {1}, the {2}. time today", friend.Nickname, req.target_island_id, helps + 1);
+            return 0;
+        }
+
         partial void RegisterFriends()
         {
             OtherPlayers.Add(new OtherPlayer { OpenId = "friend-1", Nickname = "Ally", Exp = 100, Cup = 300 });
@@ -116,9 +153,13 @@ namespace GameServer
             FriendRequests.Add(new CSAddFriendMessage { type = (int)AddFriendMessageType.ADD_FRIEND_MESSAGE_TYPE_REQUEST, openid = Utf8("player-3"),
                 source = (int)AddFriendMessageSource.ADD_FRIEND_SOURCE_FRIEND_RECOMMEND, add_time = Now() - 60,
                 friend_profile = new SimpleProfile { nickname = Utf8("Charlie"), exp = 250 } });
-            // A second system mail with an attachment: the league's daily award.
+            // A second system mail with an attachment: the daily award of the player's league group (LeagueGroups).
             CSMail award = new CSMail { index = 2, recv_time = (int)Now(), content = new MailContent { title = "League award", content = "Your league group's daily award." } };
-            award.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Wood, award_resource_count = 200 });
+            LogicalLeagueGroup group;
+            if (LogicalData.GlobalLeagueGroupDatabase.TryGetValue(LeagueGroupOf(Cup), out group))
+            {
+                award.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Diamond, award_resource_count = group.DailyAwardDiamond });
+            }
             Mails.Add(award);
 
             On<CSFriendRecommendGetReq>(EMessageCmd.CSMSG_CMD_FRIEND_RECOMMEND_GET_REQ, req =>
@@ -189,7 +230,8 @@ namespace GameServer
             });
             On<CSGetFriendRankReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, req =>
             {
-                // One page: the friends and the player's own row, most cups first.
+                // One page: the friends and the player's own row, most cups first (the stand-in keeps
+                // no other season, so last season's places are this one's).
                 CSGetFriendRankRes res = EchoOf<CSGetFriendRankRes>(req);
                 res.total_page = 1;
                 res.remain_friend_battle_times_today = FriendBattleTimes;
@@ -197,7 +239,7 @@ namespace GameServer
                 for (int i = 0; i < ranking.Count; i++)
                 {
                     OtherPlayer p = ranking[i];
-                    res.friend_info.Add(new FriendRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, locate = i + 1, last_time_locate = (uint)(i + 1),
+                    res.friend_info.Add(new FriendRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, locate = i + 1, last_time_locate = (uint)(i + 1), last_season_locate = (uint)(i + 1), is_login_last_season = 1,
                         victory_point = (uint)p.Cup, attack_wins_this_season = (uint)p.AttackWins, defend_wins_this_season = (uint)p.DefendWins, is_login_this_season = 1 });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES, res);
@@ -208,7 +250,7 @@ namespace GameServer
                 foreach (OtherPlayer p in Ranking().FindAll(p => p.OpenId == Account || IsFriend(p.OpenId)))
                 {
                     int group = LeagueGroupOf(p.Cup);
-                    res.friend_info.Add(new FriendLeagueRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, victory_point = p.Cup, league_rank = group,
+                    res.friend_info.Add(new FriendLeagueRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, victory_point = p.Cup, last_time_victory_point = (uint)p.Cup, league_rank = group,
                         is_league_rank_vaild = group > 0 ? 1u : 0u, attack_wins_this_season = p.AttackWins, defend_wins_this_season = p.DefendWins });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_RES, res);
@@ -236,10 +278,23 @@ namespace GameServer
             });
             On<CSGetRewardNoteReq>(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_REQ, req =>
             {
+                // The diamonds of each rank by the FriendsRankRewards table, ranks of one award as one row.
                 CSGetRewardNoteRes res = new CSGetRewardNoteRes();
-                res.infos.Add(new reward_info { begin_rank_no = 1, end_rank_no = 1, reward_value = 100 });
-                res.infos.Add(new reward_info { begin_rank_no = 2, end_rank_no = 2, reward_value = 50 });
-                res.infos.Add(new reward_info { begin_rank_no = 3, end_rank_no = 10, reward_value = 20 });
+                List<int> ranks = new List<int>(LogicalData.FriendsRankRewardDatabase.Keys);
+                ranks.Sort();
+                foreach (int rank in ranks)
+                {
+                    int diamond = LogicalData.FriendsRankRewardDatabase[rank].diamond;
+                    reward_info last = res.infos.Count > 0 ? res.infos[res.infos.Count - 1] : null;
+                    if (last != null && last.end_rank_no == rank - 1 && last.reward_value == diamond)
+                    {
+                        last.end_rank_no = rank;
+                    }
+                    else
+                    {
+                        res.infos.Add(new reward_info { begin_rank_no = rank, end_rank_no = rank, reward_value = diamond });
+                    }
+                }
                 return new Answer(EMessageCmd.CSMSG_CMD_GET_REWARD_NOTE_RES, res);
             });
             On<CSLeagueGetGroupInfoReq>(EMessageCmd.CSMSG_CMD_GET_LEAGUE_GROUP_INFO_REQ, req =>
@@ -278,14 +333,16 @@ namespace GameServer
             });
             On<CSGetFriendHelpListReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_REQ, req =>
             {
-                // Every friend can help, once a day for free; a friend's help adds ten percent and
-                // its level to the attack and defence.
+                // Every friend can help, once a day for free and then for diamonds (the help bought
+                // today counted); a friend's help adds ten percent and its level to the attack and defence.
                 CSGetFriendHelpListRes res = new CSGetFriendHelpListRes { result = 0, page_index = 0, page_friend_count = req.page_friend_count, total_page = 1 };
                 foreach (OtherPlayer p in OtherPlayers.FindAll(p => IsFriend(p.OpenId)))
                 {
                     int level = OperationUtil.GetPlayerLevelByExperience(p.Exp);
+                    int helps;
+                    FriendHelpsToday.TryGetValue(p.OpenId, out helps);
                     res.friend_info.Add(new FriendHelpInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, attack_addition = 10 + level, defense_addition = 10 + level,
-                        base_help_cost = 10, is_help_able = 1, is_help_free = 1 });
+                        base_help_cost = FriendHelpCost, is_help_able = 1, is_help_free = helps == 0 ? 1 : 0, today_buy_help_times = Math.Max(helps - 1, 0) });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_HELP_LIST_RES, res);
             });

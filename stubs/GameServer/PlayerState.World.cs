@@ -108,7 +108,7 @@ namespace GameServer
                 IslandsAttrib island = Islands.Find(i => i.id == req.target_island_id);
                 RegionData region = LogicalData.GetRegionDataByIslandID(req.target_island_id);
                 res.result = island == null || region == null ? (int)ECSErrCodes.kCSErr_IllegalCoord
-                    : Stamina < region.physicalCost || TroopsAboard() == 0 ? (int)ECSErrCodes.kCSErr_InsufficientResource : 0;
+                    : Stamina < region.physicalCost || TroopsAboard() == 0 ? (int)ECSErrCodes.kCSErr_InsufficientResource : UseFriendHelp(req, res);
                 if (res.result == 0)
                 {
                     Stamina -= region.physicalCost;
