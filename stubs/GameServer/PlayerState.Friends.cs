@@ -39,6 +39,9 @@ namespace GameServer
         public const int FriendHelpCost = 10;
 
         public int Cup = 450;
+        /// <summary>The player's friend battles won this season as the attacker and as the defender.</summary>
+        public int AttackWins;
+        public int DefendWins;
         /// <summary>The friends who helped a PVE attack today, with how often (the first time free).</summary>
         public readonly Dictionary<string, int> FriendHelpsToday = new Dictionary<string, int>();
         public int FriendBattleTimes = FriendBattleTimesPerDay;
@@ -89,7 +92,7 @@ namespace GameServer
         private List<OtherPlayer> Ranking()
         {
             List<OtherPlayer> ranking = new List<OtherPlayer>(OtherPlayers);
-            ranking.Add(new OtherPlayer { OpenId = Account, Nickname = Nickname, Exp = Exp, Cup = Cup });
+            ranking.Add(new OtherPlayer { OpenId = Account, Nickname = Nickname, Exp = Exp, Cup = Cup, AttackWins = AttackWins, DefendWins = DefendWins });
             ranking.Sort((a, b) => b.Cup.CompareTo(a.Cup));
             return ranking;
         }
@@ -137,6 +140,29 @@ namespace GameServer
             FriendHelpsToday[friend.OpenId] = helps + 1;
             Console.WriteLine("{0} helps the attack on {1}, the {2}. time today", friend.Nickname, req.target_island_id, helps + 1);
             return 0;
+        }
+
+        /// <summary>
+        /// At the end of a battle (EndBattle) on a friend's home: a victory counts to the player's
+        /// attack wins of the season, a defeat to the friend's defence wins.
+        /// </summary>
+        private void EndFriendBattle(int result)
+        {
+            OtherPlayer friend = BattleIsland.type == WorldMapObject.TYPE_HOME ? FindPlayer(BattleIsland.player_openid) : null;
+            if (friend == null)
+            {
+                return;
+            }
+            bool won = result == (int)msg.EBattleResult.BATTLE_RESULT_VICTORY;
+            if (won)
+            {
+                AttackWins++;
+            }
+            else
+            {
+                friend.DefendWins++;
+            }
+            Console.WriteLine("The friend battle on {0} ({1}) ends: {2}", friend.Nickname, friend.OpenId, won ? "won" : "lost");
         }
 
         partial void RegisterFriends()
@@ -385,11 +411,12 @@ namespace GameServer
                     Change((int)EResourceType.Diamond, -FriendBattlePrice);
                     res.consume_diamonds = FriendBattlePrice;
                 }
+                // Fought and settled as the world's battles are (EndFriendBattle), on the friend's home, with no loot.
                 ScoutInfo scout = ScoutOf(player);
-                res.attack_info = new AttackInfo { battle_id = (int)Now(), rand_seed = (int)(Now() % 100000), defender_detail = scout.defender_detail, defender_map_info = scout.defender_map_info };
+                res.attack_info = StartBattle(new IslandsAttrib { type = WorldMapObject.TYPE_HOME, player_openid = Utf8(player.OpenId), player_name = player.Nickname, player_exp = player.Exp });
+                res.attack_info.defender_detail = scout.defender_detail;
+                res.attack_info.defender_map_info = scout.defender_map_info;
                 res.attack_info.defender_researches.AddRange(scout.defender_researches);
-                res.attack_info.attacker_researches.AddRange(scout.attacker_researches);
-                res.attack_info.attacker_troops.AddRange(scout.attacker_troops);
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_BATTLE_ATTACK_RES, res);
             });
         }

@@ -319,6 +319,7 @@ namespace GameServer
                 BattleIsland.star_rating = 3;
                 stats.attacker_star_rating = 3;
             }
+            EndFriendBattle(end.battle_result);
             BattleIsland = null;
             return new CSBattleStatisticsNtf { battle_id = BattleId, statistics = stats };
         }
