@@ -123,4 +123,19 @@ public class FriendTests : IDisposable
         Assert.True(StartTests.FramesUntil(() => player.Resources[(int)EResourceType.Diamond] == diamonds - GameServer.PlayerState.FriendBattlePrice, 300));
         Assert.Equal(0, player.FriendBattleTimes);
     }
+
+    [Fact]
+    public void AFriendsHelpIsFreeOnceADayAndThenPriced()
+    {
+        GameServer.PlayerState player = server.Player;
+        player.Troops.Add(new msg.Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = 10 });
+        int stamina = player.Stamina;
+        OnlineClient.Instance.OnlineRequest_World_PVESweep_Attack(2001, false, Encoding.UTF8.GetBytes("player-2"), 4);
+        Assert.True(StartTests.FramesUntil(() => player.Stamina < stamina, 300));
+        // Bravo's help is used up today: the help window prices it by the client's rule.
+        GUIManager.Instance.GUIPlayerBaseController.ShowFriendsHelpWindow();
+        string cost = "UI Root CommonGUI/Center/UIWinFriendsHelp/Grid/listitem(0)/FriendsHelpInfoItem(Clone)/waitForFreeHelp/diamondCostAmountLabel";
+        Assert.True(StartTests.FramesUntil(() => Program.Find(cost) != null, 300));
+        Assert.Equal((GameServer.PlayerState.FriendHelpCost * LogicalData.GetFriendsHelpCostCoefficient(1)).ToString(), Label(cost));
+    }
 }
