@@ -142,7 +142,7 @@ namespace GameServer
                 IslandsAttrib island = Islands.Find(i => i.id == req.target_island_id);
                 RegionData region = LogicalData.GetRegionDataByIslandID(req.target_island_id);
                 res.result = island == null || region == null ? (int)ECSErrCodes.kCSErr_IllegalCoord
-                    : Stamina < region.physicalCost || TroopsAboard() == 0 ? (int)ECSErrCodes.kCSErr_InsufficientResource : 0;
+                    : Stamina < region.physicalCost || TroopsAboard() == 0 ? (int)ECSErrCodes.kCSErr_InsufficientResource : UseFriendHelp(req, res);
                 if (res.result == 0)
                 {
                     Stamina -= region.physicalCost;
@@ -479,6 +479,7 @@ namespace GameServer
                 stats.attacker_star_rating = 3 - (stats.attacker_all_star_rating_ids.Count - stats.attacker_reach_star_rating_ids.Count);
                 BattleIsland.star_rating = Math.Max(BattleIsland.star_rating, stats.attacker_star_rating);
             }
+            EndFriendBattle(end.battle_result);
             BattleIsland = null;
             return new CSBattleStatisticsNtf { battle_id = BattleId, statistics = stats };
         }
