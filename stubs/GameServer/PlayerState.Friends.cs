@@ -182,7 +182,7 @@ namespace GameServer
             // A second system mail with an attachment: the daily award of the player's league group (LeagueGroups).
             CSMail award = new CSMail { index = 2, recv_time = (int)Now(), content = new MailContent { title = "League award", content = "Your league group's daily award." } };
             LogicalLeagueGroup group;
-            if (LogicalData.GlobalLeagueGroupDatabase.TryGetValue(LeagueGroupOf(Cup), out group))
+            if (LogicalData.GlobalLeagueGroupDatabase != null && LogicalData.GlobalLeagueGroupDatabase.TryGetValue(LeagueGroupOf(Cup), out group))
             {
                 award.content.attachment_list.Add(new MailAttachment { award_resource_type = (int)EResourceType.Diamond, award_resource_count = group.DailyAwardDiamond });
             }
