@@ -13,6 +13,8 @@ internal static class OnlineSession
     /// <summary>Starts the server stand-in and logs the shared OnlineClient in; returns the login's result code.</summary>
     public static GameServer.GameServerHost Login(out int loginResult)
     {
+        // The server stand-in's rules come from the client's own data, as its program loads them.
+        LogicalData.LoadAllData();
         GameServer.GameServerHost server = new GameServer.GameServerHost(IPAddress.Loopback, 0);
         server.Start();
         server.RunInBackground();
