@@ -1,7 +1,8 @@
 // The host plays the engine's part, no more: it builds a scene's root objects by scene name, runs the
 // frame loop at the game's 30 frames a second, and reads an optional script of taps:
 //   tap PATH        the player taps the GameObject at PATH (its button or OnClick); a name
-//                   in PATH may end in [N], the Nth active child of that name
+//                   in PATH may end in [N], the Nth active child of that name, and {TEXT} in PATH is
+//                   the first active child that shows TEXT in one of its labels (a list's row)
 //   type PATH TEXT  the player types TEXT (one word) into the input field at PATH
 //   touch X Y       the player touches the screen at X Y (a press, then a release the next frame)
 //   touch PATH      the same, at the screen point where the main camera shows the GameObject at PATH
@@ -335,9 +336,22 @@ public static class Program
         return null;
     }
 
-    // The active child of that name; "Name[N]" is the Nth active one of that name, counting from 0.
+    // The active child of that name; "Name[N]" is the Nth active one of that name, counting from 0;
+    // "{TEXT}" is the first active child that shows TEXT in one of its active labels (a list's row found by what it says).
     private static Transform Child(Transform parent, string name)
     {
+        if (name.Length > 2 && name.StartsWith("{") && name.EndsWith("}"))
+        {
+            for (int c = 0; c < parent.childCount; c++)
+            {
+                Transform child = parent.GetChild(c);
+                if (child.gameObject.activeInHierarchy && Array.Exists(child.GetComponentsInChildren<UILabel>(), l => l.text != null && l.text.Contains(name.Substring(1, name.Length - 2))))
+                {
+                    return child;
+                }
+            }
+            return null;
+        }
         int index = 0;
         int open = name.LastIndexOf('[');
         if (open > 0 && name.EndsWith("]"))

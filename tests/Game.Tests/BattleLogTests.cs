@@ -26,7 +26,7 @@ public class BattleLogTests : IDisposable
         StartTests.SignInHome();
         // On the world map, once the server's logs are in, its BattleLog button opens their window.
         Assert.True(UICamera.Tap(GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.WorldMap).ThisButton.gameObject));
-        Assert.True(StartTests.FramesUntil(() => BattleLog.logList.Count == 2 && GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog) != null, 600));
+        Assert.True(StartTests.FramesUntil(() => BattleLog.logList.Count == 4 && GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog) != null, 600));
         Assert.True(UICamera.Tap(GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog).ThisButton.gameObject));
         Assert.True(StartTests.FramesUntil(() => Program.Find(Log + "listitem(1)/BattleLogItem(Clone)") != null, 300));
     }
@@ -61,10 +61,9 @@ public class BattleLogTests : IDisposable
     public void ALogsAwardIsTakenAndItsReplayPlaysToTheEndTheLogTells()
     {
         // Newest first: the attack of an hour ago, beaten off, with its award of 10 diamonds.
-        Assert.Equal(2, BattleLog.logList.Count);
-        Assert.Equal(2, BattleLog.logList[0].LogIndex);
+        Assert.Equal(4, BattleLog.logList[0].LogIndex);
         Assert.Equal(EBattleResult.BattleResult_Win, BattleLog.logList[0].battleResult);
-        Tap(Log + "listitem(0)");
+        Tap(Log + "{1h}");
         Assert.Equal("Raider 102", Program.Find(Tip + "labelPlayerName").GetComponent<UILabel>().text);
         long diamonds = Diamonds();
         Tap(Tip + "btnClaimReward");
@@ -87,15 +86,15 @@ public class BattleLogTests : IDisposable
     public void AReplayOfAnotherVersionOrMissingIsRefusedWithTheGamesMessageAndAnAwardIsGivenOnce()
     {
         // The older log's replay was recorded by another version of the game.
-        Tap(Log + "listitem(1)");
+        Tap(Log + "{1d}");
         Tap(Tip + "btnReplay");
         Assert.EndsWith("This replay is not available.", Message());
         Assert.Null(LogicalSyncManager.DownloadedReplayData);
 
         // The newer one's replay is no longer kept: the download fails (404) with the same message.
-        server.Player.Replays.Remove(2);
+        server.Player.Replays.Remove(4);
         Program.Find(Messages).GetComponent<UITextList>().Clear();
-        Tap(Log + "listitem(0)");
+        Tap(Log + "{1h}");
         Tap(Tip + "btnReplay");
         Assert.EndsWith("This replay is not available.", Message());
         Assert.Null(LogicalSyncManager.DownloadedReplayData);
@@ -105,7 +104,7 @@ public class BattleLogTests : IDisposable
         Tap(Tip + "btnClaimReward");
         Assert.True(StartTests.FramesUntil(() => Diamonds() == diamonds + 10, 300));
         NetworkManager network = OnlineClient.Instance.TheNetworkManager;
-        OnlineClient.Instance.OnlineRequest_BattleLog_GetReward(2);
+        OnlineClient.Instance.OnlineRequest_BattleLog_GetReward(4);
         Assert.True(StartTests.FramesUntil(() => network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID, 300));
         Assert.Equal(diamonds + 10, Diamonds());
     }
