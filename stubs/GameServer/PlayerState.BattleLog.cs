@@ -25,6 +25,8 @@ namespace GameServer
         public readonly Dictionary<int, byte[]> Replays = new Dictionary<int, byte[]>();
         public int RevengeCountToday;
         public int RevengeMaxCount = RevengeMaxCountPerDay;
+        // The day (of the epoch, UTC) that the revenges are counted for.
+        private uint revengeDay = Now() / 86400;
 
         private static TcpListener replayListener;
         private static PlayerState replayPlayer;
@@ -32,11 +34,14 @@ namespace GameServer
         partial void RegisterBattleLog()
         {
             // A player who has played a while: a raider attacked the home (and was beaten off,
-            // leaving a diamond award for the defence), and an older attack whose replay was
-            // recorded by an earlier version of the game.
+            // leaving a diamond award for the defence), an older attack whose replay was
+            // recorded by an earlier version of the game, and two raids that the player lost,
+            // not avenged yet.
             byte[] raider = Encoding.UTF8.GetBytes("raider-102");
-            AddLog(HomeAttack(raider, Now() - 86400), HomeAttackReplay(raider, "0", "0.9.0"));
-            AddLog(HomeAttack(raider, Now() - 3600), HomeAttackReplay(raider, WIConfig.GetAppBuildID(), WIConfig.GetAppVersion()));
+            AddLog(HomeAttack(raider, Now() - 86400, false), HomeAttackReplay(raider, "0", "0.9.0"));
+            AddLog(HomeAttack(raider, Now() - 3 * 3600, true), null);
+            AddLog(HomeAttack(Encoding.UTF8.GetBytes("raider-101"), Now() - 2 * 3600, true), null);
+            AddLog(HomeAttack(raider, Now() - 3600, false), HomeAttackReplay(raider, WIConfig.GetAppBuildID(), WIConfig.GetAppVersion()));
             Logs[0].log_content.diamond_award_count = 10;
             replayPlayer = this;
 
@@ -78,6 +83,7 @@ namespace GameServer
                 CSBuyRevengeTicketRes res = new CSBuyRevengeTicketRes();
                 List<CSTxResDelta> cost = new List<CSTxResDelta>();
                 cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -OperationUtil.GetDiamondNumForRevengeCount(req.buy_revenge_count) });
+                RevengesLeft();
                 res.result = req.buy_revenge_count > 0 ? Pay(cost, false, res.res_updates) : (int)ECSErrCodes.kCSErr_IllegalCoord;
                 if (res.result == 0)
                 {
@@ -94,16 +100,19 @@ namespace GameServer
             {
                 Answer answer = world.Value(request);
                 CSLoadWorldRes res = (CSLoadWorldRes)answer.message;
+                RevengesLeft();
                 res.revenge_count_today = RevengeCountToday;
                 res.revenge_max_count_per_day = RevengeMaxCount;
                 return answer;
             });
 
-            // Each battle the player fights is logged when its end verifier arrives, with its replay.
+            // Each battle the player fights is logged when its end verifier arrives, with its replay;
+            // a revenge marks the log it avenges and counts as one of the day's revenges.
             KeyValuePair<Type, Handler> sync = handlers[EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_REQ];
             handlers[EMessageCmd.CSMSG_CMD_BATTLE_LOGICAL_EVENT_SYNC_REQ] = new KeyValuePair<Type, Handler>(sync.Key, request =>
             {
                 IslandsAttrib island = BattleIsland;
+                int avenged = BattleRevengeLog;
                 List<Troop> troops = Troops.ConvertAll(t => new Troop { boat_index = t.boat_index, data = t.data, num = t.num, is_hero = t.is_hero });
                 Answer answer = sync.Value(request);
                 foreach (Answer notice in answer.notices)
@@ -112,6 +121,12 @@ namespace GameServer
                     if (end != null && island != null)
                     {
                         LogBattle(island, end.statistics, troops);
+                        CSBattleLog log = Logs.Find(l => l.index == avenged);
+                        if (log != null)
+                        {
+                            log.log_content.has_revenged = true;
+                            RevengeCountToday++;
+                        }
                     }
                 }
                 return answer;
@@ -172,15 +187,33 @@ namespace GameServer
             return region != null ? region.RequiredBaseLevelFile : WorldMapStore.TERRAINNAME_PLAYERBASE;
         }
 
-        /// <summary>A raider's attack on the home, beaten off: a rifleman landed and was lost.</summary>
-        private BattleLog HomeAttack(byte[] raider, uint time)
+        /// <summary>The revenges left today, counted afresh each day.</summary>
+        private int RevengesLeft()
         {
+            if (revengeDay != Now() / 86400)
+            {
+                revengeDay = Now() / 86400;
+                RevengeCountToday = 0;
+                RevengeMaxCount = RevengeMaxCountPerDay;
+            }
+            return RevengeMaxCount - RevengeCountToday;
+        }
+
+        /// <summary>A raider's attack on the home: three riflemen landed and were lost, or, when the player
+        /// lost, three landed, one was lost and the raider took a tenth of the gold.</summary>
+        private BattleLog HomeAttack(byte[] raider, uint time, bool lost)
+        {
+            string name = Encoding.UTF8.GetString(raider);
             BattleLog log = new BattleLog { battle_target = new BattleTarget { island_id = WorldMapSpecialMapID.MAPID_HOME, island_type = WorldMapObject.TYPE_HOME },
-                start_time = time, defend_result = (int)global::EBattleResult.BattleResult_Win,
-                attacker_info = new BattlePlayerInfo { player_openid = raider, nickname = "Raider 102", exp = 30 } };
+                start_time = time, defend_result = (int)(lost ? global::EBattleResult.BattleResult_Lost : global::EBattleResult.BattleResult_Win),
+                attacker_info = new BattlePlayerInfo { player_openid = raider, nickname = "Raider " + name.Substring(name.IndexOf('-') + 1), exp = 30 } };
             log.attacker_reseaches.Add(new Research { data = (int)EUnitTypeID.Rifleman, lvl = 1 });
             log.attacker_deployed_troops.Add(new Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = 3 });
-            log.attacker_destroyed_troops.Add(new Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = 3 });
+            log.attacker_destroyed_troops.Add(new Troop { boat_index = 0, data = (int)EUnitTypeID.Rifleman, num = lost ? 1 : 3 });
+            if (lost)
+            {
+                log.defender_lost_resources.Add(new Resource { res_type = (int)EResourceType.Gold, res_num = Resources[(int)EResourceType.Gold] / 10 });
+            }
             return log;
         }
 

@@ -19,6 +19,8 @@ namespace GameServer
         // The battle in progress, or the last one: its id, island, what a victory loots, and the
         // sync events the client sent for it (its commands and verifiers, enough to replay it).
         public int BattleId;
+        // The log that the battle in progress avenges (its index), or 0.
+        public int BattleRevengeLog;
         public IslandsAttrib BattleIsland;
         public readonly List<Resource> BattleLoot = new List<Resource>();
         public readonly List<LogicalSyncEvent> BattleEvents = new List<LogicalSyncEvent>();
@@ -102,8 +104,9 @@ namespace GameServer
             });
             On<CSWorldScoutIslandReq>(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_REQ, req =>
             {
-                CSWorldScoutIslandRes res = new CSWorldScoutIslandRes { target_island_id = req.target_island_id, resbase_key = new byte[0] };
-                IslandsAttrib island = Islands.Find(i => i.id == req.target_island_id);
+                CSWorldScoutIslandRes res = new CSWorldScoutIslandRes { target_island_id = req.target_island_id, resbase_key = new byte[0],
+                    is_revenge = req.is_revenge, revenge_player_openid = req.revenge_player_openid, revenge_log_index = req.revenge_log_index };
+                IslandsAttrib island = Target(req.target_island_id, req.is_revenge, req.revenge_player_openid);
                 if (island == null)
                 {
                     res.result = (int)ECSErrCodes.kCSErr_IllegalCoord;
@@ -121,17 +124,18 @@ namespace GameServer
                 // The gold of the attack by the client's rule (a shortage bought with diamonds
                 // when the client asks); no troops aboard, no attack.
                 CSWorldAttackIslandRes res = new CSWorldAttackIslandRes { target_island_id = req.target_island_id, resbase_key = new byte[0], is_revenge = req.is_revenge };
-                IslandsAttrib island = Islands.Find(i => i.id == req.target_island_id);
+                IslandsAttrib island = Target(req.target_island_id, req.is_revenge, req.revenge_player_openid);
                 res.result = island == null ? (int)ECSErrCodes.kCSErr_IllegalCoord : TroopsAboard() == 0 ? (int)ECSErrCodes.kCSErr_InsufficientResource : 0;
                 if (res.result == 0)
                 {
                     List<CSTxResDelta> cost = new List<CSTxResDelta>();
-                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(island.id) });
+                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(req.target_island_id) });
                     res.result = Pay(cost, req.buy_missing_res, res.res_updates);
                 }
                 if (res.result == 0)
                 {
                     res.attack_info = StartBattle(island);
+                    BattleRevengeLog = req.is_revenge ? req.revenge_log_index : 0;
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_RES, res);
             });
@@ -301,6 +305,16 @@ namespace GameServer
             return refreshed;
         }
 
+        /// <summary>The island of a scout or attack: a revenge's is the raider's base, found by its player, while revenges are left today.</summary>
+        private IslandsAttrib Target(int islandId, bool revenge, byte[] raider)
+        {
+            if (!revenge)
+            {
+                return Islands.Find(i => i.id == islandId);
+            }
+            return RevengesLeft() <= 0 || raider == null ? null : Islands.Find(i => i.player_openid != null && System.Linq.Enumerable.SequenceEqual(i.player_openid, raider));
+        }
+
         /// <summary>The gold of an attack as OperationUtil.GetAttakLevelCost gives it, at this player's level.</summary>
         private int AttackCost(int islandId)
         {
@@ -400,6 +414,7 @@ namespace GameServer
         {
             BattleId++;
             BattleIsland = island;
+            BattleRevengeLog = 0;
             BattleStart = null;
             BattleEvents.Clear();
             BattleLoot.Clear();

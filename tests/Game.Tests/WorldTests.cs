@@ -111,6 +111,29 @@ public class WorldTests : System.IDisposable
     }
 
     [Fact]
+    public void ARevengeAttacksTheRaidersBaseAndCountsOneOfTheDaysRevenges()
+    {
+        GameServer.GameServerHost server = LoadHome();
+        try
+        {
+            // The raid that Raider 101 won against the home.
+            msg.CSBattleLog raid = server.Player.Logs.Find(l => System.Text.Encoding.UTF8.GetString(l.log_content.attacker_info.player_openid) == "raider-101");
+            OnlineClient.Instance.OnlineRequest_World_AttackIsland(WorldMapStore.MAPID_HOME, true, raid.index, raid.log_content.attacker_info.player_openid);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(101, server.Player.BattleIsland.id);
+            EndBattle(server, msg.EBattleResult.BATTLE_RESULT_DEFEAT);
+            Assert.True(raid.log_content.has_revenged);
+            LogicalWorld.Instance.TheWorldMap.LoadWorldMapData(false);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(1, LogicalWorld.Instance.PlayerRevengeCountToday);
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
+
+    [Fact]
     public void AnAttackWithoutTroopsOrOnAnUnknownIslandIsRefusedAndChargesNothing()
     {
         GameServer.GameServerHost server = LoadHome(player => player.Troops.ForEach(t => t.num = 0));
