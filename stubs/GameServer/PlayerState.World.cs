@@ -1,6 +1,7 @@
 // Game server stand-in, the world part: the islands of the world map (other players' bases and
-// NPC islands of the region data), scouting and attacking them, the PVE levels and their sweep,
-// the battle's sync events and its statistics at its end, and the loot boxes a won battle drops.
+// NPC islands of the region data) with their refresh timers, scouting and attacking them (a revenge
+// on a raider's base), the PVE levels with their star quests and their sweep, the battle's sync
+// events and its statistics at its end, and the loot boxes a won battle drops.
 // Costs come from the client's own rules: gold by OperationUtil.GetAttakLevelCost for an island,
 // stamina by the region's physicalCost for a PVE level, the troops that the battle destroyed.
 using System;
