@@ -352,7 +352,6 @@ public class HeroBookPanel : GUIWindow
 				OnlineClient.Instance.OnlineRequest_Home_AssembleBook(sysBookId);
 				if (GUIManager.Instance.GUIPlayerBaseController.HeroInfoWindow != null)
 				{
-					GUIManager.Instance.GUIPlayerBaseController.HeroInfoWindow.NotifyBookPanelClosed();
 					GUIManager.Instance.GUIPlayerBaseController.HeroInfoWindow.ShowTalentItemLearnPanel(this.CurBookIndex);
 				}
 			}
