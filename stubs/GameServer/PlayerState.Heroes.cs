@@ -160,6 +160,52 @@ namespace GameServer
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_BOOK_LEARN_RES, res);
             });
+
+            // An officer seated on the officer boat makes coins from the time he is aboard, as the
+            // client counts it (UnitManager.UpdateTransportMineTime with the training's end).
+            KeyValuePair<System.Type, Handler> produce = handlers[EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ];
+            handlers[EMessageCmd.CSMSG_CMD_PRODUCETROOP_REQ] = new KeyValuePair<System.Type, Handler>(produce.Key, request =>
+            {
+                Answer answer = produce.Value(request);
+                foreach (Troop troop in ((CSProduceTroopRes)answer.message).troops)
+                {
+                    Building boat = Home.buildings.Find(b => b.data == LogicalUnit.labelTreasure.data && b.boat_index == troop.boat_index);
+                    if (troop.is_hero && boat != null)
+                    {
+                        boat.mine_collect_time = troop.prod_end_time;
+                        boat.mine_uncollect_num = 0;
+                    }
+                }
+                return answer;
+            });
+            // The officer boat's coins are collected by the officer's rate (HeroNumericalUtils, the
+            // rate his window shows) over the time since the last collect; the other mines as before.
+            KeyValuePair<System.Type, Handler> collect = handlers[EMessageCmd.CSMSG_CMD_COLLECTMINE_REQ];
+            handlers[EMessageCmd.CSMSG_CMD_COLLECTMINE_REQ] = new KeyValuePair<System.Type, Handler>(collect.Key, request =>
+            {
+                CSCollectMineReq req = (CSCollectMineReq)request;
+                Building boat = req.collect_mines.Count == 1 ? FindBuilding(req.collect_mines[0].build_index) : null;
+                if (boat == null || boat.data != LogicalUnit.labelTreasure.data)
+                {
+                    return collect.Value(request);
+                }
+                uint now = Now();
+                Troop troop = Troops.Find(t => t.boat_index == boat.boat_index);
+                HeroGrowthInfo hero = troop != null && troop.is_hero && troop.num > 0 && troop.prod_end_time == 0 ? FindHero(troop.data) : null;
+                int perHour = hero != null ? HeroNumericalUtils.GetHeroCurrencyCount(new global::HeroInfo(hero.data, hero.lvl, hero.star, true)) : 0;
+                int resType = 0, boatPerHour = 0, max = 0;
+                OperationUtil.GetBuildingResourceProductionInfo(boat.data, boat.lvl, ref resType, ref boatPerHour, ref max);
+                int made = OperationUtil.CalcCollectResourceCountFromHome(now > boat.mine_collect_time ? now - boat.mine_collect_time : 0, (int)boat.mine_uncollect_num, perHour, max, (int)EResourceType.Currency);
+                boat.mine_collect_time = now;
+                boat.mine_uncollect_num = 0;
+                CSCollectMineRes res = new CSCollectMineRes { result = 0, mine_collect_time = now, mine_display_time = now };
+                res.collect_mines.AddRange(req.collect_mines);
+                foreach (CSTxResDelta delta in req.res_deltas)
+                {
+                    res.res_updates.Add(Change(delta.res_type, System.Math.Min(delta.res_delta, made)));
+                }
+                return new Answer(EMessageCmd.CSMSG_CMD_COLLECTMINE_RES, res);
+            });
         }
 
         private HeroGrowthInfo FindHero(int heroID)
