@@ -126,6 +126,8 @@ namespace GameServer
                         {
                             log.log_content.has_revenged = true;
                             RevengeCountToday++;
+                            Console.WriteLine("The revenge on {0} (log {1}) ends: {2}; revenges today {3}/{4}", log.log_content.attacker_info.nickname, avenged,
+                                end.statistics.result == (int)msg.EBattleResult.BATTLE_RESULT_VICTORY ? "won" : "lost", RevengeCountToday, RevengeMaxCount);
                         }
                     }
                 }
