@@ -1,7 +1,7 @@
 // Game server stand-in (not the real server): friends, the friend and world rankings, the league
 // and the mails of the one player. The other players it holds (for recommend, rank, league, visit
 // and friend battles) are kept here; each has a base of its own, built from the same level data
-// file as the player's home.
+// file as the player's home, with a guard tower by its landing ground.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -103,6 +103,8 @@ namespace GameServer
             ScoutInfo info = new ScoutInfo();
             info.defender_detail = new BattlePlayerInfo { player_openid = Utf8(player.OpenId), nickname = player.Nickname, exp = player.Exp, victory_point = player.Cup };
             info.defender_map_info = LoadHome();
+            // Beside the home's buildings, a guard tower by the landing ground.
+            info.defender_map_info.buildings.Add(new Building { data = (int)EUnitTypeID.GuardTower, x = 24, y = 17, lvl = 1, build_index = info.defender_map_info.buildings.Count + 1 });
             Console.WriteLine("The base of {0} ({1}) is shown: {2} buildings", player.Nickname, player.OpenId, info.defender_map_info.buildings.Count);
             info.defender_researches.AddRange(Researchs);
             info.attacker_researches.AddRange(Researchs);
