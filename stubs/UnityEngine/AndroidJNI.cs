@@ -24,7 +24,8 @@ namespace UnityEngine
 
     public static class AndroidJNI
     {
-        private const string PluginClass = "com/tencent/RalteRia/SSGamePluginManager";
+        // The game's platform plug-in class, found by its own name under any package.
+        private const string PluginClass = "/SSGamePluginManager";
         private static readonly IntPtr PluginHandle = new IntPtr(1);
         // The plug-in's calls answered here; a call's method ID is its place in this list, from 1.
         private static readonly string[] PluginMethods = { "GetStorageSize", "GetWGLoginRecord", "WGLogin", "Logout" };
@@ -34,7 +35,7 @@ namespace UnityEngine
             return clazz == PluginHandle && methodID == new IntPtr(Array.IndexOf(PluginMethods, name) + 1);
         }
 
-        public static IntPtr FindClass(string name) { return name == PluginClass ? PluginHandle : IntPtr.Zero; }
+        public static IntPtr FindClass(string name) { return name.EndsWith(PluginClass) ? PluginHandle : IntPtr.Zero; }
         public static IntPtr GetMethodID(IntPtr clazz, string name, string sig) { return IntPtr.Zero; }
         public static IntPtr GetStaticMethodID(IntPtr clazz, string name, string sig)
         {
