@@ -33,16 +33,6 @@ namespace GameServer
                 Answer answer = home.Value(request);
                 if (((CSLoadHomeReq)request).load_flags == (int)CSLoadHomeFlags.kCSLoadHomeFlag_all)
                 {
-                    // The world's islands are made of every region, the elite levels too: an elite
-                    // island brings its attacks of the day (the three of GUIWindow_TrainingLevelInfo),
-                    // which the client reads from every elite base (LogicalWorldMap).
-                    foreach (IslandsAttrib island in Islands)
-                    {
-                        if (WorldMapObject.IsEliteBaseDataID(island.type) && island.elite_attrib == null)
-                        {
-                            island.elite_attrib = new msg.PVEEliteAttrib { remain_attack_times = 3, last_reset_time = Now() };
-                        }
-                    }
                     CSMiniWorldLoadRes miniWorld = new CSMiniWorldLoadRes { result = 0 };
                     miniWorld.islands.AddRange(MiniIslands);
                     answer.notices.Add(new Answer((EMessageCmd)CSMiniWorldCmd.CS_MINIWORLD_LOAD_RES, miniWorld));

@@ -66,6 +66,12 @@ namespace GameServer
                         RaiderStores[region.Id] = new Dictionary<int, long> { { (int)EResourceType.Gold, 5000 }, { (int)EResourceType.Wood, 1000 },
                             { (int)EResourceType.Stone, 2000 }, { (int)EResourceType.Metal, 1000 } };
                     }
+                    // An elite level brings its attacks of the day (the three of GUIWindow_TrainingLevelInfo),
+                    // which the client reads from every elite base (LogicalWorldMap).
+                    if (WorldMapObject.IsEliteBaseDataID(region.IslandType))
+                    {
+                        island.elite_attrib = new PVEEliteAttrib { remain_attack_times = 3, last_reset_time = Now() };
+                    }
                     Islands.Add(island);
                 }
             }
