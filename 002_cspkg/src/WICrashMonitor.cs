@@ -57,29 +57,21 @@ public class WICrashMonitor {
     public void NotifyGamePauseStateChanged(bool isPaused)
 	{
         // Pausing saves STOPPED, so if the app is killed while in the background it is not
-        // reported as a crash. A C# exception stays for the next start to report.
-        if (gameRunningState == GAME_STATE_CSharpException)
-        {
-            return;
-        }
+        // reported as a crash.
         gameRunningState = isPaused ? GAME_STATE_STOPPED : GAME_STATE_RUNNING;
         PersistanceDataManager.Instance.SaveGameRunningFlag(gameRunningState);
     }
 
     public void NotifyGameQuit()
 	{
-        if (gameRunningState == GAME_STATE_CSharpException)
-        {
-            return;
-        }
         gameRunningState = GAME_STATE_STOPPED;
         PersistanceDataManager.Instance.SaveGameRunningFlag(gameRunningState);
     }
     
     public void NotifyCSharpExceptionDetected()
 	{
-        // Overwrites RUNNING and stays through a later pause or quit, so the next launch reports
-        // the crash as type 2.
+        // Overwrites RUNNING, so the next launch reports the crash as type 2 unless a later pause
+        // or quit clears it.
         gameRunningState = GAME_STATE_CSharpException;
         PersistanceDataManager.Instance.SaveGameRunningFlag(gameRunningState);
     }
