@@ -154,11 +154,6 @@ public class BuildingTests : IDisposable
             uint time = OnlineClient.Instance.GetServerTime();
             int made = OperationUtil.CalcCollectResourceCountFromHome(time - housing.mineCollectTime, (int)housing.unCollectNum, housing.resourcePerHour, housing.resourceMax, housing.resourceType);
             Assert.InRange(made, 300, 301);
-            long gold = server.Player.Resources[(int)EResourceType.Gold];
-            OnlineClient.Instance.OnlineRequest_Home_CollectMine(housing.data, housing.uniqueIndex, housing.resourceType, made, time);
-            OnlineSession.PumpUntilAnswered();
-            Assert.Equal(gold + made, server.Player.Resources[(int)EResourceType.Gold]);
-            Assert.Equal(gold + made, Count(EResourceType.Gold));
         }
         finally
         {

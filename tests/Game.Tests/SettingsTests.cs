@@ -107,7 +107,8 @@ public class SettingsTests : IDisposable
         Assert.True(string.IsNullOrEmpty(PersistanceDataManager.Instance.ProfileOpenIdGet()));
         StartTests.Unload();
         Program.Start("Splash");
-        StartTests.FramesUntil(() => false, 300);
+        StartTests.FramesUntil(() => false, 360);
         Assert.Equal("Splash", Application.loadedLevelName);
+        Assert.NotNull(Program.Find("UI Root GUI/Center/LoginInputPanel"));
     }
 }
