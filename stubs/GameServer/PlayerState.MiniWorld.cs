@@ -15,7 +15,7 @@ namespace GameServer
     {
         public readonly List<MiniIsland> MiniIslands = new List<MiniIsland>();
 
-        private void RegisterMiniWorld()
+        partial void RegisterMiniWorld()
         {
             if (LogicalData.RegionDatabase != null)
             {

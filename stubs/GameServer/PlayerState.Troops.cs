@@ -28,8 +28,6 @@ namespace GameServer
                 Home.buildings.Add(new Building { data = (int)EUnitTypeID.Gunboat, lvl = 1, build_index = NextBuildIndex++ });
             }
             Home.buildings.Add(new Building { data = (int)EUnitTypeID.Laboratory, x = 28, y = 34, lvl = 1, build_index = NextBuildIndex++ });
-            // The troop-training levels (PlayerState.MiniWorld.cs).
-            RegisterMiniWorld();
 
             On<CSSpeedUpProduceTroopReq>(EMessageCmd.CSMSG_CMD_SPEEDUP_PRODUCETROOP_REQ, req =>
             {

@@ -2,8 +2,8 @@
 // steps (the mainline and branch step bits the client saves with ACCOUNTSETGUIDESTEP) are kept for
 // each account that signs in, by the open ID of its frames: a new account starts at step 0, the
 // starting player's account has played a while and finished the mainline. The rest of the player's
-// state stays shared. The crash reports a client sends at sign-in about its last run are kept with
-// their account and printed.
+// state stays shared. The crash reports a client sends at sign-in about its last run are printed
+// with their account.
 using System;
 using System.Collections.Generic;
 
@@ -23,14 +23,10 @@ namespace GameServer
         // Required (mainline) and triggered (branch) steps of each account signed in so far.
         private readonly Dictionary<string, ulong[]> guideSteps = new Dictionary<string, ulong[]>();
 
-        /// <summary>The crash reports received: the account and the report (its type and time).</summary>
-        public readonly List<KeyValuePair<string, CSCrashReportReq>> CrashReports = new List<KeyValuePair<string, CSCrashReportReq>>();
-
         partial void RegisterTutorial()
         {
             On<CSCrashReportReq>(EMessageCmd.CSMSG_CMD_CRASH_REPORT_REQ, req =>
             {
-                CrashReports.Add(new KeyValuePair<string, CSCrashReportReq>(Account, req));
                 // The client sends its build times 1000 plus the crash type (WICrashMonitor's last run state).
                 Console.WriteLine("Crash report of {0}: type {1} (build {2}), time {3:u}", Account, req.crash_type % 1000, req.crash_type / 1000, DateTimeOffset.FromUnixTimeSeconds(req.crash_time).UtcDateTime);
                 return new Answer(EMessageCmd.CSMSG_CMD_CRASH_REPORT_RES, new CSCrashReportRes { result = 0 });

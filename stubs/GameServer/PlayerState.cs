@@ -798,6 +798,7 @@ namespace GameServer
             // there takes the place of the echo above.
             RegisterBuilding();
             RegisterTroops();
+            RegisterMiniWorld();
             RegisterHeroes();
             RegisterWorld();
             RegisterBattleLog();
@@ -809,6 +810,7 @@ namespace GameServer
 
         partial void RegisterBuilding();
         partial void RegisterTroops();
+        partial void RegisterMiniWorld();
         partial void RegisterHeroes();
         partial void RegisterWorld();
         partial void RegisterBattleLog();
