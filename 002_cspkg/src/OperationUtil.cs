@@ -446,6 +446,11 @@ public static class OperationUtil
     {
         int maxCount = 0;
         LogicalTownHallLevelsData data = LogicalData.GetTownHallLevelsData(hqLevel);
+        // A level past the table's last allows what the last level does.
+        for (int level = hqLevel - 1; data == null && level >= 1; level--)
+        {
+            data = LogicalData.GetTownHallLevelsData(level);
+        }
         if (data != null)
         {
             data.GetUnitMaxCount(typeID, ref maxCount);

@@ -77,7 +77,8 @@ public class RulesTests
         Assert.Equal(3, OperationUtil.GetPlayerBuildingMaxCount((int)EUnitTypeID.Housing, 3));
         Assert.Equal(0, OperationUtil.GetPlayerBuildingMaxCount((int)EUnitTypeID.Laboratory, 1));
         Assert.Equal(1, OperationUtil.GetPlayerBuildingMaxCount((int)EUnitTypeID.Laboratory, 2));
-        Assert.Equal(0, OperationUtil.GetPlayerBuildingMaxCount((int)EUnitTypeID.Housing, 99));
+        // A level past the table's last (5) allows what the last level does.
+        Assert.Equal(4, OperationUtil.GetPlayerBuildingMaxCount((int)EUnitTypeID.Housing, 99));
 
         // The headquarters level a building's level asks for.
         Assert.Equal(2, OperationUtil.GetBuildingHQLevelRequirement((int)EUnitTypeID.Laboratory, 1));
