@@ -20,7 +20,7 @@ public class PropGainApproachPanel : GUIWindow {
 
     public void ShowPropGainApproachPanel(int propID, string ownPropStr)
     {
-        this.Show(null);
+        this.Show(null, EGUIWindowPriority.Normal, EGUIWindowShowMode.Float);
         if (propInfoItem != null)
         {
             propInfoItem.Show(propID);            
