@@ -93,7 +93,7 @@ namespace UnityEngine
 
         internal static bool IsStandIn(Type t) { return t.Assembly == s_StandIns; }
 
-        internal static void Wire(Component c)
+        internal static void Wire(Component c, ICollection<string> leftEmpty = null)
         {
             if (c == null || c is Transform || IsStandIn(c.GetType())) return;
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -102,6 +102,7 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (leftEmpty != null && leftEmpty.Contains(f.Name)) continue;
                     // A hidden field is still serialized (its arrays, lists and strings come out empty);
                     // only no object is wired into it in the editor.
                     bool container = f.FieldType == typeof(string) || f.FieldType.IsArray

@@ -7,10 +7,11 @@
 // a list [ "@A", "@B" ] to those objects; another name given to an asset field (a material, a sprite) is the
 // asset at that Resources path, and a material { "shader": "Sprites/Default" } a new one with that shader.
 // The art is not there (sprites, materials are blank), but the components are those listed, no other, as
-// in the engine (GameObject.m_FromFile); the fields the file leaves empty are wired blank.
+// in the engine (GameObject.m_FromFile); the fields the file leaves empty are wired blank, those it sets to null stay empty.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
@@ -24,8 +25,12 @@ namespace UnityEngine
             List<KeyValuePair<Component, JObject>> values = new List<KeyValuePair<Component, JObject>>();
             GameObject root = Build(JObject.Parse(File.ReadAllText(file)), null, Path.GetFileNameWithoutExtension(file), values);
             foreach (KeyValuePair<Component, JObject> v in values) SetValues(v.Key, v.Value, root);
-            // The fields the file leaves empty are wired blank, as for any placeholder.
-            foreach (Component c in root.GetComponentsInChildren<Component>(true)) BlankWiring.Wire(c);
+            // The fields the file leaves empty are wired blank, as for any placeholder; a field it sets to null stays empty.
+            foreach (Component c in root.GetComponentsInChildren<Component>(true))
+            {
+                JObject v = values.Find(p => p.Key == c).Value;
+                BlankWiring.Wire(c, v == null ? null : v.Properties().Where(p => p.Value.Type == JTokenType.Null).Select(p => p.Name).ToList());
+            }
             return root;
         }
 
