@@ -238,6 +238,10 @@ public class GUIWindow_TrainingLevelInfo : GUIWindow
 			trainingTimesManager.SetActive(false);
 		}
 		
+		if(trainingLevelTitle_Label != null) {
+			trainingLevelTitle_Label.text = levelItemInstance.nameCode.text + " " + levelItemInstance.levelLabel.text;
+		}
+		
 		ShowNormalDropItemGrid();
 		gameObject.SetActive(true);
 	}
@@ -247,6 +251,10 @@ public class GUIWindow_TrainingLevelInfo : GUIWindow
 		//show elite level
 		if(trainingTimesManager != null) {
 			trainingTimesManager.SetActive(true);
+		}
+		
+		if(trainingLevelTitle_Label != null) {
+			trainingLevelTitle_Label.text = levelItemInstance.levelLabel.text;
 		}
 		
 		if(trainingTimes_Label != null) {
