@@ -3347,7 +3347,7 @@ public class OnlineClient : WISubsystem
 	/// </summary>
 	private void OnlineClient_LocalResponse_CreateBuilding(CSCreateBuildingReq req)
 	{
-		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaForBuildingOperation(req.data, 1, false);
+		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaForBuildingOperation(req.data, 1, req.instant_finish, req.buy_missing_res);
 		ClientUpdateResource(resDeltaList);
 		BuildingOperationInfo temp = new BuildingOperationInfo();
 		temp.data = req.data;

@@ -1183,20 +1183,23 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
 
         // Need to use diamonds for costing.
         List<ShortageOfResource> shortageList = new List<ShortageOfResource>();
+        Dictionary<EResourceType, int> lackResources = new Dictionary<EResourceType, int>();
         if (costResources.ContainsKey(EResourceType.Wood))
         {
-            // The second argument is cost plus current stock, and the third is the cost. The
-            // shortage object receives both amounts rather than a computed deficit. Only wood,
-            // metal and stone are considered.
-            shortageList.Add(new ShortageOfResource(EResourceType.Wood, costResources[EResourceType.Wood] + DataManager.Instance.resourceData.GetResourceCount(EResourceType.Wood), costResources[EResourceType.Wood]));
+            // The second argument is the cost, and the third what the stock lacks of it (as the
+            // upgrade window gives them). Only wood, metal and stone are considered.
+            lackResources[EResourceType.Wood] = costResources[EResourceType.Wood] - DataManager.Instance.resourceData.GetResourceCount(EResourceType.Wood);
+            shortageList.Add(new ShortageOfResource(EResourceType.Wood, costResources[EResourceType.Wood], lackResources[EResourceType.Wood]));
         }
         if (costResources.ContainsKey(EResourceType.Metal))
         {
-            shortageList.Add(new ShortageOfResource(EResourceType.Metal, costResources[EResourceType.Metal] + DataManager.Instance.resourceData.GetResourceCount(EResourceType.Metal), costResources[EResourceType.Metal]));
+            lackResources[EResourceType.Metal] = costResources[EResourceType.Metal] - DataManager.Instance.resourceData.GetResourceCount(EResourceType.Metal);
+            shortageList.Add(new ShortageOfResource(EResourceType.Metal, costResources[EResourceType.Metal], lackResources[EResourceType.Metal]));
         }
         if (costResources.ContainsKey(EResourceType.Stone))
         {
-            shortageList.Add(new ShortageOfResource(EResourceType.Stone, costResources[EResourceType.Stone] + DataManager.Instance.resourceData.GetResourceCount(EResourceType.Stone), costResources[EResourceType.Stone]));
+            lackResources[EResourceType.Stone] = costResources[EResourceType.Stone] - DataManager.Instance.resourceData.GetResourceCount(EResourceType.Stone);
+            shortageList.Add(new ShortageOfResource(EResourceType.Stone, costResources[EResourceType.Stone], lackResources[EResourceType.Stone]));
         }
 
         int diamondNumForShortage = OperationUtil.GetDiamondNumForShortageOfResource(shortageList);
@@ -1208,26 +1211,26 @@ public class PlayerBaseGUIController : MonoBehaviour, IGUISubsystem
         if (logicalUnit == null && !isResourceAvailable)
         {
             popup.gameObject.SetActive(true);
-            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForLackResouce, targetBuilding, diamondNumForShortage, costResources, BuildingOperateType.BOT_Create, true, null);
+            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForLackResouce, targetBuilding, diamondNumForShortage, lackResources, BuildingOperateType.BOT_Create, true, null);
         }
         // worker is busy
         else if (logicalUnit != null && isResourceAvailable)
         {
             int diamondNumForTime = OperationUtil.GetDiamondNumForTime(logicalUnit, true);
             popup.gameObject.SetActive(true);
-            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForBuildingUnit, targetBuilding, diamondNumForTime, costResources, BuildingOperateType.BOT_Create, false, logicalUnit);
+            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForBuildingUnit, targetBuilding, diamondNumForTime, lackResources, BuildingOperateType.BOT_Create, false, logicalUnit);
         }
         else if (targetBuildingScript.logicalUnit is LogicalTrap) //can create trap without worker
         {
             popup.gameObject.SetActive(true);
-            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForLackResouce, targetBuilding, diamondNumForShortage, costResources, BuildingOperateType.BOT_Create, true, null);
+            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForLackResouce, targetBuilding, diamondNumForShortage, lackResources, BuildingOperateType.BOT_Create, true, null);
         }
         else
         {
             int diamondNumForTime = OperationUtil.GetDiamondNumForTime(logicalUnit, true);
             int diamondNum = diamondNumForShortage + diamondNumForTime;
             popup.gameObject.SetActive(true);
-            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForBoth, targetBuilding, diamondNum, costResources, BuildingOperateType.BOT_Create, true, logicalUnit);
+            popup.SetWindowByType(CostDiamondWindow.EWindowType.EWT_CostDiamondForBoth, targetBuilding, diamondNum, lackResources, BuildingOperateType.BOT_Create, true, logicalUnit);
         }
     }
 

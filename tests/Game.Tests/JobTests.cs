@@ -83,6 +83,14 @@ public class JobTests
             Assert.Equal(wood - 150, Count(EResourceType.Wood));
             Assert.Equal(index + 1, DataManager.Instance.GetNextBuildingIndex());
             Assert.Equal(wood - 150, server.Player.Resources[(int)EResourceType.Wood]);
+
+            // A mortar (1200 wood) with the wood short, bought: the client's figure is the stand-in's.
+            int diamonds = Count(EResourceType.Diamond);
+            OnlineClient.Instance.OnlineRequest_Home_CreateBuilding((int)EUnitTypeID.Mortar, 44, 40, false, true);
+            int predicted = Count(EResourceType.Diamond);
+            OnlineSession.PumpUntilAnswered();
+            Assert.True(predicted < diamonds);
+            Assert.Equal(server.Player.Resources[(int)EResourceType.Diamond], predicted);
         }
         finally
         {
