@@ -3480,7 +3480,7 @@ public class OnlineClient : WISubsystem
 	/// </summary>
 	private void OnlineClient_LocalResponse_ProduceTroop(CSProduceTroopReq req)
 	{
-		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaListForProduceTroop(req.prods);
+		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaListForProduceTroop(req.prods, req.buy_missing_res);
 		ClientUpdateResource(resDeltaList);
 
 		if (req.prods != null)
@@ -3576,7 +3576,7 @@ public class OnlineClient : WISubsystem
 	/// </summary>
 	private void OnlineClient_LocalResponse_Research(CSResearchReq req)
 	{
-		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaListForResearchUpgrade(req.data, req.instant_finish);
+		List<CSTxResDelta> resDeltaList = OperationUtil.GetResDeltaListForResearchUpgrade(req.data, req.instant_finish, req.buy_missing_res);
 		ClientUpdateResource(resDeltaList);
         
 		var researchUpgradeInfoList = DataManager.Instance.GetResearchUpgradeInfoList();

@@ -839,10 +839,28 @@ public static class OperationUtil
     }
 
     /// <summary>
-    /// Filling transporters pays the gold of the soldiers trained; a change of troop type pays only
-    /// what the new troop is worth above the old one.
+    /// Pays a cost in one resource; bought, what the player lacks of it is paid in diamonds as the
+    /// diamond window prices it, and the rest as it is.
     /// </summary>
-    public static List<CSTxResDelta> GetResDeltaListForProduceTroop(List<CSProduceTroopReqItem> prods)
+    private static void AddCost(List<CSTxResDelta> deltas, EResourceType type, int cost, bool buyMissingRes)
+    {
+        int held = GetPlayerResourceCount(type);
+        if (buyMissingRes && held < cost)
+        {
+            List<ShortageOfResource> shortage = new List<ShortageOfResource>();
+            shortage.Add(new ShortageOfResource(type, cost, cost - held));
+            deltas.Add(NewResDelta(type, -held));
+            deltas.Add(NewResDelta(EResourceType.Diamond, -GetDiamondNumForShortageOfResource(shortage)));
+            return;
+        }
+        deltas.Add(NewResDelta(type, -cost));
+    }
+
+    /// <summary>
+    /// Filling transporters pays the gold of the soldiers trained; a change of troop type pays only
+    /// what the new troop is worth above the old one; bought, the missing gold is paid in diamonds.
+    /// </summary>
+    public static List<CSTxResDelta> GetResDeltaListForProduceTroop(List<CSProduceTroopReqItem> prods, bool buyMissingRes = false)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
         if (prods == null)
@@ -869,7 +887,7 @@ public static class OperationUtil
         }
         if (gold > 0)
         {
-            deltas.Add(NewResDelta(EResourceType.Gold, -gold));
+            AddCost(deltas, EResourceType.Gold, gold, buyMissingRes);
         }
         return deltas;
     }
@@ -904,10 +922,10 @@ public static class OperationUtil
     }
 
     /// <summary>
-    /// Researching pays the gold of the next level; an instant research pays its time and its
-    /// gold in diamonds instead.
+    /// Researching pays the gold of the next level (bought, the missing gold in diamonds); an
+    /// instant research pays its time and its gold in diamonds instead.
     /// </summary>
-    public static List<CSTxResDelta> GetResDeltaListForResearchUpgrade(int researchID, bool instantFinish)
+    public static List<CSTxResDelta> GetResDeltaListForResearchUpgrade(int researchID, bool instantFinish, bool buyMissingRes = false)
     {
         List<CSTxResDelta> deltas = new List<CSTxResDelta>();
         ResearchUpgradeInfo info = DataManager.Instance.GetResearchUpgradeInfoByID((EUnitTypeID)researchID);
@@ -928,7 +946,7 @@ public static class OperationUtil
             int gold = info.GetUpgradeGoldCost(info.researchInfo.CurrentLevel);
             if (gold > 0)
             {
-                deltas.Add(NewResDelta(EResourceType.Gold, -gold));
+                AddCost(deltas, EResourceType.Gold, gold, buyMissingRes);
             }
         }
         return deltas;
