@@ -136,7 +136,7 @@ namespace GameServer
                 if (res.result == 0)
                 {
                     List<CSTxResDelta> cost = new List<CSTxResDelta>();
-                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(req.target_island_id) });
+                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(island.id) });
                     res.result = Pay(cost, req.buy_missing_res, res.res_updates);
                 }
                 if (res.result == 0)
