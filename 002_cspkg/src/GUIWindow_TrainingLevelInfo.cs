@@ -367,10 +367,10 @@ public class GUIWindow_TrainingLevelInfo : GUIWindow
 			shortageList.Add(diamondShortagePrice);
 			
 			string title = L10NUtil.BuyStaminaWithDiamondHeader;
-			// The text placeholders <times> and <price> are filled with today's buy count and the
-			// current price.
+			// The text placeholders <times>, <price> and <staminaNum> are filled with today's buy
+			// count, the current price and the 120 stamina offered.
 			string buyTimeContent = L10NUtil.GetText("TID_BUYSTAMINATIMES_CURDAY").Replace("<times>", DataManager.Instance.GetStaminaBuyTimesCurDay().ToString());
-			string buyPriceContent = buyTimeContent + "\n" + L10NUtil.GetText("TID_BUYSTAMINA_PRICE").Replace("<price>", DataManager.Instance.GetDiamondPriceByBuyStaminaTimes(DataManager.Instance.GetStaminaBuyTimesCurDay()).ToString());
+			string buyPriceContent = buyTimeContent + "\n" + L10NUtil.GetText("TID_BUYSTAMINA_PRICE").Replace("<price>", DataManager.Instance.GetDiamondPriceByBuyStaminaTimes(DataManager.Instance.GetStaminaBuyTimesCurDay()).ToString()).Replace("<staminaNum>", 120.ToString());
 			GUIManager.Instance.GUIPlayerBaseController.ShowDiamondConfirmPanel(
 				title, buyPriceContent, OnConfirmDiamondForBuyStamina,shortageList, 0, true, EGUIWindowShowMode.Exclusive, false, false);
 			// Returns so no stamina is spent when the buy dialog opens.

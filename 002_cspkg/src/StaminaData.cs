@@ -97,12 +97,12 @@ public class StaminaDataStorage : IDataStore
     }
 
     /// <summary>
-    /// Optimistic local update after a purchase; it assumes each purchase grants 100 stamina until
-    /// the server data arrives.
+    /// Optimistic local update after a purchase; it assumes each purchase grants the 120 stamina
+    /// that the purchase windows offer until the server data arrives.
     /// </summary>
     public void LocalRespose_UpdateStaminaData()
     {
-        stamina += 100;
+        stamina += 120;
         buyTimesCurDay++;
     }
 

@@ -15,8 +15,8 @@ namespace GameServer
     {
         /// <summary>Seconds for one stamina point to come back (StaminaDataStorage's interval).</summary>
         public const uint StaminaInterval = 300;
-        /// <summary>Stamina a purchase gives (StaminaDataStorage.LocalRespose_UpdateStaminaData).</summary>
-        public const int StaminaPerPurchase = 100;
+        /// <summary>Stamina a purchase gives (the 120 that the purchase windows offer, GUIWindow_PVELevelsPanel).</summary>
+        public const int StaminaPerPurchase = 120;
         /// <summary>Free draws: the currency one comes back after ten minutes, the diamond one daily.</summary>
         public const uint CurrencyLotteryWait = 600;
         public const uint DiamondLotteryWait = 86400;
