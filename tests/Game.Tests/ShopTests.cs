@@ -185,10 +185,10 @@ public class ShopTests : IDisposable
         int diamonds = Diamonds();
         OnlineClient.Instance.OnlineRequest_Home_BuyStamina();
         OnlineClient.Instance.OnlineRequest_Home_BuyStamina();
-        // The day's first purchase costs 50 diamonds, the second 100 (Data/BuyStamina); 100 each.
+        // The day's first purchase costs 50 diamonds, the second 100 (Data/BuyStamina); 120 each, as the windows offer.
         Assert.True(StartTests.FramesUntil(() => server.Player.StaminaBuyTimes == 2 && DataManager.Instance.GetStaminaBuyTimesCurDay() == 2, 300));
-        Assert.Equal(230, DataManager.Instance.GetPlayerStamina());
-        Assert.Equal(230, server.Player.Stamina);
+        Assert.Equal(270, DataManager.Instance.GetPlayerStamina());
+        Assert.Equal(270, server.Player.Stamina);
         Assert.Equal(diamonds - 150, Diamonds());
         Assert.Equal(diamonds - 150, server.Player.Resources[(int)EResourceType.Diamond]);
 
