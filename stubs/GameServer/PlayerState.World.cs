@@ -143,6 +143,7 @@ namespace GameServer
                 {
                     res.attack_info = StartBattle(island);
                     BattleRevengeLog = req.is_revenge ? req.revenge_log_index : 0;
+                    CountEliteAttack(island);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_RES, res);
             });
@@ -187,6 +188,7 @@ namespace GameServer
                     CSBagUpdate change = new CSBagUpdate();
                     if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else change.item_deltas.Add(ChangeProp(ticket.data, -1));
                     Stamina -= region.physicalCost;
+                    CountEliteAttack(island);
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
                     change.currency_delta = res.pve_drop.drop_currency;

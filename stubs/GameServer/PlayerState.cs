@@ -791,7 +791,6 @@ namespace GameServer
             });
             Echo<CSAwakeFriendNtf, CSAwakeFriendRes>(EMessageCmd.CSMSG_CMD_AWAKE_FRIEND_NTF, EMessageCmd.CSMSG_CMD_AWAKE_FRIEND_RES);
             Echo<CSQuitFriendHelpNtf, CSQuitFriendHelpRes>(EMessageCmd.CSMSG_CMD_QUIT_FRIEND_HELP_NTF, EMessageCmd.CSMSG_CMD_QUIT_FRIEND_HELP_RES);
-            Echo<CSPVEEliteResetReq, CSPVEEliteResetRes>(EMessageCmd.CSMSG_CMD_PVE_ELITERESET_REQ, EMessageCmd.CSMSG_CMD_PVE_ELITERESET_RES);
 
             // Each part of the game answers its own requests (and sets up its part of the
             // starting player) in a file of its own, PlayerState.<Part>.cs; a handler registered

@@ -185,6 +185,24 @@ public class WorldTests : System.IDisposable
             Assert.Equal(tickets - 1, ticket.num);
             RegionData region = LogicalData.GetRegionDataByIslandID(2001);
             Assert.InRange(server.Player.Resources[(int)EResourceType.Currency] - currency, region.dropCurrencyMin, region.dropCurrencyMax);
+
+            // An elite level won with its stars: each sweep counts one of its three attacks of the day down, kept
+            // at the next world load; its reset gives them back for the table's price, as the client predicts it.
+            server.Player.Islands.Find(i => i.id == 9).star_rating = 3;
+            for (int i = 0; i < 3; i++)
+            {
+                OnlineClient.Instance.OnlineRequest_World_PVESweep_Mopup(9);
+                OnlineSession.PumpUntilAnswered();
+            }
+            LogicalWorld.Instance.TheWorldMap.LoadWorldMapData(false);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(0, LogicalWorld.Instance.TheWorldMap.GetWorldMapObject(9).pveEliteAttrib.RemainAttackTimes);
+            int diamonds = Count(EResourceType.Diamond);
+            OnlineClient.Instance.OnlineRequest_PVESweep_EliteReset(9);
+            OnlineSession.PumpUntilAnswered();
+            Assert.Equal(diamonds - LogicalData.GetDiamondPriceResetElite(0), Count(EResourceType.Diamond));
+            Assert.Equal(Count(EResourceType.Diamond), server.Player.Resources[(int)EResourceType.Diamond]);
+            Assert.Equal(3, LogicalWorld.Instance.TheWorldMap.GetWorldMapObject(9).pveEliteAttrib.RemainAttackTimes);
         }
         finally
         {
