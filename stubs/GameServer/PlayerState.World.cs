@@ -95,7 +95,7 @@ namespace GameServer
                 {
                     int ratio;
                     if (!LogicalData.GlobalDiamondBuyRefreshWorldMapData.TryGetValue(timer.buy_refresh_count_today + 1, out ratio)) ratio = 100;
-                    double cost = LogicalData.GetDiamondForResource((int)timer.refresh_interval, 128) * (double)timer.countdown_sec_to_next_refresh / timer.refresh_interval * ratio / 100d;
+                    double cost = LogicalData.GetDiamondForResource((int)timer.refresh_interval, 128) * (double)(timer.last_refresh_time + timer.countdown_sec_to_next_refresh - Now()) / timer.refresh_interval * ratio / 100d;
                     List<CSTxResDelta> price = new List<CSTxResDelta> { new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -(int)Math.Ceiling(cost) } };
                     res.result = Pay(price, false, res.res_updates);
                 }
