@@ -95,7 +95,7 @@ namespace GameServer
                 {
                     int ratio;
                     if (!LogicalData.GlobalDiamondBuyRefreshWorldMapData.TryGetValue(timer.buy_refresh_count_today + 1, out ratio)) ratio = 100;
-                    double cost = LogicalData.GetDiamondForResource((int)timer.refresh_interval, 128) * (double)timer.countdown_sec_to_next_refresh / timer.refresh_interval * ratio / 100d;
+                    double cost = LogicalData.GetDiamondForResource((int)timer.refresh_interval, 128) * (double)(timer.last_refresh_time + timer.countdown_sec_to_next_refresh - Now()) / timer.refresh_interval * ratio / 100d;
                     List<CSTxResDelta> price = new List<CSTxResDelta> { new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -(int)Math.Ceiling(cost) } };
                     res.result = Pay(price, false, res.res_updates);
                 }
@@ -136,13 +136,14 @@ namespace GameServer
                 if (res.result == 0)
                 {
                     List<CSTxResDelta> cost = new List<CSTxResDelta>();
-                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(req.target_island_id) });
+                    cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Gold, res_delta = -AttackCost(island.id) });
                     res.result = Pay(cost, req.buy_missing_res, res.res_updates);
                 }
                 if (res.result == 0)
                 {
                     res.attack_info = StartBattle(island);
                     BattleRevengeLog = req.is_revenge ? req.revenge_log_index : 0;
+                    CountEliteAttack(island);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_WORLD_ATTACK_ISLAND_RES, res);
             });
@@ -187,6 +188,7 @@ namespace GameServer
                     CSBagUpdate change = new CSBagUpdate();
                     if (req.use_diamond_flag) res.diamond_balance = paid[0].res_balance; else change.item_deltas.Add(ChangeProp(ticket.data, -1));
                     Stamina -= region.physicalCost;
+                    CountEliteAttack(island);
                     res.stamina_update = new CSStaminaUpdate { stamina = Stamina };
                     res.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
                     change.currency_delta = res.pve_drop.drop_currency;
