@@ -35,6 +35,8 @@ namespace GameServer
         public readonly List<string> SurveyAnswers = new List<string>();
         // The day the daily missions count for.
         private int missionsDay;
+        /// <summary>The day the day's counts (friend helps and battles, stamina, mall and currency buys, the free stamina) count for.</summary>
+        public int CountsDay;
 
         private static int Today()
         {
@@ -53,7 +55,7 @@ namespace GameServer
                     Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
                 }
             }
-            missionsDay = Today();
+            missionsDay = CountsDay = Today();
             // A player of some days: signed in on three days with each of its two accounts, the
             // last one today on the played account, where the news were read. A new account is a
             // new player (its tutorial first, see PlayerState.Tutorial.cs), its sign-in and news
@@ -345,6 +347,27 @@ namespace GameServer
                     mission.CompletionTime = 0;
                 }
             }
+        }
+
+        /// <summary>
+        /// On a new day the day's counts start over: every friend helps for free again, the friend
+        /// battles, stamina, mall refreshes and currency are bought at their first prices, and the
+        /// day's stamina is given out again between that day's times.
+        /// </summary>
+        private void StartDailyCounts()
+        {
+            if (CountsDay == Today())
+            {
+                return;
+            }
+            CountsDay = Today();
+            FriendHelpsToday.Clear();
+            FriendBattleTimes = FriendBattleTimesPerDay;
+            StaminaBuyTimes = MallRefreshTimes = BuyCurrencyTimes = 0;
+            ActivityInfo stamina = Activities.Find(a => a.ActivityGroupId == (int)EActivityGroupType.Stamina);
+            stamina.StartTime = (ulong)CountsDay * 86400 + 1;
+            stamina.EndTime = (ulong)CountsDay * 86400 + 86399;
+            stamina.AwardNum = 0;
         }
 
         /// <summary>The highest level of an achievement whose target the player's count reaches.</summary>

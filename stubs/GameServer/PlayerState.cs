@@ -129,6 +129,7 @@ namespace GameServer
                 return null;
             }
             Settle();
+            StartDailyCounts();
             object request;
             using (MemoryStream stream = new MemoryStream(body, 0, length))
             {

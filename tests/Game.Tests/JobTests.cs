@@ -447,4 +447,34 @@ public class JobTests
             OnlineSession.Close(server);
         }
     }
+
+    [Fact]
+    public void OnANewDayTheDaysCountsStartOverAndItsStaminaIsGivenAgain()
+    {
+        GameServer.GameServerHost server = LoadHome();
+        try
+        {
+            // Yesterday each count was used once and the day's stamina taken.
+            GameServer.PlayerState player = server.Player;
+            msg.ActivityInfo stamina = player.Activities.Find(a => a.StaminaNum > 0);
+            player.CountsDay--;
+            player.FriendHelpsToday["player-2"] = 1;
+            player.FriendBattleTimes--;
+            player.StaminaBuyTimes = player.MallRefreshTimes = player.BuyCurrencyTimes = stamina.AwardNum = 1;
+            stamina.StartTime -= 86400;
+            stamina.EndTime -= 86400;
+            int before = player.Stamina;
+
+            OnlineClient.Instance.OnlineRequest_Activity_GetRewardStamina(stamina.ActivityId, stamina.Level);
+            OnlineSession.PumpUntilAnswered();
+            Assert.True(player.Stamina >= before + stamina.StaminaNum);
+            Assert.Empty(player.FriendHelpsToday);
+            Assert.Equal(GameServer.PlayerState.FriendBattleTimesPerDay, player.FriendBattleTimes);
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { player.StaminaBuyTimes, player.MallRefreshTimes, player.BuyCurrencyTimes });
+        }
+        finally
+        {
+            OnlineSession.Close(server);
+        }
+    }
 }
