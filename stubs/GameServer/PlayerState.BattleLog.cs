@@ -35,14 +35,15 @@ namespace GameServer
         {
             // A player who has played a while: a raider attacked the home (and was beaten off,
             // leaving a diamond award for the defence), an older attack whose replay was
-            // recorded by an earlier version of the game, and two raids that the player lost,
-            // not avenged yet.
+            // recorded by an earlier version of the game, and three raids that the player lost,
+            // not avenged yet (the day's two revenges leave the third to a bought one).
             byte[] raider = Encoding.UTF8.GetBytes("raider-102");
             AddLog(HomeAttack(raider, Now() - 86400, false), HomeAttackReplay(raider, "0", "0.9.0"));
             AddLog(HomeAttack(raider, Now() - 3 * 3600, true), null);
             AddLog(HomeAttack(Encoding.UTF8.GetBytes("raider-101"), Now() - 2 * 3600, true), null);
             AddLog(HomeAttack(raider, Now() - 3600, false), HomeAttackReplay(raider, WIConfig.GetAppBuildID(), WIConfig.GetAppVersion()));
             Logs[0].log_content.diamond_award_count = 10;
+            AddLog(HomeAttack(Encoding.UTF8.GetBytes("raider-101"), Now() - 5 * 3600, true), null);
             replayPlayer = this;
 
             On<CSGetLogListReq>(EMessageCmd.CSMSG_CMD_GET_LOG_LIST_REQ, req =>

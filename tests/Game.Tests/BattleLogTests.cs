@@ -26,7 +26,7 @@ public class BattleLogTests : IDisposable
         StartTests.SignInHome();
         // On the world map, once the server's logs are in, its BattleLog button opens their window.
         Assert.True(UICamera.Tap(GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.WorldMap).ThisButton.gameObject));
-        Assert.True(StartTests.FramesUntil(() => BattleLog.logList.Count == 4 && GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog) != null, 600));
+        Assert.True(StartTests.FramesUntil(() => BattleLog.logList.Count == 5 && GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog) != null, 600));
         Assert.True(UICamera.Tap(GUIManager.Instance.GUINavigationController.GetButton(ENavButtonType.BattleLog).ThisButton.gameObject));
         Assert.True(StartTests.FramesUntil(() => Program.Find(Log + "listitem(1)/BattleLogItem(Clone)") != null, 300));
     }
