@@ -31,6 +31,8 @@ namespace GameServer
         private readonly Random worldRandom = new Random(16);
         // Each raider's stores by island, a new player's at first (PlayerState's); a won raid loots a tenth of them.
         public readonly Dictionary<int, Dictionary<int, long>> RaiderStores = new Dictionary<int, Dictionary<int, long>>();
+        // The island whose raider's stores each loot box was filled from, by box id.
+        private readonly Dictionary<int, int> boxIslands = new Dictionary<int, int>();
         // The refresh timers of the world's NPC islands and players' bases, by island type.
         private readonly Dictionary<int, WorldOccupiedTimer> occupiedTimers = new Dictionary<int, WorldOccupiedTimer>();
         // The gunboat's first skill (Skills.json), a research like the soldiers.
@@ -212,7 +214,7 @@ namespace GameServer
                 {
                     DropLotteryResource drawn = kept[worldRandom.Next(kept.Count)];
                     res.res_id = drawn.id;
-                    res.res_update_list.Add(Change(drawn.resource.res_type, (int)drawn.resource.res_num));
+                    res.res_update_list.Add(TakeFromBox(box, drawn.resource));
                     box.resource_list.Remove(drawn);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_DROP_LOTTERY_BOX_USE_RES, res);
@@ -230,7 +232,7 @@ namespace GameServer
                 {
                     foreach (DropLotteryResource drawn in box.resource_list)
                     {
-                        res.res_update_list.Add(Change(drawn.resource.res_type, (int)drawn.resource.res_num));
+                        res.res_update_list.Add(TakeFromBox(box, drawn.resource));
                     }
                     LotteryBoxes.Remove(box);
                 }
@@ -417,6 +419,17 @@ namespace GameServer
             }
         }
 
+        /// <summary>Gives the player a resource of a loot box, taken from the raider's stores the box was filled from.</summary>
+        private CSTxResUpdate TakeFromBox(DropLotteryBox box, Resource resource)
+        {
+            Dictionary<int, long> stores;
+            if (RaiderStores.TryGetValue(boxIslands[box.box_id], out stores) && stores.ContainsKey(resource.res_type))
+            {
+                stores[resource.res_type] -= resource.res_num;
+            }
+            return Change(resource.res_type, (int)resource.res_num);
+        }
+
         private AttackInfo StartBattle(IslandsAttrib island)
         {
             BattleId++;
@@ -445,6 +458,7 @@ namespace GameServer
                 }
                 info.drop_lottery_boxs.Add(box);
                 BattleBoxes.Add(box);
+                boxIslands[box.box_id] = island.id;
             }
             return info;
         }
@@ -486,8 +500,14 @@ namespace GameServer
                 }
                 LotteryBoxes.AddRange(BattleBoxes);
                 BattleIsland.win_count++;
-                if (LogicalData.IsPVEIsland(BattleIsland.id))
+                // A won island lies free (a world island until its pool's refresh, which counts from
+                // now), a raider's base avenged not.
+                if (BattleRevengeLog == 0)
                 {
+                    if (BattleIsland.type == WorldMapObject.TYPE_NPC_BASE || BattleIsland.type == WorldMapObject.TYPE_PLAYER_BASE)
+                    {
+                        OccupiedTimer(BattleIsland.type);
+                    }
                     BattleIsland.state = WorldMapObject.STATE_ISLAND_FREE;
                 }
                 foreach (StarRatingDesc quest in StarConditions(BattleIsland))
