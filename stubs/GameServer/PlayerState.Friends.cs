@@ -20,6 +20,8 @@ namespace GameServer
             public string Nickname;
             public int Exp;
             public int Cup;
+            /// <summary>The cups at the end of last season.</summary>
+            public int LastSeasonCup;
             /// <summary>Takes a friend request at once (the others leave it waiting).</summary>
             public bool AcceptsRequests;
             public int AttackWins;
@@ -39,6 +41,7 @@ namespace GameServer
         public const int FriendHelpCost = 10;
 
         public int Cup = 450;
+        public int LastSeasonCup = 540;
         /// <summary>The player's friend battles won this season as the attacker and as the defender.</summary>
         public int AttackWins;
         public int DefendWins;
@@ -92,7 +95,7 @@ namespace GameServer
         private List<OtherPlayer> Ranking()
         {
             List<OtherPlayer> ranking = new List<OtherPlayer>(OtherPlayers);
-            ranking.Add(new OtherPlayer { OpenId = Account, Nickname = Nickname, Exp = Exp, Cup = Cup, AttackWins = AttackWins, DefendWins = DefendWins });
+            ranking.Add(new OtherPlayer { OpenId = Account, Nickname = Nickname, Exp = Exp, Cup = Cup, LastSeasonCup = LastSeasonCup, AttackWins = AttackWins, DefendWins = DefendWins });
             ranking.Sort((a, b) => b.Cup.CompareTo(a.Cup));
             return ranking;
         }
@@ -169,11 +172,11 @@ namespace GameServer
 
         partial void RegisterFriends()
         {
-            OtherPlayers.Add(new OtherPlayer { OpenId = "friend-1", Nickname = "Ally", Exp = 100, Cup = 300 });
-            OtherPlayers.Add(new OtherPlayer { OpenId = "player-2", Nickname = "Bravo", Exp = 400, Cup = 520, AttackWins = 2, DefendWins = 1 });
-            OtherPlayers.Add(new OtherPlayer { OpenId = "player-3", Nickname = "Charlie", Exp = 250, Cup = 610 });
-            OtherPlayers.Add(new OtherPlayer { OpenId = "player-4", Nickname = "Delta", Exp = 600, Cup = 700, AcceptsRequests = true });
-            OtherPlayers.Add(new OtherPlayer { OpenId = "player-5", Nickname = "Echo", Exp = 50, Cup = 150, AcceptsRequests = true });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "friend-1", Nickname = "Ally", Exp = 100, Cup = 300, LastSeasonCup = 480 });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-2", Nickname = "Bravo", Exp = 400, Cup = 520, LastSeasonCup = 500, AttackWins = 2, DefendWins = 1 });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-3", Nickname = "Charlie", Exp = 250, Cup = 610, LastSeasonCup = 590 });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-4", Nickname = "Delta", Exp = 600, Cup = 700, LastSeasonCup = 650, AcceptsRequests = true });
+            OtherPlayers.Add(new OtherPlayer { OpenId = "player-5", Nickname = "Echo", Exp = 50, Cup = 150, LastSeasonCup = 170, AcceptsRequests = true });
             // Bravo has been a friend for a while and has left a message; Charlie asks too.
             MakeFriend(OtherPlayers[1]);
             FriendMessages.Add(new CSFriendMessage { openid = Utf8("player-2"), content = Utf8("Good luck in the league!"), time = Now() - 600,
@@ -258,16 +261,18 @@ namespace GameServer
             });
             On<CSGetFriendRankReq>(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_REQ, req =>
             {
-                // One page: the friends and the player's own row, most cups first (the stand-in keeps
-                // no other season, so last season's places are this one's).
+                // One page: the friends and the player's own row, most cups first; last season's
+                // places by the cups of last season.
                 CSGetFriendRankRes res = EchoOf<CSGetFriendRankRes>(req);
                 res.total_page = 1;
                 res.remain_friend_battle_times_today = FriendBattleTimes;
                 List<OtherPlayer> ranking = Ranking().FindAll(p => p.OpenId == Account || IsFriend(p.OpenId));
+                List<OtherPlayer> lastSeason = new List<OtherPlayer>(ranking);
+                lastSeason.Sort((a, b) => b.LastSeasonCup.CompareTo(a.LastSeasonCup));
                 for (int i = 0; i < ranking.Count; i++)
                 {
                     OtherPlayer p = ranking[i];
-                    res.friend_info.Add(new FriendRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, locate = i + 1, last_time_locate = (uint)(i + 1), last_season_locate = (uint)(i + 1), is_login_last_season = 1,
+                    res.friend_info.Add(new FriendRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, locate = i + 1, last_time_locate = (uint)(i + 1), last_season_locate = (uint)(lastSeason.IndexOf(p) + 1), is_login_last_season = 1,
                         victory_point = (uint)p.Cup, attack_wins_this_season = (uint)p.AttackWins, defend_wins_this_season = (uint)p.DefendWins, is_login_this_season = 1 });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_GET_FRIEND_RANK_RES, res);
@@ -278,7 +283,7 @@ namespace GameServer
                 foreach (OtherPlayer p in Ranking().FindAll(p => p.OpenId == Account || IsFriend(p.OpenId)))
                 {
                     int group = LeagueGroupOf(p.Cup);
-                    res.friend_info.Add(new FriendLeagueRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, victory_point = p.Cup, last_time_victory_point = (uint)p.Cup, league_rank = group,
+                    res.friend_info.Add(new FriendLeagueRankInfo { openid = Utf8(p.OpenId), nickname = p.Nickname, exp = p.Exp, victory_point = p.Cup, last_time_victory_point = (uint)p.LastSeasonCup, league_rank = group,
                         is_league_rank_vaild = group > 0 ? 1u : 0u, attack_wins_this_season = p.AttackWins, defend_wins_this_season = p.DefendWins });
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_FRIEND_LEAGUE_RANK_RES, res);
