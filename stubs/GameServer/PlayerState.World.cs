@@ -113,14 +113,17 @@ namespace GameServer
             });
             On<CSWorldScoutIslandReq>(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_REQ, req =>
             {
+                // A revenge's scout is answered as a scout of the raider's island (its id, not flagged a revenge, which the
+                // client shows on the enemy base 5001 with no island name), as a normal one; the attack is the revenge.
                 CSWorldScoutIslandRes res = new CSWorldScoutIslandRes { target_island_id = req.target_island_id, resbase_key = new byte[0],
-                    is_revenge = req.is_revenge, revenge_player_openid = req.revenge_player_openid, revenge_log_index = req.revenge_log_index };
+                    revenge_player_openid = req.revenge_player_openid, revenge_log_index = req.revenge_log_index };
                 IslandsAttrib island = Target(req.target_island_id, req.is_revenge, req.revenge_player_openid);
                 if (island == null)
                 {
                     res.result = (int)ECSErrCodes.kCSErr_IllegalCoord;
                     return new Answer(EMessageCmd.CSMSG_CMD_WORLD_SCOUT_ISLAND_RES, res);
                 }
+                res.target_island_id = island.id;
                 res.scout_info = new ScoutInfo { defender_map_info = IslandBase(island), island_level = 1, defender_detail = Defender(island) };
                 res.scout_info.reward_resources.AddRange(Loot(island));
                 res.scout_info.star_rating_desc_infos.AddRange(StarConditions(island));
