@@ -388,7 +388,7 @@ public static class OperationUtil
 
     /// <summary>
     /// Diamonds that buy the missing resources: each shortage priced by the resource's rate, the
-    /// membership's DiamondForResource bonus making each diamond buy more.
+    /// membership's DiamondForResource bonus making each diamond buy more; revenge tickets at their own price.
     /// </summary>
     public static int GetDiamondNumForShortageOfResource(List<ShortageOfResource> shortageList)
     {
@@ -405,7 +405,7 @@ public static class OperationUtil
                 continue;
             }
             int amount = coefficient > 0 ? (int)Math.Ceiling(shortage.ShortageCount / coefficient) : shortage.ShortageCount;
-            diamonds += LogicalData.GetDiamondForResource(amount, (int)shortage.ResourceType);
+            diamonds += shortage.ResourceType == EResourceType.RevengeTicket ? GetDiamondNumForRevengeCount(shortage.ShortageCount) : LogicalData.GetDiamondForResource(amount, (int)shortage.ResourceType);
         }
         return diamonds;
     }
