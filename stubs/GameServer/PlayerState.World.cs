@@ -164,6 +164,7 @@ namespace GameServer
                     res.attack_info = StartBattle(island);
                     res.attack_info.pve_drop = new PVEDrop { drop_currency = worldRandom.Next(region.dropCurrencyMin, region.dropCurrencyMax + 1) };
                     BattleLoot.Add(new Resource { res_type = (int)EResourceType.Currency, res_num = res.attack_info.pve_drop.drop_currency });
+                    CountEliteAttack(island);
                 }
                 return new Answer(EMessageCmd.CSMSG_CMD_PVE_ATTACK_RES, res);
             });
