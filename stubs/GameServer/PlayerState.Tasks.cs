@@ -351,8 +351,8 @@ namespace GameServer
 
         /// <summary>
         /// On a new day the day's counts start over: every friend helps for free again, the friend
-        /// battles, stamina, mall refreshes and currency are bought at their first prices, and the
-        /// day's stamina is given out again between that day's times.
+        /// battles and the elite levels' attacks and resets, stamina, mall refreshes and currency are
+        /// bought at their first prices, and the day's stamina is given out again between that day's times.
         /// </summary>
         private void StartDailyCounts()
         {
@@ -364,6 +364,7 @@ namespace GameServer
             FriendHelpsToday.Clear();
             FriendBattleTimes = FriendBattleTimesPerDay;
             StaminaBuyTimes = MallRefreshTimes = BuyCurrencyTimes = 0;
+            Islands.FindAll(i => i.elite_attrib != null).ForEach(i => { i.elite_attrib.remain_attack_times = EliteAttacksPerDay; i.elite_attrib.reset_times_today = 0; });
             ActivityInfo stamina = Activities.Find(a => a.ActivityGroupId == (int)EActivityGroupType.Stamina);
             stamina.StartTime = (ulong)CountsDay * 86400 + 1;
             stamina.EndTime = (ulong)CountsDay * 86400 + 86399;

@@ -468,6 +468,7 @@ public class JobTests
             player.CountsDay--;
             player.FriendHelpsToday["player-2"] = 1;
             player.FriendBattleTimes--;
+            player.Islands.Find(i => i.id == 9).elite_attrib.remain_attack_times = 0;
             player.StaminaBuyTimes = player.MallRefreshTimes = player.BuyCurrencyTimes = stamina.AwardNum = 1;
             stamina.StartTime -= 86400;
             stamina.EndTime -= 86400;
@@ -478,6 +479,7 @@ public class JobTests
             Assert.True(player.Stamina >= before + stamina.StaminaNum);
             Assert.Empty(player.FriendHelpsToday);
             Assert.Equal(GameServer.PlayerState.FriendBattleTimesPerDay, player.FriendBattleTimes);
+            Assert.Equal(GameServer.PlayerState.EliteAttacksPerDay, player.Islands.Find(i => i.id == 9).elite_attrib.remain_attack_times);
             Assert.Equal(new[] { 0, 0, 0 }, new[] { player.StaminaBuyTimes, player.MallRefreshTimes, player.BuyCurrencyTimes });
         }
         finally
