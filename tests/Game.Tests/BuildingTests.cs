@@ -54,7 +54,6 @@ public class BuildingTests : IDisposable
             Unit quarry = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.StoneQuarry);
             Assert.True(quarry.logicalUnit.IsPreviewState);
 
-            System.Diagnostics.Stopwatch sinceStart = System.Diagnostics.Stopwatch.StartNew();
             TouchMenuItem(quarry, EPopupMenuItemType.EPMIT_Confirm);
             Assert.True(StartTests.FramesUntil(() => server.Player.Home.buildings.Exists(b => b.data == (int)EUnitTypeID.StoneQuarry), 300));
             msg.Building onServer = server.Player.Home.buildings.Find(b => b.data == (int)EUnitTypeID.StoneQuarry);
@@ -62,13 +61,12 @@ public class BuildingTests : IDisposable
             Assert.Equal(1000 - 150, server.Player.Resources[(int)EResourceType.Wood]);
             Assert.True(StartTests.FramesUntil(() => quarry.logicalUnit.InBuildingProcess(), 60));
 
-            // The free speed-up covers what is left of the minute: built at once, that time spent of today's five.
+            // The free speed-up covers the minute: built at once, the minute spent of today's five.
             Program.Frames(10);
             TouchMenuItem(quarry, EPopupMenuItemType.EPMIT_FreeSpeedUpTime);
             Assert.True(StartTests.FramesUntil(() => onServer.lvl == 1 && !quarry.logicalUnit.InBuildingProcess(), 300));
-            int elapsed = (int)Math.Ceiling(sinceStart.Elapsed.TotalSeconds);
             Assert.Equal(0u, onServer.build_end_time);
-            Assert.InRange(server.Player.BuildingSpeedup.used_speedup_seconds_today, 60 - elapsed - 1, 60);
+            Assert.InRange(server.Player.BuildingSpeedup.used_speedup_seconds_today, 55, 60);
             Assert.True(StartTests.FramesUntil(() => DataManager.Instance.playerProfile.BuildingFreeSpeedUpTimeLeft == 300 - server.Player.BuildingSpeedup.used_speedup_seconds_today, 60));
         }
         finally
