@@ -39,6 +39,8 @@ public class BuildingTests : IDisposable
         try
         {
             StartTests.SignInHome();
+            // The home's first answers (the day's sign-in last) are in before the player starts.
+            Assert.True(StartTests.FramesUntil(() => LogicalActivityData.Registration_Progress >= 0, 120));
 
             Program.Run("tap UI Root CommonGUI/BottomLeft/UIBtnNavButtonLarge/ThisButton", Console.Out);
             // The quarry's item among those the headquarters' level allows.

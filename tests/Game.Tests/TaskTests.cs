@@ -127,6 +127,8 @@ public class TaskTests : IDisposable
     public void TheDaysStaminaIsTakenOnceAndASecondClaimInFlightIsRefused()
     {
         StartTests.SignInHome();
+        // Home asks for the day's sign-in, then the activity list; the window opens after both.
+        Assert.True(StartTests.FramesUntil(() => LogicalActivityData.Registration_Progress >= 0 && LogicalActivityData.GetActivityGroup((int)EActivityGroupType.Stamina) != null, 120));
         Tap("UI Root CommonGUI/BottomLeft/UIActivityNavButton/ThisButton");
         const string claim = Windows + "UIActivityWinActivity/MainContent/UIActivityContentStamina/ClaimRewardButton";
         Assert.True(StartTests.FramesUntil(() => Program.Find(claim) != null, 60));
