@@ -17,10 +17,14 @@ public class JobTests
         LogicalData.LoadAllData();
         LogicalWorld.Instance.Reset();
         LogicalWorld.Instance.Init();
-        // The home's state (as GameClient.Init starts it) and the player base GUI controller that
-        // the answers refresh; without a scene there are no units to show (UnitManager).
+        // The home's state (as GameClient.Init starts it) and the GUI controllers that the answers
+        // refresh (GUIManager.Init makes them); without a scene there are no units or buttons to show.
         DataManager.Instance.Init();
         GUIManager.Instance.GUIPlayerBaseController = new GUIPlayerBaseController();
+        GUIManager.Instance.GUICommonController = new GUICommonController();
+        GUIManager.Instance.GUIModulesController = new GUIModulesController();
+        GUIManager.Instance.GUINavigationController = new GUINavigationController();
+        GUIManager.Instance.GUIActivityController = new GUIActivityController();
         int loginResult;
         GameServer.GameServerHost server = OnlineSession.Login(out loginResult);
         Assert.Equal(OnlineClient.RESULT_OK, loginResult);

@@ -129,7 +129,10 @@ public class LogicTests
     /// </summary>
     static LogicalGame StartReplay(byte[] replayData)
     {
+        // The game's data and world as the player has them when asking (Init gives the map ids).
+        LogicalData.LoadAllData();
         LogicalWorld world = LogicalWorld.Instance;
+        world.Init();
         LogicalSyncManager.DownloadedReplayData = replayData;
         world.PendingMapID = WorldMapStore.MAPID_FRIENDBATTLE_ENEMYBASE;
         world.PendingPreferredGameMode = EGameMode.Replay;
