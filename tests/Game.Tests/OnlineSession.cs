@@ -59,6 +59,10 @@ internal static class OnlineSession
 
     public static void Close(GameServer.GameServerHost server)
     {
+        // The server stand-in answers on the game's data in this process, which the next test
+        // loads anew or releases: the answers to what was sent come in first.
+        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
+        Pump(() => network.LastReceivedPkgSequenceID >= network.LastSendPkgSequenceID);
         OnlineClient.Instance.Shutdown();
         server.Stop();
     }
