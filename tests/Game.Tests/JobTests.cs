@@ -218,8 +218,9 @@ public class JobTests
         {
             OnlineClient.Instance.OnlineRequest_Home_GetMailList();
             OnlineSession.PumpUntilAnswered();
-            SystemMailInfo mail = DataManager.Instance.GetSystemMailList()[0];
-            Assert.Equal("Welcome", mail.Title);
+            // Newest first: the stand-in dates both mails at its start, in one second or in two.
+            SystemMailInfo mail = DataManager.Instance.GetSystemMailList().Find(m => m.Title == "Welcome");
+            Assert.NotNull(mail);
 
             // As the mail panel's accept button does.
             int gold = Count(EResourceType.Gold);

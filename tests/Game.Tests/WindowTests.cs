@@ -38,9 +38,10 @@ public class WindowTests : IDisposable
     {
         Assert.True(StartTests.FramesUntil(() => DataManager.Instance.GetSystemMailList().Count == 2, 300));
         TapModule(ModuleIconButton.ModuleType.Mail);
-        Assert.Equal("Welcome", Label(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem/MailTitle"));
+        // Newest first: the stand-in dates both mails at its start, in one second or in two.
+        Assert.Equal("Welcome", Label(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/{Welcome}/MailTitle"));
 
-        Tap(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/MailItem");
+        Tap(Windows + "UIWinMailPanel/MailGridPanel/MailGrid/{Welcome}");
         Assert.Equal("+100", Label(Windows + "UIWinMailPanel/MailDetailPanel/RewardPanel/MailRewardGrid/MailRewardItemPrefab(Clone)/Text"));
         int gold = Count(EResourceType.Gold);
         Tap(Windows + "UIWinMailPanel/MailDetailPanel/BtnAcceptMail");
