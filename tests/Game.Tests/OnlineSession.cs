@@ -63,6 +63,12 @@ internal static class OnlineSession
         // loads anew or releases: the answers to what was sent come in first.
         NetworkManager network = OnlineClient.Instance.TheNetworkManager;
         Pump(() => network.LastReceivedPkgSequenceID >= network.LastSendPkgSequenceID);
+        // The session's account and the tutorial its login started end with it, as the game's
+        // shutdown ends them (DataManager.Shutdown). Left, a package sent before the next sign-in
+        // keeps this account's openid for the network, and the next sign-in takes up the tutorial
+        // again, which hides the slide menu.
+        DataManager.Instance.playerProfile.Shutdown();
+        DataManager.Instance.tutorialData.Shutdown();
         OnlineClient.Instance.Shutdown();
         server.Stop();
     }
