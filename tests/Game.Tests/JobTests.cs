@@ -39,6 +39,10 @@ public class JobTests
         OnlineClient.Instance.OnlineRequest_Home_LoadHome();
         Assert.True(OnlineSession.Pump(() => loaded));
         DataManager.Instance.EventLoadHomeFinished -= onLoaded;
+        // The loaded home asks for the bag, the stamina, the league award and the survey; the
+        // player starts once they are answered, so that no test changes the server's player while
+        // it still serves them.
+        OnlineSession.PumpUntilAnswered();
         return server;
     }
 
