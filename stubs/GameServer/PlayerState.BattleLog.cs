@@ -25,8 +25,6 @@ namespace GameServer
         public readonly Dictionary<int, byte[]> Replays = new Dictionary<int, byte[]>();
         public int RevengeCountToday;
         public int RevengeMaxCount = RevengeMaxCountPerDay;
-        // The day (of the epoch, UTC) that the revenges are counted for.
-        private uint revengeDay = Now() / 86400;
 
         private static TcpListener replayListener;
         private static PlayerState replayPlayer;
@@ -84,7 +82,6 @@ namespace GameServer
                 CSBuyRevengeTicketRes res = new CSBuyRevengeTicketRes();
                 List<CSTxResDelta> cost = new List<CSTxResDelta>();
                 cost.Add(new CSTxResDelta { res_type = (int)EResourceType.Diamond, res_delta = -OperationUtil.GetDiamondNumForRevengeCount(req.buy_revenge_count) });
-                RevengesLeft();
                 res.result = req.buy_revenge_count > 0 ? Pay(cost, false, res.res_updates) : (int)ECSErrCodes.kCSErr_IllegalCoord;
                 if (res.result == 0)
                 {
@@ -101,7 +98,6 @@ namespace GameServer
             {
                 Answer answer = world.Value(request);
                 CSLoadWorldRes res = (CSLoadWorldRes)answer.message;
-                RevengesLeft();
                 res.revenge_count_today = RevengeCountToday;
                 res.revenge_max_count_per_day = RevengeMaxCount;
                 return answer;
@@ -190,15 +186,9 @@ namespace GameServer
             return region != null ? region.RequiredBaseLevelFile : WorldMapStore.TERRAINNAME_PLAYERBASE;
         }
 
-        /// <summary>The revenges left today, counted afresh each day.</summary>
+        /// <summary>The revenges left today (counted afresh each day, StartDailyCounts).</summary>
         private int RevengesLeft()
         {
-            if (revengeDay != Now() / 86400)
-            {
-                revengeDay = Now() / 86400;
-                RevengeCountToday = 0;
-                RevengeMaxCount = RevengeMaxCountPerDay;
-            }
             return RevengeMaxCount - RevengeCountToday;
         }
 

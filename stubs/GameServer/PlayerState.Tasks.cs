@@ -33,9 +33,7 @@ namespace GameServer
         public readonly List<Announcement> Announcements = new List<Announcement>();
         public int SurveyId;
         public readonly List<string> SurveyAnswers = new List<string>();
-        // The day the daily missions count for.
-        private int missionsDay;
-        /// <summary>The day the day's counts (friend helps and battles, stamina, mall and currency buys, the free stamina) count for.</summary>
+        /// <summary>The day the day's counts (daily missions, revenges, friend helps and battles, stamina, mall and currency buys, the free stamina) count for.</summary>
         public int CountsDay;
 
         private static int Today()
@@ -55,7 +53,7 @@ namespace GameServer
                     Missions[id] = new MissionAttrib { MissionId = id, MissionType = (int)task.taskType };
                 }
             }
-            missionsDay = CountsDay = Today();
+            CountsDay = Today();
             // A player of some days: signed in on three days with each of its two accounts, the
             // last one today on the played account, where the news were read. A new account is a
             // new player (its tutorial first, see PlayerState.Tutorial.cs), its sign-in and news
@@ -81,7 +79,6 @@ namespace GameServer
 
             On<CSMissionFinishMissionReq>(EMessageCmd.CSMSG_CMD_FINISH_MISSION_REQ, req =>
             {
-                StartDailyMissions();
                 CSMissionFinishMissionRes res = new CSMissionFinishMissionRes { result = 0 };
                 res.mission.AddRange(Missions.Values);
                 return new Answer(EMessageCmd.CSMSG_CMD_FINISH_MISSION_RES, res);
@@ -89,7 +86,6 @@ namespace GameServer
             On<CSMissionReceiveAwardReq>(EMessageCmd.CSMSG_CMD_RECEIVE_AWARD_REQ, req =>
             {
                 // The diamonds of the task's row, once, for a finished mission.
-                StartDailyMissions();
                 MissionAttrib mission;
                 CSMissionReceiveAwardRes res = new CSMissionReceiveAwardRes { Id = req.Id };
                 if (!Missions.TryGetValue(req.Id, out mission) || mission.Finish == 0 || mission.IsAward != 0)
@@ -288,7 +284,6 @@ namespace GameServer
         /// </summary>
         private void Count(string deed, Answer answer)
         {
-            StartDailyMissions();
             CSMissionAccomplishNtf finished = new CSMissionAccomplishNtf();
             foreach (MissionAttrib mission in Missions.Values)
             {
@@ -329,14 +324,19 @@ namespace GameServer
             }
         }
 
-        /// <summary>On a new day the daily missions start again, none of them done or awarded.</summary>
-        private void StartDailyMissions()
+        /// <summary>
+        /// On a new day the day's counts start over: the daily missions, none of them done or awarded,
+        /// the day's revenges, every friend helps for free again, the friend battles and the elite
+        /// levels' attacks and resets, stamina, mall refreshes and currency are bought at their first
+        /// prices, and the day's stamina is given out again between that day's times.
+        /// </summary>
+        private void StartDailyCounts()
         {
-            if (missionsDay == Today())
+            if (CountsDay == Today())
             {
                 return;
             }
-            missionsDay = Today();
+            CountsDay = Today();
             foreach (MissionAttrib mission in Missions.Values)
             {
                 if (mission.MissionType == (int)ETaskType.ETTDaily)
@@ -347,20 +347,8 @@ namespace GameServer
                     mission.CompletionTime = 0;
                 }
             }
-        }
-
-        /// <summary>
-        /// On a new day the day's counts start over: every friend helps for free again, the friend
-        /// battles and the elite levels' attacks and resets, stamina, mall refreshes and currency are
-        /// bought at their first prices, and the day's stamina is given out again between that day's times.
-        /// </summary>
-        private void StartDailyCounts()
-        {
-            if (CountsDay == Today())
-            {
-                return;
-            }
-            CountsDay = Today();
+            RevengeCountToday = 0;
+            RevengeMaxCount = RevengeMaxCountPerDay;
             FriendHelpsToday.Clear();
             FriendBattleTimes = FriendBattleTimesPerDay;
             StaminaBuyTimes = MallRefreshTimes = BuyCurrencyTimes = 0;
