@@ -50,19 +50,24 @@ internal static class OnlineSession
         return done();
     }
 
+    /// <summary>Every request sent so far is answered (or the network is shut down).</summary>
+    public static bool Answered()
+    {
+        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
+        return network == null || network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID;
+    }
+
     /// <summary>Runs the client's updates until every request sent so far is answered.</summary>
     public static void PumpUntilAnswered()
     {
-        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
-        Assert.True(Pump(() => network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID));
+        Assert.True(Pump(Answered));
     }
 
     public static void Close(GameServer.GameServerHost server)
     {
         // The server stand-in answers on the game's data in this process, which the next test
         // loads anew or releases: the answers to what was sent come in first.
-        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
-        Pump(() => network.LastReceivedPkgSequenceID >= network.LastSendPkgSequenceID);
+        Pump(Answered);
         // The session's account and the tutorial its login started end with it, as the game's
         // shutdown ends them (DataManager.Shutdown). Left, a package sent before the next sign-in
         // keeps this account's openid for the network, and the next sign-in takes up the tutorial

@@ -31,8 +31,7 @@ public class StartTests : IDisposable
     {
         // The server stand-in answers on the game's data in this process, which the shutdown
         // releases: the answers to what the player sent come in first.
-        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
-        FramesUntil(() => network == null || network.LastReceivedPkgSequenceID >= network.LastSendPkgSequenceID, 60);
+        FramesUntil(OnlineSession.Answered, 60);
         LogicalWorld.Instance.Reset();
         GameClient.Instance.Shutdown();
         EngineLoop.LoadScene("");

@@ -33,14 +33,6 @@ public class WindowTests : IDisposable
         return DataManager.Instance.resourceData.GetResourceCount((int)type);
     }
 
-    // Every request is answered: the mall shows the server's goods, not those the client kept
-    // from an earlier session (a commodity sold out there is not sold).
-    private static bool Answered()
-    {
-        NetworkManager network = OnlineClient.Instance.TheNetworkManager;
-        return network.LastReceivedPkgSequenceID == network.LastSendPkgSequenceID;
-    }
-
     [Fact]
     public void ReadingTheWelcomeMailInTheMailWindowTakesItsGold()
     {
@@ -65,7 +57,7 @@ public class WindowTests : IDisposable
         TapModule(ModuleIconButton.ModuleType.Mall);
         const string item = Windows + "UIWinMall/commodityGrid/CommodityItem";
         // Commodity 0 of the server's mall: 100 gold for 10 diamonds.
-        Assert.True(StartTests.FramesUntil(() => Answered() && Label(item + "/nameLab") == "Gold", 300));
+        Assert.True(StartTests.FramesUntil(() => OnlineSession.Answered() && Label(item + "/nameLab") == "Gold", 300));
         Assert.Equal("10", Label(item + "/price"));
         int gold = Count(EResourceType.Gold), diamonds = Count(EResourceType.Diamond);
 
@@ -115,7 +107,7 @@ public class WindowTests : IDisposable
         // The bag currency (100) buys commodity 4 (50); commodity 5 (60) is then refused.
         TapModule(ModuleIconButton.ModuleType.Mall);
         const string grid = Windows + "UIWinMall/commodityGrid/";
-        Assert.True(StartTests.FramesUntil(() => Answered() && Label(grid + "CommodityItem(Clone)[4]/price") == "60", 300));
+        Assert.True(StartTests.FramesUntil(() => OnlineSession.Answered() && Label(grid + "CommodityItem(Clone)[4]/price") == "60", 300));
         Tap(grid + "CommodityItem(Clone)[3]/buyBtn");
         Tap(Windows + "UIWinMall/BuyCommodityConfirmPanel/buyConfirmBtn");
         Assert.True(StartTests.FramesUntil(() => DataManager.Instance.PlayerBagData.Currency == 50, 300));
