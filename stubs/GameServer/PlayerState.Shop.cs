@@ -209,7 +209,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A draw: free once its timer has run out (the currency one a few times a day), else paid in
+        /// A draw: free once its timer has run out (the currency one a few times a day, the day's first at
+        /// once, as the client's lottery window has it), else paid in
         /// bag currency or diamonds at the client's prices. Each prize is a prop whose picture the
         /// lottery's table shows, put in the bag; the bag's change is pushed before the answer.
         /// </summary>
@@ -222,7 +223,7 @@ namespace GameServer
             int cost = 0;
             if (req.IsFree == LotteryDataStorage.IS_FREE)
             {
-                bool due = currency ? LotteryCount < LotteryDataStorage.MAX_CURRENCY_FREE_LOTTERY_TIMES && now + 1 >= CurrencyLotteryEndTime : now + 1 >= DiamondLotteryEndTime;
+                bool due = currency ? LotteryCount == 0 || (LotteryCount < LotteryDataStorage.MAX_CURRENCY_FREE_LOTTERY_TIMES && now + 1 >= CurrencyLotteryEndTime) : now + 1 >= DiamondLotteryEndTime;
                 res.Result = once && due ? 0 : (int)ECSErrCodes.kCSErr_InsufficientResource;
             }
             else

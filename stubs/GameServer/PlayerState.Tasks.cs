@@ -33,7 +33,7 @@ namespace GameServer
         public readonly List<Announcement> Announcements = new List<Announcement>();
         public int SurveyId;
         public readonly List<string> SurveyAnswers = new List<string>();
-        /// <summary>The day the day's counts (daily missions, revenges, friend helps and battles, stamina, mall and currency buys, the free stamina) count for.</summary>
+        /// <summary>The day the day's counts (daily missions, revenges, friend helps and battles, stamina, mall, currency and world refresh buys, free speed-ups and draws, the free stamina) count for.</summary>
         public int CountsDay;
 
         private static int Today()
@@ -327,8 +327,9 @@ namespace GameServer
         /// <summary>
         /// On a new day the day's counts start over: the daily missions, none of them done or awarded,
         /// the day's revenges, every friend helps for free again, the friend battles and the elite
-        /// levels' attacks and resets, stamina, mall refreshes and currency are bought at their first
-        /// prices, and the day's stamina is given out again between that day's times.
+        /// levels' attacks and resets, stamina, mall refreshes, currency and world refreshes are bought
+        /// at their first prices, the troops' and research's free speed-up time and the free currency
+        /// draws are whole again, and the day's stamina is given out again between that day's times.
         /// </summary>
         private void StartDailyCounts()
         {
@@ -352,6 +353,11 @@ namespace GameServer
             FriendHelpsToday.Clear();
             FriendBattleTimes = FriendBattleTimesPerDay;
             StaminaBuyTimes = MallRefreshTimes = BuyCurrencyTimes = 0;
+            TroopSpeedUpUsed = ResearchSpeedUpUsed = LotteryCount = 0;
+            foreach (WorldOccupiedTimer timer in OccupiedTimers.Values)
+            {
+                timer.buy_refresh_count_today = 0;
+            }
             Islands.FindAll(i => i.elite_attrib != null).ForEach(i => { i.elite_attrib.remain_attack_times = EliteAttacksPerDay; i.elite_attrib.reset_times_today = 0; });
             ActivityInfo stamina = Activities.Find(a => a.ActivityGroupId == (int)EActivityGroupType.Stamina);
             stamina.StartTime = (ulong)CountsDay * 86400 + 1;

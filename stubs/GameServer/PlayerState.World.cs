@@ -34,7 +34,7 @@ namespace GameServer
         // The island whose raider's stores each loot box was filled from, by box id.
         private readonly Dictionary<int, int> boxIslands = new Dictionary<int, int>();
         // The refresh timers of the world's NPC islands and players' bases, by island type.
-        private readonly Dictionary<int, WorldOccupiedTimer> occupiedTimers = new Dictionary<int, WorldOccupiedTimer>();
+        public readonly Dictionary<int, WorldOccupiedTimer> OccupiedTimers = new Dictionary<int, WorldOccupiedTimer>();
         // The gunboat's first skill (Skills.json), a research like the soldiers.
         private const int ArtilleryId = 3000000;
 
@@ -277,10 +277,10 @@ namespace GameServer
         private WorldOccupiedTimer OccupiedTimer(int islandType)
         {
             WorldOccupiedTimer timer;
-            if (!occupiedTimers.TryGetValue(islandType, out timer))
+            if (!OccupiedTimers.TryGetValue(islandType, out timer))
             {
                 timer = new WorldOccupiedTimer { last_refresh_time = Now() };
-                occupiedTimers[islandType] = timer;
+                OccupiedTimers[islandType] = timer;
             }
             LogicalIslandMatchData match = LogicalData.GetIslandMatchData(islandType == WorldMapObject.TYPE_NPC_BASE ? LogicalIslandMatchData.NAME_NPC_BASE : LogicalIslandMatchData.NAME_PLAYER_BASE);
             Building mapRoom = Home.buildings.Find(b => b.data == (int)EUnitTypeID.MapRoom);

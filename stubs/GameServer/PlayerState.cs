@@ -357,7 +357,8 @@ namespace GameServer
                 res.researchs.AddRange(Researchs);
                 AddSpeedUps(res);
                 res.next_build_index = NextBuildIndex;
-                res.daily_count_next_reset_time = Now() + 86400;
+                // The next midnight, when the day's counts start over (StartDailyCounts).
+                res.daily_count_next_reset_time = (uint)(Today() + 1) * 86400;
                 return new Answer(EMessageCmd.CSMSG_CMD_LOADHOME_RES, res);
             });
             On<CSCreateBuildingReq>(EMessageCmd.CSMSG_CMD_CREATEBUILDING_REQ, req =>

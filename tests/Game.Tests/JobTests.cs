@@ -474,11 +474,18 @@ public class JobTests
             // Yesterday each count was used once and the day's stamina taken.
             GameServer.PlayerState player = server.Player;
             msg.ActivityInfo stamina = player.Activities.Find(a => a.StaminaNum > 0);
+            OnlineClient.Instance.OnlineRequest_World_LoadWorld();
+            OnlineSession.PumpUntilAnswered();
             player.CountsDay--;
             player.FriendHelpsToday["player-2"] = 1;
             player.FriendBattleTimes--;
             player.Islands.Find(i => i.id == 9).elite_attrib.remain_attack_times = 0;
             player.StaminaBuyTimes = player.MallRefreshTimes = player.BuyCurrencyTimes = stamina.AwardNum = 1;
+            player.TroopSpeedUpUsed = player.ResearchSpeedUpUsed = player.LotteryCount = 1;
+            foreach (msg.WorldOccupiedTimer timer in player.OccupiedTimers.Values)
+            {
+                timer.buy_refresh_count_today = 1;
+            }
             stamina.StartTime -= 86400;
             stamina.EndTime -= 86400;
             int before = player.Stamina;
@@ -490,6 +497,9 @@ public class JobTests
             Assert.Equal(GameServer.PlayerState.FriendBattleTimesPerDay, player.FriendBattleTimes);
             Assert.Equal(GameServer.PlayerState.EliteAttacksPerDay, player.Islands.Find(i => i.id == 9).elite_attrib.remain_attack_times);
             Assert.Equal(new[] { 0, 0, 0 }, new[] { player.StaminaBuyTimes, player.MallRefreshTimes, player.BuyCurrencyTimes });
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { player.TroopSpeedUpUsed, player.ResearchSpeedUpUsed, player.LotteryCount });
+            Assert.Equal(2, player.OccupiedTimers.Count);
+            Assert.All(player.OccupiedTimers.Values, timer => Assert.Equal(0, timer.buy_refresh_count_today));
         }
         finally
         {
