@@ -19,10 +19,6 @@ namespace GameServer
         {
             get
             {
-                if (buildingSpeedup.last_use_speedup_time / 86400 != Now() / 86400)
-                {
-                    buildingSpeedup.used_speedup_seconds_today = 0;
-                }
                 Building hq = Home.buildings.Find(b => b.data == (int)EUnitTypeID.HQ);
                 FreeSpeedUpTime free;
                 if (hq != null && LogicalData.FreeSpeedUpTimeDatabase.TryGetValue(hq.lvl, out free))

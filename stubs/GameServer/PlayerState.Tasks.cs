@@ -328,7 +328,7 @@ namespace GameServer
         /// On a new day the day's counts start over: the daily missions, none of them done or awarded,
         /// the day's revenges, every friend helps for free again, the friend battles and the elite
         /// levels' attacks and resets, stamina, mall refreshes, currency and world refreshes are bought
-        /// at their first prices, the troops' and research's free speed-up time and the free currency
+        /// at their first prices, the buildings', troops' and research's free speed-up time and the free currency
         /// draws are whole again, and the day's stamina is given out again between that day's times.
         /// </summary>
         private void StartDailyCounts()
@@ -354,6 +354,7 @@ namespace GameServer
             FriendBattleTimes = FriendBattleTimesPerDay;
             StaminaBuyTimes = MallRefreshTimes = BuyCurrencyTimes = 0;
             TroopSpeedUpUsed = ResearchSpeedUpUsed = LotteryCount = 0;
+            buildingSpeedup.used_speedup_seconds_today = 0;
             foreach (WorldOccupiedTimer timer in OccupiedTimers.Values)
             {
                 timer.buy_refresh_count_today = 0;

@@ -482,6 +482,7 @@ public class JobTests
             player.Islands.Find(i => i.id == 9).elite_attrib.remain_attack_times = 0;
             player.StaminaBuyTimes = player.MallRefreshTimes = player.BuyCurrencyTimes = stamina.AwardNum = 1;
             player.TroopSpeedUpUsed = player.ResearchSpeedUpUsed = player.LotteryCount = 1;
+            player.BuildingSpeedup.used_speedup_seconds_today = 1;
             foreach (msg.WorldOccupiedTimer timer in player.OccupiedTimers.Values)
             {
                 timer.buy_refresh_count_today = 1;
@@ -497,7 +498,7 @@ public class JobTests
             Assert.Equal(GameServer.PlayerState.FriendBattleTimesPerDay, player.FriendBattleTimes);
             Assert.Equal(GameServer.PlayerState.EliteAttacksPerDay, player.Islands.Find(i => i.id == 9).elite_attrib.remain_attack_times);
             Assert.Equal(new[] { 0, 0, 0 }, new[] { player.StaminaBuyTimes, player.MallRefreshTimes, player.BuyCurrencyTimes });
-            Assert.Equal(new[] { 0, 0, 0 }, new[] { player.TroopSpeedUpUsed, player.ResearchSpeedUpUsed, player.LotteryCount });
+            Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { player.TroopSpeedUpUsed, player.ResearchSpeedUpUsed, player.LotteryCount, (int)player.BuildingSpeedup.used_speedup_seconds_today });
             Assert.Equal(2, player.OccupiedTimers.Count);
             Assert.All(player.OccupiedTimers.Values, timer => Assert.Equal(0, timer.buy_refresh_count_today));
         }
