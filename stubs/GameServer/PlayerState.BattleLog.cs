@@ -186,12 +186,6 @@ namespace GameServer
             return region != null ? region.RequiredBaseLevelFile : WorldMapStore.TERRAINNAME_PLAYERBASE;
         }
 
-        /// <summary>The revenges left today (counted afresh each day, StartDailyCounts).</summary>
-        private int RevengesLeft()
-        {
-            return RevengeMaxCount - RevengeCountToday;
-        }
-
         /// <summary>A raider's attack on the home: three riflemen landed and were lost, or, when the player
         /// lost, three landed, one was lost and the raider took a tenth of the gold.</summary>
         private BattleLog HomeAttack(byte[] raider, uint time, bool lost)

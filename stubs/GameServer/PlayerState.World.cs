@@ -327,7 +327,7 @@ namespace GameServer
             {
                 return Islands.Find(i => i.id == islandId);
             }
-            return RevengesLeft() <= 0 || raider == null ? null : Islands.Find(i => i.player_openid != null && System.Linq.Enumerable.SequenceEqual(i.player_openid, raider));
+            return RevengeCountToday >= RevengeMaxCount || raider == null ? null : Islands.Find(i => i.player_openid != null && System.Linq.Enumerable.SequenceEqual(i.player_openid, raider));
         }
 
         /// <summary>The gold of an attack as OperationUtil.GetAttakLevelCost gives it, at this player's level.</summary>
