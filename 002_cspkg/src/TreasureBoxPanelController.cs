@@ -286,9 +286,9 @@ public class TreasureBoxPanelController : GUIWindow
 
     public bool IsEnableClickRemoveBtn()
     {
-        // True while at least one box is still displayed. Removal is refused once it would leave
-        // no box to draw from.
-        return (allTreasureBoxList.Count - displayingTreasureBoxList.Count) < allTreasureBoxList.Count;
+        // True while more than one box is still displayed. Removal is refused for the last one, so
+        // one box is always left to draw from.
+        return (allTreasureBoxList.Count - displayingTreasureBoxList.Count) < allTreasureBoxList.Count - 1;
     }
 
     protected void OnStartLotteryButtonClick()
