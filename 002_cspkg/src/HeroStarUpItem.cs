@@ -43,13 +43,8 @@ public class HeroStarUpItem : MonoBehaviour
             soulSprite.gameObject.SetActive(false);
         }
 
-        // If the player does not own the item, curOwnItemCount keeps its old value, which is 0 on
-        // the first call.
         PropInfo propInfo = DataManager.Instance.PlayerBagData.GetPropInfo((int)LogicalTypes.PropNameToPropID(itemName));
-        if (propInfo != null)
-        {
-            curOwnItemCount = propInfo.propCount;
-        }
+        curOwnItemCount = propInfo != null ? propInfo.propCount : 0;
 
         if (bgSprite != null)
         {
