@@ -392,6 +392,10 @@ public static class Program
         foreach (UILabel label in t.GetComponents<UILabel>())
         {
             sb.Append(" \"").Append(label.text).Append('"');
+            if (label.color != Color.white)
+            {
+                sb.Append(' ').Append(label.color);
+            }
         }
         foreach (TextMesh text in t.GetComponents<TextMesh>())
         {
