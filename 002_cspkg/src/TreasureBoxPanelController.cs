@@ -288,7 +288,7 @@ public class TreasureBoxPanelController : GUIWindow
     {
         // True while more than one box is still displayed. Removal is refused for the last one, so
         // one box is always left to draw from.
-        return (allTreasureBoxList.Count - displayingTreasureBoxList.Count) < allTreasureBoxList.Count - 1;
+        return displayingTreasureBoxList.Count > 1;
     }
 
     protected void OnStartLotteryButtonClick()
