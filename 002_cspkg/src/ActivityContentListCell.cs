@@ -129,7 +129,7 @@ public class ActivityContentListCell : MonoBehaviour
 				rewardIconIsResource = false;
 				rewardCountString = String.Format("x{0}", resourceNum);
 				
-				EPropType type = LogicalTypes.GetPropTypeByID(prop.ID);
+				EPropType type = LogicalTypes.GetPropTypeByID(resourcePropId);
 				rewardIconIsSoul = (type == EPropType.EP_Soul);
 			}
 			else if (resourceType != EResourceType.None)
