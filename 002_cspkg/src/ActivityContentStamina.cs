@@ -117,6 +117,7 @@ public class ActivityContentStamina : ActivityContentBase
 		}
 		else
 		{
+			this.RewardNode.SetActive(true);
 			ActivityInfoData meetDateButDoestClaim = nowActivityInfo;
 			bool isRewardable = true;
 			bool isRewarded = false;
