@@ -257,7 +257,13 @@ public class AnimationEventHandler : MonoBehaviour {
 		{
 			// This returns the whole root of the particle system to the pool, not just the
 			// particle object.
-			ClientObjectPool.Instance.Destroy(muzzle.transform.root.gameObject);
+			GameObject muzzleRoot = muzzle.transform.root.gameObject;
+			ClientObjectPool.Instance.Destroy(muzzleRoot);
+			if(muzzleEffectObject == muzzleRoot)
+				muzzleEffectObject = null;
+			if(castSkillMuzzleObject == muzzleRoot)
+				castSkillMuzzleObject = null;
+			muzzle = null;
 		}
 	}
 
@@ -319,9 +325,9 @@ public class AnimationEventHandler : MonoBehaviour {
 		if(continueFireSoundAsset != null && continueEventInstance != null)
 		{
 			continueEventInstance.getPlaybackState(out state);
-			// This only re-triggers while the continue sound is not stopped; it never starts the
-			// sound from the stopped state.
-			if(state != FMOD.Studio.PLAYBACK_STATE.STOPPED)
+			// This only starts the continue sound from the stopped state, so a sound that is
+			// already playing is not restarted.
+			if(state == FMOD.Studio.PLAYBACK_STATE.STOPPED)
 			{
 				PlayOneSound(continueEventInstance, transform.position, FMOD_StudioSystem.SoundEffectsVolume);
 			}
@@ -617,7 +623,8 @@ public class AnimationEventHandler : MonoBehaviour {
 			else if (isFlameTower && unit.targetUnit == null && !unit.logicalUnit.IsPreviewState)
 			{
 				int animIdx = FindIndex(socketName);
-				PlayIdleAnimationEffect(animIdx);
+				if (animIdx != -1)
+					PlayIdleAnimationEffect(animIdx);
 			}
             // This is reset after every event, so isCastingSkill is true only while that one event
             // is being handled.
