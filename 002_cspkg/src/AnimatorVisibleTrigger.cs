@@ -28,6 +28,15 @@ public class AnimatorVisibleTrigger : MonoBehaviour
 		CheckAnimatorsEnable();
 	}
 
+	void OnEnable()
+	{
+		// A pending start delay is stopped when the object is deactivated, so resume it here.
+		if (!enableCheckAnimators)
+		{
+			StartCoroutine(EnableCheckAnimators(enableCheckAnimatorsDelayFrames));
+		}
+	}
+
 	void OnBecameVisible()
 	{
 		// The random delay only happens on the first visibility, while the delay is still zero,
