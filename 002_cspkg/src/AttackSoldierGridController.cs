@@ -19,6 +19,17 @@ public class AttackSoldierGridController : MonoBehaviour
         // The grid is laid out in rows of 2, filled in reverse.
         grid.RepositionInReverseRow(2);
         // The skill cooldown display is polled every 0.5 seconds until no living hero remains.
+        RestartSkillPolling();
+    }
+
+    void OnEnable()
+    {
+        RestartSkillPolling();
+    }
+
+    private void RestartSkillPolling()
+    {
+        CancelInvoke("UpdateSkillButtonStatus");
         InvokeRepeating("UpdateSkillButtonStatus", 0.5f, 0.5f);
     }
 
@@ -88,6 +99,7 @@ public class AttackSoldierGridController : MonoBehaviour
             // buttons are cached.
             cachedButtons = grid.GetComponentsInChildren<SelectButton>();
             grid.RepositionInReverseRow(2);
+            RestartSkillPolling();
         }
     }
 
