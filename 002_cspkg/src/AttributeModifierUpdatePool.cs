@@ -62,6 +62,10 @@ public class LogicalAttributeModifierUpdatePool : LogicalUpdateModule
 	/// indexing forward would skip the next entry.
 	/// </summary>
 	private List<AttributeModifier> deffered2DelList = new List<AttributeModifier>();
+	/// <summary>
+	/// Change actually applied to attackSpeed by each factor modifier, so reverting restores it exactly.
+	/// </summary>
+	private Dictionary<AttributeModifier, int> attackSpeedDeltaMap = new Dictionary<AttributeModifier, int>();
 
 	public LogicalAttributeModifierUpdatePool(LogicalActor inOwner, int inUpdateFrameNum) : base(inOwner, inUpdateFrameNum)
 	{
@@ -117,8 +121,8 @@ public class LogicalAttributeModifierUpdatePool : LogicalUpdateModule
 
 	/// <summary>
 	/// Adding applies the modifier and removing undoes it, either by subtracting an absolute value
-	/// or by dividing out a factor. Example: attackSpeed 1000 × 1.5 becomes 1500, and reverting
-	/// gives 1500 / 1.5 = 1000.
+	/// or by dividing out a factor; an attack speed factor is undone by removing the recorded change.
+	/// Example: attackSpeed 1000 × 1.5 becomes 1500, and reverting gives 1000.
 	/// </summary>
 	protected bool UpdateAtrribute(AttributeModifier modiffier, bool bAdd)
 	{
@@ -142,7 +146,9 @@ public class LogicalAttributeModifierUpdatePool : LogicalUpdateModule
 					}
 					else
 					{
-						oldValue = (int)(oldValue * modiffier.ModifiedValue);
+						int scaledValue = (int)(oldValue * modiffier.ModifiedValue);
+						attackSpeedDeltaMap[modiffier] = scaledValue - oldValue;
+						oldValue = scaledValue;
 
 						// A factor also scales the soldier's attack frames, with a floor of 1.
 						// Reverting restores the configured value rather than dividing.
@@ -166,7 +172,16 @@ public class LogicalAttributeModifierUpdatePool : LogicalUpdateModule
 					}
 					else
 					{
-						oldValue = (int)(oldValue / modiffier.ModifiedValue);
+						int appliedDelta;
+						if (attackSpeedDeltaMap.TryGetValue(modiffier, out appliedDelta))
+						{
+							oldValue = oldValue - appliedDelta;
+							attackSpeedDeltaMap.Remove(modiffier);
+						}
+						else
+						{
+							oldValue = (int)(oldValue / modiffier.ModifiedValue);
+						}
 
 						if (unit is LogicalSoldier)
 						{
@@ -206,8 +221,16 @@ public class LogicalAttributeModifierUpdatePool : LogicalUpdateModule
 				}
 
 				unit.hitpoints = oldValue;
-				// Current and maximum hitpoints are both set to the same result.
-				unit.maxHitpoints = oldValue;
+				// Maximum hitpoints are changed the same way from their own value.
+				int oldMaxValue = unit.maxHitpoints;
+				if (modiffier.IsAbsoluteValue)
+				{
+					unit.maxHitpoints = (int)(bAdd ? oldMaxValue + modiffier.ModifiedValue : oldMaxValue - modiffier.ModifiedValue);
+				}
+				else
+				{
+					unit.maxHitpoints = (int)(bAdd ? oldMaxValue * modiffier.ModifiedValue : oldMaxValue / modiffier.ModifiedValue);
+				}
 			}
 			break;
 			case AttributeModifier.AttributeType.Damage:
