@@ -41,7 +41,7 @@ public class AvalidSoldierGridController : MonoBehaviour
 				uiButton.gameObject.SetActive(false);
 				// Old buttons are hidden first because NGUITools.Destroy may remove them only
 				// later, and leftovers would count as grid children.
-				NGUITools.Destroy(uiButton);
+				NGUITools.Destroy(uiButton.gameObject);
 			}
 			
 			NGUITools.SetActiveChildren(grid.gameObject, false);
