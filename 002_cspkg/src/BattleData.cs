@@ -718,7 +718,7 @@ public class BattleData
         else
         {
             LogicalSyncManager.ClearExtraInfoForReplayMode();
-            GUIManager.Instance.MatchBattleController.ClearExtraInfoForRevenge();
+            if (GUIManager.Instance.MatchBattleController != null) GUIManager.Instance.MatchBattleController.ClearExtraInfoForRevenge();
         }
         // The raw result integer is cast to EBattleRetCode without checking, so an unknown code
         // reaches the handler as an unnamed enum value.
