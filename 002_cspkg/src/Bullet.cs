@@ -115,6 +115,7 @@ public class Bullet : MonoBehaviour
         if (shadow != null && logicalBullet.Owner is LogicalCannon)
         {
             ClientObjectPool.Instance.Destroy(shadow);
+            shadow = null;
         }
         Destory();
     }
