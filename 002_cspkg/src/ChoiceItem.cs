@@ -53,7 +53,7 @@ public class ChoiceItem : MonoBehaviour
 		isSelected = selected;
 
 		// Only toggles when the state differs, avoiding redundant SetActive calls.
-		if (selectedSprite != null && selectedSprite.gameObject.activeInHierarchy != selected)
+		if (selectedSprite != null && selectedSprite.gameObject.activeSelf != selected)
 		{
 			selectedSprite.gameObject.SetActive(isSelected);
 		}
