@@ -249,6 +249,7 @@ public class ConfirmPanel : GUIWindow
 
     public void ShowCanelPanel(string title, string content, string confirmButtonTitle, string cancelButonTtile, ConfirmButtonClickHandler confirmHandler)
     {
+        ResetFriendsHelpState();
         Show(null, EGUIWindowPriority.Normal, EGUIWindowShowMode.Exclusive);
         // Reset so the diamond check on confirm passes for any non-negative balance. The panel is
         // reused, so a cost from an earlier diamond prompt would otherwise remain.
@@ -286,6 +287,7 @@ public class ConfirmPanel : GUIWindow
 
     public void ShowDeleteFriendConfirmPanel(string title, string content, string confirmButtonTitle, string cancelButonTtile, ConfirmButtonClickHandler confirmHandler)
     {
+        ResetFriendsHelpState();
         // Float mode, unlike the exclusive cancel prompt, so the friend list window behind stays
         // open.
         Show(null, EGUIWindowPriority.Normal, EGUIWindowShowMode.Float);
@@ -503,6 +505,7 @@ public class ConfirmPanel : GUIWindow
 
     public void ShowDiamondPanelForFreeSpeedUpTime(string title, string content, ConfirmButtonClickHandler confirmHandler)
     {
+        ResetFriendsHelpState();
         Show(null, EGUIWindowPriority.Normal, EGUIWindowShowMode.Exclusive);
         // Cost stays 0, so confirming here always runs the handler and never opens recharge.
         needDiamondNum = 0;
@@ -551,6 +554,7 @@ public class ConfirmPanel : GUIWindow
 
     public void ShowTroopPanel(ConfirmButtonClickHandler confirmHandler, List<SupplyTroopInfo> troopList, int GoldNum)
     {
+        ResetFriendsHelpState();
         Show(null, EGUIWindowPriority.Normal, EGUIWindowShowMode.Exclusive);
         // Troop refill costs gold, not diamonds, so the diamond check on confirm must not block
         // it.
@@ -596,6 +600,7 @@ public class ConfirmPanel : GUIWindow
             }
 
             int count = 0;
+            if (troopList != null)
             foreach (SupplyTroopInfo troopInfo in troopList)
             {
                 GameObject troopItem = TroopPanelTroopGrid.gameObject.transform.GetChild(count).gameObject;
@@ -668,6 +673,19 @@ public class ConfirmPanel : GUIWindow
         // Cancel and Close both end a pending SoldierLoss tutorial, because only Confirm is exempt
         // in OnWindowClosed_CheckTutorial.
         Hide(EWindowCloseType.Cancel);
+    }
+
+    private void ResetFriendsHelpState()
+    {
+        isFriendsHelpPanelShowing = false;
+        if (btnClose != null)
+        {
+            btnClose.gameObject.SetActive(true);
+        }
+        if (btnReturn != null)
+        {
+            btnReturn.gameObject.SetActive(false);
+        }
     }
 
     private void CloseConfirmPaneOnly()
