@@ -145,6 +145,7 @@ public static class CRSpline
             
         } while(currPt < numSections + 1);
         
+        currPt = Mathf.Min(currPt, numSections);
         u = Mathf.Clamp01((float)u);
         
         Vector3 a = pts[currPt-1];
