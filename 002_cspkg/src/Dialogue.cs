@@ -391,9 +391,9 @@ public class Dialogue : MonoBehaviourBase
 	}
 	
 	/// <summary>
-	/// With a position tween, the callback waits for... here it is deferred to
-	/// OnTweenAlphaFinished. Without one, it fires immediately. If both fire paths apply,
-	/// subscribers can be notified twice.
+	/// With an alpha tween, the callback is deferred to
+	/// OnTweenAlphaFinished. Without one, it fires immediately. Only one fire path applies,
+	/// so subscribers are notified once.
 	/// </summary>
 	private void FinishDialogue()
 	{
@@ -409,7 +409,8 @@ public class Dialogue : MonoBehaviourBase
 		if(tweenerPosition != null && duration > 0) {
 			tweenPositionForward = false;
 			tweenerPosition.PlayReverse();
-		} else if(EventDialogueAccomplished != null) {
+		}
+		if(tweenerAlpha == null && EventDialogueAccomplished != null) {
 			EventDialogueAccomplished(true);
 		}
 
