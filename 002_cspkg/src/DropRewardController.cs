@@ -23,9 +23,9 @@ public class DropRewardController : MonoBehaviour
             soulSprite.gameObject.SetActive(false);
         }
 
-        // The type check runs even when soulSprite is unassigned, so a soul item then throws. The
-        // same holds for chapterSprite with books.
-        if (LogicalTypes.GetPropTypeByID(itemInfo.ItemID) == EPropType.EP_Soul)
+        // The type check runs only when soulSprite is assigned, so a soul item without it shows no
+        // badge. The same holds for chapterSprite with books.
+        if (soulSprite != null && LogicalTypes.GetPropTypeByID(itemInfo.ItemID) == EPropType.EP_Soul)
         {
             soulSprite.gameObject.SetActive(true);
         }
@@ -35,7 +35,7 @@ public class DropRewardController : MonoBehaviour
             chapterSprite.gameObject.SetActive(false);
         }
 
-        if (LogicalTypes.GetPropTypeByID(itemInfo.ItemID) == EPropType.EP_Book)
+        if (chapterSprite != null && LogicalTypes.GetPropTypeByID(itemInfo.ItemID) == EPropType.EP_Book)
         {
             chapterSprite.gameObject.SetActive(true);
             chapterSprite.spriteName = GUISpriteUtil.GetBookChapterSpriteName(itemInfo.ItemID);
@@ -67,7 +67,7 @@ public class DropRewardController : MonoBehaviour
             soulSprite.gameObject.SetActive(false);
         }
 
-        if (LogicalTypes.GetPropTypeByID(itemInfo.ID) == EPropType.EP_Soul)
+        if (soulSprite != null && LogicalTypes.GetPropTypeByID(itemInfo.ID) == EPropType.EP_Soul)
         {
             soulSprite.gameObject.SetActive(true);
         }
@@ -77,7 +77,7 @@ public class DropRewardController : MonoBehaviour
             chapterSprite.gameObject.SetActive(false);
         }
 
-        if (LogicalTypes.GetPropTypeByID(itemInfo.ID) == EPropType.EP_Book)
+        if (chapterSprite != null && LogicalTypes.GetPropTypeByID(itemInfo.ID) == EPropType.EP_Book)
         {
             chapterSprite.gameObject.SetActive(true);
             chapterSprite.spriteName = GUISpriteUtil.GetBookChapterSpriteName(itemInfo.ID);
