@@ -103,10 +103,10 @@ public class FriendsPKLogDetailInfo : MonoBehaviour
             table.Reposition();
         }
         // An empty or missing list hides the table's grandparent, which the prefab layout is
-        // expected to make the whole section.
-        if (table != null && (troopList == null || troopList.Count == 0))
+        // expected to make the whole section; a non-empty list shows it again.
+        if (table != null)
         {
-            table.transform.parent.parent.gameObject.SetActive(false);
+            table.transform.parent.parent.gameObject.SetActive(troopList != null && troopList.Count > 0);
         }
     }
 
@@ -115,19 +115,11 @@ public class FriendsPKLogDetailInfo : MonoBehaviour
         if (data != null)
         {
             // A data object that is not a FriendsPKLogData becomes null here and the next line
-            // throws; empty troop lists are skipped, so their sections keep their previous
-            // content.
+            // throws; empty troop lists are still passed on, so their sections are cleared and
+            // hidden.
             this.friendsPKLogData = (data as FriendsPKLogData);
-            bool flag = this.friendsPKLogData.deployedTroops != null && this.friendsPKLogData.deployedTroops.Count > 0;
-            if (flag)
-            {
-                this.ShowTroopInfo(this.deployedTroopsTable, this.troopItemPrefab, this.friendsPKLogData.deployedTroops);
-            }
-            bool flag2 = this.friendsPKLogData.destroyedTroops != null && this.friendsPKLogData.destroyedTroops.Count > 0;
-            if (flag2)
-            {
-                this.ShowTroopInfo(this.destroyedTroopsTable, this.troopItemPrefab, this.friendsPKLogData.destroyedTroops);
-            }
+            this.ShowTroopInfo(this.deployedTroopsTable, this.troopItemPrefab, this.friendsPKLogData.deployedTroops);
+            this.ShowTroopInfo(this.destroyedTroopsTable, this.troopItemPrefab, this.friendsPKLogData.destroyedTroops);
         }
     }
 
