@@ -53,6 +53,9 @@ public class GUIBattleAttackController : GUIBattleController {
 		// cleared here.
 		matchReultController = null;
 		friendRankPanel = null;
+		retreatButton = null;
+		attackButton = null;
+		competeButton = null;
 
         // selectBtnController is a plain object, not an attached asset, so it gets its own Reset
         // before its reference is dropped.
