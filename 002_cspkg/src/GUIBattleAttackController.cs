@@ -451,6 +451,8 @@ public class MatchTimeController : MonoBehaviour
 
     int _timeWarningSeconds = 3;
 
+    private bool isCounting = false;
+
     // Use this for initialization
     void Start()
     {
@@ -459,6 +461,7 @@ public class MatchTimeController : MonoBehaviour
     public void Init()
     {
         isMatchStarted = true;
+        isCounting = false;
         gameObject.SetActive( true );
     }
 
@@ -574,14 +577,12 @@ public class MatchTimeController : MonoBehaviour
             }
 
 
-            // isCounting is local and reset every frame, so it never suppresses a second call; the
-            // countdown starts on each frame where the before-battle second equals the warning
-            // value.
-            bool isCounting = false;
-            // The countdown only runs before the battle starts, when the seconds part equals
-            // _timeWarningSeconds (3).
+            // isCounting is kept across frames and reset in Init, so the countdown starts only once
+            // per match.
+            // The countdown only runs before the battle starts, when the remaining time is
+            // _timeWarningSeconds (3) seconds in the last minute.
             if (!isCounting && (LogicalWorld.Instance.Game.MatchStatus != EMatchStatus.InBattle && LogicalWorld.Instance.Game.MatchStatus != EMatchStatus.Retreating) &&
-                second == _timeWarningSeconds && numberCountDown != null )
+                minute == 0 && second == _timeWarningSeconds && numberCountDown != null )
             {
                 isCounting = true;
                 numberCountDown.DisplayCountDown( _timeWarningSeconds,1);
