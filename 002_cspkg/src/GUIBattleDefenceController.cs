@@ -36,6 +36,8 @@ public class GUIBattleDefenceController : GUIBattleController
 
         accelerateButton = null;
 
+        retreatButton = null;
+
         matchReultController = null;
     }
 
