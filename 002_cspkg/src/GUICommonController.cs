@@ -112,9 +112,8 @@ public class GUICommonController : IGUISubsystem
                     // The report goes to the general log before the upload, so the uploaded file
                     // already contains it.
                     WICore.GeneralLog(buffer);
-                    // Uploads at most 20 * 1024 = 20480 bytes here, against 100 * 1024 = 102400 in
-                    // OnUploadLogConfirm.
-                    WILogger.Instance.UploadLogFile(false, 20 * 1024);
+                    // The user chooses OK or Cancel; only OK uploads, through OnUploadLogConfirm.
+                    ShowMessageBox(buffer, OnUploadLogConfirm);
                 }
                 break;
             case GUISystemEventType.ShowServerMaintainAnnouncement:
