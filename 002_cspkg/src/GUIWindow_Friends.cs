@@ -308,13 +308,13 @@ public class GUIWindow_Friends : GUIWindow, IUIListBetterAdapter
     protected void UpdateBackButtonActive()
     {
         // The back button appears only on a non-ranking view of the tab in front; for league views
-        // it also needs a rank above 0, and it dereferences LeagueUserGroupInfo, which must be
-        // non-null whenever the league tab is selected.
+        // it also needs a rank above 0, so a null LeagueUserGroupInfo keeps it hidden there.
         bool newShow = ((currentSelectedWorldViewType == WorldBattleViewType_RewardDetail
             && currendSelectedContent == WorldContent)
             || ((currentSelectedLeagueViewType == LeagueBattleViewType_RewardDetail ||
                 currentSelectedLeagueViewType == LeagueBattleViewType_Demote)
                 && currendSelectedContent == LeagueContent
+                && DataManager.Instance.LeagueUserGroupInfo != null
                 && DataManager.Instance.LeagueUserGroupInfo.Rank > 0));
         // SetActive is called only on a change of state, so repeated calls leave the button alone.
         if (newShow != BackButton.gameObject.activeSelf)
