@@ -81,9 +81,10 @@ public class GUIWindow_FriendsRank : GUIWindow
             if (null != MyCurrentRank)
             {
                 // Both ordinal labels hang on whether the friend logged in this season and are
-                // only hidden, never shown again here.
+                // shown or hidden accordingly.
                 if (friendFbi.IsLoginThisSeason)
                 {
+                    MyCurrentRank.gameObject.SetActive(true);
                     MyCurrentRank.text = friendFbi.Ordinal.ToString();
                 }
                 else
@@ -111,6 +112,7 @@ public class GUIWindow_FriendsRank : GUIWindow
             {
                 if (friendFbi.IsLoginThisSeason)
                 {
+                    FriendCurrentRank.gameObject.SetActive(true);
                     FriendCurrentRank.text = myFbi.Ordinal.ToString();
                 }
                 else
