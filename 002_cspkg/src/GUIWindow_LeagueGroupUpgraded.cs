@@ -89,6 +89,7 @@ public class GUIWindow_LeagueGroupUpgraded : GUIWindow
             }
             else
             {
+                this.GroupOld.gameObject.SetActive(true);
                 this.GroupOld.SetGroupInfo(this.oldLeagueGroup);
             }
         }
