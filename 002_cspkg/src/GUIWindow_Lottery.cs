@@ -1314,7 +1314,10 @@ public class GUIWindow_Lottery : GUIWindow
             }
         #endregion
 
-        SetLotteryResultPanelButtonsState(true);
+        if (!isShowingHeroPanel)
+        {
+            SetLotteryResultPanelButtonsState(true);
+        }
     }
 
     /// <summary>
@@ -1368,6 +1371,7 @@ public class GUIWindow_Lottery : GUIWindow
                 // 10 props, the heroes can follow props 1 through 9 but never the last one. Values
                 // are distinct, so no two heroes share a slot.
                 randomPositionList = GetRandomNumList(heroCount, 0, propCount - 1);
+                randomPositionList.Sort();
             }
 
             GameObjectUtil.DestroyChildren(propsGrid.gameObject);
