@@ -198,6 +198,7 @@ public class GUIWindow_MailPanel : GUIWindow
         SelectedMailIndex = mailIndex;
         // Cleared so props from an earlier mail are not animated when this one is claimed.
         giftPropList.Clear();
+        resourceEffectInfoList.Clear();
         if (SelectedMailType == 1)
         {
             if(ReturnButton != null)
