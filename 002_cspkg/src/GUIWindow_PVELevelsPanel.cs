@@ -106,6 +106,7 @@ public class GUIWindow_PVELevelsPanel : GUIWindow, IUIPageScrollViewAdapter
 		if(currentIndex >= radarLevel)
 		{
 			currentIndex = contentTypes.Length - 1;
+			ReloadContents();
 		}
 		
 		UpdateNavViews();
