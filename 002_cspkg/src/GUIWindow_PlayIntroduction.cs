@@ -8,6 +8,7 @@ public class GUIWindow_PlayIntroduction : GUIWindow
     public UILabel contentLabel = null;
 
     bool hasMovedScrollView = false;
+    int originalBackgroundHeight = -1;
 
     protected override void Awake()
     {
@@ -31,13 +32,18 @@ public class GUIWindow_PlayIntroduction : GUIWindow
         float scrollViewHeight = contentScrollView.GetComponent<UIPanel>().height;
         float labelHeight = contentLabel.printedSize.y + contentLabelHeightOffset;
         float offSet = 0f;
+        if (originalBackgroundHeight < 0)
+        {
+            originalBackgroundHeight = backgroundSprite.height;
+        }
+        backgroundSprite.height = originalBackgroundHeight;
         // A label shorter than half the panel shrinks the background by half the panel height; one
         // between half and full shrinks it by the unused space, e.g. panel 400, label 300 gives
         // 100. A taller label leaves the background as it is.
         if (labelHeight < scrollViewHeight * 0.5f)
         {
             offSet = scrollViewHeight * 0.5f;
-            // The height is reduced from its current value, so each call to Show shrinks it again.
+            // The height is reduced from its original value, so repeated calls to Show do not accumulate.
             backgroundSprite.height -= (int)offSet;
         }
         else if (labelHeight >= scrollViewHeight * 0.5f && labelHeight <= scrollViewHeight)
@@ -58,11 +64,12 @@ public class GUIWindow_PlayIntroduction : GUIWindow
 
     protected override void Update()
     {
-        // The flag is reset on enable and never set here, so the scroll view is snapped back to
-        // its start every frame.
+        // The flag is reset on enable and set here, so the scroll view is snapped back to
+        // its start once after opening.
         if (!hasMovedScrollView)
         {
             contentScrollView.ResetPosition();
+            hasMovedScrollView = true;
         }
     }
 }
