@@ -121,9 +121,10 @@ public class GUIWindow_Setup : GUIWindow
         PersistanceDataManager.Instance.SetBackgroundMusicSystemSettingVolume(FMOD_StudioSystem.BackgroundMusicVolume);
         PersistanceDataManager.Instance.SetSoundEffectSystemSettingVolume(FMOD_StudioSystem.SoundEffectsVolume);
 
-        // Drops the cancel handler when the window goes away, so a cancel arriving later does not
-        // call into a disabled window.
-        FileUploader.EventUploadContentsToQqGameCancel -= EventUploadContentsToQqGameCancel;
+        // Drops the cancel handler when the window goes away, unless a log upload is still pending,
+        // so only the cancel of a pending upload calls into a disabled window.
+        if (IsUploadLogEnabled)
+            FileUploader.EventUploadContentsToQqGameCancel -= EventUploadContentsToQqGameCancel;
     }
 
 	protected override void RegisterDelegates()
@@ -235,10 +236,10 @@ public class GUIWindow_Setup : GUIWindow
 
 		// Subscribed before the upload starts so a cancel raised during the call is still caught.
 		// 100 * 1024 is 102400 bytes, passed through as the size argument.
+		IsUploadLogEnabled = false;
+
 		FileUploader.EventUploadContentsToQqGameCancel += EventUploadContentsToQqGameCancel;
 		WILogger.Instance.UploadLogFile(true, 100 * 1024);
-
-		IsUploadLogEnabled = false;
 	}
 
 	private void OnButtonOkClick()
