@@ -389,9 +389,9 @@ public class GUIWindow_TaskPanel : GUIWindow
 						else
 						{
 							// A rewarded task is the last of its chain when the next entry is
-							// missing or has another subtype. That final entry goes into the done
-							// bucket.
-							if ( i + 1 >= LogicalData.TaskDatabase.Count || LogicalData.TaskDatabase[i + 1].taskSubType != WC )
+							// missing, has another subtype or is not primary. That final entry goes
+							// into the done bucket.
+							if ( i + 1 >= LogicalData.TaskDatabase.Count || LogicalData.TaskDatabase[i + 1].taskSubType != WC || LogicalData.TaskDatabase[i + 1].taskType != ETaskType.ETTPrimary )
 							{
 								completedOrderIndex_Primary.Add( i );
 								break;
