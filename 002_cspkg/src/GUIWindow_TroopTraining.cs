@@ -270,8 +270,8 @@ public class GUIWindow_TroopTraining : GUIWindow
 	public void ShowNormalLevel() {
 		if( isNormalLevelInit ) {
 			WICore.GeneralLog("DevTester Show Normal Level");
-			SetNormalItemsInfo(normalChapter);
 			ShowNormalItems();
+			SetNormalItemsInfo(normalChapter);
 			SetTrainingType();
 			UpdatePageTips();
 		}
@@ -281,8 +281,7 @@ public class GUIWindow_TroopTraining : GUIWindow
 	protected void SetNormalItemsInfo(int nChapter) {
 		List<NormalTrainingLevelInfo> normalLevelsInfoList = DataManager.Instance.GetNormalLevelsByChapterID(nChapter);
 		
-		// Only as many slots as the chapter has levels are refreshed. Slots left over keep data
-		// from an earlier chapter.
+		// Only as many slots as the chapter has levels are refreshed. Slots left over are hidden.
 		for(int i = 0; i < normalLevelsInfoList.Count; ++i) {
 			if( normalLevelsInfoList[i] != null) {
 				normalLevelItemControllerList[i].trainingLevelInfoPanel = GUIManager.Instance.GUIModulesController.GetGUIWindow_TrainingLevelInfo();
@@ -295,6 +294,9 @@ public class GUIWindow_TroopTraining : GUIWindow
 				normalLevelItemControllerList[i].miniIslandInfo.attack_count_today = normalLevelsInfoList[i].miniIslandInfo.attack_count_today;
 				normalLevelItemControllerList[i].miniIslandInfo.last_attack_time = normalLevelsInfoList[i].miniIslandInfo.last_attack_time;
 			}
+		}
+		for(int i = 0; i < normalLevelItems.Count; ++i) {
+			normalLevelItems[i].SetActive(i < normalLevelsInfoList.Count);
 		}
 		normalLevelGrid.Reposition();
 	}
@@ -400,8 +402,8 @@ public bool IsTrainingTypeElite() {
 			SetNormalItemsInfo(normalChapter);
 			UpdatePageTips();
 		} else if(IsTrainingTypeElite()) {
-			// The elite chapter is clamped to at most 6.
-			eliteChapter = (eliteChapter >= 6) ? 6 : ++eliteChapter;
+			// The elite chapter is clamped to at most 5, which is the sixth page.
+			eliteChapter = (eliteChapter >= 5) ? 5 : ++eliteChapter;
 			SetEliteItemsInfo(eliteChapter);
 			UpdatePageTips();
 		}
@@ -433,7 +435,7 @@ public bool IsTrainingTypeElite() {
 			}
 		} else if(IsTrainingTypeElite()) {
 			if(pageTipsLabel != null) {
-				// The display is capped at 6, so chapter 5 and chapter 6 both show 6/6.
+				// The display is capped at 6.
 				int tipsNum = (eliteChapter + 1) > 6 ? 6 : (eliteChapter+1);
 				string tipsString = tipsNum.ToString() + "/6";
 				pageTipsLabel.text = tipsString;
