@@ -324,12 +324,13 @@ public static class GameObjectUtil
 	public static void ForceUIGridReposition (UIGrid inUIGrid)
 	{
 		if (inUIGrid != null) {
-			// An inactive grid is switched on just long enough to reposition, then switched off
-			// again, so its active state is the same afterwards.
+			// An inactive grid is switched on just long enough to reposition, then set back to
+			// its own earlier state, so its active state is the same afterwards.
 			if (!inUIGrid.gameObject.activeInHierarchy) {
+				bool wasActiveSelf = inUIGrid.gameObject.activeSelf;
 				inUIGrid.gameObject.SetActive (true);
 				inUIGrid.Reposition ();
-				inUIGrid.gameObject.SetActive (false);
+				inUIGrid.gameObject.SetActive (wasActiveSelf);
 			} else {
 				inUIGrid.Reposition ();
 			}
