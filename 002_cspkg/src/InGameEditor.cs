@@ -334,6 +334,7 @@ public class InGameEditor : MonoBehaviour
 			logicalEditor.eventStaticObjectSelected -= OnBuildingSelected;
 			logicalEditor.EventUnitPermanentlyMoved -= OnUnitPermanentlyMoved;
 			logicalEditor.EventUnitTemporaryMoved -= OnUnitTemporaryMoved;
+			logicalEditor.EventUnitPlaceTestResultChanged -= OnUnitPlaceTestResultChanged;
 			logicalEditor.eventHittestForTree -= eventHittestForTree;
 			logicalEditor.eventSelectedBuildingMoveStarted -= OnBuildngMoveStarted;
 			logicalEditor.eventMoveBuildingSoundEffect -= OnMovebuildingByOneGrid;
