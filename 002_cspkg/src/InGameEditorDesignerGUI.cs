@@ -276,7 +276,12 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
             {
                 return true;
             }            
-            // The "Assembly Area" button at x 210..320 has no matching rect here.
+            // The "Assembly Area" button at x 210..320.
+            if(vecMop.x >= 210 && vecMop.x <= 210 + 110
+               && vecMop.y >= 50 && vecMop.y <= 50 + 30)
+            {
+                return true;
+            }
             if(vecMop.x >= 150 && vecMop.x <= 150 + 60
                && vecMop.y >= 50 && vecMop.y <= 50 + 30)
             {
