@@ -264,8 +264,8 @@ public class InputManager : WISubsystem
     }
 
     /// <summary>
-    /// Handler lists are dropped, and new touches get fresh slots. unifiedTouchToProfile is not
-    /// cleared here, so a finger bound before Reset keeps its old profile until it finishes.
+    /// Handler lists are dropped, and new touches get fresh slots. unifiedTouchToProfile is also
+    /// cleared here, so no finger stays bound to a profile from before Reset.
     /// </summary>
     public override void Reset()
     {
@@ -289,6 +289,8 @@ public class InputManager : WISubsystem
         unifiedTouches = new UnifiedTouch[UnifiedFingersMax + 1];
 
         isMousePressed = false;
+
+        unifiedTouchToProfile = new TouchDelegateProfile[UnifiedFingersMax + 1];
 
         lastInputTime = Time.time;
     }
@@ -377,7 +379,12 @@ public class InputManager : WISubsystem
         }
 
         TouchDelegateProfile profile = new TouchDelegateProfile(priority, group);
-        profiles.Add(profile);
+        int index = profiles.Count;
+        while (index > 0 && profiles[index - 1].Priority < priority)
+        {
+            --index;
+        }
+        profiles.Insert(index, profile);
 
         return true;
     }
@@ -718,7 +725,7 @@ public class InputManager : WISubsystem
         {
             if (isMousePressed)
             {
-                if (Input.GetMouseButtonUp(0))
+                if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0))
                 {
                     lastInputTime = Time.time;
                     bool ret = FinishUnifiedTouch(
