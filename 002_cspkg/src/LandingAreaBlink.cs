@@ -45,6 +45,8 @@ public class LandingAreaBlink : MonoBehaviour
         // The alpha maps time 0..1 onto 0.3..1.0.
         float alpha = 0.3f + time * 0.7f;
 
+        if (meshRenderer == null)
+            return;
         // This sets sharedMaterial, so every renderer using this material blinks together.
         meshRenderer.sharedMaterial.color = new Color(1, 1, 1, alpha);
     }
