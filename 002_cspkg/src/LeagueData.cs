@@ -256,7 +256,7 @@ public class LeagueData : IDataStore
 
     public void CheckLeagueRemote()
     {
-        if (_isLeagueGroupRemote)
+        if (_isLeagueGroupRemote && GUIManager.Instance.GUIModulesController != null)
         {
             // If the screen cannot show the upgrade now, the flag stays set so a later call shows
             // it again.
@@ -264,6 +264,10 @@ public class LeagueData : IDataStore
             {
                 WICore.GeneralLog("The League rank is Remote, will check and display LeagueGroupUpgradedView next scene.");
                 _isLeagueGroupRemote = true;
+            }
+            else
+            {
+                _isLeagueGroupRemote = false;
             }
         }
     }
