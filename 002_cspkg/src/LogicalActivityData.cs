@@ -544,7 +544,7 @@ public class ActivityInfoData : IComparable
         // obj must be an ActivityInfoData, or act is null and this throws.
         ActivityInfoData act = obj as ActivityInfoData;
         //服务器给的order复用成了开启宝箱之前的任务，开启宝箱之后的任务，现在要客户端去做排序了
-        return this.Order > act.Order ? 1 : 0;
+        return this.Order.CompareTo(act.Order);
     }
 
     /// <summary>
