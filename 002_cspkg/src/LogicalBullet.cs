@@ -282,9 +282,10 @@ public class LogicalBullet : LogicalActor, ILogicalVerifiable
 		{
 			if (targetUnit != null)
 			{
-				if (targetUnit.IsValidTarget() && OnCollide(targetUnit))
+				if (canExplode && targetUnit.IsValidTarget() && OnCollide(targetUnit))
 				{
 					collide = true;
+					attenuation = damageAttenuatedCount > 0;
 				}		
 			}
 			else
