@@ -1520,7 +1520,7 @@ public class LogicalGame : WISubsystem
                 logicalSoldierGroup.MaxCount = islandSoldierGroup.count;
 
                 logicalSoldierGroup.Type = LogicalDeploymentManager.Instance.GetSoldierType(islandSoldierGroup.data);
-                logicalSoldierGroup.Level = islandSoldierGroup.lvl;
+                logicalSoldierGroup.Level = islandSoldierGroup.lvl + 1;
 
                 InitGroupSoldier(logicalSoldierGroup.MaxCount, logicalSoldierGroup.LogicalSoldierGroup, inGroupID, logicalSoldierGroup.Type, logicalSoldierGroup.Level);
 				LogicalMapLoader.Instance.InitializeGroupSoldier(inGroupID, logicalSoldierGroup.LogicalSoldierGroup, 1);
