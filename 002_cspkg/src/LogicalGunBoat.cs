@@ -611,15 +611,15 @@ public class LogicalGunBoat : LogicalBuilding, ILogicalVerifiable
                 selectGroupIndex = 1;
             }
 
-            if (selectGroupIndex == 0 && curAirstrikeNumberOfHitsInnerList[i] > 0)
+            if (selectGroupIndex == 0 && curAirstrikeNumberOfHitsInnerList[i] > 0 && airstrikeTargetGroupInnerList[i].Count > 0)
             {
                 // Redraws until the point differs from the last one. With a single point in the
-                // group this never exits.
+                // group that point is taken.
                 while (true)
                 {
                     int selectedIndex = (int) LogicalWorld.LogicalRandomNumberGenerator.NextUInt32((uint)airstrikeTargetGroupInnerList[i].Count);
                     HundredfoldIntPosition selectedPos = airstrikeTargetGroupInnerList[i][selectedIndex];
-                    if (selectedPos != curAirstirkeTargetPosList[i])
+                    if (selectedPos != curAirstirkeTargetPosList[i] || airstrikeTargetGroupInnerList[i].Count == 1)
                     {
                         curAirstirkeTargetPosList[i] = selectedPos;
                         --curAirstrikeNumberOfHitsInnerList[i];
@@ -633,7 +633,7 @@ public class LogicalGunBoat : LogicalBuilding, ILogicalVerifiable
                 {
                     int selectedIndex = (int) LogicalWorld.LogicalRandomNumberGenerator.NextUInt32((uint)airstrikeTargetGroupOuterList[i].Count);
                     HundredfoldIntPosition selectedPos = airstrikeTargetGroupOuterList[i][selectedIndex];
-                    if (selectedPos != curAirstirkeTargetPosList[i])
+                    if (selectedPos != curAirstirkeTargetPosList[i] || airstrikeTargetGroupOuterList[i].Count == 1)
                     {
                         curAirstirkeTargetPosList[i] = selectedPos;
                         --curAirstrikeNumberOfHitsOuterList[i];
