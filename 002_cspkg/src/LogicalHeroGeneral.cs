@@ -77,11 +77,10 @@ public class LogicalHeroGeneral : LogicalHeroBase
     protected override int GetBulletDamage()
     {
        
-        // Damage scaled by attack speed and then by the integer ratio InitAttackSpeed /
-        // attackSpeed; if attackSpeed exceeds InitAttackSpeed that ratio truncates to zero and so
-        // does the damage.
+        // Damage scaled by attack speed and then by the ratio InitAttackSpeed / attackSpeed,
+        // computed in floating point before rounding down.
         int damageBullet = (int)Math.Floor((double)(damage * attackSpeed / 1000));
-        damageBullet *= (InitAttackSpeed / attackSpeed);
+        damageBullet = (int)Math.Floor(damageBullet * (double)InitAttackSpeed / attackSpeed);
 
         return damageBullet;
     }
