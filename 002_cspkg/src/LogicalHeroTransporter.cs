@@ -91,7 +91,7 @@ public class LogicalHeroTransporter : LogicalTransporter
     public override bool SetToopInfo(EUnitTypeID type, int inSoldierNum, int inMaxSoldierNum, bool inIsHero, uint inTrainStartTime, uint inTrainEndTime, uint inTrainTotalTime)
     {
         //重新同步registerxp数据，不然龙穴领的xp百分比会不对
-        if (LogicalTypes.IsOfficer((int)type) && troopData.SoldierNum != inSoldierNum)
+        if (LogicalTypes.IsOfficer((int)type) && troopData != null && troopData.SoldierNum != inSoldierNum)
         {
             OnlineClient.Instance.OnlineRequest_Home_SyncResourceCollectInfo();
         }
