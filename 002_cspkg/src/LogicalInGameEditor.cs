@@ -228,11 +228,11 @@ public sealed class LogicalInGameEditor
 					this.EventUnitTemporaryMoved( selectedBuildingUnit );
 				}
 
+				bool toPlace = BuildingPlacingTest( selectedBuildingUnit );
+				canPlaceAtCurrentPosition = toPlace;
 				if( this.EventUnitPlaceTestResultChanged != null )
 				{
-					bool toPlace = BuildingPlacingTest( selectedBuildingUnit );
 					this.EventUnitPlaceTestResultChanged( selectedBuildingUnit, toPlace ); 
-					canPlaceAtCurrentPosition = toPlace;
 				}
 			}
 		}
@@ -425,7 +425,7 @@ public sealed class LogicalInGameEditor
 			tmpProceedHitTesting = this.IsSelectableBuildingAt( unityX, unityZ, game.GameObstacleList, out tmpMatchedBuilding );
 		}
 
-		return this.CanSelectBuilding( tmpMatchedBuilding );
+		return tmpProceedHitTesting && this.CanSelectBuilding( tmpMatchedBuilding );
 	}
 
 
@@ -858,7 +858,7 @@ public sealed class LogicalInGameEditor
 		secondMoveOffsetX = 0;
 		secondMoveOffsetZ = 0;
 		
-		// Selecting a different unit stores its start position only if its current spot is valid.
+		// Selecting a different unit stores its start position.
 		// Re-selecting the same unit instead keeps how far it has drifted from oldPos as the
 		// offset for the next drag.
 		if( selectedBuildingUnit != newUnit )
@@ -866,7 +866,7 @@ public sealed class LogicalInGameEditor
 			selectedBuildingUnit = newUnit;
 			canPlaceAtCurrentPosition = BuildingPlacingTest( selectedBuildingUnit );
 			
-			if( selectedBuildingUnit != null && canPlaceAtCurrentPosition )
+			if( selectedBuildingUnit != null )
 			{
 				oldPosX = selectedBuildingUnit.y;
 				oldPosZ = selectedBuildingUnit.x;
