@@ -30,10 +30,10 @@ public class LogicalMediKit : LogicalEffectBase
 
 		if (LogicalWorld.Instance.FrameCount >= StartFrame + DamageIntervalFrame) 
 		{
-			// The next pulse is due at FrameCount + 2 * DamageIntervalFrame, because the check
-			// adds the interval again. With an interval of 10 and a pulse at frame 10, the next
-			// pulse is at frame 30.
-			StartFrame = LogicalWorld.Instance.FrameCount + DamageIntervalFrame;
+			// The next pulse is due at FrameCount + DamageIntervalFrame, because the check
+			// adds the interval. With an interval of 10 and a pulse at frame 10, the next
+			// pulse is at frame 20.
+			StartFrame = LogicalWorld.Instance.FrameCount;
 
             for (int j = 0; j < LogicalWorld.Instance.Game.SoldierList.Count; j++)
             {
