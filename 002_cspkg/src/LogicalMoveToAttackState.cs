@@ -23,8 +23,8 @@ public class LogicalMoveToAttackState : LogicalSoldierActionState
         base.Entering();
 
         // The flag stays true when the target is null or invalid, or when it is valid and a path
-        // is found. Team 0 then drops back to Wander at once; only a valid target with no path
-        // keeps it in this state.
+        // is found. Team 0 then drops back to Wander at once, as does any team with a null
+        // target; only a valid target with no path keeps team 0 in this state.
         bool successFindPath = true;
         if (soldier.targetUnit == null)
         {
@@ -40,7 +40,7 @@ public class LogicalMoveToAttackState : LogicalSoldierActionState
             }
         }
 
-        if (successFindPath && soldier.GetTeamNum()== 0)
+        if ((successFindPath && soldier.GetTeamNum()== 0) || soldier.targetUnit == null)
         {
             soldier.SwitchActionStatus(ESoldierActionStatus.Wander, ESoldierActionStatus.None, ESoldierActionStatus.None);
         }
