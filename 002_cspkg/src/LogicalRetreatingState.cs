@@ -54,7 +54,7 @@ public class LogicalRetreatingState : LogicalSoldierActionState
 			}
 		}
 		// Outgoing only: when moving has arrived, change to idle
-		else if (soldier.CurrentMovementFrame == 0 && 
+		if (soldier.CurrentMovementFrame == 0 && 
 			soldier.PendingMovementTargetPositions.Count == 0 && 
 			soldier.CurrentMovementStatus == ESoldierMovementStatus.Moving)
 		{		
