@@ -53,13 +53,16 @@ public class PreSkillRoutine : WorldTimerRoutine
         {
             LogicalSkillManager.Instance.OnPreSkillTrigger(false, null);
         }
-        // The skill's EndActive is called even when activation is skipped, which requires
-        // owner.Skill to be non-null at this point.
+        // The skill's EndActive is called even when activation is skipped, provided
+        // owner.Skill is non-null at this point.
         if (owner.IsValidTarget() && owner.Skill != null && owner.Skill.IsEnable(true) && owner.Skill.Active(owner))
         {
             owner.OnActiveSkill();
         }
-        owner.Skill.EndActive();
+        if (owner.Skill != null)
+        {
+            owner.Skill.EndActive();
+        }
         return true;
     }
 }
