@@ -483,14 +483,8 @@ public sealed class LogicalSyncManager : WISubsystem
         }
         else
         {
-            // Remove all sync events (they will be sent again).
-            countOfConfirmedSyncEvents = this.outboxOfSyncEvents.Count;
-            this.outboxOfSyncEvents.Clear();
-
-            // The index moves forward by the dropped count so that later batches keep numbering on
-            // from where this batch would have ended. Example: confirmed 4 and 3 events dropped
-            // gives 7.
-            this.latestIndexOfConfirmedSyncEvents += countOfConfirmedSyncEvents;
+            // Keep all sync events in the outbox (they will be sent again), and the index at the
+            // last confirmed one, so that the next batch is numbered from there again.
         }
         this.isPendingForConfirmation = false;
     }
