@@ -289,9 +289,7 @@ public class LogicalTrapsData
     /// </summary>
     public int GetResearchCenterLevel(int level)
     {
-        // This uses the setting helper, so a read past the last level grows the list and returns 0
-        // instead of logging.
-        LogicalTrapsData.LogicalTrapsDataPerLevel dlist = GetDataPerLevelWhenSetting(level, "LogicalTrapsDataPerLevel.GetResearchCenterLevel()");
+        LogicalTrapsData.LogicalTrapsDataPerLevel dlist = GetDataPerLevelWhenGetting(level, "LogicalTrapsDataPerLevel.GetResearchCenterLevel()");
         if (dlist == null)
         {
             return 0;
