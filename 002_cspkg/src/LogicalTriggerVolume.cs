@@ -115,6 +115,16 @@ public class LogicalTriggerVolume : LogicalActor, ILogicalVerifiable
                 }
             }
         }
+
+        for (int i = this.actorInVolume.Count - 1; i >= 0; --i)
+        {
+            LogicalActor actor = this.actorInVolume[i];
+            if (!actorList.Contains(actor))
+            {
+                this.actorInVolume.RemoveAt(i);
+                TriggerExit(actor);
+            }
+        }
     }
 
     private bool IsInVolume(LogicalActor actor)
