@@ -69,11 +69,12 @@ public static class LogicalTypes
     public static int BookTypeNameToBookTypeID(string BookTypeName)
     {
         // The None initialisation is overwritten by TryParseToEnum, so on failure the result is
-        // the first sorted member of EBookTypeID, which is None (-1).
+        // set back to None (-1).
         EBookTypeID eNum = EBookTypeID.None;
         if (!TryParseToEnum(BookTypeName, out eNum))
         {
             // Only reported, not thrown; the caller still receives the fallback ID.
+            eNum = EBookTypeID.None;
             WICore.GeneralError(string.Format("BookTypeNameToBookTypeID Failed! With Name: {0}", BookTypeName));
         }
 
