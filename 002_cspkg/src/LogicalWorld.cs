@@ -1109,9 +1109,9 @@ public sealed class LogicalWorld : WISubsystem
             for (int i = 0; i < actorsDeferredToAddList.Count; ++i)
             {
                 LogicalActor actor = actorsDeferredToAddList[i];
-                // AddActor runs here after ticking has ended, so a deferred actor enters actorList
-                // but is added a second time to the game lists and the per-map list.
-                AddActor(actor);
+                // AddActor already put a deferred actor into the game lists and the per-map list,
+                // so only actorList is filled here.
+                actorList.Add(actor);
             }
             actorsDeferredToAddList.Clear();
         }
