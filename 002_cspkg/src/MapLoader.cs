@@ -124,6 +124,8 @@ public class MapLoader : MonoBehaviour
         LogicalMapLoader.Instance.EventGetDefaultMapFileName -= new LogicalMapLoader.GetDefaultMapFileNameHandler(EventGetDefaultMapFileName);
 
         LogicalMapLoader.Instance.EventLogicalInGameEditorCreated -= new LogicalMapLoader.LogicalInGameEditorCreated(EventLogicalInGameEditorCreated);
+
+        LogicalMapLoader.Instance.EventIsDesingerMode -= new LogicalMapLoader.IsDesingerMode(DetermineIsInDesignerMode);
         
         LogicalMapLoader.Instance.EventLogicalGunBoatCreated -= new LogicalMapLoader.LogicalGunBoatCreatedHandler(EventLogicalGunBoatCreated);
         LogicalMapLoader.Instance.EventLogicalTransporterCreated -= new LogicalMapLoader.LogicalTransporterCreatedHandler(EventLogicalTransporterCreated);
