@@ -23,6 +23,8 @@ public class MatchBattleController : IGUISubsystem
 
 	private byte[] friendOpenId = null;
 	private int friendLevel = 0;
+	private bool matchWithFriendsHelp = false;
+	private int friendHelpDiamondCost = 0;
 	
 	public bool IsRevengable = false;
 	public int EnemyLogIndexForRevenge;
@@ -170,6 +172,10 @@ public class MatchBattleController : IGUISubsystem
 	public bool GoToMatchWithFriendsHelp(FriendsHelpData friendsHelpData)
 	{
 		BattleData.currentFriendsHelpData = friendsHelpData;
+		needBuyFriendHelpTimes = false;
+		buyFriendHelpTimes = false;
+		friendOpenId = null;
+		friendLevel = 0;
 		int diamondCostAmount = 0;
 		if (friendsHelpData != null && friendsHelpData.is_help_able == 1)
 		{
@@ -189,6 +195,7 @@ public class MatchBattleController : IGUISubsystem
 			friendLevel = OperationUtil.GetPlayerLevelByExperience(friendsHelpData.exp);
 		}
 
+		friendHelpDiamondCost = diamondCostAmount;
 		if (CheckSoldierNumber(true) && CheckCostWithFriendsHelp(diamondCostAmount))
 		{
 			return ConnectToServerForMatch();
@@ -216,6 +223,7 @@ public class MatchBattleController : IGUISubsystem
 
 	private bool CheckSoldierNumber(bool isWithFriendsHelp = false)
 	{
+		matchWithFriendsHelp = isWithFriendsHelp;
 		//only in attack battle
 		if (currentGameMode == EGameMode.Attack && currentPlayMode != EGameplayMode.Defence)
 		{
@@ -415,7 +423,7 @@ public class MatchBattleController : IGUISubsystem
 				
 				SetOperationId(oid);
 			}
-			else if (CheckCost())
+			else if (matchWithFriendsHelp ? CheckCostWithFriendsHelp(friendHelpDiamondCost) : CheckCost())
 				ConnectToServerForMatch();
 		}
 	}
