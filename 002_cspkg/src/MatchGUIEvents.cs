@@ -115,8 +115,11 @@ public class MatchGUIEvents : IMatchGUIEvents, IGUISubsystem
 		if (controller != null && controller.skillPointController != null)
 		{
 			GameObject panel = controller.skillPointController.SkillPointDisplayPanel;
-			// The current scale is stored as the rest scale that OnScaleUpFinished tweens back to.
-			skillPointDefaultScale = panel.transform.localScale;
+			// The first scale read is stored as the rest scale that OnScaleUpFinished tweens back to.
+			if (skillPointDefaultScale == Vector3.zero)
+			{
+				skillPointDefaultScale = panel.transform.localScale;
+			}
 			TweenScale tweenScale = TweenScale.Begin(panel.gameObject, 0.1f, skillPointDefaultScale * 1.3f);
 			EventDelegate.Add(tweenScale.onFinished, OnScaleUpFinished, true);
 		}
