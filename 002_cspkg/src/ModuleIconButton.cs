@@ -166,6 +166,7 @@ public class ModuleIconButton : MonoBehaviour
 		tipsNumber = number;
 		TipsNumberLabel.text = number.ToString();
 		bool isNodeVisiable = number > 0;
+		TipsNumberLabel.gameObject.SetActive(true);
 		// Only switches to the count backdrop when the node turns on; a node already shown as a
 		// red dot keeps its dot backdrop while the count changes.
 		if (isNodeVisiable && !TipsNode.activeSelf)
