@@ -23,7 +23,7 @@ public class MonoBehaviourSingleton<T> : MonoBehaviourBase where T : MonoBehavio
     {
         get
         {
-            // Once any singleton of this T has been destroyed, Instance returns null for the rest
+            // Once the application has begun quitting, Instance returns null for the rest
             // of the run, so callers must handle null.
             if (applicationIsQuitting)
             {
@@ -75,8 +75,13 @@ public class MonoBehaviourSingleton<T> : MonoBehaviourBase where T : MonoBehavio
 
     public void OnDestroy()
     {
-        // Set on any destroy, not only at quit, so destroying the instance also blocks recreating
-        // it.
+        // Clears the cached instance only when this object is it; recreation is blocked only
+        // at quit.
+        if (_instance == this) _instance = null;
+    }
+
+    private void OnApplicationQuit()
+    {
         applicationIsQuitting = true;
     }
 }
