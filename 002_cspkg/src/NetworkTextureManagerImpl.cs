@@ -275,6 +275,8 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
                 string error = www.error;
                 int size = GetHeaderInt(HEADERNAME_SIZE, headers);
                 string status = GetHeaderString(HEADERVALUE_STATUS, headers);
+                // Removed before the callbacks run, so a callback can request the url again.
+                networkTextureDict.Remove(url);
                 // A response without a positive Content-Length counts as a failure even when a
                 // texture was decoded.
                 if (headers != null
@@ -315,9 +317,8 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
             for (int i = 0; i < count; i++)
             {
                 url = receivedlist[i];
-                if (networkTextureDict.ContainsKey(url))
+                if (data != null)
                 {
-                    data = networkTextureDict[url];
                     data.callbackList.Clear();
                     // The WWW goes back to the pool here; this is the only place a finished WWW
                     // becomes reusable.
@@ -327,8 +328,6 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
                     // callback.
                     data.url = null;
                     data.createTimeStamp = 0;
-
-                    networkTextureDict.Remove(url);
                 }
             }
         }
@@ -350,10 +349,12 @@ public class NetworkTextureManagerImpl : INetworkTextureManager
             && (data.callbackList.Count > 0))
         {
             // Count is read once; callbacks added during the loop are not called.
-            int count = data.callbackList.Count;
+            List<NetworkTextureManager.DownloadTextureCallback> callbacks =
+                new List<NetworkTextureManager.DownloadTextureCallback>(data.callbackList);
+            int count = callbacks.Count;
             for (int i = 0; i < count; i++)
             {
-                NetworkTextureManager.DownloadTextureCallback callback = data.callbackList[i];
+                NetworkTextureManager.DownloadTextureCallback callback = callbacks[i];
                 if (callback != null)
                 {
                     callback(data.url, isSuccess, texture, headers);
