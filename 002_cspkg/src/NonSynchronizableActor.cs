@@ -10,11 +10,15 @@ public class NonSynchronizableActor : MonoBehaviour
     protected HundredfoldIntPosition referenceDirection = new HundredfoldIntPosition(1, 1, 0);
 
     /// <summary>
-    /// Registration happens here, so every instance, including one added with AddComponent, is
+    /// Registration happens in Awake, so every live instance, including one added with AddComponent, is
     /// tracked by the manager from creation. Status starts as None, so the manager skips it until a
     /// status is set.
     /// </summary>
     public NonSynchronizableActor()
+	{
+	}
+
+    protected virtual void Awake()
 	{
         EAddNonSynchronizableActorResult addActorResult = NonSynchronizableActorManager.Instance.AddNonSynchronizableActor(this);		// register
         ActorStatus = ENonSynchronizableActorStatus.None;
