@@ -60,7 +60,7 @@ public sealed class NonSynchronizableActorManager : WISubsystem
             for ( int i = 0; i < nonSynchronizableActorsPendingToAddList.Count; i++ )
             {
                 NonSynchronizableActor tempActor = nonSynchronizableActorsPendingToAddList[i];
-                AddNonSynchronizableActor( tempActor );
+                nonSynchronizableActorList.Add( tempActor );
             }
             nonSynchronizableActorsPendingToAddList.Clear();
         }
