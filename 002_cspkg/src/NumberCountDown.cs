@@ -71,6 +71,7 @@ public class NumberCountDown : MonoBehaviour
         else
         {
             tween.ResetToBeginning();
+            tween.enabled = true;
         }
         tween.delay = delay;
         tween.duration = duration;
