@@ -164,11 +164,11 @@ public class NumberIconWidget : MonoBehaviour
             if(pveDropSpriteManager != null && chapterSprite != null && soulSprite != null && dataProperty.pveDropID != 0)
             {
                 pveDropSpriteManager.SetActive(true);
-                // For books only the chapter sprite is set. Its active state is not touched here,
-                // so a soul or other drop shown earlier can leave it hidden.
+                // For books the chapter sprite is set and shown.
                 if (LogicalTypes.GetPropTypeByID(dataProperty.pveDropID) == EPropType.EP_Book)
                 {
                     chapterSprite.spriteNameHeight = GUISpriteUtil.GetBookChapterSpriteName(dataProperty.pveDropID);
+                    chapterSprite.gameObject.SetActive(true);
                     soulSprite.gameObject.SetActive(false);
                 }
                 else if (LogicalTypes.GetPropTypeByID(dataProperty.pveDropID) == EPropType.EP_Soul)
