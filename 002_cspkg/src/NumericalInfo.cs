@@ -72,6 +72,10 @@ public class NumericalInfo : MonoBehaviour
             {
                 spriteIcon.transform.gameObject.SetActive(false);
             }
+            else
+            {
+                spriteIcon.transform.gameObject.SetActive(true);
+            }
             spriteIcon.spriteName = iconName;
 
             UISpriteData sd = spriteIcon.GetAtlasSprite();
