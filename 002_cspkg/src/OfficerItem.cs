@@ -293,13 +293,18 @@ public class OfficerItem : MonoBehaviourBase
                 {
                     recruitButton.gameObject.SetActive(true);
 
-                    // Only ever disables; nothing here re-enables or un-grays the button when
-                    // enough souls arrive later.
+                    // Disables and grays the button without enough souls; otherwise restores it.
                     if(haveSoulNum < recruitCostSoulNum)
                     {
                         recruitButton.enabled = false;
                         recruitButton.transform.Find("mask3").gameObject.SetActive(false);
                         SetButtonGrayScale(recruitButton, true);
+                    }
+                    else
+                    {
+                        recruitButton.enabled = true;
+                        recruitButton.transform.Find("mask3").gameObject.SetActive(true);
+                        SetButtonGrayScale(recruitButton, false);
                     }
                 }
 
