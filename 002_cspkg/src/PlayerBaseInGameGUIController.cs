@@ -92,6 +92,7 @@ public class PlayerBaseInGameGUIController : MonoBehaviour, IGUISubsystem {
                     foreach(SpriteRenderer spriteRenderer in spriteRendererList) {
                         if(spriteRenderer.sortingLayerName == SortingLayers.inGameHud && spriteRenderer.sortingOrder > layerOrder) {
                             hitInfo = info;
+                            layerOrder = spriteRenderer.sortingOrder;
                             break;
                         }
                     }
