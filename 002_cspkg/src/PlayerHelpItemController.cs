@@ -102,6 +102,7 @@ protected void CheckActionBtnStatus()
 			CheckStatusInOpenPanelState();
 			break;
 		case EActionType.WorldMap:
+			itemStatus = EPlayerHelpItemStatus.WorldMap;
 			break;
 		default:
 			break;
@@ -284,6 +285,19 @@ private void SetActionBtnByStatus()
 	// Cleared first because SetItem can run again on the same item, and listeners would otherwise
 	// pile up.
 	actionBtn.onClick.Clear();
+	actionBtn.isEnabled = true;
+	if(actionBtnBGSprite != null)
+	{
+		actionBtnBGSprite.SetGrayScale(false);
+	}
+	if(actionBtnNameSprite != null)
+	{
+		actionBtnNameSprite.SetGrayScale(false);
+	}
+	if(actionBtnMaskSprite != null)
+	{
+		actionBtnMaskSprite.SetGrayScale(false);
+	}
 	switch(itemStatus)
 	{
 		case EPlayerHelpItemStatus.None:
