@@ -117,10 +117,8 @@ public class PopupFriendMenu : MonoBehaviour
 			pv = UIWidget.Pivot.Bottom;
 		}
 
-		if (pv != pivot)
+		if (pv != pivot && tooltipWidget != null)
 		{
-			// This is reached only when pivot changed, so tooltipWidget is non-null here; with no
-			// widget pv always equals pivot.
 			tooltipWidget.pivot = pv;
 			t.hasChanged = true;
 		}
@@ -150,7 +148,7 @@ public class PopupFriendMenu : MonoBehaviour
 				Vector3 localPos = pos;
 	
 				localPos.x = screenPos.x;
-				arrowTransform.position = uiCamera.ViewportToWorldPoint(localPos);
+				arrowTransform.position = localPos;
 		        arrowTransform.hasChanged = true;
 	
 				arrowTransform = ArrowLeft.transform;
