@@ -32,8 +32,8 @@ public class PropGainApproachPanel : GUIWindow {
         int j = 0;
         if (iApproachListCount >= 1)
         {
-            // Rows are only ever added, never removed, so rows left over from a prop with more
-            // approaches keep their old content.
+            // Rows are only ever added, never removed; rows left over from a prop with more
+            // approaches are hidden after filling.
             while(approachListGrid.transform.childCount < iApproachListCount)
             {
                 NGUITools.AddChild(approachListGrid.gameObject, approachListGrid.transform.GetChild(0).gameObject);
@@ -43,6 +43,7 @@ public class PropGainApproachPanel : GUIWindow {
             // filled, which decides where the extra text row goes.
             for (; j < iApproachListCount; ++j)
             {
+                approachListGrid.transform.GetChild(j).gameObject.SetActive(true);
                 ApproachItem approachItem = approachListGrid.transform.GetChild(j).GetComponent<ApproachItem>();
                 if (approachItem != null)
                 {
@@ -50,20 +51,25 @@ public class PropGainApproachPanel : GUIWindow {
                 }
             }
         }
+        for (int k = j; k < approachListGrid.transform.childCount; ++k)
+        {
+            approachListGrid.transform.GetChild(k).gameObject.SetActive(false);
+        }
 
         if (logicalData.GainApproachTID != string.Empty)
         {
             GameObject gainApproachObj = null;
-            // With no list entries the template row itself shows the text; otherwise a new row is
-            // cloned after the filled ones.
+            // With no list entries the template row itself shows the text; otherwise the row after
+            // the filled ones does, cloned if there is none.
             if (j == 0)
             {
                 gainApproachObj = approachListGrid.transform.GetChild(0).gameObject;
             }
             else
             {                
-                gainApproachObj = NGUITools.AddChild(approachListGrid.gameObject, approachListGrid.transform.GetChild(0).gameObject);
+                gainApproachObj = j < approachListGrid.transform.childCount ? approachListGrid.transform.GetChild(j).gameObject : NGUITools.AddChild(approachListGrid.gameObject, approachListGrid.transform.GetChild(0).gameObject);
             }
+            gainApproachObj.SetActive(true);
             ApproachItem gainApproachItem = gainApproachObj.GetComponent<ApproachItem>();
             if (gainApproachItem != null)
             {
