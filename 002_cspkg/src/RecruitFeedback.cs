@@ -72,11 +72,12 @@ public class RecruitFeedback : MonoBehaviour {
         }
 
         HeroInfo officerInfo = DataManager.Instance.officerData.GetHeroInfoByID(officerID);
-        // HeroStarData is used here and on the next lines before the null check further down, so
-        // that check never guards these lines.
-        characterNameLab.text = L10NUtil.GetText(officerInfo.HeroStarData.GetHeroNameTID());
+        if (officerInfo.HeroStarData != null)
+        {
+            characterNameLab.text = L10NUtil.GetText(officerInfo.HeroStarData.GetHeroNameTID());
 
-        characterSprite.spriteNameHeight = officerInfo.HeroStarData.GetHeroIcon();
+            characterSprite.spriteNameHeight = officerInfo.HeroStarData.GetHeroIcon();
+        }
         AdjustOfficerSpritePosition(characterSprite, (EUnitTypeID)officerInfo.ID);
 
         if (officerInfo.HeroStarData != null)
