@@ -558,7 +558,7 @@ public class SelectButtonController: IGUISubsystem
                         {
                             SelectButtonPropertySoldier skillButtonProperty = (SelectButtonPropertySoldier)buttons[i].selectButtonProperty;
                             LogicalSoldier soldier = LogicalWorld.Instance.Game.GetSoldierByGroupID(skillButtonProperty.soldierGroupId);
-                            if (soldier.IsValidTarget() && soldier.Skill != null && soldier.Skill.AttackRange > 0)
+                            if (soldier != null && soldier.IsValidTarget() && soldier.Skill != null && soldier.Skill.AttackRange > 0)
                             {
                                 if (buttons[i] != button && buttons[i].isActive)
                                 {
