@@ -56,8 +56,8 @@ class SelfMutilationRangeHeal : SkillEffectNugget
                 // The list is shared with IsAutoCastSuitable, so it is cleared before every query.
                 targetList.Clear();
 
-                // Team 1 gathers only soldiers within a fixed 350 radius; the other team uses
-                // defenderAffectRadius and filters by team below.
+                // Team 1 gathers only soldiers within a fixed 350 radius; the other team gathers
+                // all units within defenderAffectRadius.
                 if (targetUnit.GetTeamNum() == 1)
                 {
                     LogicalGridCell.Instance.GetSoldierInRadius(targetUnit.Location, 350, ref targetList );
@@ -66,7 +66,7 @@ class SelfMutilationRangeHeal : SkillEffectNugget
                     {
                         for (int i = 0; i < targetList.Count; i++)
                         {
-                            if (!targetList[i].IsValidTarget() || targetList[i] == targetUnit)
+                            if (!targetList[i].IsValidTarget() || targetList[i] == targetUnit || targetList[i].GetTeamNum() != targetUnit.GetTeamNum())
                             {
                                 continue;
                             }
