@@ -62,6 +62,7 @@ public class SoundManager : MonoBehaviour
         {
             sourcesAssets[i] = audioAsset;           
             FMOD_StudioSystem.instance.PlayOneShot(sourcesAssets[i].id, transform.position);
+            break;
         }
 	}
 }
