@@ -83,6 +83,7 @@ public class SpeechBubble:MonoBehaviour {
 
         // Completed stays false until the whole text is shown, whether written instantly or by
         // typewriter.
+        StopTypewriting();
         finished = false;
         textSection = text;
 
