@@ -251,7 +251,17 @@ public class SplashSceneGUILoader : MonoBehaviour, IGUISubsystem
 
             if (!AssetStore.Instance.LoadPackage(bundle, pkgs[i].TAG, isLastPkg))
             {
-                yield return false;
+                if (GUIManager.Instance.GUICommonController != null && AssetStore.Instance.SplashAssetsReady())
+                {
+                    string title = L10NUtil.GetText("TID_LOAD_ASSETBUNDLE_FAIL_TITLE");
+                    string message = L10NUtil.GetText("TID_LOAD_ASSETBUNDLE_FAIL_MESSAGE");
+                    GUIManager.Instance.GUICommonController.ShowMessageBox(message, OnLoadAssetFailedConfirm, title);
+                }
+                else
+                {
+                    isLoadAssetFailed = true;
+                }
+                yield break;
             }
 
             // Base bundles stay loaded until the level starts or this object is destroyed; all
