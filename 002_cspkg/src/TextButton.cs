@@ -230,12 +230,12 @@ public class TextButton : MonoBehaviour
 			}
 			if (string.IsNullOrEmpty(iconSpriteName))
 			{
-				// An empty icon name hides the icon, and nothing here turns it back on when a
-				// later icon is valid.
+				// An empty icon name hides the icon; a later valid icon shows it again.
 				IconSprite.gameObject.SetActive(false);
 			}
 			else
 			{
+				IconSprite.gameObject.SetActive(true);
 				IconSprite.spriteNameWidth = iconSpriteName;
 			}
 		}
