@@ -87,6 +87,7 @@ public class TransporterAnim : MonoBehaviour
         currentRotation.x = localRotation.X;
         currentRotation.y = localRotation.Y;
         currentRotation.z = localRotation.Z;
+        currentMovementFrame = 0;
 	}
 	
 	#endregion
