@@ -35,6 +35,8 @@ public class TreasureBoxPanelController : GUIWindow
 
     float rollLotteryEffectMaxTime = 5f;
 
+    bool buyAllRequestSent;
+
 
     public override void Show(GameObject target, EGUIWindowPriority priority = EGUIWindowPriority.Normal, EGUIWindowShowMode mode = EGUIWindowShowMode.Exclusive)
     {
@@ -410,7 +412,7 @@ public class TreasureBoxPanelController : GUIWindow
                     ShowLotteryResultFromServer();
                     break;
                 }
-                else if (!BattleData.GetCurrentBattleInfo().IsRecievedLotteryResult())
+                else if (!BattleData.GetCurrentBattleInfo().IsRecievedLotteryResult() && Time.time <= startLotteryTime + rollLotteryEffectMaxTime)
                 {
                     // One pass lights each box for 0.05 seconds, so five boxes take about 0.25
                     // seconds per lap. The pass stops early once the result arrives, and the next
@@ -537,13 +539,14 @@ public class TreasureBoxPanelController : GUIWindow
         buyAllBtn.isEnabled = false;
         // This loop has no timeout. It sends the buy-all request only after the server confirms
         // the win, and keeps polling every 0.2 seconds until it does.
+        buyAllRequestSent = false;
         StartCoroutine(ConfirmVictoryOnServerToReqBuyAllLotteryBox());
         for (int i = 0; i < allTreasureBoxList.Count; i++)
         {
             allTreasureBoxList[i].ShowTreasureBoxOnBuyAll();
         }
-        // Unlike a draw, the next chance opens after a fixed three seconds whether or not the
-        // server has answered.
+        // Unlike a draw, the next chance opens after three seconds, once the buy-all request has
+        // been sent, whether or not the server has answered.
         StartCoroutine(WaitAndCheckNextLotteryOpportunity());
     }
 
@@ -556,6 +559,7 @@ public class TreasureBoxPanelController : GUIWindow
             if (DataManager.Instance.GetConfirmMatchVictoryOnServerResult())
             {
                 OnlineClient.Instance.OnlineRequest_Battle_BuyAllDropLotteryBox(curIslandID, curIslandType, curTownHallLevel,curLotteryID);
+                buyAllRequestSent = true;
                 break;
             }
         }
@@ -564,6 +568,10 @@ public class TreasureBoxPanelController : GUIWindow
     protected IEnumerator WaitAndCheckNextLotteryOpportunity()
     {
         yield return new WaitForSeconds(3f);
+        while (!buyAllRequestSent)
+        {
+            yield return null;
+        }
         CheckLotteryOpportunity();
     }
 
