@@ -323,7 +323,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 						// Picking the type already loaded only offers the empty space; if any
 						// soldiers of that type are on board the row reads as already filled and
 						// shows no cost, because refilling goes through the supply button instead.
-						if (troopTypeID == SelectedTransporter.TroopData.SoldierType)
+						if (SelectedTransporter.TroopData != null && troopTypeID == SelectedTransporter.TroopData.SoldierType)
 						{
 							num -= SelectedTransporter.TroopData.SoldierNum;
 							// Clamped at zero so a transporter holding more than the current
@@ -348,7 +348,7 @@ public class TroopSupplymentGUIHud : GUIWindow
 							// what the loaded troop is worth, so switching only charges the extra.
 							// Example: a new troop costing 500 over a loaded troop worth 200 shows
 							// 300; a result of zero or less shows "0".
-							int costAddition = costGold - OperationUtil.GetTrainGoldForSoldier(SelectedTransporter.TroopData.SoldierType, SelectedTransporter.TroopData.SoldierNum);
+							int costAddition = costGold - (SelectedTransporter.TroopData != null ? OperationUtil.GetTrainGoldForSoldier(SelectedTransporter.TroopData.SoldierType, SelectedTransporter.TroopData.SoldierNum) : 0);
 							if (num > 0)
 							{
 								label_cost.gameObject.SetActive(true);
