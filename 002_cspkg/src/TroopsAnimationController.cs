@@ -136,6 +136,7 @@ public class TroopsAnimationController : AnimationController
     {
         anim.SetBool(runAnimationID, false);
         anim.SetBool(idleAnimationID, false);
+        anim.SetBool(walkAnimationID, false);
 
         
         if(hasAttackAnim)
