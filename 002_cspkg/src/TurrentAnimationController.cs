@@ -170,7 +170,7 @@ public class TurrentAnimationController : AnimationController
                 LogicalWorld.Instance.Game.CurrentGameMode == EGameMode.Operate)
             {
                 // Tanks and units that are being built or upgraded do not sweep idly.
-                if(logicalUnit is LogicalTank || logicalUnit.InBuildingProcess() || logicalUnit.InUpgradingProcess())
+                if(logicalUnit is LogicalTank || (logicalUnit != null && (logicalUnit.InBuildingProcess() || logicalUnit.InUpgradingProcess())))
                 {
                     // 坦克目前没有chuangt
                     return;
@@ -193,7 +193,7 @@ public class TurrentAnimationController : AnimationController
 
     protected bool CanBuildingTurrentAnimation()
     {
-        return !(logicalUnit.IsStunned() || logicalUnit.InBuildingProcess() || logicalUnit.InUpgradingProcess());
+        return logicalUnit != null && !(logicalUnit.IsStunned() || logicalUnit.InBuildingProcess() || logicalUnit.InUpgradingProcess());
     }
 
     /// <summary>
