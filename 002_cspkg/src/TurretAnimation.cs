@@ -153,9 +153,9 @@ public class TurretAnimation : MonoBehaviour
             currentFlip = false;
         }
 
-        // Half-cell width derived from the sprite count; this divides by zero on a single sprite,
+        // Half-cell width derived from the sprite count; a single sprite always maps to frame 0,
         // and OnEnable only guards against an empty array.
-        int BaseDir = 180 / ((turretSprites.Length - 1) * 2);
+        float BaseDir = turretSprites.Length > 1 ? 180f / ((turretSprites.Length - 1) * 2) : 180f;
 
         // Example with 11 sprites: BaseDir is 9, so an angle of 90 degrees gives 90 / 9 * 0.5 = 5,
         // the middle sprite.
