@@ -26,6 +26,12 @@ public class UI2DSpriteAnimationVisibleTrigger : MonoBehaviour
 		CheckAnimatorsEnable();
 	}
 
+	private void OnDisable()
+	{
+		// Deactivation stops any pending delay coroutine, so visibility checks resume here.
+		enableCheckAnimators = true;
+	}
+
     private void OnBecameVisible()
     {
         if (enableCheckAnimatorsDelayFrames == 0 && AnimationDelayFramesMax > 0) {
