@@ -52,6 +52,7 @@ public class UILabelOutline : BaseTextOutline
             !localTransform.hasChanged
             && s.Equals(_lastText)
             && _lastCharaterSize == textLabel.fontSize
+            && outlineColor.a == textLabel.color.a
             && gameObject.activeSelf == textOutlineObject.activeSelf)
             return;
 
