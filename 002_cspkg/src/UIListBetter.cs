@@ -292,9 +292,8 @@ public abstract class UIListBetter : MonoBehaviour, IUIListBetter
         {
             if (currentItems[i] != null)
             {
-                // Null slots are left in place and only counted. If a null comes before the last
-                // valid cell, the copies below can pick up a null.
-                sortRecycleArray[i] = currentItems[i];
+                // Valid cells are packed to the front, so the first count slots hold no null.
+                sortRecycleArray[count] = currentItems[i];
                 count += 1;
             }
         }
@@ -344,8 +343,8 @@ public abstract class UIListBetter : MonoBehaviour, IUIListBetter
                 finalList[i] = sortRecycleArray[i];
                 finalList[i].SetViewToInvisible();
             }
-            // When the counts are equal the old array is reused as it stands.
-            finalList = sortRecycleArray;
+            // When the counts are equal and no slot was null, the old array is reused as it stands.
+            if (count == argumentLength) finalList = sortRecycleArray;
         }
         sortRecycleArray = null;
 
@@ -399,7 +398,7 @@ public abstract class UIListBetter : MonoBehaviour, IUIListBetter
                 if (monoBehaviour != null)
                 {
                     monoBehaviour.gameObject.SetActive(false);
-                    GameObject.Destroy(monoBehaviour);
+                    GameObject.Destroy(monoBehaviour.gameObject);
                 }
             }
             listItems = null;
