@@ -72,8 +72,13 @@ public class UINetworkTexture : MonoBehaviour
         {
             return;
         }
+        if (!string.IsNullOrEmpty(textureUrl))
+        {
+            NetworkTextureManager.Instance.RemoveReference(textureUrl);
+        }
         if (string.IsNullOrEmpty(url))
         {
+            textureUrl = url;
             SetTexture(DefaultTexture);
         }
         else if (!string.Equals(textureUrl, url))
@@ -129,10 +134,10 @@ public class UINetworkTexture : MonoBehaviour
                 GameObject.Destroy(targetSpriteRender.sprite);
             }
             targetSpriteRender.sprite = null;
-            if(!string.IsNullOrEmpty(textureUrl))
-            {
-                NetworkTextureManager.Instance.RemoveReference(textureUrl);
-            }
+        }
+        if(!string.IsNullOrEmpty(textureUrl))
+        {
+            NetworkTextureManager.Instance.RemoveReference(textureUrl);
         }
     }
 }
