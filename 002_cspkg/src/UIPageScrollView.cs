@@ -113,7 +113,21 @@ public class UIPageScrollView : MonoBehaviour, IUIPageScrollView
             totalPageCount = adapter.GetUIPageScrollViewCount(this);
 
         if (totalPageCount == 0)
+        {
+            if (levelsPanelContents != null)
+            {
+                for (int i = 0; i < levelsPanelContents.Length; i++)
+                {
+                    if (levelsPanelContents[i] != null)
+                    {
+                        (levelsPanelContents[i] as MonoBehaviour).gameObject.SetActive(false);
+                        cacheLevelsPanelContents.AddLast(levelsPanelContents[i]);
+                        levelsPanelContents[i] = null;
+                    }
+                }
+            }
             return;
+        }
 
         int currentShowIndex = currentScrolledIndex;
 
@@ -288,11 +302,10 @@ public class UIPageScrollView : MonoBehaviour, IUIPageScrollView
     public bool NextPage()
     {
         int indexToGo = currentScrolledIndex + elementsPerPage;
-        // This clamps currentScrolledIndex, not indexToGo, so indexToGo can still exceed the last
-        // page.
-        if (currentScrolledIndex > totalPageCount - elementsPerPage)
+        // Keeps indexToGo within the last page.
+        if (indexToGo > totalPageCount - 1)
         {
-            currentScrolledIndex = totalPageCount - elementsPerPage;
+            indexToGo = totalPageCount - 1;
         }
 
         return GoToPage(indexToGo, true);
@@ -322,6 +335,13 @@ public class UIPageScrollView : MonoBehaviour, IUIPageScrollView
                 currentScrolledIndex = 0;
             }
 
+            //reloadcontents
+            if (oldCurrentScrolledIndex != currentScrolledIndex)
+            {
+                // Pages are reloaded only when the index actually changed.
+                ReloadContents();
+            }
+
             Vector3 target = Vector3.zero;
             switch (Alignment)
             {
@@ -346,13 +366,6 @@ public class UIPageScrollView : MonoBehaviour, IUIPageScrollView
                 // its updates without a visible slide.
                 ContentScrollView.panel.transform.localPosition = startingScrollPosition - target - Vector3.right;
                 MoveBy(target);
-            }
-
-            //reloadcontents
-            if (oldCurrentScrolledIndex != currentScrolledIndex)
-            {
-                // Pages are reloaded only when the index actually changed.
-                ReloadContents();
             }
 
             if (adapter != null)
