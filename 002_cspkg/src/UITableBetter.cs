@@ -22,8 +22,8 @@ public class UITableBetter : UIListBetter
 
     protected override ListBetterItem[] GetCurrentItems()
     {
-        // GetComponents searches only this object, not its children.
-        return listTable.GetComponents<ListBetterItem>();
+        // GetComponentsInChildren searches this object and its children, inactive ones too.
+        return listTable.GetComponentsInChildren<ListBetterItem>(true);
     }
 
     protected override int GetCellWidth()
