@@ -123,7 +123,7 @@ public sealed class UnitManager : WISubsystem
                 {
                     // An object is reused only if its logical type matches exactly, not a
                     // subclass, and it is inactive. Because the match is by type, a reused object
-                    // keeps its old logicalUnit reference. Only the team and transform are reset.
+                    // is rebound to the new logicalUnit, and its team and transform are reset.
                     return unit.logicalUnit.GetType() == logicalUnit.GetType() && !g.activeInHierarchy;
                 }
 
@@ -136,6 +136,7 @@ public sealed class UnitManager : WISubsystem
 
             if (script != null)
             {
+                script.logicalUnit = logicalUnit;
                 script.Initialize(teamNum);
             }
 
