@@ -595,6 +595,7 @@ public class Villager : NonSynchronizableActor
             return;
         }
 
+        PendingMovementTargetPositions.Clear();
         PendingMovementAndTotalFrame newPendingMovement = new PendingMovementAndTotalFrame();
         for (int i = 1; i < route.Count; i++)
         {
