@@ -426,7 +426,7 @@ public class WorldMapBuildingButtonEvents
                     {
                         inWorldMapObjectData.pveEliteAttrib.RemainAttackTimes--;
                     }
-                    OnlineClient.Instance.OnlineRequest_World_PVESweep_Mopup(inWorldMapObjectData.mapID, false);
+                    OnlineClient.Instance.OnlineRequest_World_PVESweep_Mopup(inWorldMapObjectData.id, false);
                 }
                 else
                 {
