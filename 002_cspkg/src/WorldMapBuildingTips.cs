@@ -149,7 +149,7 @@ public class WorldMapBuildingTips : MonoBehaviour
                 // The drop node is reparented under whichever panel is visible, so it shows with
                 // that panel.
                 DropRewardNode.transform.parent = NotFreeItems.transform;
-                if (DropRewardNode.activeSelf)
+                if (!DropRewardNode.activeSelf)
                 {
                     DropRewardNode.SetActive(true);
                 }
@@ -176,7 +176,7 @@ public class WorldMapBuildingTips : MonoBehaviour
             if (isDisplayDropRewards)
             {
                 DropRewardNode.transform.parent = FreeItems.transform;
-                if (DropRewardNode.activeSelf)
+                if (!DropRewardNode.activeSelf)
                 {
                     DropRewardNode.SetActive(true);
                 }
