@@ -93,6 +93,7 @@ public class WorldMapBuildingTooltip : PopupTooltip
 		DrawSubButtons();
 		Reposition();
 		// Colliders stay off until the reposition finishes in Update.
+		colliders = null;
 		EnableBoxColiders(false);
 
 		Display(worldPosition);
