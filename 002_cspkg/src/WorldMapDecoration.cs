@@ -142,7 +142,7 @@ public class WorldMapDecoration : MonoBehaviour
 	/// Indexed by the value from GetSpriteDirectionFromOrientation (0..4); X is never negative
 	/// because left-facing directions are drawn by flipping the sprite instead.
 	/// </summary>
-	protected float[] directionsX = new float[] { 0, 0.707f, 1, 0.707f, 1 };
+	protected float[] directionsX = new float[] { 0, 0.707f, 1, 0.707f, 0 };
 	protected float[] directionsY = new float[] { -1, -0.707f, 0, 0.707f, 1 };
 
 	public GameObject main;
