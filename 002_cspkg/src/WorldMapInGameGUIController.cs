@@ -190,9 +190,12 @@ public class WorldMapInGameGUIController : MonoBehaviour
             float minFOV = cameraController.camMinFOV;
             float maxFOV = cameraController.camMaxFOV;      
             CheckWorldMapBuildingButtonTextSize(fov, minFOV, maxFOV, ignoreLastFov);
-            // lastFOV is updated even when the span was too small, so slow zooming under 0.15 per
-            // move never rescales the labels.
-            lastFOV = fov;
+            // lastFOV only advances when the labels were rescaled, so slow zooming accumulates
+            // until the span exceeds the minimum.
+            if (ignoreLastFov || Mathf.Abs(lastFOV - fov) > ChangeTextSizeMinFovSpan)
+            {
+                lastFOV = fov;
+            }
         }
     }
 
