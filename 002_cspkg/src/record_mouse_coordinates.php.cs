@@ -224,8 +224,8 @@ public class Tutorial
 	
 		// A tutorial that is not mainline reports its step as done as soon as it is no longer
 		// pending. This also happens when it was canceled or had no guidelines, because
-		// accomplishing clears the current guideline.
-		if (!Mainline && !IsPending())
+		// either of those finishes it.
+		if (!Mainline && (!IsPending() || this.finished))
 		{
 			MonoBehaviourSingleton<TutorialManager>.Instance.SetTutorialStepDone(Mainline, Step);	
 		}
