@@ -136,7 +136,7 @@ public class ActivityContentTables : ActivityContentBase
 								adjustIconByWidth = false;
 								contentText = String.Format("x{0}", resourceNum);
 								
-								EPropType type = LogicalTypes.GetPropTypeByID(prop.ID);
+								EPropType type = LogicalTypes.GetPropTypeByID(resourcePropId);
 								contentIsSoul = (type == EPropType.EP_Soul);
 							}
 							else if (resourceType != EResourceType.None)
