@@ -53,9 +53,7 @@ public class AttackSoldierGridController : MonoBehaviour
                 {
                     SelectButton old = oldButtons[i];
                     old.gameObject.SetActive(false);
-                    // This destroys only the SelectButton component. The button objects stay as
-                    // inactive children of the grid.
-                    Destroy(old);
+                    Destroy(old.gameObject);
                 }
                 NGUITools.SetActiveChildren(grid.gameObject, false);
             }
