@@ -326,6 +326,29 @@ public class LogicTests
     }
 
     [Fact]
+    public void AModifierThatRunsOutLeavesAttackSpeedAndHitpointCapAsTheyWere()
+    {
+        LogicalGame game = LoadBattle(6);
+        HundredfoldIntPosition center = Building(game, EUnitTypeID.Housing).GetHundredfoldCenterPosition();
+        LogicalHeavy heavy = Deploy<LogicalHeavy>(game, EUnitTypeID.Heavy, center + new HundredfoldIntPosition(0, -600), 0);
+        heavy.EnableLookingForEnemy = false;
+        int attackSpeed = heavy.attackSpeed;
+        int maxHitpoints = heavy.maxHitpoints;
+        heavy.hitpoints -= 50;
+
+        heavy.AddModifier(new AttributeModifier(AttributeModifier.AttributeType.AttackSpeed, 0.6f, 100));
+        heavy.AddModifier(new AttributeModifier(AttributeModifier.AttributeType.HP, 100, 100, true));
+        Assert.Equal(maxHitpoints + 100, heavy.maxHitpoints);
+        for (int frame = 0; frame < 12; ++frame)
+        {
+            LogicalWorld.Instance.Update();
+        }
+
+        Assert.Equal(attackSpeed, heavy.attackSpeed);
+        Assert.Equal(maxHitpoints, heavy.maxHitpoints);
+    }
+
+    [Fact]
     public void PathGoesAroundABlockingBuilding()
     {
         LogicalGame game = LoadBattle(3);
