@@ -73,6 +73,17 @@ public class TutorialTests : IDisposable
     }
 
     [Fact]
+    public void ADialogueFinishedByATapReportsItsEndOnce()
+    {
+        StartTests.SignInHome("10001");
+        int ends = 0;
+        TutorialManager.Instance.BeginDialogue(Dialogue.ESide.BottomLeft, L10NUtil.GetText("TID_TUTORIAL_WELCOME"), null, accomplishDelegate: success => ++ends);
+        TapDialogue("TID_TUTORIAL_WELCOME");
+        StartTests.FramesUntil(() => false, 30);
+        Assert.Equal(1, ends);
+    }
+
+    [Fact]
     public void ASecondSignInResumesAfterTheLastSavedStep()
     {
         StartTests.SignInHome("20002");
