@@ -34,6 +34,8 @@ public class GUIBattleDefenceController : GUIBattleController
     {
         defencePlacingController = null;
 
+        defenceButton = null;
+
         accelerateButton = null;
 
         retreatButton = null;
