@@ -82,6 +82,21 @@ public class SettingsTests : IDisposable
         Assert.False(Program.Find(Setup + "buttonUploadLog").GetComponent<UIButton>().enabled);
     }
 
+    // A failed server operation's report asks in its box before the log goes up.
+    [Fact]
+    public void AFailedOperationsReportUploadsTheLogOnlyOnceItsBoxSaysOk()
+    {
+        string uploads = Path.Combine(Application.persistentDataPath, FileUploader.UploadFolder);
+        int before = Directory.Exists(uploads) ? Directory.GetFiles(uploads).Length : 0;
+
+        GUISystemEventObject report = new GUISystemEventObject(GUISystemEventType.ShowErrorTips);
+        report.SetAdditionalData("CollectMine Failed! Result:1");
+        GUIManager.Instance.DispatchEvent(report);
+        Assert.Equal(before, Directory.Exists(uploads) ? Directory.GetFiles(uploads).Length : 0);
+        Tap(MessageBox + "okButton");
+        Assert.Equal(before + 1, Directory.GetFiles(uploads).Length);
+    }
+
     [Fact]
     public void APickedGraphicsLevelAsksToRestartAndCancelKeepsTheOldOne()
     {
