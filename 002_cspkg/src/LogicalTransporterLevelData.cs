@@ -92,9 +92,7 @@ public class LogicalTransporterLevelData
     /// </summary>
     public int GetUnitCapacity(int level)
     {
-        // This uses the setting helper, so reading an unset level above the count grows the list
-        // and returns zero rather than logging.
-        LogicalTransporterLevelData.LogicalTransporterDataPerLevel dlist = GetDataPerLevelWhenSetting(level, "LogicalTransporterDataPerLevel.GetUnitCapacity()");
+        LogicalTransporterLevelData.LogicalTransporterDataPerLevel dlist = GetDataPerLevelWhenGetting(level, "LogicalTransporterDataPerLevel.GetUnitCapacity()");
         if (dlist == null)
         {
             return 0;
