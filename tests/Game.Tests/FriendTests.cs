@@ -138,4 +138,20 @@ public class FriendTests : IDisposable
         Assert.True(StartTests.FramesUntil(() => Program.Find(cost) != null, 300));
         Assert.Equal((GameServer.PlayerState.FriendHelpCost * LogicalData.GetFriendsHelpCostCoefficient(1)).ToString(), Label(cost));
     }
+
+    [Fact]
+    public void ABoughtHelpIsStillAskedForWhenTheEmptyBoatsAreConfirmed()
+    {
+        const string Windows = "UI Root CommonGUI/Center/";
+        // Bravo helped once today, so his help costs diamonds; the boats are empty.
+        server.Player.FriendHelpsToday["player-2"] = 1;
+        StartTests.Tap("UI Root CommonGUI/BottomRight/UIBtnNavButtonRound/ThisButton");
+        StartTests.Tap(Windows + "UIWinPVELevelsPanel/ContentPageScrollView/LevelsPanelContent_0/Widget/Buildings/building_2001");
+        StartTests.Tap("UI Root GUI/Center/UICtlWorldTooltip/popupButtonPrefab(Clone)[1]");
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinFriendsHelp/Grid/listitem(0)/FriendsHelpInfoItem(Clone)/waitForFreeHelp/diamondCostAmountLabel") != null, 300));
+        StartTests.Tap(Windows + "UIWinFriendsHelp/Grid/listitem(0)");
+        StartTests.Tap(Windows + "UIWinFriendsHelp/StartBattleButton");
+        StartTests.Tap(Windows + "MessageBox/okButton");
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinConfirm/ConfirmPanel_Diamond") != null, 60));
+    }
 }
