@@ -305,6 +305,36 @@ public class LogicTests
     }
 
     [Fact]
+    public void TheSelfMutilationHealOfAnAttackerHealsItsAlliesNotTheEnemy()
+    {
+        LogicalGame game = LoadBattle(7);
+        // On the beach, far out of the machine gun's range: the general Liu Bei, an ally and an
+        // enemy (team 0) within his heal's 350.
+        HundredfoldIntPosition spot = new HundredfoldIntPosition(3000, 300);
+        LogicalSoldier caster = Deploy<LogicalSoldier>(game, EUnitTypeID.LiuBei, spot);
+        LogicalHeavy ally = Deploy<LogicalHeavy>(game, EUnitTypeID.Heavy, spot + new HundredfoldIntPosition(200, 0));
+        LogicalHeavy enemy = Deploy<LogicalHeavy>(game, EUnitTypeID.Heavy, spot + new HundredfoldIntPosition(0, 200), 0);
+        caster.EnableLookingForEnemy = ally.EnableLookingForEnemy = enemy.EnableLookingForEnemy = false;
+        // A general's hit points come with his growth info, which this battle has none of.
+        caster.maxHitpoints = caster.hitpoints = 1000;
+        ally.TakeDamage(new DamageInfo { damage = 50 });
+        enemy.TakeDamage(new DamageInfo { damage = 50 });
+        int allyHitpoints = ally.hitpoints, enemyHitpoints = enemy.hitpoints;
+
+        Assert.Equal(ESkillType.SMRangeHeal, caster.Skill.SkillType);
+        caster.Skill.Active(caster);
+        caster.Skill.OnDelayExecute();
+        for (int frame = 0; frame < 60; ++frame)
+        {
+            LogicalWorld.Instance.Update();
+        }
+
+        Assert.True(caster.hitpoints < caster.maxHitpoints);
+        Assert.True(ally.hitpoints > allyHitpoints);
+        Assert.Equal(enemyHitpoints, enemy.hitpoints);
+    }
+
+    [Fact]
     public void DamagePassesArmourAndABuildingAtZeroDiesAndFreesItsGround()
     {
         LogicalGame game = LoadBattle(9);
