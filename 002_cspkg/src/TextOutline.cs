@@ -118,6 +118,7 @@ public class TextOutline : BaseTextOutline
             s.Equals(_lastCleanText) &&
              !fovChanged &&
             _lastCharaterSize == textMesh.characterSize &&
+            outlineColor.a == textMesh.color.a &&
             gameObject.activeSelf == textOutlineObject.activeSelf)
             return;
 
