@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -70,6 +71,30 @@ public class BuildingTests : IDisposable
             Assert.Equal(0u, onServer.build_end_time);
             Assert.InRange(server.Player.BuildingSpeedup.used_speedup_seconds_today, 55, 60);
             Assert.True(StartTests.FramesUntil(() => DataManager.Instance.playerProfile.BuildingFreeSpeedUpTimeLeft == 300 - server.Player.BuildingSpeedup.used_speedup_seconds_today, 60));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void AVillagerSentOnANewRouteMidWalkWalksOnlyTheNewRoute()
+    {
+        GameServer.GameServerHost server = StartTests.StartSplash();
+        try
+        {
+            StartTests.SignInHome();
+            Villager villager = NonSynchronizableActorManager.Instance.VillagerList[0];
+            HundredfoldIntPosition start = villager.Location;
+            HundredfoldIntPosition end = new HundredfoldIntPosition(start.R + 200, start.S);
+            // A route given while another is still queued replaces it, as a builder sent to a building
+            // mid-wander walks there from where it stands.
+            villager.StartMovementByRoute(new List<HundredfoldIntPosition> { start, new HundredfoldIntPosition(start.R, start.S + 200), new HundredfoldIntPosition(start.R + 200, start.S + 200) });
+            villager.StartMovementByRoute(new List<HundredfoldIntPosition> { start, end });
+            PendingMovementAndTotalFrame segment = Assert.Single(villager.PendingMovementTargetPositions);
+            Assert.Equal(start, segment.StartPosition);
+            Assert.Equal(end, segment.EndPosition);
         }
         finally
         {
