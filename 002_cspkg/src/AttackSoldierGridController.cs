@@ -19,6 +19,17 @@ public class AttackSoldierGridController : MonoBehaviour
         // The grid is laid out in rows of 2, filled in reverse.
         grid.RepositionInReverseRow(2);
         // The skill cooldown display is polled every 0.5 seconds until no living hero remains.
+        RestartSkillPolling();
+    }
+
+    void OnEnable()
+    {
+        RestartSkillPolling();
+    }
+
+    private void RestartSkillPolling()
+    {
+        CancelInvoke("UpdateSkillButtonStatus");
         InvokeRepeating("UpdateSkillButtonStatus", 0.5f, 0.5f);
     }
 
@@ -42,9 +53,7 @@ public class AttackSoldierGridController : MonoBehaviour
                 {
                     SelectButton old = oldButtons[i];
                     old.gameObject.SetActive(false);
-                    // This destroys only the SelectButton component. The button objects stay as
-                    // inactive children of the grid.
-                    Destroy(old);
+                    Destroy(old.gameObject);
                 }
                 NGUITools.SetActiveChildren(grid.gameObject, false);
             }
@@ -88,6 +97,7 @@ public class AttackSoldierGridController : MonoBehaviour
             // buttons are cached.
             cachedButtons = grid.GetComponentsInChildren<SelectButton>();
             grid.RepositionInReverseRow(2);
+            RestartSkillPolling();
         }
     }
 

@@ -34,7 +34,11 @@ public class GUIBattleDefenceController : GUIBattleController
     {
         defencePlacingController = null;
 
+        defenceButton = null;
+
         accelerateButton = null;
+
+        retreatButton = null;
 
         matchReultController = null;
     }
