@@ -52,8 +52,7 @@ public class PersistanceDataManager
 	/// </summary>
 	public void BattleRewardSave(int islandId, LogicalIslandReward victoryReward)
 	{
-		bool flag = islandId <= 0 || victoryReward == null;
-		if (flag)
+		if (islandId <= 0 || victoryReward == null)
 		{
 			return;
 		}
@@ -67,8 +66,7 @@ public class PersistanceDataManager
 	/// </summary>
 	public LogicalIslandReward BattleRewardGet(int islandId)
 	{
-		bool flag = islandId <= 0;
-		if (flag)
+		if (islandId <= 0)
 		{
 			return null;
 		}
@@ -78,8 +76,7 @@ public class PersistanceDataManager
 
 	public void BattleRewardDelete(int islandId)
 	{
-		bool flag = islandId <= 0;
-		if (flag)
+		if (islandId <= 0)
 		{
 			return;
 		}

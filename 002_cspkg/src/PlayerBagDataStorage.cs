@@ -97,19 +97,16 @@ public class PlayerBagDataStorage : IDataStore
 	public bool UseProp(int propID, int propNum)
 	{
 		PropInfo propInfo = this.propList.Find((PropInfo prop) => prop.propID == propID);
-		bool flag = propInfo != null;
 		bool result;
-		if (flag)
+		if (propInfo != null)
 		{
-			bool flag2 = propNum > propInfo.propCount;
-			if (flag2)
+			if (propNum > propInfo.propCount)
 			{
 				result = false;
 			}
 			else
 			{
-				bool flag3 = propNum == propInfo.propCount;
-				if (flag3)
+				if (propNum == propInfo.propCount)
 				{
 					this.propList.Remove(propInfo);
 				}
@@ -133,9 +130,8 @@ public class PlayerBagDataStorage : IDataStore
 	public bool RomoveProp(int propID)
 	{
 		PropInfo propInfo = this.propList.Find((PropInfo prop) => prop.propID == propID);
-		bool flag = propInfo != null;
 		bool result;
-		if (flag)
+		if (propInfo != null)
 		{
 			this.propList.Remove(propInfo);
 			result = true;
@@ -163,8 +159,7 @@ public class PlayerBagDataStorage : IDataStore
 	/// </summary>
 	public void UpdatePropInfo(msg.CSBagUpdate bagInfo)
 	{
-		bool flag = bagInfo.currency_delta != 0;
-		if (flag)
+		if (bagInfo.currency_delta != 0)
 		{
 			this.Currency = bagInfo.currency;
 		}
@@ -172,12 +167,10 @@ public class PlayerBagDataStorage : IDataStore
 		{
 			EPropType propTypeByID = LogicalTypes.GetPropTypeByID(current.data);
 			PropInfo propInfo = this.propList.Find((PropInfo prop) => prop.propID == current.data);
-			bool flag2 = propInfo != null;
-			if (flag2)
+			if (propInfo != null)
 			{
 				// A count of zero means the prop is gone, so its entry is dropped.
-				bool flag3 = current.num == 0;
-				if (flag3)
+				if (current.num == 0)
 				{
 					this.propList.Remove(propInfo);
 				}
@@ -188,8 +181,7 @@ public class PlayerBagDataStorage : IDataStore
 			}
 			else
 			{
-				bool flag4 = current.num != 0;
-				if (flag4)
+				if (current.num != 0)
 				{
 					this.AddProp(propTypeByID, current.data, current.num);
 				}
@@ -203,8 +195,7 @@ public class PlayerBagDataStorage : IDataStore
 	/// </summary>
 	private void AddProp(EPropType propType, int propID, int propNum)
 	{
-		bool flag = propType == EPropType.EP_Soul;
-		if (flag)
+		if (propType == EPropType.EP_Soul)
 		{
 			LogicalSoulData souleDataByID = LogicalData.GetSouleDataByID(propID);
 			SoulProp item = new SoulProp(souleDataByID, propID, propNum);
@@ -212,8 +203,7 @@ public class PlayerBagDataStorage : IDataStore
 		}
 		else
 		{
-			bool flag2 = propType == EPropType.EP_Book;
-			if (flag2)
+			if (propType == EPropType.EP_Book)
 			{
 				LogicalBookData bookDataByID = LogicalData.GetBookDataByID(propID);
 				BookProp item2 = new BookProp(bookDataByID, propID, propNum);
@@ -221,8 +211,7 @@ public class PlayerBagDataStorage : IDataStore
 			}
 			else
 			{
-				bool flag3 = propType == EPropType.EP_Star;
-				if (flag3)
+				if (propType == EPropType.EP_Star)
 				{
 					LogicalStarData starDataByID = LogicalData.GetStarDataByID(propID);
 					StarProp item3 = new StarProp(starDataByID, propID, propNum);
@@ -230,8 +219,7 @@ public class PlayerBagDataStorage : IDataStore
 				}
 				else
 				{
-					bool flag4 = propType == EPropType.EP_DisposableProp;
-					if (flag4)
+					if (propType == EPropType.EP_DisposableProp)
 					{
 						LogicalDisposablePropData disposablePropDataByID = LogicalData.GetDisposablePropDataByID(propID);
 						DisposableProp item4 = new DisposableProp(disposablePropDataByID, propID, propNum);
@@ -253,8 +241,7 @@ public class PlayerBagDataStorage : IDataStore
 		foreach (msg.BagItem current in bagInfo.items)
 		{
 			EPropType propTypeByID = LogicalTypes.GetPropTypeByID(current.data);
-			bool flag = current.num != 0;
-			if (flag)
+			if (current.num != 0)
 			{
 				this.AddProp(propTypeByID, current.data, current.num);
 			}
@@ -264,9 +251,8 @@ public class PlayerBagDataStorage : IDataStore
 	public LogicalPropBaseData GetPropBaseData(int id)
 	{
 		PropInfo propInfo = this.propList.Find((PropInfo prop) => prop.propID == id);
-		bool flag = propInfo == null;
 		LogicalPropBaseData result;
-		if (flag)
+		if (propInfo == null)
 		{
 			result = null;
 		}
@@ -287,9 +273,8 @@ public class PlayerBagDataStorage : IDataStore
 	public int GetPropCount(int id)
 	{
 		PropInfo propInfo = this.GetPropInfo(id);
-		bool flag = propInfo != null;
 		int result;
-		if (flag)
+		if (propInfo != null)
 		{
 			result = propInfo.propCount;
 		}
@@ -307,25 +292,21 @@ public class PlayerBagDataStorage : IDataStore
 	/// </summary>
 	public void ModifyPropCount(int propID, int deltaCount)
 	{
-		bool flag = deltaCount == 0;
-		if (!flag)
+		if (deltaCount != 0)
 		{
 			PropInfo propInfo = this.GetPropInfo(propID);
-			bool flag2 = propInfo != null;
-			if (flag2)
+			if (propInfo != null)
 			{
 				propInfo.propCount += deltaCount;
 				propInfo.propCount = ((propInfo.propCount >= 999) ? 999 : propInfo.propCount);
-				bool flag3 = propInfo.propCount <= 0;
-				if (flag3)
+				if (propInfo.propCount <= 0)
 				{
 					this.propList.Remove(propInfo);
 				}
 			}
 			else
 			{
-				bool flag4 = deltaCount > 0;
-				if (flag4)
+				if (deltaCount > 0)
 				{
 					deltaCount = ((deltaCount >= 999) ? 999 : deltaCount);
 					EPropType propTypeByID = LogicalTypes.GetPropTypeByID(propID);

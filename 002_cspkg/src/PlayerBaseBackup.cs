@@ -45,16 +45,14 @@ public class PlayerBaseBackup : IDataStore
 	/// </summary>
 	public void NotifyBuildingCreateStateChanged(int uniqueIndex, bool cancelCreating)
 	{
-		bool flag = cancelCreating;
-		if (flag)
+		if (cancelCreating)
 		{
 			this.RemoveBackup(uniqueIndex);
 		}
 		else
 		{
 			LogicalBuilding logicalBuilding = this.GetLogicalBuilding(uniqueIndex);
-			bool flag2 = logicalBuilding != null;
-			if (flag2)
+			if (logicalBuilding != null)
 			{
 				this.UpdateBackup(logicalBuilding);
 			}
@@ -64,8 +62,7 @@ public class PlayerBaseBackup : IDataStore
 	public void NotifyBuildingUpgradeStateChanged(int uniqueIndex)
 	{
 		LogicalBuilding logicalBuilding = this.GetLogicalBuilding(uniqueIndex);
-		bool flag = logicalBuilding != null;
-		if (flag)
+		if (logicalBuilding != null)
 		{
 			this.UpdateBackup(logicalBuilding);
 		}
@@ -76,8 +73,7 @@ public class PlayerBaseBackup : IDataStore
 		for (int i = 0; i < LogicalWorld.Instance.Game.BuildingList.Count; i++)
 		{
 			LogicalBuilding logicalBuilding = LogicalWorld.Instance.Game.BuildingList[i];
-			bool flag = logicalBuilding != null;
-			if (flag)
+			if (logicalBuilding != null)
 			{
 				this.UpdateBackup(logicalBuilding);
 			}
@@ -87,8 +83,7 @@ public class PlayerBaseBackup : IDataStore
 	private void RemoveBackup(int uniqueIndex)
 	{
 		MapObjectData mapObjectData = this._buildingList.FirstOrDefault((MapObjectData e) => e.build_index == uniqueIndex);
-		bool flag = mapObjectData != null;
-		if (flag)
+		if (mapObjectData != null)
 		{
 			this._buildingList.Remove(mapObjectData);
 		}
@@ -100,16 +95,14 @@ public class PlayerBaseBackup : IDataStore
 	/// </summary>
 	private void UpdateBackup(LogicalBuilding building)
 	{
-		bool flag = building == null || !LogicalTypes.IsValidTypeID(building.data);
-		if (flag)
+		if (building == null || !LogicalTypes.IsValidTypeID(building.data))
 		{
 			WICore.GeneralWarning("PlayerBaseBackup::BackupBuilding invalid building");
 		}
 		else
 		{
 			MapObjectData mapObjectData = this._buildingList.FirstOrDefault((MapObjectData e) => e.build_index == building.uniqueIndex);
-			bool flag2 = mapObjectData == null;
-			if (flag2)
+			if (mapObjectData == null)
 			{
 				mapObjectData = new MapObjectData();
 				this._buildingList.Add(mapObjectData);
@@ -144,8 +137,7 @@ public class PlayerBaseBackup : IDataStore
 		for (int i = 0; i < this._buildingList.Count; i++)
 		{
 			MapObjectData mapObjectData = this._buildingList[i];
-			bool flag = mapObjectData != null && mapObjectData.data == typeID;
-			if (flag)
+			if (mapObjectData != null && mapObjectData.data == typeID)
 			{
 				return mapObjectData;
 			}

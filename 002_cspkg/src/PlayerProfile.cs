@@ -369,15 +369,13 @@ public class PlayerProfile : IDataStore
 	{
 		this.openId = openId;
 		string str = string.Empty;
-		bool flag = platform == WGPlatform.ePlat.QQPLATID;
-		if (flag)
+		if (platform == WGPlatform.ePlat.QQPLATID)
 		{
 			str = "0";
 		}
 		else
 		{
-			bool flag2 = platform == WGPlatform.ePlat.WXPLATID;
-			if (flag2)
+			if (platform == WGPlatform.ePlat.WXPLATID)
 			{
 				str = "1";
 			}
@@ -405,8 +403,7 @@ public class PlayerProfile : IDataStore
 			text += string.Format("{0:x2}", array2[i]);
 		}
 		byte[] bytes = Encoding.ASCII.GetBytes(text);
-		bool flag = this.teaEncryptionKeyA == null;
-		if (flag)
+		if (this.teaEncryptionKeyA == null)
 		{
 			this.teaEncryptionKeyA = new byte[16];
 		}
@@ -485,8 +482,7 @@ public class PlayerProfile : IDataStore
 	public void UpdateBuildingFreeSpeedUpTimeMaxByLevelUp(int timeMax)
 	{
 		int num = timeMax - this.buildingFreeSpeedUpTimeMax;
-		bool flag = num > 0;
-		if (flag)
+		if (num > 0)
 		{
 			this.buildingFreeSpeedUpTimeLeft += num;
 			this.buildingFreeSpeedUpTimeMax = timeMax;
@@ -501,8 +497,7 @@ public class PlayerProfile : IDataStore
 	public void UpdateResearchFreeSpeedUpTimeMaxByLevelUp(int timeMax)
 	{
 		int num = timeMax - this.researchFreeSpeedUpTimeMax;
-		bool flag = num > 0;
-		if (flag)
+		if (num > 0)
 		{
 			this.researchFreeSpeedUpTimeLeft += num;
 			this.researchFreeSpeedUpTimeMax = timeMax;
@@ -517,8 +512,7 @@ public class PlayerProfile : IDataStore
 	public void UpdateTroopFreeSpeedUpTimeMaxByLevelUp(int timeMax)
 	{
 		int num = timeMax - this.troopFreeSpeedUpTimeMax;
-		bool flag = num > 0;
-		if (flag)
+		if (num > 0)
 		{
 			this.troopFreeSpeedUpTimeLeft += num;
 			this.troopFreeSpeedUpTimeMax = timeMax;
