@@ -12,7 +12,7 @@ public partial class GUIFactory
 		UIAnchor anchor = this.GetAnchor(attachAnchor, attachLayer);
 		if (anchor == null)
 		{
-			return (T)((object)null);
+			return null;
 		}
 		return this.AttachAsset<T>(assetTypeID, anchor.gameObject, localPosition, hide);
 	}
@@ -23,7 +23,7 @@ public partial class GUIFactory
 		if (prefab == null)
 		{
 			WICore.GeneralWarning(string.Format("AttachAsset can't find the asset {0}", assetTypeID));
-			return (T)((object)null);
+			return null;
 		}
 		GameObject gameObject = NGUITools.AddChild(parent, prefab);
 		gameObject.name = prefab.name;
@@ -48,7 +48,7 @@ public partial class GUIFactory
 		UIAnchor anchor = this.GetAnchor(attachAnchor, attachLayer);
 		if (anchor == null)
 		{
-			return (T)((object)null);
+			return null;
 		}
 		GameObject gameObject = NGUITools.AddChild(anchor.gameObject);
 		gameObject.name = typeof(T).Name;

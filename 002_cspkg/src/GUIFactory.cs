@@ -69,7 +69,7 @@ public partial class GUIFactory : IGUISubsystem
 		if (config == null)
 		{
 			// A null config yields null with no warning.
-			return (T)((object)null);
+			return null;
 		}
 		return this.AttachAsset<T>(config.assetTypeID, config.localPosition, config.attachAnchor, config.attachLayer, false);
 	}

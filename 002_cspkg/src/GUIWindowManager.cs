@@ -104,7 +104,7 @@ public class GUIWindowManager : WISubsystem
 
 	protected T AttachWindow<T>(EGUIWindowTypeID guiWindowTypeID, EAssetTypeID assetTypeID, Vector3 localPosition = default(Vector3), EGUIAnchor attachAnchor = EGUIAnchor.Center, EGUILayer attachLayer = EGUILayer.CommonGUI, bool hide = false) where T : GUIWindow
 	{
-		T result = (T)((object)null);
+		T result = null;
 		if (!global::GUIWindowManager.EnableGUIWindowManager || this.guiWindowStoreDictionary == null)
 		{
 			return result;
@@ -127,7 +127,7 @@ public class GUIWindowManager : WISubsystem
 
 	public T CheckCreateWindow<T>(EGUIWindowTypeID windowTypeID, EAssetTypeID assetTypeID, bool isAwake, Vector3 localPosition = default(Vector3), EGUIAnchor attachAnchor = EGUIAnchor.Center, EGUILayer attachLayer = EGUILayer.CommonGUI, bool hide = false) where T : GUIWindow
 	{
-		T result = (T)((object)null);
+		T result = null;
 		GUIWindowData gUIWindowInfo = global::GUIWindowManager.Instance.GetGUIWindowInfo(windowTypeID);
 		if (gUIWindowInfo != null)
 		{
