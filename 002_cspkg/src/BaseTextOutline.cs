@@ -74,17 +74,17 @@ public class BaseTextOutline : MonoBehaviour
 
 	public int GetCount()
 	{
-		int result = 8;
+		int result = COUNT_OUTLINEONLY;
 		switch (this.OutlineType)
 		{
 		case OutlineType.OutlineOnly:
-			result = 8;
+			result = COUNT_OUTLINEONLY;
 			break;
 		case OutlineType.OutlineWithLightShadow:
-			result = 12;
+			result = COUNT_WithLightShadow;
 			break;
 		case OutlineType.OutlineWithStrongShadow:
-			result = 16;
+			result = COUNT_WithStrongShadow;
 			break;
 		}
 		return result;
@@ -173,7 +173,7 @@ public class BaseTextOutline : MonoBehaviour
 		case 7:
 			// With 8 copies the last slot closes the outline straight below instead of starting a
 			// shadow column.
-			zero = ((count == 8) ? global::BaseTextOutline.vectorSimpleLast : global::BaseTextOutline.vector7);
+			zero = ((count == COUNT_OUTLINEONLY) ? global::BaseTextOutline.vectorSimpleLast : global::BaseTextOutline.vector7);
 			break;
 		case 8:
 			zero = global::BaseTextOutline.vector8;
@@ -186,7 +186,7 @@ public class BaseTextOutline : MonoBehaviour
 			break;
 		case 11:
 			// With 12 copies the last slot sits under the centre at -4, ending the light shadow.
-			zero = ((count == 12) ? global::BaseTextOutline.vectorNormalLast : global::BaseTextOutline.vector11);
+			zero = ((count == COUNT_WithLightShadow) ? global::BaseTextOutline.vectorNormalLast : global::BaseTextOutline.vector11);
 			break;
 		case 12:
 			zero = global::BaseTextOutline.vector12;

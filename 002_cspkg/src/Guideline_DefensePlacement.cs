@@ -68,7 +68,7 @@ public class Guideline_DefensePlacement : Guideline
 			// When the preferred spot is blocked, the eight neighbouring cells 4 units apart are
 			// tried. The break only leaves the inner loop, so the outer loop keeps running, and a
 			// later column can overwrite a spot that was already chosen.
-			if (!OperationUtil.CanCreateBuildingAt(targetID, targetPosition) || OperationUtil.HasBuildingInRadius(targetPosition, 3))
+			if (!OperationUtil.CanCreateBuildingAt(targetID, targetPosition) || OperationUtil.HasBuildingInRadius(targetPosition, placementTestRadius))
 			{
 				for (int i = -1; i <= 1; i++)
 				{
@@ -78,8 +78,8 @@ public class Guideline_DefensePlacement : Guideline
 						{
 							// For example, with i = 1 and j = -1, the candidate is targetPosition
 							// + (4, 0, -4).
-							Vector3 placementVector = this.targetPosition + new Vector3((float)(4 * i), 0f, (float)(4 * j));
-							if (OperationUtil.CanCreateBuildingAt(targetID, placementVector) && !OperationUtil.HasBuildingInRadius(placementVector, 3))
+							Vector3 placementVector = this.targetPosition + new Vector3((float)(placementCellWidth * i), 0f, (float)(placementCellWidth * j));
+							if (OperationUtil.CanCreateBuildingAt(targetID, placementVector) && !OperationUtil.HasBuildingInRadius(placementVector, placementTestRadius))
 							{
 								targetPosition = placementVector;
 								break;
@@ -97,7 +97,7 @@ public class Guideline_DefensePlacement : Guideline
 				{
 					if (k != 0 || i != 0)
 					{
-						Vector3 placementVector2 = this.targetPosition + new Vector3((float)(4 * k), 0f, (float)(4 * i));
+						Vector3 placementVector2 = this.targetPosition + new Vector3((float)(placementCellWidth * k), 0f, (float)(placementCellWidth * i));
 						if (UnitManager.GetUnitAt(placementVector2) == null)
 						{
 							targetPosition = placementVector2;

@@ -36,7 +36,7 @@ public class LoginGUIController : MonoBehaviour,IGUISubsystem
     /// Set by Login before every auth request, so the value here only matters until the first Login
     /// call.
     /// </summary>
-    private float AUTH_WAIT_TIME = 8f; // common waiting time.
+    private float AUTH_WAIT_TIME = AUTH_WAIT_TIME_COMMON; // common waiting time.
 
     #endregion
 

@@ -3087,7 +3087,7 @@ public sealed class NetworkManager : WISubsystem
     List<uint> notificationCMDList = new List<uint>();
     msg.CSProtoSerializer serializer = new CSProtoSerializer();
     msg.CSHeartbeat heartbeatData = new msg.CSHeartbeat();
-    TdrWriteBuf writeBuf = new TdrWriteBuf(65536);
+    TdrWriteBuf writeBuf = new TdrWriteBuf(BUFFER_LEN);
 
     /// <summary>
     /// lastSendTime uses GameClient.CurrentTime, the same clock as the resend check in Update.

@@ -298,7 +298,7 @@ public class PlayerBagDataStorage : IDataStore
 			if (propInfo != null)
 			{
 				propInfo.propCount += deltaCount;
-				propInfo.propCount = ((propInfo.propCount >= 999) ? 999 : propInfo.propCount);
+				propInfo.propCount = ((propInfo.propCount >= MAX_PROP_COUNT) ? MAX_PROP_COUNT : propInfo.propCount);
 				if (propInfo.propCount <= 0)
 				{
 					this.propList.Remove(propInfo);
@@ -308,7 +308,7 @@ public class PlayerBagDataStorage : IDataStore
 			{
 				if (deltaCount > 0)
 				{
-					deltaCount = ((deltaCount >= 999) ? 999 : deltaCount);
+					deltaCount = ((deltaCount >= MAX_PROP_COUNT) ? MAX_PROP_COUNT : deltaCount);
 					EPropType propTypeByID = LogicalTypes.GetPropTypeByID(propID);
 					this.AddProp(propTypeByID, propID, deltaCount);
 				}
