@@ -22,13 +22,13 @@ public partial class GUIFactory : IGUISubsystem
 		if (global::GUIFactory.panelHeight == 0)
 		{
 			global::GUIFactory.panelHeight = PANEL_HEIGHT_DEFAULT;
-			float num = (float)Screen.width * 1f / (float)Screen.height;
+			float aspectRatio = (float)Screen.width * 1f / (float)Screen.height;
 			// Screens narrower than 3:2 get a taller panel so the 3:2 width still fits, e.g.
 			// 1024x768: ceil(768*1.5) = 1152, height = ceil(640*1152/1024) = 720.
-			if (num < ADAPTE_ASPECTRATIO_MIN)
+			if (aspectRatio < ADAPTE_ASPECTRATIO_MIN)
 			{
-				int num2 = Mathf.CeilToInt((float)Screen.height * ADAPTE_ASPECTRATIO_MIN);
-				global::GUIFactory.panelHeight = Mathf.CeilToInt(PANEL_HEIGHT_DEFAULT * (float)num2 * 1f / (float)Screen.width);
+				int minAspectWidth = Mathf.CeilToInt((float)Screen.height * ADAPTE_ASPECTRATIO_MIN);
+				global::GUIFactory.panelHeight = Mathf.CeilToInt(PANEL_HEIGHT_DEFAULT * (float)minAspectWidth * 1f / (float)Screen.width);
 			}
 		}
 		return global::GUIFactory.panelHeight;
