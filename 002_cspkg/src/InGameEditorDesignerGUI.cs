@@ -121,11 +121,11 @@ public class InGameEditorDesignerGUI : MonoBehaviour {
         buildingIDs[ 14] = 1000007;        //1000007  Stone Storage
         buildingIDs[ 15] = 1000009;        //1000009  Vault
         buildingIDs[ 16] = 1000010;        //1000010  Data Room
-        buildingIDs[ 17] = 1000013;        //1000013  TeslaCannon
-        buildingIDs[ 18] = 1000018;        //1000018  RareArtifact
-        buildingIDs[ 19] = 1000008;        //1000008  Laboratory   
-        buildingIDs[ 20] = 1000004;        //1000004  MetalStorage   
-        buildingIDs[ 21] = 1000017;        //1000017  MetalMine     
+        buildingIDs[ 17] = 1000013;        //1000013  RareArtifact
+        buildingIDs[ 18] = 1000018;        //1000018  Laboratory
+        buildingIDs[ 19] = 1000008;        //1000008  MetalStorage
+        buildingIDs[ 20] = 1000004;        //1000004  MetalMine
+        buildingIDs[ 21] = 1000017;        //1000017  Boat
         
         int ID_CRATE_BASE = 1000031;
         int buildingArrIndex = 22;
