@@ -481,11 +481,8 @@ public sealed class LogicalSyncManager : WISubsystem
 
             this.latestIndexOfConfirmedSyncEvents = latestSyncEventIndex;
         }
-        else
-        {
-            // Keep all sync events in the outbox (they will be sent again), and the index at the
-            // last confirmed one, so that the next batch is numbered from there again.
-        }
+        // A refused batch keeps all its sync events in the outbox (they will be sent again), and the
+        // index at the last confirmed one, so that the next batch is numbered from there again.
         this.isPendingForConfirmation = false;
     }
 
