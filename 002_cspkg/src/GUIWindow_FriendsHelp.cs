@@ -354,12 +354,11 @@ public class GUIWindow_FriendsHelp : GUIWindow, IUIListBetterAdapter
 	{
 		if (index < FriendsHelpList.Count)
 		{
-			currentSelectedFriendsHelpData = FriendsHelpList[index];
-
 			// Clicking a friend who can help selects them. Clicking the same item again toggles
 			// it, and toggling it off clears the selection.
 			if (FriendsHelpList[index].is_help_able != 0)
 			{
+				currentSelectedFriendsHelpData = FriendsHelpList[index];
 				FriendsHelpInfoItem friendsHelpInfoItem = view as FriendsHelpInfoItem;
 				if (lastFriendsHelpInfoItem != friendsHelpInfoItem)
 				{

@@ -154,4 +154,22 @@ public class FriendTests : IDisposable
         StartTests.Tap(Windows + "MessageBox/okButton");
         Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinConfirm/ConfirmPanel_Diamond") != null, 60));
     }
+
+    [Fact]
+    public void TappingAFriendWhoCannotHelpKeepsTheHelperChosen()
+    {
+        const string Windows = "UI Root CommonGUI/Center/";
+        // Charlie is a friend too, after Bravo (less exp); Bravo's free help is chosen first.
+        server.Player.Friends.Add(Encoding.UTF8.GetBytes("player-3"));
+        StartTests.FramesUntil(() => false, 60);
+        GUIManager.Instance.GUIPlayerBaseController.ShowFriendsHelpWindow();
+        Assert.True(StartTests.FramesUntil(() => Program.Find(Windows + "UIWinFriendsHelp/Grid/listitem(1)") != null, 300));
+        GUIWindow_FriendsHelp window = Program.Find(Windows + "UIWinFriendsHelp").GetComponent<GUIWindow_FriendsHelp>();
+        FriendsHelpData bravo = (FriendsHelpData)window.GetItemData(null, 0);
+        Assert.True(StartTests.FramesUntil(() => window.currentSelectedFriendsHelpData == bravo, 60));
+        // Charlie cannot help today; a tap on him does not choose him.
+        ((FriendsHelpData)window.GetItemData(null, 1)).is_help_able = 0;
+        StartTests.Tap(Windows + "UIWinFriendsHelp/Grid/listitem(1)");
+        Assert.Same(bravo, window.currentSelectedFriendsHelpData);
+    }
 }
