@@ -566,11 +566,11 @@ public class LogicalDefenceModeGameInfo : LogicalGameInfo
             for (int j = 0; j < group.LogicalSoldierGroup.Count; j++)
             {
                 LogicalSoldier soldier = group.LogicalSoldierGroup[j];
-                soldier.SetActorStatus(EActorStatus.Inactive);
+                soldier.SetActorStatus(EActorStatus.Active);
             }
         }
-        // In defence mode the soldiers stay inactive at the start of the attack phase too; the
-        // only change is that the flag is set.
+        // The soldiers that PostStartMatch left inactive are activated for the attack phase, and
+        // the flag is set.
         game.HasEnterBeginBattle = true;
     }
 }

@@ -211,6 +211,25 @@ public class LogicTests
         Assert.Equal(400 - 19, housing.hitpoints);
     }
 
+    [Fact]
+    public void DefenceModesAttackPhaseActivatesTheSoldiersThatWaitedInactive()
+    {
+        LogicalGame game = StartAttack(1234, new List<msg.Troop>(), null);
+        LogicalBuilding housing = Building(game, EUnitTypeID.Housing);
+        LogicalRifleman rifleman = Deploy<LogicalRifleman>(game, EUnitTypeID.Rifleman, new HundredfoldIntPosition(3100, 2650));
+        // As the defence mode's PostStartMatch leaves its soldiers until the attack phase.
+        rifleman.SetActorStatus(EActorStatus.Inactive);
+
+        new LogicalDefenceModeGameInfo(new LogicalWayPointInfo[0], false).PostStartAttackInMatch(game);
+        for (int frame = 0; frame < 900 && housing.hitpoints == housing.maxHitpoints; ++frame)
+        {
+            LogicalWorld.Instance.Update();
+        }
+
+        Assert.True(game.HasEnterBeginBattle);
+        Assert.Equal(400 - 19, housing.hitpoints);
+    }
+
     /// <summary>
     /// A battle recorded as the game records it (deployments and a retreat pushed into the sync
     /// manager through the GUI's events, the sync events saved at the match end) and replayed from
