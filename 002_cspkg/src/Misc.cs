@@ -101,7 +101,8 @@ public class WIAppUpdateManager
 
     public void CheckAppUpdate()
     {
-        // Callbacks are registered before the request so an immediate response is not missed.
+        // Callbacks are registered and the timeout armed before the request, so an immediate
+        // response is not missed and its ack is not undone.
         isUpdating = true;
 
         WGPlatform.Instance.SetupUpdateCallbacks(
@@ -111,10 +112,10 @@ public class WIAppUpdateManager
             OnDownloadYYBProgressChanged,
             OnDownloadYYBStateChanged);
 
-        WGPlatform.Instance.WGCheckNeedUpdate();
-
         isRequestNotAcked = true;
         timeSinceRequestSent = 0.0f;
+
+        WGPlatform.Instance.WGCheckNeedUpdate();
     }
 
     /// <summary>
