@@ -124,16 +124,16 @@ public class WIAppUpdateManager
     /// </summary>
     public void StartSaveUpdate()
     {
-        WGPlatform.Instance.WGStartSaveUpdate(); // Call start
         state = WIAppUpdateState.WaitingForDownloading;
+        WGPlatform.Instance.WGStartSaveUpdate(); // Call start
     }
 
     public void StartCommonUpdate()
     {
-        WGPlatform.Instance.WGStartCommonUpdate();
         isRequestNotAcked = true;
         timeSinceRequestSent = 0.0f;
         state = WIAppUpdateState.WaitingForDownloading;
+        WGPlatform.Instance.WGStartCommonUpdate();
     }
 
     /// <summary>
