@@ -332,8 +332,8 @@ public class InputManager : WISubsystem
     }
 
     /// <summary>
-    /// enabledLayers is read only by the wheel path. Touch dispatch walks every layer regardless of
-    /// these flags.
+    /// A disabled layer's handlers are offered no new touch and no wheel; a touch they already
+    /// hold goes on to its end.
     /// </summary>
     public void DisableLayer(EInputLayer inputLayer)
     {
@@ -670,6 +670,11 @@ public class InputManager : WISubsystem
 
         for (int i = 0; i < inputLayers.Length; ++i)
         {
+            if (enabledLayers[i] == false)
+            {
+                continue;
+            }
+
             EInputLayer layer = inputLayers[i];
             List<TouchDelegateProfile> delegateGroups = GetTouchDelegateProfilesByLayer(layer);
             for (int j = 0; j < delegateGroups.Count; ++j)

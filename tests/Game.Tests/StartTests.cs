@@ -190,4 +190,37 @@ public class StartTests : IDisposable
             server.Stop();
         }
     }
+
+    // With the ground's input layer disabled, a touch on the house reaches no ground handler: the
+    // house is not selected. Enabled again, the same touch selects it.
+    [Fact]
+    public void ATouchOnADisabledLayerIsOfferedToNoneOfItsHandlers()
+    {
+        GameServer.GameServerHost server = StartSplash();
+        try
+        {
+            SignInHome();
+            Unit house = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.Housing);
+            Vector3 seen = Vector3.zero;
+            Assert.True(FramesUntil(() => { Vector3 at = Camera.main.WorldToScreenPoint(house.transform.position); bool still = (at - seen).sqrMagnitude < 1f; seen = at; return still; }, 300));
+            if (house.CanCollectResource())
+            {
+                Program.Run("touch " + house.name, Console.Out);
+                Assert.True(FramesUntil(() => !house.CanCollectResource(), 60));
+            }
+
+            InputManager.Instance.DisableLayer(EInputLayer.Ground);
+            Program.Run("touch " + house.name, Console.Out);
+            Assert.NotSame(house, UnitManager.Instance.SelectedUnit);
+
+            InputManager.Instance.EnableLayer(EInputLayer.Ground);
+            Program.Run("touch " + house.name, Console.Out);
+            Assert.Same(house, UnitManager.Instance.SelectedUnit);
+        }
+        finally
+        {
+            InputManager.Instance.EnableLayer(EInputLayer.Ground);
+            server.Stop();
+        }
+    }
 }
