@@ -243,10 +243,9 @@ public class ClientObjectPool : WISubsystem
             go.transform.position = position;
             go.transform.rotation = rotation;
 
-            Vector3 defaultScale = go.transform.localScale;
-            // The scale multiplies the instance's current localScale on x and y only, and z stays
-            // unchanged. A reused object whose scale was set before keeps scaling up from that
-            // value.
+            Vector3 defaultScale = cache.prefab.transform.localScale;
+            // The scale multiplies the prefab's own localScale on x and y only, and z stays the
+            // prefab's, so a reused object does not keep the scale it was given before.
             go.transform.localScale = new Vector3(defaultScale.x * scale, defaultScale.y * scale, defaultScale.z);
         }
 
