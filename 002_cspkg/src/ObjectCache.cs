@@ -238,6 +238,9 @@ public class ClientObjectPool : WISubsystem
         // When every instance is in use, the cache takes back the next instance in order, even an
         // active one, so the caller may get an object that is still in use somewhere else.
         GameObject go = cache.GetNextObjectInCache();
+        // A delayed destroy still pending for an instance returned early is dropped, so its timer
+        // cannot disable the instance handed out again here.
+        deferredToDestroyList.RemoveAll(o => o.targetObj == go);
         if (bInitTransInfo)
         {
             go.transform.position = position;
