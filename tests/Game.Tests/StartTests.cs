@@ -82,6 +82,21 @@ public class StartTests : IDisposable
         Assert.True(FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
     }
 
+    // The player waits for the camera to come to rest after arriving. A house whose gold is ready
+    // (the collect tip over it) gives it up at the first touch; the next one selects it.
+    private static Unit HouseReadyToSelect()
+    {
+        Unit house = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.Housing);
+        Vector3 seen = Vector3.zero;
+        Assert.True(FramesUntil(() => { Vector3 at = Camera.main.WorldToScreenPoint(house.transform.position); bool still = (at - seen).sqrMagnitude < 1f; seen = at; return still; }, 300));
+        if (house.CanCollectResource())
+        {
+            Program.Run("touch " + house.name, Console.Out);
+            Assert.True(FramesUntil(() => !house.CanCollectResource(), 60));
+        }
+        return house;
+    }
+
     // A tap on the GameObject at a path, then the frames the window takes to answer.
     internal static void Tap(string path)
     {
@@ -158,18 +173,7 @@ public class StartTests : IDisposable
             SignIn();
             Assert.True(FramesUntil(() => Application.loadedLevelName == "PlayerBaseMainScene" && LogicalWorld.Instance.PendingMapID == -1, 360));
             Assert.All(LogicalWorld.Instance.Game.BuildingList, b => Assert.IsAssignableFrom<Building>(UnitManager.FindUnit(b)));
-            Unit house = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.Housing);
-
-            // The player waits for the camera to come to rest after arriving. A house whose gold
-            // is ready (the collect tip over it) gives it up at the first touch; the next one
-            // selects it.
-            Vector3 seen = Vector3.zero;
-            Assert.True(FramesUntil(() => { Vector3 at = Camera.main.WorldToScreenPoint(house.transform.position); bool still = (at - seen).sqrMagnitude < 1f; seen = at; return still; }, 300));
-            if (house.CanCollectResource())
-            {
-                Program.Run("touch " + house.name, Console.Out);
-                Assert.True(FramesUntil(() => !house.CanCollectResource(), 60));
-            }
+            Unit house = HouseReadyToSelect();
             Program.Run("touch " + house.name, Console.Out);
             Assert.Same(house, UnitManager.Instance.SelectedUnit);
             // The camera brings the menu into view.
@@ -200,15 +204,7 @@ public class StartTests : IDisposable
         try
         {
             SignInHome();
-            Unit house = UnitManager.buildingList.Find(u => u.logicalUnit.data == (int)EUnitTypeID.Housing);
-            Vector3 seen = Vector3.zero;
-            Assert.True(FramesUntil(() => { Vector3 at = Camera.main.WorldToScreenPoint(house.transform.position); bool still = (at - seen).sqrMagnitude < 1f; seen = at; return still; }, 300));
-            if (house.CanCollectResource())
-            {
-                Program.Run("touch " + house.name, Console.Out);
-                Assert.True(FramesUntil(() => !house.CanCollectResource(), 60));
-            }
-
+            Unit house = HouseReadyToSelect();
             InputManager.Instance.DisableLayer(EInputLayer.Ground);
             Program.Run("touch " + house.name, Console.Out);
             Assert.NotSame(house, UnitManager.Instance.SelectedUnit);
